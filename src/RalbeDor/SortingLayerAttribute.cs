@@ -1,0 +1,8 @@
+using UnityEngine; 
+
+namespace RalbeDor
+{
+    public class SortingLayerAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SelreBexyncManager : MonoBehaviour
+{
+  private static SelreBexyncManager mGlobalRef = null;
+
+  public static SelreBexyncManager SharedInstance()
+  {
+    if (SelreBexyncManager.mGlobalRef == null)
+    {
+      GameObject controller = RYUtilityManagerController.GetController();
+      GameObject gameObject = new GameObject("SelreBexyncManager");
+      gameObject.transform.SetParent(controller.transform);
+      SelreBexyncManager.mGlobalRef = gameObject.AddComponent<SelreBexyncManager>();
+    }
+    return SelreBexyncManager.mGlobalRef;
+  }
+
+  public void GetUserProgressFromServer(System.Action<bool> inCompletion, bool forcedFetch = false)
+  {
+    if (!(RYFacebookManager.SharedInstance().IS_FB_LOGGEDIN && RYFacebookManager.SharedInstance().CurrentUser != null || RYGameCenterManager.SharedInstance().IsGameCenterLoggedIn() && RYGameCenterManager.SharedInstance().GetGameCenterId() != null))
+      return;
+    bool hasBestGame = false;
+    RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
+    {
+      if (resp.m_status == Almevia.eResponseStatus.Success)
+        hasBestGame = true;
+      if (!hasBestGame && !forcedFetch)
+        return;
+      RYServerInterface.SharedInstance().GetProgressFromServer((System.Action<RYServerResponse>) (callback =>
+      {
+        if (callback.m_status == Almevia.eResponseStatus.Success)
+        {
+          if (callback.m_data != null && callback.m_data is Dictionary<string, object> data1)
+          {
+            if (data1.ContainsKey("profile_data") && data1["profile_data"] is Dictionary<string, object> inProfileData)
+            {
+              this.OnProfileDataReceived(inProfileData);
+              if (inCompletion == null)
+                return;
+              inCompletion(true);
+            }
+          }
+        }
+        else
+        {
+          if (inCompletion == null)
+            return;
+          inCompletion(false);
+        }
+      }));
+    }));
+  }
+
+  private void OnProfileDataReceived(Dictionary<string, object> inProfileData)
+  {
+    if (inProfileData == null || inProfileData == null)
+      return;
+    string data1 = inProfileData.ContainsKey("user_data") && inProfileData["user_data"] != null ? Convert.ToString(inProfileData["user_data"]) : (string) null;
+    string data2 = inProfileData.ContainsKey("level_data") && inProfileData["level_data"] != null ? Convert.ToString(inProfileData["level_data"]) : (string) null;
+    string data3 = inProfileData.ContainsKey("crucial_user_progress") && inProfileData["crucial_user_progress"] != null ? Convert.ToString(inProfileData["crucial_user_progress"]) : (string) null;
+    string data4 = inProfileData.ContainsKey("achievement_progress") && inProfileData["achievement_progress"] != null ? Convert.ToString(inProfileData["achievement_progress"]) : (string) null;
+    string deviceId = inProfileData.ContainsKey("record_id") && inProfileData["record_id"] != null ? Convert.ToString(inProfileData["record_id"]) : (string) null;
+    if (!string.IsNullOrEmpty(deviceId))
+      RYRalveVioEventManager.SharedInstance().GameSyncFromDeviceID(deviceId);
+    if (data1 != null)
+    {
+      string base64EncodedString = RYUtilities.ConvertFromBase64(data1);
+      string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
+      if (utf8EncodedString != null)
+      {
+        Dictionary<string, object> inData = (Dictionary<string, object>) MiniJSON.Json.Deserialize(utf8EncodedString);
+        if (inData != null)
+          RYUserConfigManager.SharedInstance().SyncUserData(inData);
+      }
+      RYUtilities.LogText(utf8EncodedString);
+    }
+    if (data3 != null)
+    {
+      string base64EncodedString = RYUtilities.ConvertFromBase64(data3);
+      string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
+      if (utf8EncodedString != null)
+      {
+        Dictionary<string, object> inData = (Dictionary<string, object>) MiniJSON.Json.Deserialize(utf8EncodedString);
+        if (inData != null)
+          RYUserConfigManager.SharedInstance().SyncCrucialUserProgress(inData);
+      }
+      RYUtilities.LogText(utf8EncodedString);
+    }
+    if (data4 != null)
+    {
+      string base64EncodedString = RYUtilities.ConvertFromBase64(data4);
+      string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
+      if (utf8EncodedString != null)
+      {
+        Dictionary<string, object> inData = (Dictionary<string, object>) MiniJSON.Json.Deserialize(utf8EncodedString);
+        if (inData != null)
+          RYUserConfigManager.SharedInstance().SyncAchievementProgress(inData);
+      }
+      RYUtilities.LogText(utf8EncodedString);
+    }
+    if (data2 == null)
+      return;
+    string base64EncodedString1 = RYUtilities.ConvertFromBase64(data2);
+    string utf8EncodedString1 = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString1)));
+    if (utf8EncodedString1 != null)
+    {
+      Dictionary<string, object> inData = (Dictionary<string, object>) MiniJSON.Json.Deserialize(utf8EncodedString1);
+      if (inData != null)
+        RYUserConfigManager.SharedInstance().SyncLevelData(inData);
+    }
+    RYUtilities.LogText(utf8EncodedString1);
+  }
+
+  public void PostUserProgressToServer()
+  {
+    RYServerInterface.SharedInstance().SaveProgressToServer((System.Action<RYServerResponse>) (resp =>
+    {
+      if (resp.m_status == Almevia.eResponseStatus.Success)
+      {
+        RYUtilities.LogText("Progress sent");
+        PlayerPrefs.SetInt("sync_continue_clicked", 0);
+      }
+      else
+        RYUtilities.LogText("Progress not sent");
+    }));
+  }
+
+  public void SaveLevelDataToServer()
+  {
+    if (!(RYFacebookManager.SharedInstance().IS_FB_LOGGEDIN && RYFacebookManager.SharedInstance().CurrentUser != null || RYGameCenterManager.SharedInstance().IsGameCenterLoggedIn() && RYGameCenterManager.SharedInstance().GetGameCenterId() != null))
+      return;
+    RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
+    {
+      if (resp.m_status != Almevia.eResponseStatus.Failure)
+        return;
+      this.PostUserProgressToServer();
+    }));
+  }
+}

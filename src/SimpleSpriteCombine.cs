@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("Simple Sprite Combine")]
+public class SimpleSpriteCombine : MonoBehaviour
+{
+
+}

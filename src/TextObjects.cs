@@ -1,0 +1,11 @@
+using UnityEngine;
+using TMPro;
+
+[System.Serializable]
+public class TextObjects
+{
+    [SerializeField]
+    public TextMeshProUGUI mStarRequired;
+    [SerializeField]
+    public TextMeshProUGUI mLevelPassDesc;
+}
