@@ -17,35 +17,35 @@ public class RYApplianceDetailManager
 		return mGlobalRef;
 	}
 
-	string GetKeyFromParam (Almevia.ApplianceParam inParam)
+	string GetKeyFromParam (Remy.ApplianceParam inParam)
 	{
 		string retVal = null;
 		switch (inParam) {
-		case Almevia.ApplianceParam.eApplianceId:
+		case Remy.ApplianceParam.eApplianceId:
 			retVal = "appliance_id";
 			break;		
-		case Almevia.ApplianceParam.eApplianceBaseId:
+		case Remy.ApplianceParam.eApplianceBaseId:
 			retVal = "appliance_base_id";
 			break;		
-		case Almevia.ApplianceParam.eApplianceTopId:
+		case Remy.ApplianceParam.eApplianceTopId:
 			retVal = "appliance_top_id";
 			break;		
-		case Almevia.ApplianceParam.eApplianceCenterId:
+		case Remy.ApplianceParam.eApplianceCenterId:
 			retVal = "appliance_center_id";
 			break;		
-		case Almevia.ApplianceParam.eApplianceLeftItems:
+		case Remy.ApplianceParam.eApplianceLeftItems:
 			retVal = "left_objects";
 			break;		
-		case Almevia.ApplianceParam.eApplianceRightItems:
+		case Remy.ApplianceParam.eApplianceRightItems:
 			retVal = "right_objects";
 			break;		
-		case Almevia.ApplianceParam.eApplianceAllObjects:
+		case Remy.ApplianceParam.eApplianceAllObjects:
 			retVal = "appliance_objects";
 			break;
 		}
 		return retVal;
 	}
-	public object GetApplianceDataFromParam (int inID, Almevia.ApplianceParam inParam)
+	public object GetApplianceDataFromParam (int inID, Remy.ApplianceParam inParam)
 	{
 		object retVal = null;
 		string key = GetKeyFromParam (inParam);
@@ -62,7 +62,7 @@ public class RYApplianceDetailManager
 		return retVal;
 	}
 
-	public List<int> GetApplianceItems (int inId, Almevia.ApplianceItemType inType)
+	public List<int> GetApplianceItems (int inId, Remy.ApplianceItemType inType)
 	{
 		List<int> retVal = new List<int> ();
 		string strKey = inId.ToString ();
@@ -73,13 +73,13 @@ public class RYApplianceDetailManager
 				List<object> itemList = null;
 				applianceDict = mApplianceDetails [strKey] as Dictionary<string, object>;
 				switch (inType) {
-				case Almevia.ApplianceItemType.eLeftItems:
+				case Remy.ApplianceItemType.eLeftItems:
 					itemList = (applianceDict != null) && applianceDict.ContainsKey ("left_objects") ? applianceDict ["left_objects"] as List<object> : null;
 					break;
-				case Almevia.ApplianceItemType.eRightItems:
+				case Remy.ApplianceItemType.eRightItems:
 					itemList = (applianceDict != null) && applianceDict.ContainsKey ("right_objects") ? applianceDict ["right_objects"] as List<object> : null;
 					break;
-				case Almevia.ApplianceItemType.eAllItems:
+				case Remy.ApplianceItemType.eAllItems:
 					itemList = (applianceDict != null) && applianceDict.ContainsKey ("appliance_objects") ? applianceDict ["appliance_objects"] as List<object> : null;
 					break;
 				} 

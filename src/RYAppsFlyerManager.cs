@@ -30,15 +30,15 @@ public class RYAppsFlyerManager : MonoBehaviour
     {
     }
 
-    string GetUserSkillLevel(Almevia.PlayerSkillLevel eType)
+    string GetUserSkillLevel(Remy.PlayerSkillLevel eType)
     {
         string retVal = "optimal_skill_level";
         switch (eType)
         {
-            case Almevia.PlayerSkillLevel.eHighSkilledPlayer:
+            case Remy.PlayerSkillLevel.eHighSkilledPlayer:
                 retVal = "high_skill_level";
                 break;
-            case Almevia.PlayerSkillLevel.eLowSkilledPlayer:
+            case Remy.PlayerSkillLevel.eLowSkilledPlayer:
                 retVal = "low_skill_level";
                 break;
         }

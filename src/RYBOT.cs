@@ -207,7 +207,7 @@ public class RYBOT
 		#endif
 	}
 
-	public List<List<RYCell>> getAllPossibleMatches(Almevia.IngredientsType type)
+	public List<List<RYCell>> getAllPossibleMatches(Remy.IngredientsType type)
 	{
 		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
 		List<bool> bools = new List<bool>();
@@ -218,7 +218,7 @@ public class RYBOT
 		{
 			for(int b = 0; b < m_cols; b++)
 			{
-				if(cells[a, b].CELL_TYPE == Almevia.CellTypes.eNormal)
+				if(cells[a, b].CELL_TYPE == Remy.CellTypes.eNormal)
 				{
 					if(cells[a, b].CELL_INDEX == type)
 					{
@@ -275,7 +275,7 @@ public class RYBOT
 		return stabMatches;
 	}
 
-	public List<List<RYCell>> getAllPossibleIsLands(Almevia.IngredientsType type)
+	public List<List<RYCell>> getAllPossibleIsLands(Remy.IngredientsType type)
 	{
 		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
 		List<bool> bools = new List<bool>();
@@ -286,7 +286,7 @@ public class RYBOT
 		{
 			for(int b = 0; b < m_cols; b++)
 			{
-				if(cells[a, b].CELL_TYPE == Almevia.CellTypes.eNormal)
+				if(cells[a, b].CELL_TYPE == Remy.CellTypes.eNormal)
 				{
 					if(cells[a, b].CELL_INDEX == type)
 					{
@@ -334,13 +334,13 @@ public class RYBOT
 		return ((int)(id) % col);
 	}
 
-	private int totalCollectibleInTheMatch(List<RYCell> match, Almevia.Collectibles type)
+	private int totalCollectibleInTheMatch(List<RYCell> match, Remy.Collectibles type)
 	{
 		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
 		int count = 0;
 		for(int i = 0; i < match.Count; i++)
 		{
-			Almevia.Collectibles tempCollect = m_grid.getCollectibleInTheCell(match[i]);
+			Remy.Collectibles tempCollect = m_grid.getCollectibleInTheCell(match[i]);
 			if(tempCollect == type)
 			{
 				count++;
@@ -350,7 +350,7 @@ public class RYBOT
 		return count;
 	}
 
-	private int totalStarsAdjcentToTheMatch(List<RYCell> match, Almevia.IngredientsType type)
+	private int totalStarsAdjcentToTheMatch(List<RYCell> match, Remy.IngredientsType type)
 	{
 		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
 
@@ -395,11 +395,11 @@ public class RYBOT
 		aiRunning = true;
 
 		List<RYCell> finalMatch = null;
-		List<List<RYCell>> fruitMatches = getAllPossibleMatches(Almevia.IngredientsType.eFruits);
-		List<List<RYCell>> vegeMatches = getAllPossibleMatches(Almevia.IngredientsType.eVeggies);
-		List<List<RYCell>> dairyMatches = getAllPossibleMatches(Almevia.IngredientsType.eMilkProducts);
-		List<List<RYCell>> meatMatches = getAllPossibleMatches(Almevia.IngredientsType.eMeat);
-		List<List<RYCell>> spiceMatches = getAllPossibleMatches (Almevia.IngredientsType.eSpices);
+		List<List<RYCell>> fruitMatches = getAllPossibleMatches(Remy.IngredientsType.eFruits);
+		List<List<RYCell>> vegeMatches = getAllPossibleMatches(Remy.IngredientsType.eVeggies);
+		List<List<RYCell>> dairyMatches = getAllPossibleMatches(Remy.IngredientsType.eMilkProducts);
+		List<List<RYCell>> meatMatches = getAllPossibleMatches(Remy.IngredientsType.eMeat);
+		List<List<RYCell>> spiceMatches = getAllPossibleMatches (Remy.IngredientsType.eSpices);
 		int[] maxValues = new int[]{ -1, 0, 0, 0, 0, 0 };
 
 		int maxCount = 0;
@@ -412,7 +412,7 @@ public class RYBOT
 			}
 		}
 
-		maxValues[(int)Almevia.IngredientsType.eFruits] = maxCount;
+		maxValues[(int)Remy.IngredientsType.eFruits] = maxCount;
 
 		maxCount = 0;
 		for(int i = 0;i < vegeMatches.Count;i++)
@@ -424,7 +424,7 @@ public class RYBOT
 			}
 		}
 
-		maxValues[(int)Almevia.IngredientsType.eVeggies] = maxCount;
+		maxValues[(int)Remy.IngredientsType.eVeggies] = maxCount;
 
 		maxCount = 0;
 		for(int i = 0;i < meatMatches.Count;i++)
@@ -436,7 +436,7 @@ public class RYBOT
 			}
 		}
 
-		maxValues[(int)Almevia.IngredientsType.eMeat] = maxCount;
+		maxValues[(int)Remy.IngredientsType.eMeat] = maxCount;
 
 		maxCount = 0;
 		for(int i = 0;i < dairyMatches.Count;i++)
@@ -448,7 +448,7 @@ public class RYBOT
 			}
 		}
 
-		maxValues[(int)Almevia.IngredientsType.eMilkProducts] = maxCount;
+		maxValues[(int)Remy.IngredientsType.eMilkProducts] = maxCount;
 
 		maxCount = 0;
 		for(int i = 0;i < spiceMatches.Count;i++)
@@ -459,29 +459,29 @@ public class RYBOT
 				maxCount = tempList.Count;
 			}
 		}
-		maxValues[(int)Almevia.IngredientsType.eSpices] = maxCount;
+		maxValues[(int)Remy.IngredientsType.eSpices] = maxCount;
 
 		List<GoalDetail> goals = RYGamePlayer.SharedInstance ().GOAL_DETAILS;
 
-		Almevia.IngredientsType ingrType = Almevia.IngredientsType.eNone;
-		Almevia.Collectibles collectType = Almevia.Collectibles.eNone;
-		Almevia.IngredientsType adjacentIngredientType = Almevia.IngredientsType.eNone;
+		Remy.IngredientsType ingrType = Remy.IngredientsType.eNone;
+		Remy.Collectibles collectType = Remy.Collectibles.eNone;
+		Remy.IngredientsType adjacentIngredientType = Remy.IngredientsType.eNone;
 
-		List<Almevia.IngredientsType> ingrList = new List<Almevia.IngredientsType>{ Almevia.IngredientsType.eFruits, 
-			Almevia.IngredientsType.eVeggies, Almevia.IngredientsType.eSpices, 
-			Almevia.IngredientsType.eMilkProducts, Almevia.IngredientsType.eMeat };
+		List<Remy.IngredientsType> ingrList = new List<Remy.IngredientsType>{ Remy.IngredientsType.eFruits, 
+			Remy.IngredientsType.eVeggies, Remy.IngredientsType.eSpices, 
+			Remy.IngredientsType.eMilkProducts, Remy.IngredientsType.eMeat };
 
 		int max = -1;
 		for(int i = 0;i < goals.Count;i++)
 		{
-			if(goals[i].GOAL_TYPE == Almevia.GoalType.eIngredients && goals[i].COUNT > 0 && !ingrList.Contains((Almevia.IngredientsType)goals[i].SubType))
+			if(goals[i].GOAL_TYPE == Remy.GoalType.eIngredients && goals[i].COUNT > 0 && !ingrList.Contains((Remy.IngredientsType)goals[i].SubType))
 			{
-				adjacentIngredientType = (Almevia.IngredientsType)goals[i].SubType;
+				adjacentIngredientType = (Remy.IngredientsType)goals[i].SubType;
 				break;
 			}
 		}
 
-		if(adjacentIngredientType != Almevia.IngredientsType.eNone)
+		if(adjacentIngredientType != Remy.IngredientsType.eNone)
 		{
 			List<List<RYCell>> m_merged = new List<List<RYCell>>();
 			m_merged.AddRange (fruitMatches);
@@ -507,14 +507,14 @@ public class RYBOT
 		{
 			for(int i = 0;i < goals.Count;i++)
 			{
-				if(goals[i].GOAL_TYPE == Almevia.GoalType.eCollectible && goals[i].COUNT > 0)
+				if(goals[i].GOAL_TYPE == Remy.GoalType.eCollectible && goals[i].COUNT > 0)
 				{
-					collectType = (Almevia.Collectibles)goals[i].SubType;
+					collectType = (Remy.Collectibles)goals[i].SubType;
 					break;
 				}
 			}
 
-			if(collectType != Almevia.Collectibles.eNone)
+			if(collectType != Remy.Collectibles.eNone)
 			{
 				List<List<RYCell>> m_merged = new List<List<RYCell>>();
 				m_merged.AddRange (fruitMatches);
@@ -540,9 +540,9 @@ public class RYBOT
 		{
 			for(int i = 0;i < goals.Count;i++)
 			{
-				if(goals[i].GOAL_TYPE == Almevia.GoalType.eIngredients && ingrList.Contains((Almevia.IngredientsType)goals[i].SubType) && goals[i].COUNT > 0)
+				if(goals[i].GOAL_TYPE == Remy.GoalType.eIngredients && ingrList.Contains((Remy.IngredientsType)goals[i].SubType) && goals[i].COUNT > 0)
 				{
-					Almevia.IngredientsType tempIngr = (Almevia.IngredientsType)goals[i].SubType;
+					Remy.IngredientsType tempIngr = (Remy.IngredientsType)goals[i].SubType;
 
 					if(maxValues[(int)tempIngr] > max)
 					{
@@ -553,26 +553,26 @@ public class RYBOT
 			}
 		}
 
-		if(ingrType != Almevia.IngredientsType.eNone)
+		if(ingrType != Remy.IngredientsType.eNone)
 		{
 			List<List<RYCell>> propriataeMatch = null;
 			switch(ingrType)
 			{
 
 
-			case Almevia.IngredientsType.eFruits:
+			case Remy.IngredientsType.eFruits:
 				propriataeMatch = fruitMatches;
 				break;
-			case Almevia.IngredientsType.eMeat:
+			case Remy.IngredientsType.eMeat:
 				propriataeMatch = meatMatches;
 				break;
-			case Almevia.IngredientsType.eMilkProducts:
+			case Remy.IngredientsType.eMilkProducts:
 				propriataeMatch = dairyMatches;
 				break;
-			case Almevia.IngredientsType.eSpices:
+			case Remy.IngredientsType.eSpices:
 				propriataeMatch = spiceMatches;
 				break;
-			case Almevia.IngredientsType.eVeggies:
+			case Remy.IngredientsType.eVeggies:
 				propriataeMatch = vegeMatches;
 				break;
 			default:

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using System;
-using Almevia;
+using Remy;
 
 public partial class RYCell : MonoBehaviour, IRYCell
 {   

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Spine.Unity;
-using Almevia;
+using Remy;
 
 public partial class RYCell : MonoBehaviour, IRYCell
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Almevia.UserInterface;
+using Remy.UserInterface;
 using UnityEngine;
 
 public class RYGenericGoalCollection : MonoBehaviour
@@ -17,11 +17,11 @@ public class RYGenericGoalCollection : MonoBehaviour
 	[SerializeField]
 	private SpriteRenderer redBackground;
 
-	private Almevia.IngredientBlockers m_blockerId;
+	private Remy.IngredientBlockers m_blockerId;
 
 	private bool m_isInUse;
 
-	public void startAnimation(Vector3 pos, Almevia.IngredientBlockers type, Almevia.IngredientsType typeIng)
+	public void startAnimation(Vector3 pos, Remy.IngredientBlockers type, Remy.IngredientsType typeIng)
 	{
 		m_cellSpinModel.gameObject.transform.DOKill();
 		m_cellSpinModel.gameObject.transform.localScale = Vector3.one * 0.2f;
@@ -36,9 +36,9 @@ public class RYGenericGoalCollection : MonoBehaviour
 		Spine.Unity.SkeletonDataAsset blockerSkeletonData = RYCellDisplayManager.SharedInstance().getBlockerSkeletonData(type);
 		m_blockerId = type;
 		m_cellSpinModel.setSkeletonAsset(blockerSkeletonData);
-		if (type == Almevia.IngredientBlockers.eIcingFlowers || type == Almevia.IngredientBlockers.eJamJarQueue || type == Almevia.IngredientBlockers.eJamJarStack)
+		if (type == Remy.IngredientBlockers.eIcingFlowers || type == Remy.IngredientBlockers.eJamJarQueue || type == Remy.IngredientBlockers.eJamJarStack)
 		{
-			type = Almevia.IngredientBlockers.eJamJarStack;
+			type = Remy.IngredientBlockers.eJamJarStack;
 		}
 		string skinName = getSkinName(type, typeIng);
 		m_cellSpinModel.changeSkin(skinName);
@@ -46,7 +46,7 @@ public class RYGenericGoalCollection : MonoBehaviour
 		m_cellSpinModel.playAnimationNoRandom(getCollectionAnimationNameForBlocker(), true);
 		m_isInUse = true;
 		CollectionAnim(type);
-		if (type == Almevia.IngredientBlockers.eMussels)
+		if (type == Remy.IngredientBlockers.eMussels)
 		{
 			RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_pumpkin_collection);
 		}
@@ -56,10 +56,10 @@ public class RYGenericGoalCollection : MonoBehaviour
 		}
 	}
 
-	private Vector3 getLocalScale(Almevia.IngredientBlockers type)
+	private Vector3 getLocalScale(Remy.IngredientBlockers type)
 	{
 		Vector3 a = Vector3.one;
-		if (type == Almevia.IngredientBlockers.eJamJarStack)
+		if (type == Remy.IngredientBlockers.eJamJarStack)
 		{
 			a = Vector3.one * 0.75f;
 		}
@@ -70,26 +70,26 @@ public class RYGenericGoalCollection : MonoBehaviour
 		return a;
 	}
 
-	private string getSkinName(Almevia.IngredientBlockers blocker, Almevia.IngredientsType ingType)
+	private string getSkinName(Remy.IngredientBlockers blocker, Remy.IngredientsType ingType)
 	{
 		string text = "default";
-		if (blocker == Almevia.IngredientBlockers.eJamJarStack)
+		if (blocker == Remy.IngredientBlockers.eJamJarStack)
 		{
 			switch (ingType)
 			{
-			case Almevia.IngredientsType.eFruits:
+			case Remy.IngredientsType.eFruits:
 				text = "red";
 				break;
-			case Almevia.IngredientsType.eVeggies:
+			case Remy.IngredientsType.eVeggies:
 				text = "green";
 				break;
-			case Almevia.IngredientsType.eMeat:
+			case Remy.IngredientsType.eMeat:
 				text = "pink";
 				break;
-			case Almevia.IngredientsType.eMilkProducts:
+			case Remy.IngredientsType.eMilkProducts:
 				text = "yellow";
 				break;
-			case Almevia.IngredientsType.eSpices:
+			case Remy.IngredientsType.eSpices:
 				text = "brown";
 				break;
 			default:
@@ -105,34 +105,34 @@ public class RYGenericGoalCollection : MonoBehaviour
 		string text = string.Empty;
 		switch (m_blockerId)
 		{
-		case Almevia.IngredientBlockers.eBread:
+		case Remy.IngredientBlockers.eBread:
 			text = "b_lvl_1_idle";
 			break;
-		case Almevia.IngredientBlockers.ePopCorn:
+		case Remy.IngredientBlockers.ePopCorn:
 			text = "finish";
 			break;
-		case Almevia.IngredientBlockers.eCrabCrate:
+		case Remy.IngredientBlockers.eCrabCrate:
 			text = "crab_bounce";
 			break;
-		case Almevia.IngredientBlockers.eJamJarStack:
+		case Remy.IngredientBlockers.eJamJarStack:
 			text = "j_lvl_1_idle";
 			break;
-		case Almevia.IngredientBlockers.eJamJarQueue:
+		case Remy.IngredientBlockers.eJamJarQueue:
 			text = "j_lvl_1_idle";
 			break;
-		case Almevia.IngredientBlockers.eMussels:
+		case Remy.IngredientBlockers.eMussels:
 			text = "b_lvl_1_idle";
 			break;
-		case Almevia.IngredientBlockers.eIcingFlowers:
+		case Remy.IngredientBlockers.eIcingFlowers:
 			text = "idle";
 			break;
-		case Almevia.IngredientBlockers.eJumpingBunny:
+		case Remy.IngredientBlockers.eJumpingBunny:
 			text = "b_lvl_1_idle";
 			break;
-		case Almevia.IngredientBlockers.eHoneyJar:
+		case Remy.IngredientBlockers.eHoneyJar:
 			text = "idle_0";
 			break;
-		case Almevia.IngredientBlockers.eHoney:
+		case Remy.IngredientBlockers.eHoney:
 			text = "idle_0";
 			break;
 		default:
@@ -173,7 +173,7 @@ public class RYGenericGoalCollection : MonoBehaviour
 		List<GoalDetail> goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
 		for (int i = 0; i < goalDetails.Count; i++)
 		{
-			if (goalDetails[i].GOAL_TYPE == Almevia.GoalType.eRecipe)
+			if (goalDetails[i].GOAL_TYPE == Remy.GoalType.eRecipe)
 			{
 				goalIndex++;
 				break;
@@ -181,11 +181,11 @@ public class RYGenericGoalCollection : MonoBehaviour
 		}
 		for (int j = 0; j < goalDetails.Count; j++)
 		{
-			if (goalDetails[j].GOAL_TYPE == Almevia.GoalType.eBlockers && goalDetails[j].SubType == (int)m_blockerId)
+			if (goalDetails[j].GOAL_TYPE == Remy.GoalType.eBlockers && goalDetails[j].SubType == (int)m_blockerId)
 			{
 				break;
 			}
-			if (goalDetails[j].GOAL_TYPE != Almevia.GoalType.eRecipe)
+			if (goalDetails[j].GOAL_TYPE != Remy.GoalType.eRecipe)
 			{
 				goalIndex++;
 			}
@@ -197,10 +197,10 @@ public class RYGenericGoalCollection : MonoBehaviour
 		return result;
 	}
 
-	private void CollectionAnim(Almevia.IngredientBlockers type)
+	private void CollectionAnim(Remy.IngredientBlockers type)
 	{
 		Vector3[] path = new Vector3[3];
-		if (type == Almevia.IngredientBlockers.ePopCorn || type == Almevia.IngredientBlockers.eBread)
+		if (type == Remy.IngredientBlockers.ePopCorn || type == Remy.IngredientBlockers.eBread)
 		{
 			path[0] = base.gameObject.transform.position;
 			path[1] = base.gameObject.transform.position;
@@ -250,7 +250,7 @@ public class RYGenericGoalCollection : MonoBehaviour
 			.SetDelay(0.4f);
 	}
 
-	public void startOtherAnimation(Vector3 pos, Almevia.IngredientBlockers type, System.Action<bool> callback)
+	public void startOtherAnimation(Vector3 pos, Remy.IngredientBlockers type, System.Action<bool> callback)
 	{
 		UpdateData(type, true);
 		m_isInUse = true;
@@ -262,7 +262,7 @@ public class RYGenericGoalCollection : MonoBehaviour
 		});
 	}
 
-	public void StartAnimation(float pos, Almevia.IngredientBlockers type)
+	public void StartAnimation(float pos, Remy.IngredientBlockers type)
 	{
 		UpdateData(type);
 		m_isInUse = true;
@@ -273,7 +273,7 @@ public class RYGenericGoalCollection : MonoBehaviour
 		});
 	}
 
-	public void UpdateData(Almevia.IngredientBlockers type, bool isStrech = false)
+	public void UpdateData(Remy.IngredientBlockers type, bool isStrech = false)
 	{
 		m_cellSpinModel.gameObject.transform.DOKill();
 		m_cellSpinModel.transform.localScale = Vector3.one;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Almevia;
+using Remy;
 using UnityEngine;
 
 public partial class RYGridManager : MonoBehaviour

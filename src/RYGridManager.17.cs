@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 
 public partial class RYGridManager : MonoBehaviour
 {

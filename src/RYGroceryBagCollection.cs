@@ -5,8 +5,8 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 using UnityEngine;
 
 public class RYGroceryBagCollection : MonoBehaviour
@@ -34,24 +34,24 @@ public class RYGroceryBagCollection : MonoBehaviour
 		return !m_isInUse;
 	}
 
-	private void changeSkin(Almevia.IngredientsType ingTyp)
+	private void changeSkin(Remy.IngredientsType ingTyp)
 	{
 		string skinname = "default";
 		switch (ingTyp)
 		{
-		case Almevia.IngredientsType.eFruits:
+		case Remy.IngredientsType.eFruits:
 			skinname = "bag_red";
 			break;
-		case Almevia.IngredientsType.eMilkProducts:
+		case Remy.IngredientsType.eMilkProducts:
 			skinname = "bag_yellow";
 			break;
-		case Almevia.IngredientsType.eSpices:
+		case Remy.IngredientsType.eSpices:
 			skinname = "bag_brown";
 			break;
-		case Almevia.IngredientsType.eMeat:
+		case Remy.IngredientsType.eMeat:
 			skinname = "bag_pink";
 			break;
-		case Almevia.IngredientsType.eVeggies:
+		case Remy.IngredientsType.eVeggies:
 			skinname = "bag_green";
 			break;
 		default:
@@ -101,7 +101,7 @@ public class RYGroceryBagCollection : MonoBehaviour
 		base.transform.DOPath(path, 0.4f, PathType.Linear, PathMode.Full3D).OnComplete(pulledOut).SetEase(Ease.Linear);
 	}
 
-	public void StartAnimation(Almevia.IngredientsType ingTyp)
+	public void StartAnimation(Remy.IngredientsType ingTyp)
 	{
 		m_cellSpinModel.gameObject.transform.DOKill();
 		m_cellSpinModel.gameObject.transform.localScale = Vector3.one;
@@ -112,7 +112,7 @@ public class RYGroceryBagCollection : MonoBehaviour
 		color.a = 0f;
 		m_redBackground.color = color;
 		m_isInUse = true;
-		Spine.Unity.SkeletonDataAsset blockerSkeletonData = RYCellDisplayManager.SharedInstance().getBlockerSkeletonData(Almevia.IngredientBlockers.eGroceryBag);
+		Spine.Unity.SkeletonDataAsset blockerSkeletonData = RYCellDisplayManager.SharedInstance().getBlockerSkeletonData(Remy.IngredientBlockers.eGroceryBag);
 		m_cellSpinModel.setSkeletonAsset(blockerSkeletonData);
 		changeSkin(ingTyp);
 		m_cellSpinModel.GetComponent<Renderer>().sortingOrder = 40;
@@ -174,7 +174,7 @@ public class RYGroceryBagCollection : MonoBehaviour
 		List<GoalDetail> goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
 		for (int i = 0; i < goalDetails.Count; i++)
 		{
-			if (goalDetails[i].GOAL_TYPE == Almevia.GoalType.eRecipe)
+			if (goalDetails[i].GOAL_TYPE == Remy.GoalType.eRecipe)
 			{
 				goalIndex++;
 				break;
@@ -182,11 +182,11 @@ public class RYGroceryBagCollection : MonoBehaviour
 		}
 		for (int j = 0; j < goalDetails.Count; j++)
 		{
-			if (goalDetails[j].GOAL_TYPE == Almevia.GoalType.eBlockers && goalDetails[j].SubType == 33)
+			if (goalDetails[j].GOAL_TYPE == Remy.GoalType.eBlockers && goalDetails[j].SubType == 33)
 			{
 				break;
 			}
-			if (goalDetails[j].GOAL_TYPE != Almevia.GoalType.eRecipe)
+			if (goalDetails[j].GOAL_TYPE != Remy.GoalType.eRecipe)
 			{
 				goalIndex++;
 			}

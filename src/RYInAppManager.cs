@@ -8,7 +8,7 @@ using MiniJSON;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum InAppParam { eProductName, eProductDesc, eProductPriceString, eProductPrice, eGoogleStoreId, eAppleStoreId };
+public enum InAppParam { eProductName, eProductDesc, eProductPriceString, eProductPrice, eGoogleStoreId, eAppleStoreId, eProductCount, eProductTagName, eUnlimitedLivesDurationHours, eComboPackName };
 
 public class RYInAppManager : MonoBehaviour, IStoreListener
 {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Collections;
 using System;
-using Almevia;
+using Remy;
 using UnityEngine.UI;
 using UnityEngine;
 using ZaldaLia.ClanSystem;
 using DG.Tweening;
 
-public class RYIndividualCrewTournamentUI : Almevia.UserInterface.RYUserInterface
+public class RYIndividualCrewTournamentUI : Remy.UserInterface.RYUserInterface
 {
     [Header("Localization")]
     [SerializeField]
@@ -198,18 +198,18 @@ public class RYIndividualCrewTournamentUI : Almevia.UserInterface.RYUserInterfac
             {
                 switch (communicationData.mSourceState)
                 {
-                    case Almevia.UserInterface.UserInterfaceStates.UICrewEnterNameIndividual:
+                    case Remy.UserInterface.UserInterfaceStates.UICrewEnterNameIndividual:
                         if (communicationData.mOtherData != null)
                         {
                             m_shouldCallLevelMapPrePointer = Convert.ToBoolean(communicationData.mOtherData);
                             if (m_shouldCallLevelMapPrePointer)
                             {
-                                ChangeUIExitAnimation(Almevia.UserInterface.UserInterfaceExitAnimation.NoAnimation);
+                                ChangeUIExitAnimation(Remy.UserInterface.UserInterfaceExitAnimation.NoAnimation);
                                 RYLevelMapScreen levelmapScreen = null;
 
                                 try
                                 {
-                                    levelmapScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.LevelMap).gameObject.GetComponent<RYLevelMapScreen>();
+                                    levelmapScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Remy.UserInterface.UserInterfaceStates.LevelMap).gameObject.GetComponent<RYLevelMapScreen>();
                                 }
                                 catch
                                 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Almevia;
+using Remy;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using Almevia;
+using Remy;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -79,7 +79,7 @@ public class RYItemCollection : MonoBehaviour
 	}
 	System.Collections.IEnumerator newAnimationSequence2()
 	{
-		yield return Almevia.RYConstants.kPointFiveSeconds;
+		yield return Remy.RYConstants.kPointFiveSeconds;
 		
 		float time = 1f;
         this.yellowBackground.DOKill();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Almevia;
+using Remy;
 using DG.Tweening;
 
 public class RYLevelCompleteReward : MonoBehaviour

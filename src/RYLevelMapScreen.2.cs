@@ -1,7 +1,7 @@
 using DG.Tweening;
 using Facebook.Unity;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -244,10 +244,10 @@ public partial class RYLevelMapScreen : RYUserInterface
 			mSpecialEventIndicator.gameObject.SetActive(false);
             SpecialEventType specialEventType = (SpecialEventType)Convert.ToInt32(RYSpecialEventDetailManager.SharedInstance().GetDataFromParam(SpecialEventParam.eEventtype));
             Texture2D mSpecialEventExpireTimerObject = null;
-            AlmeviaAssetBundleType bundleType = AlmeviaAssetBundleType.eSpecialEventAssetBundle;
+            RemyAssetBundleType bundleType = RemyAssetBundleType.eSpecialEventAssetBundle;
             if (specialEventType == SpecialEventType.e2D_Event)
             {
-                bundleType = AlmeviaAssetBundleType.eHalloweenEventAssetBundle;
+                bundleType = RemyAssetBundleType.eHalloweenEventAssetBundle;
                 mSpecialEventNameText.text = string.Empty;
             }
             else
@@ -413,7 +413,7 @@ public partial class RYLevelMapScreen : RYUserInterface
 		int levelNo2 = levelNo;
 		int realReplayCount = RYUserConfigManager.SharedInstance().getReplayCount(levelNo2);
 		int badgesCount = RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(levelNo1);
-		RYAlmeviaExtraDataHolderManager.SharedInstance().m_tournamentBadgeCount = badgesCount;
+		RYRemyExtraDataHolderManager.SharedInstance().m_tournamentBadgeCount = badgesCount;
 	}
 
 	private void LevelPressed(int levelNo)

@@ -66,8 +66,8 @@ public partial class RYLevelMapScreen : RYUserInterface
     {            
         CustomDataCheck();
         RYTournamentManagerIntra.SharedInstance().UpdateCurrentTournamentInfo();
-        ZaldaLia.ClanSystem.ClanManager.Instance.GetCurrentClanDetails();
-        ZaldaLia.ClanSystem.ClanManager.Instance.JoinAcknowledgement();
+        ZaldaLia.ClanSystem.ClanManager.Instance.GetCurrentClanDetails(null);
+        ZaldaLia.ClanSystem.ClanManager.Instance.JoinAcknowledgement(null);
 		
 		RYServerInterface.SharedInstance().OnNetworkNotifier -= NetworkConnectionStatus;
 		RYServerInterface.SharedInstance().OnNetworkNotifier +=  NetworkConnectionStatus;

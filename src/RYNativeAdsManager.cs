@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Almevia.UserInterface;
-using Almevia;
+using Remy.UserInterface;
+using Remy;
 
 public class RYNativeAdsManager : MonoBehaviour 
 {
@@ -120,7 +120,7 @@ public class RYNativeAdsManager : MonoBehaviour
 		{
 			if (RYUserInterfaceManager.SharedInstance () != null) 
 			{
-				RYUserInterface gameScene = RYUserInterfaceManager.SharedInstance ().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene);
+				RYUserInterface gameScene = RYUserInterfaceManager.SharedInstance ().GetAnyUSerInterfaceInHierarchy(Remy.UserInterface.UserInterfaceStates.GameScene);
 				if (gameScene != null) 
 				{
 					RYGamePlayScreen gamescene = gameScene.GetComponent<RYGamePlayScreen> ();

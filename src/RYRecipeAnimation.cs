@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using Spine.Unity;
-using Almevia;
+using Remy;
 using System;
-using Almevia.SpineController;
+using Remy.SpineController;
 
 // Attached to 2D Recipe Layer
 public class RYRecipeAnimation : RYSpineAnimationModel

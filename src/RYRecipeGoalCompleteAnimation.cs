@@ -1,5 +1,5 @@
-using Almevia;
-using Almevia.SpineController;
+using Remy;
+using Remy.SpineController;
 using Spine.Unity;
 using UnityEngine;
 

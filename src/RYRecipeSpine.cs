@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Almevia;
-using Almevia.SpineController;
+using Remy;
+using Remy.SpineController;
 using Spine.Unity;
 using UnityEngine;
 using System;

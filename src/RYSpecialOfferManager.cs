@@ -1,9 +1,9 @@
-using Almevia;
+using Remy;
 using System;
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
-using Almevia.UserInterface;
+using Remy.UserInterface;
 
 public class RYSpecialOfferManager : IDisposable
 {

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using UnityEngine;
 using ZaldaLia.ClanSystem;
-using Almevia;
+using Remy;
 
 /// <summary>
 /// Centralize all Tournament related stuffs. 

@@ -1,9 +1,9 @@
-using Almevia;
+using Remy;
 using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Almevia.UserInterface;
+using Remy.UserInterface;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 
 public class RYUIScreenAskForLives : RYUserInterface
 {
@@ -327,7 +327,7 @@ public class RYUIScreenAskForLives : RYUserInterface
                                     }
                                 }
 
-                                RYServerInterface.SharedInstance().SendPushNotificationMessage(Almevia.MessageID.eFriendRequestedForLife, mFbID, null, null, (RYServerResponse resp) =>
+                                RYServerInterface.SharedInstance().SendPushNotificationMessage(Remy.MessageID.eFriendRequestedForLife, mFbID, null, null, (RYServerResponse resp) =>
                                 {
                                     if (resp.m_status == eResponseStatus.Success)
                                     {

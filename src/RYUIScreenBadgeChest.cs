@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 using DG.Tweening;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 
 public class RYUIScreenChefHintInGame : RYUserInterface {
 

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 using TMPro;
 using DG;
 using DG.Tweening;

@@ -3,9 +3,9 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Almevia.UserInterface;
+using Remy.UserInterface;
 using System.Collections.Generic;
-using Almevia;
+using Remy;
 
 public class RYUIScreenSpecialOffer : RYUserInterface
 {

@@ -582,7 +582,7 @@ public class RYUserInterfaceManager : MonoBehaviour
 				{
 					StartCoroutine( PoolMessages( null ));
 				}
-			} , limit: 1000  , offset: 1 , inCreditedResource:ChatMessageType.eCreditedResource );
+			} , inSearchCount: 1000  , inPageNo: 1 , inMessageType:ChatMessageType.eCreditedResource );
 		}else
 		{
 			StartCoroutine( PoolMessages( null ));

@@ -1,6 +1,6 @@
 using DG.Tweening;
-using Almevia;
-using Almevia.UserInterface;
+using Remy;
+using Remy.UserInterface;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -166,7 +166,7 @@ public class SelreBexceneManager : MonoBehaviour
         RYSoundManager.SharedInstance().PauseSFXSound();
         try
         {
-            mGamePlayScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Almevia.UserInterface.UserInterfaceStates.GameScene).GetComponent<RYGamePlayScreen>();
+            mGamePlayScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Remy.UserInterface.UserInterfaceStates.GameScene).GetComponent<RYGamePlayScreen>();
         }
         catch (System.Exception e1)
         {
@@ -223,7 +223,7 @@ public class SelreBexceneManager : MonoBehaviour
         mGridManager.GRID_BUSY = true;
     }
 
-    public int GetRecipeAssetBundleVersion(AlmeviaAssetBundleType asType)
+    public int GetRecipeAssetBundleVersion(RemyAssetBundleType asType)
     {
         // hardcoded as of now
         int mVersion = 3;
@@ -285,7 +285,7 @@ public class SelreBexceneManager : MonoBehaviour
         // check if this level has tutorial or not. If no tutorial detail found, then just skip everything and proceed
         if (RYGridConfigManger.Instance().LevelHasTutorial())
         {
-            RYTutorialManager.SharedInstance().InitiateTutorialForLevel(Almevia.UserInterface.UserInterfaceStates.GameScene,
+            RYTutorialManager.SharedInstance().InitiateTutorialForLevel(Remy.UserInterface.UserInterfaceStates.GameScene,
                                                                         RYGamePlayer.SharedInstance().CURRENT_LEVEL);
             RYTutorialDetail cuDet = RYTutorialManager.SharedInstance().CURRENT_TUTORIAL;
             if (cuDet!=null && cuDet.TUTORIAL_ID == 401)
@@ -296,28 +296,28 @@ public class SelreBexceneManager : MonoBehaviour
 
             if (cuDet != null)
             {
-                if (cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eRecipeTutorial &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eInvalidIngredientTutorial &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eColorBomb &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eSwapper &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.ePicker &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eMagicWandTutorial &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eCollectible &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eChefEvolvAndUpgradeTutorial &&
-                    cuDet.TUTORIAL_TYPE != Almevia.TutorialType.eBoosterFall)
+                if (cuDet.TUTORIAL_TYPE != Remy.TutorialType.eRecipeTutorial &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eInvalidIngredientTutorial &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eColorBomb &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eSwapper &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.ePicker &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eMagicWandTutorial &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eCollectible &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eChefEvolvAndUpgradeTutorial &&
+                    cuDet.TUTORIAL_TYPE != Remy.TutorialType.eBoosterFall)
                 {
                     GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
                     GAME_PLAY_SCREEN.UpgradeButtonCanTakeTap(false);
                     GAME_PLAY_SCREEN.PauseResumTutorialUpgradeChefButton(false);
                     RYTutorialManager.SharedInstance().DisplayTheCurrentTutorial();
                 }
-                else if (cuDet.TUTORIAL_TYPE == Almevia.TutorialType.eBoosterFall)
+                else if (cuDet.TUTORIAL_TYPE == Remy.TutorialType.eBoosterFall)
                 {
                     GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
                     GAME_PLAY_SCREEN.UpgradeButtonCanTakeTap(false);
                     GAME_PLAY_SCREEN.PauseResumTutorialUpgradeChefButton(false);
                     RYTutorialManager.SharedInstance().DisplayTheCurrentTutorial();
-                    Almevia.IngredientsType inType1 = (Almevia.IngredientsType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(cuDet.CHEF_ID, ChefParam.eIngredientType));
+                    Remy.IngredientsType inType1 = (Remy.IngredientsType)Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(cuDet.CHEF_ID, ChefParam.eIngredientType));
                     RYChefAnimation chef = SharedInstance().mChefController.GetChefObjectFronIngredient(inType1);
                     chef.UpdateBoosterProgressCount(chef.BOOSTER_TRIGGER_COUNT);
                     chef.UpdateProgressiveMeter(chef.BOOSTER_TRIGGER_COUNT);
@@ -330,7 +330,7 @@ public class SelreBexceneManager : MonoBehaviour
                         }));
                     }
                 }
-                else if (cuDet.TUTORIAL_TYPE == Almevia.TutorialType.eInvalidIngredientTutorial &&
+                else if (cuDet.TUTORIAL_TYPE == Remy.TutorialType.eInvalidIngredientTutorial &&
                          cuDet.TUTORIAL_ID == 390)
                 {
                     GAME_PLAY_SCREEN.UpgradeButtonCanTakeTap(true);
@@ -342,12 +342,12 @@ public class SelreBexceneManager : MonoBehaviour
                 }
                 else
                 {
-                    if (cuDet.TUTORIAL_TYPE == Almevia.TutorialType.eChefEvolvAndUpgradeTutorial)
+                    if (cuDet.TUTORIAL_TYPE == Remy.TutorialType.eChefEvolvAndUpgradeTutorial)
                     {
                         if (cuDet.TUTORIAL_ID == 401 || cuDet.TUTORIAL_ID == 403)
                         {
-                            int curLevel = RYUserConfigManager.SharedInstance().GetChefEvolveLevel(Almevia.ChefType.eBob);
-                            int curUpgradeLevel = RYUserConfigManager.SharedInstance().GetChefUpgradeLevel(Almevia.ChefType.eBob);
+                            int curLevel = RYUserConfigManager.SharedInstance().GetChefEvolveLevel(Remy.ChefType.eBob);
+                            int curUpgradeLevel = RYUserConfigManager.SharedInstance().GetChefUpgradeLevel(Remy.ChefType.eBob);
                             if (RYUserConfigManager.SharedInstance().getFailedAttemptCountForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL) == 1 && RYUserConfigManager.SharedInstance().getReplayCount(RYGamePlayer.SharedInstance().CURRENT_LEVEL) == 0)
                             {
                                 if (cuDet.TUTORIAL_ID == 401 && curLevel <= 2 && curUpgradeLevel == 0)
@@ -359,7 +359,7 @@ public class SelreBexceneManager : MonoBehaviour
                                     RYUserInterfaceManager.SharedInstance().mTutorials.EnableOverlay(1.0f);
                                     GAME_PLAY_SCREEN.SetUpChefUpgradeButtonTut();
                                     RYUserInterfaceManager.SharedInstance().mTutorials.AnimateHand(new Vector3(400, 0, 0), TutorialHandAnimElements.eChefEvolvChangeButton);
-                                    mGridManager.GRID_PLAY_STATE = Almevia.GridGamePlayState.ePause;
+                                    mGridManager.GRID_PLAY_STATE = Remy.GridGamePlayState.ePause;
                                     GAME_PLAY_SCREEN.ResetAnimation();
                                 }
                                 else if (cuDet.TUTORIAL_ID == 403)
@@ -368,7 +368,7 @@ public class SelreBexceneManager : MonoBehaviour
                                     var chefCurrentIds = RYGamePlayer.SharedInstance().CurrentChefList;
                                     for (int i = 0; i < chefCurrentIds.Count; i++)
                                     {
-                                        Almevia.IngredientsType ingredientType = (Almevia.IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefCurrentIds[i], ChefParam.eIngredientType));
+                                        Remy.IngredientsType ingredientType = (Remy.IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(chefCurrentIds[i], ChefParam.eIngredientType));
                                         if(ingredientType == IngredientsType.eFruits)
                                         {
                                             if(chefCurrentIds[i] == 201)
@@ -388,7 +388,7 @@ public class SelreBexceneManager : MonoBehaviour
                                         RYUserInterfaceManager.SharedInstance().mTutorials.EnableOverlay(1.0f);
                                         GAME_PLAY_SCREEN.SetUpChefUpgradeButtonTut();
                                         RYUserInterfaceManager.SharedInstance().mTutorials.AnimateHand(new Vector3(400, 0, 0), TutorialHandAnimElements.eChefEvolvChangeButton);
-                                        mGridManager.GRID_PLAY_STATE = Almevia.GridGamePlayState.ePause;
+                                        mGridManager.GRID_PLAY_STATE = Remy.GridGamePlayState.ePause;
                                         GAME_PLAY_SCREEN.ResetAnimation();
                                     }
                                     else
@@ -464,10 +464,10 @@ public class SelreBexceneManager : MonoBehaviour
                 mDataDict.Add("hint_string", mKeypair.Value);
                 SharedInstance().mChefController.setAllChefsVisiblity(false);
                 SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
-                Almevia.UserInterface.RYUserInterface.UserInterfaceCommunicationData mData = new RYUserInterface.UserInterfaceCommunicationData(Almevia.UserInterface.UserInterfaceStates.GameScene,
-                                                                                                                                   Almevia.UserInterface.AlertStatus.eNuetral,
+                Remy.UserInterface.RYUserInterface.UserInterfaceCommunicationData mData = new RYUserInterface.UserInterfaceCommunicationData(Remy.UserInterface.UserInterfaceStates.GameScene,
+                                                                                                                                   Remy.UserInterface.AlertStatus.eNuetral,
                                                                                                                                    mDataDict);
-                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Almevia.UserInterface.UserInterfaceStates.ChefHintInGame, mData);
+                RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Remy.UserInterface.UserInterfaceStates.ChefHintInGame, mData);
             }
         }
         // after tutorial completion
@@ -477,10 +477,10 @@ public class SelreBexceneManager : MonoBehaviour
         bool canshownInGameBooster = false;
         if (RYTutorialManager.SharedInstance().CURRENT_TUTORIAL != null)
         {
-            canshownInGameBooster = (RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Almevia.TutorialType.ePicker ||
-                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Almevia.TutorialType.eMagicWandTutorial ||
-                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Almevia.TutorialType.eSwapper ||
-                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Almevia.TutorialType.eColorBomb);
+            canshownInGameBooster = (RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Remy.TutorialType.ePicker ||
+                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Remy.TutorialType.eMagicWandTutorial ||
+                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Remy.TutorialType.eSwapper ||
+                                            RYTutorialManager.SharedInstance().CURRENT_TUTORIAL.TUTORIAL_TYPE == Remy.TutorialType.eColorBomb);
         }
 
         if (canshownInGameBooster)
@@ -769,28 +769,28 @@ public class SelreBexceneManager : MonoBehaviour
         {
             switch (detail.TUTORIAL_TYPE)
             {
-                case Almevia.TutorialType.eColorBomb:
+                case Remy.TutorialType.eColorBomb:
                     {
                         var mObject = mGamePlayScreen.getInGameBoosterUI(InGameUIDisplay.eColorBomb);
                         mGamePlayScreen.m_scrollView.transform.SetParent(mButtonParent);
                         mGamePlayScreen.m_scrollView.transform.SetSiblingIndex(mButtonIndex);
                     }
                     break;
-                case Almevia.TutorialType.eSwapper:
+                case Remy.TutorialType.eSwapper:
                     {
                         var mObject1 = mGamePlayScreen.getInGameBoosterUI(InGameUIDisplay.eSwapper);
                         mGamePlayScreen.m_scrollView.transform.SetParent(mButtonParent);
                         mGamePlayScreen.m_scrollView.transform.SetSiblingIndex(mButtonIndex);
                     }
                     break;
-                case Almevia.TutorialType.ePicker:
+                case Remy.TutorialType.ePicker:
                     {
                         var mObject2 = mGamePlayScreen.getInGameBoosterUI(InGameUIDisplay.ePicker);
                         mGamePlayScreen.m_scrollView.transform.SetParent(mButtonParent);
                         mGamePlayScreen.m_scrollView.transform.SetSiblingIndex(mButtonIndex);
                     }
                     break;
-                case Almevia.TutorialType.eMagicWandTutorial:
+                case Remy.TutorialType.eMagicWandTutorial:
                     {
                         var mObject3 = mGamePlayScreen.getInGameBoosterUI(InGameUIDisplay.eMagicWand);
                         mGamePlayScreen.m_scrollView.transform.SetParent(mButtonParent);
@@ -965,7 +965,7 @@ public class SelreBexceneManager : MonoBehaviour
 
 
 
-    public void PostMatch(Almevia.IngredientsType inType, int count)
+    public void PostMatch(Remy.IngredientsType inType, int count)
     {
         mChefController.OnMakingMatch(inType, count);
     }
@@ -1090,11 +1090,11 @@ public class SelreBexceneManager : MonoBehaviour
             bool value = true;
             return mGridManager.GRID_ACTION_COMPLETED == value;
         });
-        if (RYUserInterfaceManager.SharedInstance().CURRENT_UI == null || RYUserInterfaceManager.SharedInstance().CURRENT_UI.UI_STATE != Almevia.UserInterface.UserInterfaceStates.OutOfMovesPopUp)
+        if (RYUserInterfaceManager.SharedInstance().CURRENT_UI == null || RYUserInterfaceManager.SharedInstance().CURRENT_UI.UI_STATE != Remy.UserInterface.UserInterfaceStates.OutOfMovesPopUp)
         {
-            mGridManager.GRID_PLAY_STATE = Almevia.GridGamePlayState.ePause;
+            mGridManager.GRID_PLAY_STATE = Remy.GridGamePlayState.ePause;
             mGamePlayScreen.DisableInGameAnimation();
-            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Almevia.UserInterface.UserInterfaceStates.OutOfMovesPopUp, null);
+            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Remy.UserInterface.UserInterfaceStates.OutOfMovesPopUp, null);
             mGamePlayScreen.ResetAnimation();
         }
     }
@@ -1108,7 +1108,7 @@ public class SelreBexceneManager : MonoBehaviour
         // stop all chef main animation
         if (!RYGamePlayer.SharedInstance().LEVEL_COMPLETE_SHOWN)
         {
-            mChefController.DeactivateAllChefs(Almevia.ChefAnimationStatus.eDanceAnim, true);
+            mChefController.DeactivateAllChefs(Remy.ChefAnimationStatus.eDanceAnim, true);
             RYGamePlayer.SharedInstance().LEVEL_COMPLETE_SHOWN = true;
             RYUserConfigManager.SharedInstance().CheckDDAFactorConsidered(RYGamePlayer.SharedInstance().CURRENT_LEVEL);
             showLevelCompleteUI();
@@ -1257,9 +1257,9 @@ public class SelreBexceneManager : MonoBehaviour
         RYChefAnimation chef = SharedInstance().mChefController.CURRENT_CHEF;
         RYRecipeAnimation rec = SharedInstance().mRecipeController.CURRENT_RECIPE;
         RYChefPlayerController controller = SharedInstance().mChefController;
-        bool mBasketShouldGoToChef = (rec != null && rec.mRecipeType == Almevia.RecipeType.eBasket) || (controller != null && !(controller.gameObject.activeSelf) ||
+        bool mBasketShouldGoToChef = (rec != null && rec.mRecipeType == Remy.RecipeType.eBasket) || (controller != null && !(controller.gameObject.activeSelf) ||
                                      (chef == null)) ? false : true;
-        bool mRecipeShouldGoToChef = (chef != null) && ((rec.mRecipeType != Almevia.RecipeType.eBasket) && (controller != null) &&
+        bool mRecipeShouldGoToChef = (chef != null) && ((rec.mRecipeType != Remy.RecipeType.eBasket) && (controller != null) &&
                                     (controller.gameObject.activeSelf)) ? true : false;
         bool mCommonResult = mBasketShouldGoToChef && mRecipeShouldGoToChef;
         return mCommonResult;
@@ -1271,7 +1271,7 @@ public class SelreBexceneManager : MonoBehaviour
     }
     #endregion
 
-    public void PlayBoosterSfx(Almevia.ChefType cheftype)
+    public void PlayBoosterSfx(Remy.ChefType cheftype)
     {
         switch (cheftype)
         {
@@ -1416,7 +1416,7 @@ public class SelreBexceneManager : MonoBehaviour
         // triggering event
         GameScreenUIRelatedData mData = new GameScreenUIRelatedData(GameScreenCommand.eAnimateUI, null);
 
-        if (mData != null && RYUserInterfaceManager.SharedInstance().CURRENT_UI.UI_STATE == Almevia.UserInterface.UserInterfaceStates.GameScene)
+        if (mData != null && RYUserInterfaceManager.SharedInstance().CURRENT_UI.UI_STATE == Remy.UserInterface.UserInterfaceStates.GameScene)
         {
             RYUserInterfaceManager.SharedInstance().CURRENT_UI.UpdateDetails(mData);
         }
@@ -1507,7 +1507,7 @@ public class SelreBexceneManager : MonoBehaviour
 
     }
 
-    public int getIngredientBaseValue(Almevia.IngredientsType type)
+    public int getIngredientBaseValue(Remy.IngredientsType type)
     {
         // get chef animation
         RYChefAnimation chef = null;

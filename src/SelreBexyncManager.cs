@@ -25,13 +25,13 @@ public class SelreBexyncManager : MonoBehaviour
     bool hasBestGame = false;
     RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
     {
-      if (resp.m_status == Almevia.eResponseStatus.Success)
+      if (resp.m_status == Remy.eResponseStatus.Success)
         hasBestGame = true;
       if (!hasBestGame && !forcedFetch)
         return;
       RYServerInterface.SharedInstance().GetProgressFromServer((System.Action<RYServerResponse>) (callback =>
       {
-        if (callback.m_status == Almevia.eResponseStatus.Success)
+        if (callback.m_status == Remy.eResponseStatus.Success)
         {
           if (callback.m_data != null && callback.m_data is Dictionary<string, object> data1)
           {
@@ -118,7 +118,7 @@ public class SelreBexyncManager : MonoBehaviour
   {
     RYServerInterface.SharedInstance().SaveProgressToServer((System.Action<RYServerResponse>) (resp =>
     {
-      if (resp.m_status == Almevia.eResponseStatus.Success)
+      if (resp.m_status == Remy.eResponseStatus.Success)
       {
         RYUtilities.LogText("Progress sent");
         PlayerPrefs.SetInt("sync_continue_clicked", 0);
@@ -134,7 +134,7 @@ public class SelreBexyncManager : MonoBehaviour
       return;
     RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
     {
-      if (resp.m_status != Almevia.eResponseStatus.Failure)
+      if (resp.m_status != Remy.eResponseStatus.Failure)
         return;
       this.PostUserProgressToServer();
     }));

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum AchivementParam
+    {
+        eAchivementOrder = 0
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum AddictionType
+    {
+        eLessAddicted = 0,
+        eFairlyAddicted,
+        eHeavilyAddicted
+    }
+}

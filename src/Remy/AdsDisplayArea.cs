@@ -1,0 +1,14 @@
+namespace Remy
+{
+    public enum AdsDisplayArea
+    {
+        eNativeAdsOnLevelMap = 0,
+        eNativeAdsOnAchievementScreen,
+        eInterestitialInIAPScreen,
+        eInterestitialInChefScreen,
+        eInterestitialInLevelCompleteScreen,
+        eDailyLogin,
+        eSpinWheel,
+        eFBMessageInBox
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum AdsType
+    {
+        eInterstitial = 0,
+        eRewardedVideo,
+        eNativeAds
+    }
+}

@@ -1,0 +1,11 @@
+namespace Remy
+{
+    public enum Analytics_Subscription
+    {
+        eFreeTrialStarted = 0,
+        eFreeTrialExpired,
+        ePackPurchased,
+        ePackRenewd,
+        ePackExpired
+    }
+}

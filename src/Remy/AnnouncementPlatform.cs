@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum AnnouncementPlatform
+    {
+        eAll = 0,
+        eAndroid,
+        eIOS
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum AnnouncementSubType
+    {
+        eNone = 0
+    }
+}

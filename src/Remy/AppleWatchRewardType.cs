@@ -1,0 +1,15 @@
+namespace Remy
+{
+    public enum AppleWatchRewardType
+    {
+        eGold = 1,
+        eStars,
+        eHeart,
+        eUnlimitedHeart,
+        ePicker,
+        eSwaper,
+        eColorBomb,
+        eMagicWand,
+        ePickerLast
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum ApplianceItemType
+    {
+        eAllItems = 0,
+        eLeftItems,
+        eRightItems
+    }
+}

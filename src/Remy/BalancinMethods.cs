@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum BalancinMethods
+    {
+        eDefault = 0,
+        eMoves,
+        eIngredientBased
+    }
+}

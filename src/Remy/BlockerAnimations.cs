@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum BlockerAnimations
+    {
+        eIdle = 0,
+        eSpawn,
+        eDrop,
+        eDestroy
+    }
+}

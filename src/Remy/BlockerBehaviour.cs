@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum BlockerBehaviour
+    {
+        eMoveBased = 0
+    }
+}

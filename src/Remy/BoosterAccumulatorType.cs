@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum BoosterAccumulatorType
+    {
+        eNonBoosterAccumulator = 0,
+        eBoosterAccumulator
+    }
+}

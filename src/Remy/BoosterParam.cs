@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum BoosterParam
+    {
+        eName = 0,
+        eDescription,
+        eStrengthDisplay
+    }
+}

@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum CellFallTypes
+    {
+        eRandomFall = 0,
+        eEasyFall,
+        eHardFall,
+        eCustomEasyFall
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum CellPortalType
+    {
+        eNone = 0,
+        eEntry,
+        eExit
+    }
+}

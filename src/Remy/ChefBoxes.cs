@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum ChefBoxes
+    {
+        eCommonChefBox = 0,
+        eRareChefBox,
+        eExquisiteChefBox
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum ChefBoxesAnimation
+    {
+        eBoxIdel = 0,
+        eBoxOpen
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum ChefSpecialType
+    {
+        eSpecial = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum ContextGoalType
+    {
+        eNone = 0,
+        eCookingDishes,
+        eCookies
+    }
+}

@@ -1,0 +1,11 @@
+namespace Remy
+{
+    public enum DailyLoginDayCompleteType
+    {
+        Normal = 0,
+        WatchAd,
+        InApp,
+        AutoWatchAd,
+        AutoInApp
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum DailyLoginRewardCategory
+    {
+        eDailyBonus = 0,
+        eGiant,
+        eDoubleReward
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum DailyLoginRewardType
+    {
+        eGold = 0
+    }
+}

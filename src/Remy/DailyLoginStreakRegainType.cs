@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum DailyLoginStreakRegainType
+    {
+        eWatchAd = 0
+    }
+}

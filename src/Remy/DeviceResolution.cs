@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum DeviceResolution
+    {
+        eSmallResolution = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum FbShareOpenGraphType
+    {
+        eGame = 0,
+        eVictory,
+        eAchievement
+    }
+}

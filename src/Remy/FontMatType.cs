@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum FontMatType
+    {
+        eTitleMat = 0,
+        eTextEffect,
+        eBlackBorder
+    }
+}

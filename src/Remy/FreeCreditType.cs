@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum FreeCreditType
+    {
+        eDeepLinkOffer = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum GameBalancingMovesCurve
+    {
+        eDefault = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum GameFailReason
+    {
+        eNone = 0,
+        eIngredientGoalFail,
+        eNearMissGoal,
+        eHitPoints
+    }
+}

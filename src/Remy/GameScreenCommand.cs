@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum GameScreenCommand
+    {
+        eAnimateUI = 0,
+        eMixerFrenzyComplete
+    }
+}

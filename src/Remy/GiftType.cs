@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum GiftType
+    {
+        eTimedGift = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public static class GoalDetailType
+    {
+        public const GoalType eCollectTargetIngredient = GoalType.eIngredient;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public static class GoalTypes
+    {
+        public const GoalType eObjectiveIngredients = GoalType.eIngredient;
+    }
+}

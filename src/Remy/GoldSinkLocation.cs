@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum GoldSinkLocation
+    {
+        eExtraMoves = 0,
+        eSkipALevel
+    }
+}

@@ -1,0 +1,14 @@
+namespace Remy
+{
+    public enum GridColor
+    {
+        eNormalBlue = 0,
+        eNormalGreen,
+        eNormalPurple,
+        eNormalRed,
+        eNormalYellow,
+        eGrassLandGreen,
+        eDesertLandBrown,
+        eHalloweenOrange
+    }
+}

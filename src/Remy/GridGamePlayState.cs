@@ -1,0 +1,11 @@
+namespace Remy
+{
+    public enum GridGamePlayState
+    {
+        ePlay = 0,
+        ePause,
+        eSwapperSelected,
+        ePopperSelected,
+        eReplacerSelected
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum GridStyle
+    {
+        eThemeBased = 0,
+        eXMAS
+    }
+}

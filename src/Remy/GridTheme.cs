@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum GridTheme
+    {
+        eNormal = 0,
+        eGrass,
+        eDesert
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum HeartType
+    {
+        eSpecialEventHeart = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum HiddenObjectVariations
+    {
+        eCandy = 0,
+        eMarshamallow
+    }
+}

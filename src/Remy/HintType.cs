@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum HintType
+    {
+        eNone = 0,
+        eChefHint = 1,
+        ePlainHint = 2,
+        eImageHint = 3
+    }
+}

@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum HintsParam
+    {
+        eHintType = 0,
+        eDescription,
+        eChefId,
+        eStartLevel
+    }
+}

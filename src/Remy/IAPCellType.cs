@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum IAPCellType
+    {
+        eNormal = 0,
+        eCombo
+    }
+}

@@ -1,0 +1,11 @@
+namespace Remy
+{
+    public enum InGameUIDisplay
+    {
+        eNone = 0,
+        ePicker,
+        eSwapper,
+        eColorBomb,
+        eMagicWand
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum IngredientSet
+    {
+        eFruits = 0,
+        eVegetable,
+        eMeat
+    }
+}

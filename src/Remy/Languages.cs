@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum Languages
+    {
+        eEnglish = 0,
+        eJapanese
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum LargeBlockerSize
+    {
+        eTwoTwo = 0,
+        eTwoThree,
+        eThreeTwo
+    }
+}

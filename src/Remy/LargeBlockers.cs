@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public static class LargeBlockers
+    {
+        public const IngredientBlockers eNone = IngredientBlockers.eNone;
+    }
+}

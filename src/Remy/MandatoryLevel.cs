@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum MandatoryLevel
+    {
+        eForced = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum MovableCounterBlockerDirections
+    {
+        eTop = 0,
+        eBottom,
+        eLeft,
+        eRight
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum NewInboxItemSourceEnum
+    {
+        eTournamentReward = 0,
+        eBadgeChest,
+        eAppleWatchReward
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum NewInboxItemType
+    {
+        eHearts = 0
+    }
+}

@@ -1,0 +1,40 @@
+namespace Remy
+{
+    public enum NextDialogueEnums
+    {
+        eRateUs = 0,
+        eDailyLogin,
+        eVersionUpgrade,
+        eReferralRewards,
+        eFreeCreditNotification,
+        eFreeCreditRewards,
+        eRalvevioFreeCreditRewards,
+        eAchievementsAutoOpen,
+        ePushNotification,
+        eSpecialoffers,
+        eAutoChefUpgrade,
+        eFacebookLogin,
+        eFriendBeaten,
+        eEnterName,
+        eCrewLetsTeamUp,
+        eJoinAChefCrew,
+        eSpinwheelAutoOpen,
+        eNewGameAlert,
+        eSpecialChefUnlock,
+        eSpecialSingleChefUnlock,
+        eGiftTutorial,
+        eSpecialEvent,
+        eBoosterUnlock,
+        eAfter220Level,
+        eSubscriptionExpire,
+        eSubscriptionDialyLoginGold,
+        eChefTutorialCheck,
+        eNewWorldUnlock,
+        eDeeplinkRewardDialogue,
+        eGameSyncDialogue,
+        ePromotionalInAppCreditItems,
+        eTeamSelectionFromWorldUnlock,
+        eJournalDayComplete,
+        eNone
+    }
+}

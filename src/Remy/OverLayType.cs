@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum OverLayType
+    {
+        eUpgradeOverlay = 0,
+        eCommonChefBoxOverlay,
+        eRareChefBoxOverlay,
+        eChefBoxUpgradeScreenOverlay
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum PlayerBehaviourType
+    {
+        Type1 = 0,
+        Type2
+    }
+}

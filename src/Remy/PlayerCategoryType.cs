@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum PlayerCategoryType
+    {
+        eCasualPlayer = 0,
+        eHardcorePlayer
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum PlayerSkillLevel
+    {
+        eLowSkilledPlayer = 0,
+        eOptimalSkilledPlayer,
+        eHighSkilledPlayer
+    }
+}

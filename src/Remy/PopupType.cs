@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum PopupType
+    {
+        ePurchaseSuccessGoldOfferBar = (int)SimpleAlertTypes.eCommonIAPSuccessDialogue
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public static class PortalTypes
+    {
+        public const CellPortalType eOpen = CellPortalType.eNone;
+    }
+}

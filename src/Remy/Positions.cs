@@ -1,0 +1,14 @@
+namespace Remy
+{
+    public enum Positions
+    {
+        eTop = 0,
+        eBottom,
+        eLeft,
+        eRight,
+        eTopLeft,
+        eTopRight,
+        eBottomLeft,
+        eBottomRight
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum RalveVioConfigType
+    {
+        eUnlimitedLives = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum RecipeAnimationStatus
+    {
+        eRecipeIdle = 0,
+        eRecipeDrop,
+        eRecipeServed,
+        eRecipeFinish
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum RecipeBundleDetails
+    {
+        eVersion = 0,
+        eBundle
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum RecipeComplexityLevel
+    {
+        eEasy = 1,
+        eMedium,
+        eHard
+    }
+}

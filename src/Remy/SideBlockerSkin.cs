@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum SideBlockerSkin
+    {
+        eNo = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum SideBlockers
+    {
+        eNone = 0
+    }
+}

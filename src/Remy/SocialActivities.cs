@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum SocialActivities
+    {
+        eShares = 0,
+        eInvites
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum SocialItem
+    {
+        eLifes = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum SocialItemStatus
+    {
+        eRequested = 0,
+        eApproved
+    }
+}

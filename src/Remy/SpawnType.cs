@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum SpawnType
+    {
+        eNone = 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum SpecialChefPurchaseLocation
+    {
+        eSubscription = 0,
+        eRalvevioOffer
+    }
+}

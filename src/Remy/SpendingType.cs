@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum SpendingType
+    {
+        eNonSpender = 0,
+        eLowSpender,
+        eMediumSpender,
+        eHeavySpender
+    }
+}

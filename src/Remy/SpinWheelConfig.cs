@@ -1,0 +1,10 @@
+namespace Remy
+{
+    public enum SpinWheelConfig
+    {
+        eFreeSpinAvailable = 0,
+        eFreeTrails,
+        eSpinButtonRequired,
+        eSpinWheelTime
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum ThemeType
+    {
+        eIndoor = 0,
+        eOutdoor
+    }
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum TournamentFinishedStateLevelMap
+    {
+        eNoClaim = 0,
+        eClaim
+    }
+}

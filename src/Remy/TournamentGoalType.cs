@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum TournamentGoalType
+    {
+        eBadges = 0
+    }
+}

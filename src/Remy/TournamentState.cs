@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum TournamentState
+    {
+        eIdle = 0,
+        eParticipated,
+        eFinished
+    }
+}

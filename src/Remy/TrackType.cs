@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum TrackType
+    {
+        eOpen = 0,
+        eClosed
+    }
+}

@@ -1,0 +1,18 @@
+namespace Remy
+{
+    public enum TrackTypeSprite
+    {
+        eLeftEntry = 1,
+        eRightEntry,
+        eTopEntry,
+        eBottomEntry,
+        eTopLeftEntry,
+        eTopRightEntry,
+        eBottomLeftEntry,
+        eBottomRightEntry,
+        eTopLeftExit,
+        eTopRightExit,
+        eBottomLeftExit,
+        eBottomRightExit
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy
+{
+    public enum TutorialPositions
+    {
+        eNone = 0
+    }
+}

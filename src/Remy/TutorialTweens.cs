@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum TutorialTweens
+    {
+        eChefTweenHands = 0,
+        eMessageBoxPopup,
+        eToothpastePopup
+    }
+}

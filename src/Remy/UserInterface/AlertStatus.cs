@@ -1,0 +1,8 @@
+namespace Remy.UserInterface
+{
+    public enum AlertStatus
+    {
+        eNuetral = 0,
+        eOk
+    }
+}

@@ -1,0 +1,7 @@
+namespace Remy.UserInterface
+{
+    public enum UserInterfaceType
+    {
+        CompleteUI = 0
+    }
+}

@@ -1,0 +1,9 @@
+namespace Remy
+{
+    public enum VersionUpgradeType
+    {
+        eNone = 0,
+        eGeneral,
+        eForced
+    }
+}

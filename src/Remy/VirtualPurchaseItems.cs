@@ -1,0 +1,12 @@
+namespace Remy
+{
+    public enum VirtualPurchaseItems
+    {
+        eNone = 0,
+        eSmasher,
+        eSwapper,
+        eColorBomb,
+        eMagicWand,
+        eIncreaseCapacity
+    }
+}

@@ -1,0 +1,8 @@
+namespace RensaVo
+{
+    public enum STEventType
+    {
+        eNumeric = 0,
+        eText
+    }
+}

@@ -1,0 +1,9 @@
+namespace RensaVo
+{
+    public enum eSTEResponseStatus
+    {
+        Success = 0,
+        Failure,
+        FailedToConnect
+    }
+}

@@ -1,0 +1,7 @@
+public enum RewardClaimStatus
+{
+    eCannotClaimYet = 0,
+    eClaimmable,
+    eClaimed,
+    eMissed
+}

@@ -1,0 +1,6 @@
+public enum SpecialEventType
+{
+    e2D_Event = 1,
+    e3D_Event,
+    eBasketUpgrade
+}

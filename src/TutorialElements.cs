@@ -1,0 +1,5 @@
+public enum TutorialElements
+{
+    eTutorialChef = 0,
+    eTutorialDialogue
+}

@@ -1,0 +1,8 @@
+public enum TutorialScreenCommand
+{
+    eHideElements = 0,
+    eAnimateHand,
+    eStopHandAnim,
+    eAnimateChef,
+    eShakeDialogue
+}

@@ -1,0 +1,7 @@
+public enum VirtualItemsParam
+{
+    eName = 0,
+    eDescription,
+    eCurrencyType,
+    eUnlockLevel
+}

@@ -1,0 +1,7 @@
+namespace ZaldaLia
+{
+    public interface ISessionToken
+    {
+        string Token { get; }
+    }
+}

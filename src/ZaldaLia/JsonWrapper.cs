@@ -1,0 +1,33 @@
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace ZaldaLia
+{
+    public interface IJsonWrapper
+    {
+        string Serialize(object inObject);
+
+        T Deserialize<T>(string inJson);
+    }
+
+    public class JsonWrapper : IJsonWrapper
+    {
+        public string Serialize(object inObject)
+        {
+            return JsonConvert.SerializeObject(inObject);
+        }
+
+        public T Deserialize<T>(string inJson)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(inJson);
+            }
+            catch (JsonException e)
+            {
+                Debug.LogError("JsonWrapper: " + e.Message);
+                return default(T);
+            }
+        }
+    }
+}
