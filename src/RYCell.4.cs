@@ -591,7 +591,7 @@ public partial class RYCell : MonoBehaviour,IRYCell {
 					if(broomStickList[i].ANIMATION_COMPLETED == true) {
 						cellsAffectedBroomStickSide.Add(broomStickList[i]);
 					}
-					else if(broomStickList[i].CELL_BOOSTER == IngredientBoosters.eNone) {
+					else if(broomStickList[i].CELL_BOOSTER == (int)IngredientBoosters.eNone) {
 						cellsAffectedBroomStickSide.Add(broomStickList[i]);
 					}
 				}

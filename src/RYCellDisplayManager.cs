@@ -3151,7 +3151,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 		return col;
 	}
 
-	public Sprite getCharacterSprite(int id,int level) {
+	public Sprite getCharacterSprite(int id,int level = 1) {
 		
 		Sprite pSprite = null;
 		

@@ -6,6 +6,7 @@ using ZaldaLia.ClanSystem;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
+using Remy;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

@@ -3012,8 +3012,8 @@ public class RYGamePlayScreen : RYUserInterface
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
 		mLoadProgress = 0.1f; //progress = 0.1
-		SelreBexceneManager.SharedInstance().mGridManager.StartGrid();
-		SelreBexceneManager.SharedInstance().mGridManager.createGridBackGround();
+		SelreBexceneManager.SharedInstance().mGridManager.StartGrid(false);
+		SelreBexceneManager.SharedInstance().mGridManager.createGridBackGround(false);
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
 		mLoadProgress = 0.3f; //progress = 0.3
@@ -3026,7 +3026,7 @@ public class RYGamePlayScreen : RYUserInterface
 		mLoadProgress = 0.5f; //progress = 0.5
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
-		SelreBexceneManager.SharedInstance().StartGame();
+		SelreBexceneManager.SharedInstance().StartGame(false);
 		
 		HidePauseMenu(false);
 		mLoadProgress = 0.8f; // progress = 0.8

@@ -2173,7 +2173,7 @@ public class RYGamePlayer : IDisposable
         return retVal;
     }
 
-    public void collectedIngredients(IngredientsType type, int count)
+    public void collectedIngredients(IngredientsType type, int count = 1)
     {
         if (type == IngredientsType.eStar)
         {
@@ -2319,7 +2319,7 @@ public class RYGamePlayer : IDisposable
     ///<summary>
     ///To Update he Blockers Count
     ///</summary>
-    public void brokeBlockers(IngredientBlockers type, int count)
+    public void brokeBlockers(IngredientBlockers type, int count = 1)
     {
         if (!IsBlockerTypeExistInGoal(type))
         {

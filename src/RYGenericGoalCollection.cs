@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Remy.UserInterface;
 using UnityEngine;
+using Remy;
 
 public class RYGenericGoalCollection : MonoBehaviour
 {

@@ -765,7 +765,7 @@ public partial class RYGridManager : MonoBehaviour
                     RYGamePlayer.SharedInstance().TOTAL_MOVES_MADE > 2)
                 {
                     Remy.IngredientsType matchIndex = isMatchPossibleByShufflingBoard();
-                    if (matchIndex != Remy.IngredientsType.eNone)
+                    if (matchIndex != Remy.IngredientsType.NONE)
                     {
                         StartCoroutine(shuffleTheGrid(matchIndex));
                         yield return new WaitUntil(() =>

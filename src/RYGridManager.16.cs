@@ -130,10 +130,10 @@ public partial class RYGridManager : MonoBehaviour
 					matchCells[k].updateCellDisplay(true);
 
                     //swap the position
-					Vector3 tempPos = match_locations[j].transform.position;
+					Vector3 swapPos = match_locations[j].transform.position;
 
 					match_locations[j].transform.position = matchCells[k].transform.position;
-					matchCells[k].transform.position = tempPos;
+					matchCells[k].transform.position = swapPos;
 
 					matchCells.Remove(matchCells[k]);
 					break;
@@ -288,7 +288,7 @@ public partial class RYGridManager : MonoBehaviour
                         {
                             for (int k = 0; k < m_GridColumnCount; ++k)
                             {
-                                if (m_cells[j, k].CELL_BOOSTER != IngredientBoosters.eNone)
+                                if (m_cells[j, k].CELL_BOOSTER != (int)IngredientBoosters.eNone)
                                 {
                                     boosterCell = m_cells[j, k];
                                     break;

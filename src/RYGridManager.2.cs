@@ -167,11 +167,11 @@ public partial class RYGridManager : MonoBehaviour {
             IngredientBoosters boost = IngredientBoosters.eNone;
             if(cell.CELL_BOOSTER_DATA != null)
             {
-                if((cell.CELL_BOOSTER & IngredientBoosters.eMagicalHatBooster) != 0)
+                if((cell.CELL_BOOSTER & (int)IngredientBoosters.eMagicalHatBooster) != 0)
                 {
                     boost = IngredientBoosters.eMagicalHatBooster;
                 }
-                else if ((cell.CELL_BOOSTER & IngredientBoosters.eElfBooster) != 0)
+                else if ((cell.CELL_BOOSTER & (int)IngredientBoosters.eElfBooster) != 0)
                 {
                     boost = IngredientBoosters.eElfBooster;
                 }

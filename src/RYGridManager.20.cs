@@ -335,7 +335,7 @@ public partial class RYGridManager : MonoBehaviour
 
         this.FirstMatch -= this.firstMatchDone;
         this.updateMatchedCellsAndBoosterAffectedCellsCount();
-        this.m_matchedCells[0].playChopAnimation();
+        this.m_matchedCells[0].playChopAnimation(0);
         RYSoundManager.SharedInstance()
             .PlaySFX(AudioClips.sx_ingredient_chain_collect_01, false, 0.0f, 1.0f, 1.0f);
     }

@@ -150,7 +150,7 @@ public partial class RYGridManager : MonoBehaviour
             {
                 if ( m_cells[ i, j ].CELL_TYPE == CellTypes.eNormal && checkingIngredients.Contains(m_cells[i,j].CELL_INDEX) 
                     && ( m_cells[ i, j ].CELL_INDEX != IngredientsType.eBroomStick && m_cells[ i, j ].CELL_INDEX != IngredientsType.eStar ) 
-                    && m_cells[i,j].CELL_BOOSTER == IngredientBoosters.eNone && !isASpawnPointForBlockers(m_cells[i,j]))
+                    && m_cells[i,j].CELL_BOOSTER == (int)IngredientBoosters.eNone && !isASpawnPointForBlockers(m_cells[i,j]))
                 {
                     normalCells.Add( m_cells[ i, j ] );
                 }
@@ -275,9 +275,9 @@ public partial class RYGridManager : MonoBehaviour
                             if ( !processed &&
                                  currentlyProcessedIsland.Count == tileIdx &&
                                  currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER ==
-                                 IngredientBoosters.eNone && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
+                                 (int)IngredientBoosters.eNone && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
                                  && checkingIngredients.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2].CELL_INDEX) 
-                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
+                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
                             {
                                 avoidAdjacentItems = true;
                                 cellToPlace = currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ]; //Accepted cell
@@ -305,10 +305,10 @@ public partial class RYGridManager : MonoBehaviour
                         {
                             List<RYCell> currentlyProcessedIsland = islands[ i ];
 
-                            if ( currentlyProcessedIsland.Count == tileIdx && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone
+                            if ( currentlyProcessedIsland.Count == tileIdx && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone
                                  && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
                                  && checkingIngredients.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2].CELL_INDEX) 
-                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
+                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
                             {
                                 avoidAdjacentItems = true;
                                 cellToPlace = currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ];
@@ -342,7 +342,7 @@ public partial class RYGridManager : MonoBehaviour
                              checkingIngredients.Contains(currentlyProcessedCombination[currentlyProcessedCombination.Count / 2].CELL_INDEX) 
                              && currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_INDEX != IngredientsType.eStar &&
                              currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_BOOSTER ==
-                             IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ] ) )
+                             (int)IngredientBoosters.eNone && !isASpawnPointForBlockers( currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ] ) )
                         {
                             tileIdx = currentlyProcessedCombination.Count;
                             maxCellList = currentlyProcessedCombination;
@@ -408,7 +408,7 @@ public partial class RYGridManager : MonoBehaviour
                 {
                     if ( m_cells[ i, j ].CELL_TYPE == CellTypes.eNormal && checkingIngredients.Contains(m_cells[i,j].CELL_INDEX) 
                         && ( m_cells[ i, j ].CELL_INDEX != IngredientsType.eBroomStick && m_cells[ i, j ].CELL_INDEX != IngredientsType.eStar ) 
-                        && m_cells[i,j].CELL_BOOSTER == IngredientBoosters.eNone )
+                        && m_cells[i,j].CELL_BOOSTER == (int)IngredientBoosters.eNone )
                     {
                         normalCells.Add( m_cells[ i, j ] );
                     }
@@ -516,9 +516,9 @@ public partial class RYGridManager : MonoBehaviour
                             if ( !processed &&
                                  currentlyProcessedIsland.Count == tileIdx &&
                                  currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER ==
-                                 IngredientBoosters.eNone && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
+                                 (int)IngredientBoosters.eNone && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
                                  && checkingIngredients.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2].CELL_INDEX) 
-                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone && !avoidTheseCells.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2] ) )
+                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone && !avoidTheseCells.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2] ) )
                             {
                                 avoidAdjacentItems = true;
                                 cellToPlace = currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ];
@@ -547,10 +547,10 @@ public partial class RYGridManager : MonoBehaviour
                         {
                             List<RYCell> currentlyProcessedIsland = islands[ i ];
 
-                            if ( currentlyProcessedIsland.Count == tileIdx && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone
+                            if ( currentlyProcessedIsland.Count == tileIdx && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone
                                  && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_TYPE == CellTypes.eNormal
                                  && checkingIngredients.Contains(currentlyProcessedIsland[currentlyProcessedIsland.Count / 2].CELL_INDEX) 
-                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == IngredientBoosters.eNone && !avoidTheseCells.Contains( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
+                                 && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_INDEX != IngredientsType.eStar && currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ].CELL_BOOSTER == (int)IngredientBoosters.eNone && !avoidTheseCells.Contains( currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ] ) )
                             {
                                 avoidAdjacentItems = true;
                                 cellToPlace = currentlyProcessedIsland[ currentlyProcessedIsland.Count / 2 ];
@@ -583,7 +583,7 @@ public partial class RYGridManager : MonoBehaviour
                              checkingIngredients.Contains(currentlyProcessedCombination[currentlyProcessedCombination.Count / 2].CELL_INDEX) 
                              && currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_INDEX != IngredientsType.eBroomStick && currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_INDEX != IngredientsType.eStar &&
                              currentlyProcessedCombination[ currentlyProcessedCombination.Count / 2 ].CELL_BOOSTER ==
-                             IngredientBoosters.eNone && !avoidTheseCells.Contains(currentlyProcessedCombination[currentlyProcessedCombination.Count / 2] ) )
+                             (int)IngredientBoosters.eNone && !avoidTheseCells.Contains(currentlyProcessedCombination[currentlyProcessedCombination.Count / 2] ) )
                         {
                             tileIdx = currentlyProcessedCombination.Count;
                             maxCellList = currentlyProcessedCombination;

@@ -480,7 +480,7 @@ public partial class RYGridManager : MonoBehaviour
                     objectToBeUsed.SetActive(true);
                     Positions pos = getCellPosition(m_matchedCells[i], m_matchedCells[i - 1]);
 
-                    if (mCollectibleExistForCurrentGrid && mTableClothId != IngredientBlockers.eNone)
+                    if (mCollectibleExistForCurrentGrid && mTableClothId != Collectibles.eNone)
                     {
                         mTableClothAnimationPos[m_matchedCells[i].X, m_matchedCells[i].Y] = pos;
                         mTableClothAnimationPos[m_matchedCells[i - 1].X, m_matchedCells[i - 1].Y] = pos;

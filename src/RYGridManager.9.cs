@@ -841,7 +841,7 @@ public partial class RYGridManager : MonoBehaviour
                                 }
                             case 3: //See if any ingredients are there.
                                 {
-                                    if (getCollectibleInTheCell(innerList[ind]) != IngredientsType.eNone)
+                                    if (getCollectibleInTheCell(innerList[ind]) != Collectibles.eNone)
                                     {
                                         cellTransformed = true;
                                         fungusToTransform = innerList[ind];
@@ -853,7 +853,7 @@ public partial class RYGridManager : MonoBehaviour
                                 {
                                     if (innerList[ind].CELL_TYPE != Remy.CellTypes.eStar &&
                                         innerList[ind].CELL_INDEX != IngredientsType.eBroomStick &&
-                                        getCollectibleInTheCell(innerList[ind]) == IngredientsType.eNone)
+                                        getCollectibleInTheCell(innerList[ind]) == Collectibles.eNone)
                                     {
                                         cellTransformed = true;
                                         fungusToTransform = innerList[ind];

@@ -24,8 +24,6 @@ public partial class RYGridManager : MonoBehaviour
 	public GameObject 			m_GridBackground_top;
 	public GameObject 			m_GridBackground_gradient;
 	public RYPiecesMechanism 	m_piecesMechanism;
-	private int 				m_GridRowCount = 7;
-	private int 				m_GridColumnCount = 7;
 	public int 					m_validMatchLength = 3;
 	public GameObject			m_cellUnit;
 
@@ -135,16 +133,11 @@ public partial class RYGridManager : MonoBehaviour
 			return m_isCellsFalling || !postCellFallComplete;
 		}
 	}
-	[SerializeField] 
-	private RYCell[,]          	m_cells;
 	
 	[SerializeField]
 	private
 	 RYCellDetails[,]          	m_intial_cells_state;
 
-	[SerializeField]
-	private
-	GameObject[,]          		m_gridPositions;
 	
 	[SerializeField]
 	private
@@ -179,7 +172,6 @@ public partial class RYGridManager : MonoBehaviour
 		}
 	}
 
-	private bool m_isCellsFalling;
 
 	[SerializeField]
 	private List<RYStickUnit> m_allAffecteSticks;
@@ -344,11 +336,7 @@ public partial class RYGridManager : MonoBehaviour
 	int                m_SpawnOilOnBooster = 0;
 	[SerializeField] private GameObject p_stick;
 	[SerializeField] private GameObject p_verstick;
-	[SerializeField]
-	public RYStickUnit[,] m_horizontalSticks;
 
-	[SerializeField]
-	public RYStickUnit[,] m_verticalSticks ;
 
 	bool               m_tutorialForwadMatching = true;
 
@@ -416,7 +404,6 @@ public partial class RYGridManager : MonoBehaviour
 	private Vector3 mgridLocalPosForAnimation;
 	public bool mIsVirtualItemUsed = false;
 	private RYCollectible[,]  m_collectiblesLayout;
-	public RYPortal[,] m_portalCells;
 	private bool       mCellSpawnAnimationCompleted = false;
 
 	private GameObject mHorizontalStickHolder;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 using Remy;
+using Remy.UserInterface;
 using UnityEngine.UI;
 using UnityEngine;
 using ZaldaLia.ClanSystem;

@@ -172,7 +172,7 @@ public class RYItemCollection : MonoBehaviour
     private Vector3 destinationPosition()
     {
         Vector3 movesTarget = new Vector3(-2.5f, 5f, 0f);
-        RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+        RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Remy.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
         int reqArrayPos = 0;
         List<GoalDetail> goalsDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
         foreach (GoalDetail goalDetail in goalsDetails)

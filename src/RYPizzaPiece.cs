@@ -118,7 +118,7 @@ public class RYPizzaPiece : MonoBehaviour {
 
 		Vector3 _goalPostion = new Vector3(-2.5f,5.0f,0);
 
-		RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
+		RYGamePlayScreen gameScreen = RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(Remy.UserInterface.UserInterfaceStates.GameScene) as RYGamePlayScreen;
 		int incrementVariable = 0;
 		List<GoalDetail> tempGoalDetailList = RYGamePlayer.SharedInstance().GOAL_DETAILS;
 		for(int index = 0; index < tempGoalDetailList.Count; index++)

@@ -150,7 +150,7 @@ public class RYProgressUI : MonoBehaviour {
 			OnCloseClicked();
 			RYChunkManager.SharedInstance().ResetValues();
 			RYRemyExtraDataHolderManager.SharedInstance().CONTINUE_BUTTON_NOT_REQUIRED = true;
-			RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterface.UserInterfaceStates.NewChefOpenScreen,mChefId);
+			RYUserInterfaceManager.SharedInstance().DisplayUserInterface(Remy.UserInterface.UserInterfaceStates.NewChefOpenScreen,mChefId);
 		}
 
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Remy;
 using UnityEngine.UI;
 
 using Object = UnityEngine.Object;

@@ -1,6 +1,7 @@
 using Remy.UserInterface;
 using TMPro;
 using UnityEngine;
+using Remy;
 
 public class RYUIScreenAboutUs : Remy.UserInterface.RYUserInterface
 {

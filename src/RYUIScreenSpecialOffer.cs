@@ -185,10 +185,10 @@ public class RYUIScreenSpecialOffer : RYUserInterface
         m_goldBarCountOffersText.text = goldCounts.ToString();
         m_starsCountOffersText.text = starCounts.ToString();
 
-        object localizedPrice = RYInAppManager.SharedInstance().GetSpecialOfferCurrencyData(true, m_storeSpecificID);
+        object localizedPrice = RYInAppManager.SharedInstance().GetSpecialOfferCurrencyDataShopScreen(true, m_storeSpecificID);
         if (null != localizedPrice)
         {
-            m_price = (float)Convert.ToDecimal(RYInAppManager.SharedInstance().GetSpecialOfferCurrencyData(false, m_storeSpecificID));
+            m_price = (float)Convert.ToDecimal(RYInAppManager.SharedInstance().GetSpecialOfferCurrencyDataShopScreen(false, m_storeSpecificID));
             RYUtilities.LogText("AlmeviaLocalized Price :" + m_price);
             RYUtilities.LogText("AlmeviaLocalized PriceString :" + localizedPrice.ToString());
             m_oldPriceVal = getPercentOfPrice(m_percentageVal, m_price);
@@ -338,7 +338,7 @@ public class RYUIScreenSpecialOffer : RYUserInterface
 
             if (isInternetAvailable)
             {
-                RYInAppManager.SharedInstance().BuyOfferPack(m_storeSpecificID, m_localfilePrice, delegate(bool isPurchaseDone, string msg)
+                RYInAppManager.SharedInstance().BuyOfferPack(m_storeSpecificID, m_offerDetail.mAnalyticsName, m_localfilePrice, null, delegate(bool isPurchaseDone, string msg)
                 {
                     EnableLoading(false);
                     EnableBobLoadingAnimation(false);
@@ -375,7 +375,7 @@ public class RYUIScreenSpecialOffer : RYUserInterface
                     {
                         displayPurchaseFailedDialogue();
                     }
-                });
+                }, m_campaignID, RYSpecialOfferManagerBundle.OfferType.eNone);
             }
             else
             {

@@ -79,8 +79,8 @@ public class RYUnlimitedLivesManager : IDisposable {
 		return isEnabled;
 	}
 
-	public void AddUnlimitedLives(int durationInMinuts, bool isFromRalveVio, int m_campaignID) {
-		remainingDays = new TimeSpan (0, durationInMinuts, 0);
+	public void AddUnlimitedLives(float durationInMinuts, bool isFromRalveVio = false, int m_campaignID = 0) {
+		remainingDays = TimeSpan.FromMinutes (durationInMinuts);
 		if (IsUnlimitedLivesEnabled()) {
 			
 			string inTiming = PlayerPrefs.GetString ("UnlimitedLives_EndTime");

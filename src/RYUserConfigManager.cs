@@ -1,4 +1,5 @@
 using UnityEngine;
+using Remy;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
@@ -4474,7 +4475,7 @@ public class RYUserConfigManager
 		}
 	}
 
-	public void SetSocialActivitiesCount (Remy.SocialActivities activityType, int count)
+	public void SetSocialActivitiesCount (Remy.SocialActivities activityType, int count = 1)
 	{
 		string key = (((int)activityType).ToString ());
 		int newCount = count;

@@ -2,9 +2,9 @@ namespace Remy
 {
     public enum CurrencyType
     {
-        eSpatula = 0,
-        eStars = 1,
-        eGoldBars = 2,
+        eSpatula = 21,
+        eStars = 22,
+        eGoldBars = 23,
         eStrarterPack
     }
 }

@@ -1,7 +1,7 @@
 namespace Remy
 {
-    public enum SpawnType
+    public static class SpawnType
     {
-        eNone = 0
+        public const IngredientBlockers eNone = IngredientBlockers.eNone;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the AppsFlyer SDK (AppsFlyerSDK): attribution calls that record the user id and send nothing.
+// Stand-in for the AppsFlyer SDK (AppsFlyerSDK): attribution calls that send nothing.
 using System.Collections.Generic;
 
 namespace AppsFlyerSDK

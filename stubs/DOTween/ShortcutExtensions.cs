@@ -110,9 +110,10 @@ namespace DG.Tweening
         public static V3Tween DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
             => Shaped(target, () => target.localEulerAngles, v => target.localEulerAngles = v, strength, duration, Shake(duration, vibrato, fadeOut));
 
-        public static V3Tween DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        static V3Tween Jump(Transform target, bool local, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping)
         {
-            var t = V3(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping);
+            var t = V3(target, () => local ? target.localPosition : target.position,
+                v => { if (local) target.localPosition = v; else target.position = v; }, endValue, duration, snapping);
             int jumps = Math.Max(1, numJumps);
             t.shape = v =>
             {
@@ -123,6 +124,11 @@ namespace DG.Tweening
             };
             return t;
         }
+
+        public static V3Tween DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+            => Jump(target, false, endValue, jumpPower, numJumps, duration, snapping);
+        public static V3Tween DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+            => Jump(target, true, endValue, jumpPower, numJumps, duration, snapping);
 
         public static TweenerCore<Vector3, Path, PathOptions> DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)

@@ -1,4 +1,4 @@
-// Stand-in helper shared by the SDK stand-ins (store, ads): runs a callback on a later frame of the engine loop, as the SDKs answer asynchronously.
+// Stand-in helper shared by the SDK stand-ins: runs a callback on a later frame of the engine loop (the SDKs answer asynchronously) and clears their static state on EngineLoop.Reset.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

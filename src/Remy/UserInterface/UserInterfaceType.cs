@@ -2,6 +2,7 @@ namespace Remy.UserInterface
 {
     public enum UserInterfaceType
     {
-        CompleteUI = 0
+        CompleteUI = 0,
+        PopUpUI = 1
     }
 }

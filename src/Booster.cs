@@ -1,0 +1,10 @@
+using Remy;
+
+public class Booster
+{
+	public enum FavouriteBoosterType
+	{
+		eBoosterNone = IngredientBoosters.eNone,
+		eBoosterBomber = IngredientBoosters.eBomberBooster
+	}
+}

@@ -1,0 +1,19 @@
+using Remy;
+using UnityEngine;
+
+/// <summary>
+/// The buttons of the game sync dialogue; "continue" keeps the game on this device and sends it to the server.
+/// </summary>
+public class GameSyncButtonClickEvents : MonoBehaviour
+{
+	public void OnClickContinueGame()
+	{
+		PlayerPrefs.SetInt( "sync_continue_clicked", 1 );
+		PlayerPrefs.SetInt( "GameSync_HasCloudProgress", 0 );
+		if( SelreBexyncManager.SharedInstance() != null )
+		{
+			SelreBexyncManager.SharedInstance().PostUserProgressToServer();
+		}
+		RYUserInterfaceManager.SharedInstance().mSimpleDialogue.CloseSimpleDailogue( SimpleAlertTypes.eGameSyncDialogue );
+	}
+}

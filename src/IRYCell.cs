@@ -1,0 +1,6 @@
+/// <summary>
+/// A cell of the board (RYCell).
+/// </summary>
+public interface IRYCell
+{
+}

@@ -1,0 +1,8 @@
+namespace Remy
+{
+    public enum StoreIDs
+    {
+        AppleStore = 1,
+        PlayStore = 2
+    }
+}

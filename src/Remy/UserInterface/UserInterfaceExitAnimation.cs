@@ -1,0 +1,8 @@
+namespace Remy.UserInterface
+{
+    public enum UserInterfaceExitAnimation
+    {
+        Default = 0,
+        NoAnimation
+    }
+}
