@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Remy.UserInterface;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -57,9 +58,10 @@ public static class Scenes
 		var events = Obj("EventSystem", null).AddComponent<EventSystem>();
 		CellDisplayManager();
 		Obj("Player", null, true, "Player");
-		GameSceneManager();
+		var gameScene = GameSceneManager();
 		Obj("UserTouch", null).AddComponent<RYUserTouch>();
-		UserInterface(events);
+		var gamePlayScreen = UserInterface(events);
+		Set(gameScene, "mGamePlayScreen", gamePlayScreen);
 		FillRoots();
 	}
 
@@ -83,7 +85,7 @@ public static class Scenes
 		Items(display, "m_IngredientPiecesSpritesDetails", 1);
 	}
 
-	static void GameSceneManager()
+	static SelreBexceneManager GameSceneManager()
 	{
 		var go = Obj("GameSceneManager", null, true, "GameSceneManager");
 		var grid = GridManager(go.transform);
@@ -106,6 +108,7 @@ public static class Scenes
 		Set(manager, "mNewRecipeEffect", newRecipe);
 		Set(manager, "mConnectionPrefab", Prefab("Connection", typeof(SpriteRenderer)));
 		Set(manager, "mConnectionBoosterPrefab", Prefab("ConnectionBooster", typeof(SpriteRenderer)));
+		return manager;
 	}
 
 	static RYGridManager GridManager(Transform parent)
@@ -163,10 +166,12 @@ public static class Scenes
 		return grid;
 	}
 
-	static void UserInterface(EventSystem events)
+	/// The canvas: screens go under its first child; the game screen is kept there from the start (a preloaded screen).
+	static RYGamePlayScreen UserInterface(EventSystem events)
 	{
 		var go = Obj("UserInterface", null);
-		Obj("Screens", go.transform);
+		var screens = Obj("Screens", go.transform);
+		var gamePlayScreen = SceneScreen<RYGamePlayScreen>("GameScene", screens.transform);
 		var tutorials = Obj("Tutorials", go.transform, false).AddComponent<RYTutorialInterface>();
 		Set(tutorials, "mChef", Obj("Chef", tutorials.transform).AddComponent<RYChefUI>());
 		var dialogue = SimpleDialogue(go.transform);
@@ -177,6 +182,18 @@ public static class Scenes
 		Set(manager, "mTutorials", tutorials);
 		Set(manager, "mSimpleDialogue", dialogue);
 		Set(manager, "mProgressEditUI", progress);
+		if (gamePlayScreen != null) Set(manager, "mPreLoadedUIs", new RYUserInterface[] { gamePlayScreen });
+		return gamePlayScreen;
+	}
+
+	static T SceneScreen<T>(string state, Transform parent) where T : Component
+	{
+		var prefab = Resources.Load<GameObject>("UserInterfaces/" + state);
+		if (prefab == null) { Debug.LogError("Scene: no screen prefab UserInterfaces/" + state); return null; }
+		var go = UnityEngine.Object.Instantiate(prefab, parent, false);
+		go.name = state;
+		go.SetActive(false);
+		return go.GetComponent<T>();
 	}
 
 	/// The alert dialogue: one inactive group per kind of alert, holding the pieces its fields name; its buttons close or confirm it.
@@ -194,6 +211,7 @@ public static class Scenes
 				Group(group, Obj(f.Name, holder, false).transform, (button, name) =>
 				{
 					if (name == "mCloseButton") button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
+					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
 					else button.onClick.AddListener(dialogue.OnOKButtonClick);
 				});
 			}
@@ -232,7 +250,9 @@ public static class Scenes
 	static bool IsGroup(Type t) => t.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
 		&& t.Assembly == typeof(RYSimpleDialogue).Assembly && !t.IsArray;
 
-	/// Gives a plain serialized group its pieces under holder: mMainObject is the holder itself, an OK button carries mOkButtonText.
+	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton" };
+
+	/// Gives a plain serialized group its pieces under holder: mMainObject is the holder itself, a button carries each button text.
 	static void Group(object target, Transform holder, Action<Button, string> onButton)
 	{
 		foreach (var f in target.GetType().GetFields(kFields))
@@ -243,11 +263,11 @@ public static class Scenes
 			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 			{
 				var at = holder;
-				if (f.Name == "mOkButtonText")
+				if (kButtonTexts.TryGetValue(f.Name, out var buttonName))
 				{
-					var ok = Obj("OkButton", holder).AddComponent<Button>();
-					onButton(ok, "OkButton");
-					at = ok.transform;
+					var button = Obj(buttonName, holder).AddComponent<Button>();
+					onButton(button, buttonName);
+					at = button.transform;
 				}
 				var c = Obj(f.Name, at).AddComponent(t);
 				f.SetValue(target, c);
@@ -305,18 +325,7 @@ public static class Scenes
 	{
 		foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
 		{
-			var grids = new List<(Component, FieldInfo)>();
-			foreach (var c in root.GetComponentsInChildren<Component>(true))
-				for (var k = c.GetType(); k != null && k.Assembly != typeof(GameObject).Assembly; k = k.BaseType)
-					foreach (var f in k.GetFields(kFields | BindingFlags.DeclaredOnly))
-						if (f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1 && f.GetValue(c) == null)
-						{
-							f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), new int[f.FieldType.GetArrayRank()]));
-							grids.Add((c, f));
-						}
-			try { SceneWiring.Fill(root); }
-			catch (Exception e) { Debug.LogError("Scene: wiring of '" + root.name + "' stopped: " + e.Message); }
-			foreach (var (c, f) in grids) f.SetValue(c, null);
+			SceneWiring.Fill(root);
 		}
 	}
 

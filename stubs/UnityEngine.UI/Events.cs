@@ -19,14 +19,31 @@ namespace UnityEngine.Events
         {
             public Object target;
             public Delegate action;
+            public string method;
+            public object argument;
             public Delegate Bound()
             {
+                if (method != null) return new UnityAction(() => Send(target as GameObject, method, argument));
                 if (target is null || ReferenceEquals(action.Target, target)) return action;
                 return action = Delegate.CreateDelegate(action.GetType(), target, action.Method);
             }
         }
 
         readonly List<Call> m_Calls = new List<Call>();
+        public void AddPersistentListener(GameObject target, string method, object argument) => m_Calls.Add(new Call { target = target, method = method, argument = argument });
+        static void Send(GameObject target, string method, object argument)
+        {
+            if (!target) return;
+            foreach (var c in target.GetComponents<Component>())
+                foreach (var m in c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                {
+                    if (m.Name != method) continue;
+                    var ps = m.GetParameters();
+                    if (ps.Length == 0) { m.Invoke(c, null); return; }
+                    if (ps.Length == 1) { m.Invoke(c, new[] { Convert.ChangeType(argument, ps[0].ParameterType.IsEnum ? Enum.GetUnderlyingType(ps[0].ParameterType) : ps[0].ParameterType) }); return; }
+                }
+            Debug.LogError("UnityEvent: no method '" + method + "' on " + target.name);
+        }
         public void RemoveAllListeners() => m_Calls.Clear();
         protected void Add(Delegate d)
         {
