@@ -43,7 +43,7 @@ public static class Program
 		return 0;
 	}
 
-	static bool Execute(string line)
+	public static bool Execute(string line)
 	{
 		var parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		var rest = line.Substring(parts[0].Length).Trim();

@@ -1,0 +1,37 @@
+using Remy.UserInterface;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartTests : GameTest
+{
+	static void Launch()
+	{
+		Scenes.Register();
+		SceneManager.LoadScene(0);
+		EngineLoop.Step();
+	}
+
+	static bool LevelMapShown()
+	{
+		RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();
+		return manager != null && manager.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.LevelMap) != null && !manager.UI_ANIMATION_STATUS;
+	}
+
+	[Fact]
+	public void FirstLaunchAsksConsentThenReachesTheLevelMapAndTheSecondGoesStraightThere()
+	{
+		Launch();
+		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
+		Assert.False(LevelMapShown());
+		Assert.True(Program.Execute("click mPrivacyPolicyConfirmBtn"));
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.Equal(1, PlayerPrefs.GetInt("gdpr_accepted", 0));
+		Assert.Equal("SelreBexcene1", SceneManager.GetActiveScene().name);
+
+		EngineLoop.Reset();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.Null(GameObject.Find("mPrivacyPolicyConfirmBtn"));
+	}
+}
