@@ -29,7 +29,6 @@ public class RYChefPlayerController : MonoBehaviour
 	private RYChefAnimation	mCurrentChef ;
 	private bool			mIsGridOverlayActive ;
 	private bool			mAreChefsActive = true ;
-	private bool			mIsBoosterFallRunning ;
 
 	#endregion
 
@@ -123,7 +122,8 @@ public class RYChefPlayerController : MonoBehaviour
 	#region MATCHES
 
 	/// <summary>
-	/// A match of inCount ingredients: their chef cooks them and its booster meter fills; a full meter drops its booster.
+	/// A match of inCount ingredients: their chef cooks them and its booster meter fills; a full meter drops its
+	/// booster once the board has settled (CheckForBoosterFall, from the grid's post-fall actions).
 	/// </summary>
 	public void OnMakingMatch( IngredientsType inIngredient, int inCount )
 	{
@@ -136,10 +136,6 @@ public class RYChefPlayerController : MonoBehaviour
 		chef.PlayChefAnimationThenIdle( ChefAnimationStatus.eCookingAnim );
 		chef.UpdateBoosterProgressCount( chef.BOOSTER_PROGRESS + inCount );
 		chef.UpdateProgressiveMeter( chef.BOOSTER_PROGRESS );
-		if( chef.IS_BOOSTER_READY && !mIsBoosterFallRunning )
-		{
-			StartCoroutine( CheckForBoosterFall( null ) );
-		}
 	}
 
 	/// <summary>
@@ -179,19 +175,19 @@ public class RYChefPlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each chef whose meter is full drops its booster on a free cell of its ingredient, once the board is still;
-	/// then inOnComplete gets true.
+	/// Each chef whose meter is full drops its booster on a free cell of its ingredient, once the grid is no longer busy;
+	/// then inOnComplete hears whether any booster fell.
 	/// </summary>
 	public IEnumerator CheckForBoosterFall( Action< bool > inOnComplete )
 	{
-		mIsBoosterFallRunning = true ;
 		RYGridManager grid = SelreBexceneManager.SharedInstance() != null ? SelreBexceneManager.SharedInstance().mGridManager : null ;
 		float waited = 0f ;
-		while( grid != null && !grid.GRID_ACTION_COMPLETED && waited < kGridWaitLimit )
+		while( grid != null && grid.GRID_BUSY && waited < kGridWaitLimit )
 		{
 			waited += Time.deltaTime ;
 			yield return null ;
 		}
+		bool anyFell = false ;
 		for( int i = 0; i < mChefGenerated.Count; i++ )
 		{
 			RYChefAnimation chef = mChefGenerated[ i ];
@@ -209,12 +205,12 @@ public class RYChefPlayerController : MonoBehaviour
 			cell.updateCellDisplay( true );
 			chef.UpdateBoosterProgressCount( 0 );
 			chef.UpdateProgressiveMeter( 0 );
+			anyFell = true ;
 			yield return new WaitForSeconds( kBoosterFallDuration );
 		}
-		mIsBoosterFallRunning = false ;
 		if( inOnComplete != null )
 		{
-			inOnComplete( true );
+			inOnComplete( anyFell );
 		}
 	}
 
@@ -245,9 +241,13 @@ public class RYChefPlayerController : MonoBehaviour
 		ForEachChef( ( RYChefAnimation inChef ) => inChef.SetBoosterMeterVisible( false ) );
 	}
 
+	/// <summary>
+	/// The level is left (SelreBexceneManager.ResetGameScene): the meters go, and with them this team; the next level makes its own.
+	/// </summary>
 	public void DeleteAllBoosterMeter()
 	{
 		ForEachChef( ( RYChefAnimation inChef ) => inChef.DeleteBoosterMeter() );
+		Destroy( gameObject );
 	}
 
 	#endregion
@@ -255,7 +255,7 @@ public class RYChefPlayerController : MonoBehaviour
 	#region LEVEL FLOW
 
 	/// <summary>
-	/// The chefs come in one after another.
+	/// The chefs come in one after another; then the level's intro ends (its tutorial, if any, starts) and play begins.
 	/// </summary>
 	public IEnumerator PlayChefEnableAnimation()
 	{
@@ -272,6 +272,11 @@ public class RYChefPlayerController : MonoBehaviour
 			chef.transform.DOScale( Vector3.one, kChefEnableDuration ).SetEase( Ease.OutBack );
 			chef.PlayChefAnimation( ChefAnimationStatus.eIdleAnim, true );
 			yield return new WaitForSeconds( kChefEnableDelay );
+		}
+		SelreBexceneManager scene = SelreBexceneManager.SharedInstance();
+		if( scene != null && scene.gameObject.activeInHierarchy )
+		{
+			scene.StartCoroutine( scene.StartTutorial() );
 		}
 	}
 

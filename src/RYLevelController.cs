@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// One level cup of the level map: its look (locked, played, current), the medals won on it, and the tap that plays it.
@@ -17,11 +18,17 @@ public class RYLevelController : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Sets the level's number and cup sprite; a played level gets its medals under the given parent.
+	/// Sets the level's number and cup sprite; a played level gets its medals under the given parent; a level not yet
+	/// reached takes no taps.
 	/// </summary>
 	public void SetLevelData( int inLevelNumber, Sprite inLevelSprite, bool inIsCurrentLevel, int inLastUnlockedLevel, TextMeshProUGUI inLevelNumberText, Transform inMedalParent )
 	{
 		mLevelNumber = inLevelNumber ;
+		Button button = GetComponent< Button >();
+		if( button != null )
+		{
+			button.interactable = inLevelNumber <= inLastUnlockedLevel ;
+		}
 		if( inLevelSprite != null )
 		{
 			mLevelRenderer.sprite = inLevelSprite ;

@@ -2853,6 +2853,7 @@ public class RYUserConfigManager
 		}
 		
 		mCrucialUserProgress[kUserCreditBalanceKey] = virtualCurrencies;
+		if (writeImmediate) SaveUpdatedCrucialUserProgress ();
 			
 		switch(inType)
 		{

@@ -3,8 +3,8 @@ namespace Remy
     public enum CellTypes
     {
         eNone = 0,
+        eEmpty = eNone,
         eInvalid,
-        eEmpty,
         eNormal,
         eIngredient,
         eItem,
