@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Remy.UserInterface;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,7 +17,53 @@ public abstract class GameTest : IDisposable
 		mDataPath = Path.Combine(Path.GetTempPath(), "remy-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(mDataPath);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mDataPath);
+		Restart();
+	}
+
+	protected static void Restart()
+	{
 		EngineLoop.Reset();
+		foreach (Type type in typeof(RYGamePlayer).Assembly.GetTypes())
+		{
+			if (type.IsGenericTypeDefinition)
+			{
+				continue;
+			}
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly)
+				{
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				}
+			}
+			type.TypeInitializer?.Invoke(null, null);
+		}
+	}
+
+	protected static void Launch()
+	{
+		Scenes.Register();
+		SceneManager.LoadScene(0);
+		EngineLoop.Step();
+	}
+
+	protected static bool LevelMapShown()
+	{
+		RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();
+		return manager != null && manager.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.LevelMap) != null && !manager.UI_ANIMATION_STATUS;
+	}
+
+	protected static void Play(string inScriptName)
+	{
+		string path = Path.Combine(AppContext.BaseDirectory, "examples", inScriptName);
+		Launch();
+		foreach (string line in File.ReadAllLines(path))
+		{
+			if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#"))
+			{
+				Assert.True(Program.Execute(line.Trim()), line);
+			}
+		}
 	}
 
 	public void Dispose()

@@ -1,23 +1,9 @@
-using Remy.UserInterface;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StartTests : GameTest
 {
-	static void Launch()
-	{
-		Scenes.Register();
-		SceneManager.LoadScene(0);
-		EngineLoop.Step();
-	}
-
-	static bool LevelMapShown()
-	{
-		RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();
-		return manager != null && manager.GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.LevelMap) != null && !manager.UI_ANIMATION_STATUS;
-	}
-
 	[Fact]
 	public void FirstLaunchAsksConsentThenReachesTheLevelMapAndTheSecondGoesStraightThere()
 	{
@@ -29,7 +15,7 @@ public class StartTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("gdpr_accepted", 0));
 		Assert.Equal("SelreBexcene1", SceneManager.GetActiveScene().name);
 
-		EngineLoop.Reset();
+		Restart();
 		Launch();
 		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
 		Assert.Null(GameObject.Find("mPrivacyPolicyConfirmBtn"));
