@@ -85,13 +85,19 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void WinningLevelOneSavesProgressAndOpensLevelTwo()
+	public void WinningLevelOneSavesProgressThatTheNextLaunchSees()
 	{
 		Play("win.txt");
 
-		Assert.True(File.Exists(Path.Combine(mDataPath, "level_progress")), string.Join(",", Directory.GetFiles(mDataPath)));
-		Assert.Equal(103, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.True(File.Exists(Path.Combine(mDataPath, "level_progress")));
 		Assert.Equal(2, RYGamePlayer.SharedInstance().CURRENT_LEVEL);
+
+		Restart();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.Equal(103, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.True(GameObject.Find("Level2").GetComponent<UnityEngine.UI.Button>().interactable);
+		Assert.False(GameObject.Find("Level3").GetComponent<UnityEngine.UI.Button>().interactable);
 	}
 
 	[Fact]
