@@ -1,12 +1,6 @@
-// Stand-in for the Facebook Account Kit plugin (AccountKitManager): no phone/e-mail login on this machine, so nobody is logged in.
-using System;
+// Stand-in for the Facebook Account Kit plugin (AccountKitManager): src/ only imports the namespace.
 
 namespace AccountKitManager
 {
-    public static class AccountKit
-    {
-        public static bool IsLoggedIn => false;
-        public static void Login(Action<bool, string> callback) => callback?.Invoke(false, null);
-        public static void Logout() { }
-    }
+    public static class AccountKit { }
 }

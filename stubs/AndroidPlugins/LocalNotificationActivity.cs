@@ -23,7 +23,6 @@ namespace AndroidPlugins
         static LocalNotificationActivity() { SdkStandIns.Later.OnReset(notifications.Clear); }
 
         public static IReadOnlyList<Notification> All => notifications;
-        public static IEnumerable<Notification> Pending => notifications.Where(n => !n.Cancelled && n.FireTime > DateTime.Now);
 
         public void setCurrentActivity(object activity) { }
 

@@ -1,9 +1,6 @@
-// Stand-in for Unity's AssetBundle Manager sample (AssetBundles): the platform name used in bundle paths.
+// Stand-in for Unity's AssetBundle Manager sample (AssetBundles): src/ only imports the namespace.
+
 namespace AssetBundles
 {
-    public static class Utility
-    {
-        public const string AssetBundlesOutputPath = "AssetBundles";
-        public static string GetPlatformName() => "Android";
-    }
+    public static class Utility { }
 }

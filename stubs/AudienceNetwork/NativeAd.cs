@@ -16,7 +16,6 @@ namespace AudienceNetwork
         public NativeAd(string placementId) { }
 
         public string Title => string.Empty;
-        public string Body => string.Empty;
         public string IconImageURL => string.Empty;
         public string CoverImageURL => string.Empty;
 

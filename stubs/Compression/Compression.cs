@@ -20,9 +20,6 @@ namespace Unity.IO.Compression
         int pos;
         uint bitBuf;
         int bitCount;
-
-        public void UpdateBuffer(byte[] output) { buffer = output; pos = 0; }
-        public int BytesWritten => pos;
         public int FreeBytes => buffer.Length - pos;
         public int BitsInBuffer => bitCount / 8 + 1;
 
@@ -62,8 +59,6 @@ namespace Unity.IO.Compression
         {
             inner = new System.IO.Compression.GZipStream(stream, (System.IO.Compression.CompressionMode)(int)mode, leaveOpen);
         }
-
-        public Stream BaseStream => inner.BaseStream;
         public override bool CanRead => inner.CanRead;
         public override bool CanSeek => false;
         public override bool CanWrite => inner.CanWrite;

@@ -1,5 +1,4 @@
 // Stand-in for DOTween's entry points (DG.Tweening): DOTween, DOVirtual and the tween settings extensions.
-using System;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 
@@ -20,8 +19,6 @@ namespace DG.Tweening
 
         public static int Kill(object targetOrId, bool complete = false)
             => targetOrId == null ? 0 : TweenManager.Kill(t => Equals(t.id, targetOrId) || Equals(t.target, targetOrId), complete);
-
-        public static int KillAll(bool complete = false) => TweenManager.Kill(t => true, complete);
     }
 
     public static class DOVirtual
@@ -48,14 +45,9 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween { if (!t.startupDone) t.speedBased = isSpeedBased; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
         public static T From<T>(this T t) where T : Tweener { t.DoFrom(); return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
     }
 }

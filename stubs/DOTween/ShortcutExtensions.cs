@@ -124,9 +124,6 @@ namespace DG.Tweening
             };
             return t;
         }
-
-        public static V3Tween DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
-            => Jump(target, false, endValue, jumpPower, numJumps, duration, snapping);
         public static V3Tween DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
             => Jump(target, true, endValue, jumpPower, numJumps, duration, snapping);
 

@@ -32,8 +32,6 @@ namespace DG.Tweening
         internal float FullDuration => delay + (loops < 0 ? 1 : loops) * duration;
 
         public float Duration(bool includeLoops = true) => !includeLoops ? duration : loops < 0 ? float.PositiveInfinity : duration * loops;
-        public bool IsActive() => active;
-        public bool IsPlaying() => active && playing && !complete;
         public void Complete() { if (active && loops >= 0) GotoFull(FullDuration); }
 
         public void Kill(bool complete = false)
@@ -122,13 +120,9 @@ namespace DG.Tweening
         internal override void Startup() { }
 
         public Sequence Append(Tween t) { lastAt = duration; return Put(duration, t, null); }
-        public Sequence Join(Tween t) => Put(lastAt, t, null);
         public Sequence Insert(float atPosition, Tween t) { lastAt = atPosition; return Put(atPosition, t, null); }
-        public Sequence Prepend(Tween t) { if (t == null || t.parent != null) return this; Shift(t.FullDuration); lastAt = 0; return Put(0, t, null); }
         public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence PrependInterval(float interval) { Shift(interval); return this; }
         public Sequence AppendCallback(TweenCallback callback) => Put(duration, null, callback);
-        public Sequence InsertCallback(float atPosition, TweenCallback callback) { duration = Math.Max(duration, atPosition); return Put(atPosition, null, callback); }
 
         Sequence Put(float at, Tween t, TweenCallback cb)
         {
@@ -141,13 +135,6 @@ namespace DG.Tweening
             }
             items.Add((at, t, cb));
             return this;
-        }
-
-        void Shift(float by)
-        {
-            for (int i = 0; i < items.Count; i++) items[i] = (items[i].at + by, items[i].t, items[i].cb);
-            duration += by;
-            lastAt += by;
         }
 
         internal void KillChildren() { foreach (var it in items) if (it.t != null) it.t.active = false; }

@@ -147,7 +147,6 @@ namespace DG.Tweening.Plugins.Options
     public struct FloatOptions { public bool snapping; }
     public struct VectorOptions { public bool snapping; }
     public struct ColorOptions { public bool alphaOnly; }
-    public struct QuaternionOptions { public RotateMode rotateMode; }
     public struct PathOptions { public PathMode mode; }
 }
 

@@ -1,12 +1,6 @@
-// Stand-in for Devdog.General: its logger writes through UnityEngine.Debug.
-using UnityEngine;
+// Stand-in for Devdog.General: src/ only imports the namespace.
 
 namespace Devdog.General
 {
-    public static class DevdogLogger
-    {
-        public static void Log(string message) => Debug.Log(message);
-        public static void LogWarning(string message) => Debug.LogWarning(message);
-        public static void LogError(string message) => Debug.LogError(message);
-    }
+    public static class DevdogLogger { }
 }

@@ -79,15 +79,8 @@ namespace FancyScrollView
     public class ScrollPositionController : MonoBehaviour
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollDirection { Vertical, Horizontal }
-
-        public RectTransform viewport;
-        public ScrollDirection directionOfRecognize = ScrollDirection.Vertical;
         public MovementType movementType = MovementType.Elastic;
-        public float elasticity = 0.1f;
         public float scrollSensitivity = 1f;
-        public bool inertia = true;
-        public float decelerationRate = 0.03f;
         public int dataCount;
 
         float currentPosition, fromPosition, toPosition, duration, elapsed;
@@ -95,8 +88,6 @@ namespace FancyScrollView
         int targetIndex;
         Action<float> onUpdatePosition;
         Action<int> onItemSelected;
-
-        public float CurrentPosition => currentPosition;
         public float currentScrollPosition => currentPosition;
         public void OnUpdatePosition(Action<float> callback) => onUpdatePosition = callback;
         public void OnItemSelected(Action<int> callback) => onItemSelected = callback;

@@ -11,13 +11,5 @@ namespace I2.Loc
         public static string CurrentLanguageCode = "en";
 
         static LocalizationManager() { EngineLoop.OnReset += () => { Sources.Clear(); CurrentLanguage = "English"; CurrentLanguageCode = "en"; }; }
-
-        public static bool HasLanguage(string language) => Sources.ContainsKey(language);
-        public static List<string> GetAllLanguages() => new List<string>(Sources.Keys);
-        public static string GetTranslation(string term)
-        {
-            if (term != null && Sources.TryGetValue(CurrentLanguage, out var terms) && terms.TryGetValue(term, out var text)) return text;
-            return term;
-        }
     }
 }

@@ -1,8 +1,6 @@
-// Stand-in for the MyBox inspector toolkit: its attributes only mark fields for the editor.
-using System;
+// Stand-in for MyBox: src/ only imports the namespace.
 
 namespace MyBox
 {
-    [AttributeUsage(AttributeTargets.Field)] public sealed class ReadOnlyAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SeparatorAttribute : Attribute { public SeparatorAttribute() { } public SeparatorAttribute(string title) { } }
+    public static class MyBoxAttributes { }
 }

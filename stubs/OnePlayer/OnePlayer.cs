@@ -1,8 +1,6 @@
-// Stand-in for the OnePlayer plugin namespace: a single local player identity.
+// Stand-in for the OnePlayer plugin namespace: src/ only imports it.
+
 namespace OnePlayer
 {
-    public static class OnePlayerInfo
-    {
-        public static string PlayerId = "local";
-    }
+    public static class OnePlayerInfo { }
 }

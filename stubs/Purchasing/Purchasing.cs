@@ -88,7 +88,6 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase => true;
         public string receipt { get; internal set; }
         public bool hasReceipt => !string.IsNullOrEmpty(receipt);
-        public string transactionID { get; internal set; }
     }
 
     public class ProductCollection
@@ -112,7 +111,6 @@ namespace UnityEngine.Purchasing
         readonly StandInStore.Configuration configuration = new StandInStore.Configuration();
         ConfigurationBuilder() { }
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) => AddProduct(id, type, null);
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             definitions.RemoveAll(d => d.id == id);
@@ -126,15 +124,6 @@ namespace UnityEngine.Purchasing
     {
         StandardPurchasingModule() { }
         public static StandardPurchasingModule Instance() => new StandardPurchasingModule();
-
-        public static PurchaseProcessingResult CompletePurchaseForTest(string productId, string receipt)
-        {
-            var store = StandInStore.Current ?? throw new InvalidOperationException("The store is not initialised.");
-            var product = store.products.WithID(productId) ?? store.products.WithStoreSpecificID(productId) ?? throw new ArgumentException("Unknown product " + productId);
-            product.receipt = receipt;
-            product.transactionID = "TEST." + Guid.NewGuid().ToString("N");
-            return store.listener.ProcessPurchase(new PurchaseEventArgs(product));
-        }
     }
 
     public static class UnityPurchasing

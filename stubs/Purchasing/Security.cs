@@ -23,10 +23,7 @@ namespace UnityEngine.Purchasing.Security
         public DateTime purchaseDate { get; }
     }
 
-    public class AppleReceipt
-    {
-        public string bundleID { get; set; }
-    }
+    public class AppleReceipt { }
 
     public class CrossPlatformValidator
     {

@@ -1,11 +1,6 @@
-// Stand-in for SimpleFramework.UI: a UI panel that shows and hides its GameObject.
-using UnityEngine;
+// Stand-in for SimpleFramework.UI: src/ only imports the namespace.
 
 namespace SimpleFramework.UI
 {
-    public class UIPanel : MonoBehaviour
-    {
-        public void Show() => gameObject.SetActive(true);
-        public void Hide() => gameObject.SetActive(false);
-    }
+    public static class UIPanels { }
 }

@@ -1,11 +1,6 @@
-// Stand-in for SlimUI Modern Menu (SlimUI.ModernMenu): the menu manager switches its panels on and off.
-using UnityEngine;
+// Stand-in for SlimUI Modern Menu (SlimUI.ModernMenu): src/ only imports the namespace.
 
 namespace SlimUI.ModernMenu
 {
-    public class UIMenuManager : MonoBehaviour
-    {
-        public GameObject mainMenu;
-        public void ReturnMenu() { if (mainMenu != null) mainMenu.SetActive(true); }
-    }
+    public static class UIMenus { }
 }

@@ -39,8 +39,6 @@ namespace Spine
         public AnimationStateData(SkeletonData skeletonData) { SkeletonData = skeletonData; }
         public SkeletonData SkeletonData { get; }
         public float DefaultMix { get; set; }
-        public void SetMix(string fromName, string toName, float duration) => mixes[(fromName, toName)] = duration;
-        public void SetMix(Animation from, Animation to, float duration) => SetMix(from.Name, to.Name, duration);
         public float GetMix(Animation from, Animation to) => from != null && to != null && mixes.TryGetValue((from.Name, to.Name), out var d) ? d : DefaultMix;
     }
 
@@ -55,16 +53,11 @@ namespace Spine
         public bool Loop { get; set; }
         public float Delay { get; set; }
         public float TrackTime { get; set; }
-        public float TrackEnd { get; set; } = float.MaxValue;
         public float AnimationStart { get; set; }
         public float AnimationEnd { get; set; }
         public float AnimationLast { get; set; }
         public float TimeScale { get; set; } = 1f;
-        public float Alpha { get; set; } = 1f;
         public float MixDuration { get; set; }
-        public float MixTime { get; set; }
-        public bool HoldPrevious { get; set; }
-        public bool IsComplete => TrackTime >= AnimationEnd - AnimationStart;
         public float AnimationTime
         {
             get
@@ -80,7 +73,6 @@ namespace Spine
             var handler = kind switch { 0 => Start, 1 => Interrupt, 2 => End, 3 => Dispose, _ => Complete };
             handler?.Invoke(this);
         }
-        internal void RaiseEvent(Spine.Event e) => Event?.Invoke(this, e);
         public override string ToString() => Animation == null ? "<none>" : Animation.Name;
     }
 
@@ -88,7 +80,6 @@ namespace Spine
     {
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
         public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Spine.Event e);
-        public static readonly Animation EmptyAnimation = new Animation("<empty>", 0f);
 
         public event TrackEntryDelegate Start, Interrupt, End, Dispose, Complete;
         public event TrackEntryEventDelegate Event;
@@ -98,7 +89,6 @@ namespace Spine
         public AnimationState(AnimationStateData data) { Data = data ?? new AnimationStateData(new SkeletonData()); }
         public AnimationStateData Data { get; }
         public float TimeScale { get; set; } = 1f;
-        public List<TrackEntry> Tracks => tracks;
 
         const int StartKind = 0, InterruptKind = 1, EndKind = 2, DisposeKind = 3, CompleteKind = 4;
 
@@ -107,12 +97,6 @@ namespace Spine
             entry.Raise(kind);
             var handler = kind switch { StartKind => Start, InterruptKind => Interrupt, EndKind => End, DisposeKind => Dispose, _ => Complete };
             handler?.Invoke(entry);
-        }
-
-        public void FireEvent(TrackEntry entry, Spine.Event e)
-        {
-            entry.RaiseEvent(e);
-            Event?.Invoke(entry, e);
         }
 
         Animation Find(string animationName)
@@ -195,25 +179,6 @@ namespace Spine
             entry.Delay = Math.Max(0f, delay);
             last.Next = entry;
             return entry;
-        }
-
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
-        {
-            var entry = SetAnimation(trackIndex, EmptyAnimation, false);
-            entry.MixDuration = mixDuration;
-            return entry;
-        }
-
-        public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay)
-        {
-            var entry = AddAnimation(trackIndex, EmptyAnimation, false, delay);
-            entry.MixDuration = mixDuration;
-            return entry;
-        }
-
-        public void SetEmptyAnimations(float mixDuration)
-        {
-            for (int i = 0; i < tracks.Count; i++) if (tracks[i] != null) SetEmptyAnimation(i, mixDuration);
         }
 
         public void ClearTrack(int trackIndex)

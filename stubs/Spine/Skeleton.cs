@@ -22,10 +22,7 @@ namespace Spine
         public string Name { get; set; } = "";
         public List<Animation> Animations { get; } = new List<Animation>();
         public List<Skin> Skins { get; } = new List<Skin>();
-        public List<EventData> Events { get; } = new List<EventData>();
         public Skin DefaultSkin { get; set; }
-        public float Width { get; set; }
-        public float Height { get; set; }
 
         public SkeletonData() { DefaultSkin = new Skin("default"); Skins.Add(DefaultSkin); }
 
@@ -44,14 +41,6 @@ namespace Spine
             if (skin == null) Skins.Add(skin = new Skin(skinName));
             return skin;
         }
-
-        public EventData FindEvent(string eventName)
-        {
-            if (string.IsNullOrEmpty(eventName)) return null;
-            var data = Events.Find(e => e.Name == eventName);
-            if (data == null) Events.Add(data = new EventData(eventName));
-            return data;
-        }
     }
 
     public class Bone
@@ -64,8 +53,6 @@ namespace Spine
         public float Rotation { get; set; }
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
-        public float WorldX => Skeleton.X + X;
-        public float WorldY => Skeleton.Y + Y;
         public void SetToSetupPose() { X = Y = Rotation = 0f; ScaleX = ScaleY = 1f; }
         public override string ToString() => Name;
     }
@@ -98,8 +85,6 @@ namespace Spine
         public List<Bone> Bones { get; } = new List<Bone>();
         public List<Slot> Slots { get; } = new List<Slot>();
         public Bone RootBone { get; }
-        public float X { get; set; }
-        public float Y { get; set; }
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
         public bool FlipX { get => ScaleX < 0; set { if (value != FlipX) ScaleX = -ScaleX; } }
@@ -118,29 +103,9 @@ namespace Spine
         }
         public void SetSkin(Skin newSkin) => Skin = newSkin;
 
-        public Bone FindBone(string boneName)
-        {
-            if (string.IsNullOrEmpty(boneName)) return null;
-            var bone = Bones.Find(b => b.Name == boneName);
-            if (bone == null) Bones.Add(bone = new Bone(boneName, this));
-            return bone;
-        }
-
-        public Slot FindSlot(string slotName)
-        {
-            if (string.IsNullOrEmpty(slotName)) return null;
-            var slot = Slots.Find(s => s.Name == slotName);
-            if (slot == null) Slots.Add(slot = new Slot(slotName, RootBone));
-            return slot;
-        }
-
-        public Attachment GetAttachment(string slotName, string attachmentName) => string.IsNullOrEmpty(attachmentName) ? null : new Attachment(attachmentName);
-        public void SetAttachment(string slotName, string attachmentName) => FindSlot(slotName).Attachment = GetAttachment(slotName, attachmentName);
-
         public void SetToSetupPose() { SetBonesToSetupPose(); SetSlotsToSetupPose(); }
         public void SetBonesToSetupPose() { foreach (var bone in Bones) bone.SetToSetupPose(); }
         public void SetSlotsToSetupPose() { foreach (var slot in Slots) slot.SetToSetupPose(); }
-        public void UpdateWorldTransform() { }
         public void Update(float delta) => Time += delta;
     }
 }

@@ -26,7 +26,6 @@ namespace Spine.Unity
 
         public SkeletonData GetSkeletonData(bool quiet) => skeletonData ??= new SkeletonData { Name = name };
         public AnimationStateData GetAnimationStateData() => stateData ??= new AnimationStateData(GetSkeletonData(true)) { DefaultMix = defaultMix };
-        public void Clear() { skeletonData = null; stateData = null; }
         public void ChangeShader(Shader newShader) => shader = newShader;
     }
 
@@ -64,32 +63,6 @@ namespace Spine.Unity
         [NonSerialized] public Spine.AnimationState state;
 
         public Spine.AnimationState AnimationState { get { Initialize(false); return state; } }
-
-        public string AnimationName
-        {
-            get
-            {
-                if (!IsCurrent) return _animationName;
-                return state.GetCurrent(0)?.Animation.Name;
-            }
-            set
-            {
-                Initialize(false);
-                var current = state.GetCurrent(0);
-                if (_animationName == value && current != null && current.Loop == loop) return;
-                _animationName = value;
-                if (string.IsNullOrEmpty(value)) state.ClearTrack(0);
-                else state.SetAnimation(0, value, loop);
-            }
-        }
-
-        public static SkeletonAnimation AddToGameObject(GameObject gameObject, SkeletonDataAsset skeletonDataAsset)
-        {
-            var component = gameObject.AddComponent<SkeletonAnimation>();
-            component.skeletonDataAsset = skeletonDataAsset;
-            component.Initialize(true);
-            return component;
-        }
 
         public override void ClearState()
         {
@@ -141,12 +114,6 @@ namespace Spine.Unity
             Initialize(false);
         }
 
-        public void Clear()
-        {
-            skeleton = null;
-            state = null;
-        }
-
         public void Initialize(bool overwrite)
         {
             if (IsValid && !overwrite) return;
@@ -169,16 +136,8 @@ namespace Spine.Unity
 
     public static class SkeletonExtensions
     {
-        public static Color GetColor(this Skeleton skeleton) => new Color(skeleton.R, skeleton.G, skeleton.B, skeleton.A);
         public static void SetColor(this Skeleton skeleton, Color color) { skeleton.R = color.r; skeleton.G = color.g; skeleton.B = color.b; skeleton.A = color.a; }
-        public static void SetColor(this Slot slot, Color color) { slot.R = color.r; slot.G = color.g; slot.B = color.b; slot.A = color.a; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)] public class SpineAnimation : PropertyAttribute { public SpineAnimation(string startsWith = "", string dataField = "") { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpineSkin : PropertyAttribute { public SpineSkin(string startsWith = "", string dataField = "") { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpineBone : PropertyAttribute { public SpineBone(string startsWith = "", string dataField = "") { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpineSlot : PropertyAttribute { public SpineSlot(string startsWith = "", string dataField = "") { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpineEvent : PropertyAttribute { public SpineEvent(string startsWith = "", string dataField = "") { } }
 
     static class SpineSetup
     {

@@ -1,8 +1,6 @@
-// Stand-in for the Stores plugin namespace: the name of the store the build targets.
+// Stand-in for the Stores plugin namespace: src/ only imports it.
+
 namespace Stores
 {
-    public static class StoreSettings
-    {
-        public static string StoreName = "GooglePlay";
-    }
+    public static class StoreSettings { }
 }

@@ -26,15 +26,9 @@ namespace UnityEngine.EventSystems
         /// <summary>True when the scene has an EventSystem but none is enabled: input does not reach the UI.</summary>
         public static bool InputBlocked { get { s_All.RemoveAll(e => e == null); s_Enabled.RemoveAll(e => e == null); return s_All.Count > 0 && s_Enabled.Count == 0; } }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-
         protected override void Awake() { if (!s_All.Contains(this)) s_All.Add(this); }
         protected override void OnEnable() { if (!s_All.Contains(this)) s_All.Add(this); if (!s_Enabled.Contains(this)) s_Enabled.Add(this); }
         protected override void OnDisable() => s_Enabled.Remove(this);
         protected override void OnDestroy() { s_Enabled.Remove(this); s_All.Remove(this); }
     }
-
-    public abstract class BaseRaycaster : UIBehaviour { }
 }

@@ -44,17 +44,10 @@ namespace UnityEngine.Events
                 }
             Debug.LogError("UnityEvent: no method '" + method + "' on " + target.name);
         }
-        public void RemoveAllListeners() => m_Calls.Clear();
         protected void Add(Delegate d)
         {
             if (d == null) return;
             foreach (var one in d.GetInvocationList()) m_Calls.Add(new Call { action = one, target = one.Target as Object });
-        }
-        protected void Remove(Delegate d)
-        {
-            if (d == null) return;
-            foreach (var one in d.GetInvocationList())
-                m_Calls.RemoveAll(c => c.action.Method == one.Method && ReferenceEquals(c.Bound().Target, one.Target));
         }
         protected void Fire<TD>(Action<TD> call) where TD : Delegate { foreach (var c in m_Calls.ToArray()) call((TD)c.Bound()); }
     }
@@ -62,35 +55,26 @@ namespace UnityEngine.Events
     [Serializable] public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() => Fire<UnityAction>(d => d());
     }
 
     [Serializable] public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 a) => Fire<UnityAction<T0>>(d => d(a));
     }
 
     [Serializable] public class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
         public void Invoke(T0 a, T1 b) => Fire<UnityAction<T0, T1>>(d => d(a, b));
     }
 
     [Serializable] public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
         public void Invoke(T0 a, T1 b, T2 c) => Fire<UnityAction<T0, T1, T2>>(d => d(a, b, c));
     }
 
     [Serializable] public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => Remove(call);
         public void Invoke(T0 a, T1 b, T2 c, T3 e) => Fire<UnityAction<T0, T1, T2, T3>>(d => d(a, b, c, e));
     }
 }

@@ -109,12 +109,9 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Invoke(false, methodName, args);
         public T Call<T>(string methodName, params object[] args) => Result<T>(Invoke(false, methodName, args));
-        public void CallStatic(string methodName, params object[] args) => Invoke(true, methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => Result<T>(Invoke(true, methodName, args));
-        public T Get<T>(string fieldName) => Result<T>(Read(false, fieldName));
         public void Set<T>(string fieldName, T val) => Write(false, fieldName, val);
         public T GetStatic<T>(string fieldName) => Result<T>(Read(true, fieldName));
-        public void SetStatic<T>(string fieldName, T val) => Write(true, fieldName, val);
         public void Dispose() { }
     }
 
@@ -131,6 +128,5 @@ namespace UnityEngine
     public static class AndroidJNI
     {
         public static int AttachCurrentThread() => 0;
-        public static int DetachCurrentThread() => 0;
     }
 }

@@ -19,11 +19,9 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying => playing && (loop || (clip != null && Time.time - started < clip.length));
         public void Play() { playing = true; started = Time.time; }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
         public void Stop() => playing = false;
         public void Pause() => playing = false;
     }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, ETC_RGB4 = 34, ETC2_RGBA8 = 47 }
 
     public partial class Texture
@@ -12,7 +11,6 @@ namespace UnityEngine
         public virtual int width { get; set; } = 4;
         public virtual int height { get; set; } = 4;
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public sealed partial class Texture2D
@@ -32,10 +30,6 @@ namespace UnityEngine
             else { width = 8; height = 8; }
             return true;
         }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
-        public void SetPixels(Color[] colors) { }
-        public byte[] EncodeToPNG() => new byte[0];
     }
 
     public enum SpriteMeshType { FullRect, Tight }
@@ -44,7 +38,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Vector4 border { get; private set; }
@@ -61,19 +54,12 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { if (source != null) { shader = source.shader; foreach (var kv in source.props) props[kv.Key] = kv.Value; name = source.name; } }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public void SetTextureOffset(string n, Vector2 v) => props[n + "_ST.offset"] = v;
         public Vector2 GetTextureOffset(string n) => Get(n + "_ST.offset", Vector2.zero);
         T Get<T>(string n, T d) => props.TryGetValue(n, out var v) && v is T t ? t : d;
-        public void SetFloat(string n, float v) => props[n] = v;
-        public float GetFloat(string n) => Get(n, 0f);
-        public void SetInt(string n, int v) => props[n] = (float)v;
-        public int GetInt(string n) => (int)Get(n, 0f);
         public void SetColor(string n, Color v) => props[n] = v;
         public Color GetColor(string n) => Get(n, Color.white);
-        public void SetTexture(string n, Texture v) => props[n] = v;
-        public Texture GetTexture(string n) => Get<Texture>(n, null);
     }
 
     public sealed partial class Shader
@@ -92,9 +78,6 @@ namespace UnityEngine
     public sealed partial class AudioClip
     {
         public float length { get; set; }
-        public int samples { get; set; }
-        public int channels { get; set; } = 1;
-        public int frequency { get; set; } = 44100;
     }
 
     public sealed class AssetBundle : Object

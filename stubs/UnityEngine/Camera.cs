@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine.Camera: an orthographic camera centred on its position, mapping screen points to world points.
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
         float? aspectSet;
@@ -10,16 +8,10 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect { get => aspectSet ?? (float)pixelWidth / pixelHeight; set => aspectSet = value; }
-        public void ResetAspect() => aspectSet = null;
 
         Vector3 Centre => transform != null ? transform.position : Vector3.zero;
         float HalfH => orthographicSize;

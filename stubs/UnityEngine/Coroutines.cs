@@ -96,7 +96,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -111,30 +110,6 @@ namespace UnityEngine
         readonly Func<bool> m_predicate;
         public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
         public override bool keepWaiting => !m_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting => m_predicate();
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        float m_end = -1f;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_end < 0f) m_end = Time.realtimeSinceStartup + waitTime;
-                if (Time.realtimeSinceStartup < m_end) return true;
-                m_end = -1f; return false;
-            }
-        }
-        public override void Reset() => m_end = -1f;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -157,10 +132,5 @@ namespace UnityEngine
             var c = m_completed; m_completed = null;
             if (c != null) EngineLoop.Guard(() => c(this));
         }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 }

@@ -88,9 +88,6 @@ namespace UnityEngine
             Raise(OnReset);
         }
 
-        /// Runs an action on the loop's thread at the start of the next frame (safe to call from any thread).
-        public static void Post(Action action) => s_posted.Enqueue(action);
-
         /// Runs build with Awake/OnEnable of the objects it creates deferred until it returns, then sent in creation order.
         public static void Build(Action build)
         {
@@ -99,9 +96,6 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); }
             finally { EndBatch(); }
         }
-
-        public static void ApplicationPause(bool paused) => Broadcast("OnApplicationPause", paused);
-        public static void ApplicationFocus(bool focused) => Broadcast("OnApplicationFocus", focused);
         public static void ApplicationQuit() { QuitRequested = true; Broadcast("OnApplicationQuit"); }
 
         static void Broadcast(string message, params object[] args)
@@ -245,9 +239,6 @@ namespace UnityEngine
 
         internal static void CancelInvokes(MonoBehaviour owner, string method) =>
             s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-
-        internal static bool HasInvoke(MonoBehaviour owner, string method) =>
-            s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 
         static void RunInvokes()
         {

@@ -43,7 +43,6 @@ namespace UnityEngine
         public bool activeInHierarchy => m_activeSelf && (m_transform.m_parent is null || m_transform.m_parent.gameObject.activeInHierarchy);
         public string tag { get => m_tag; set => m_tag = value; }
         public int layer { get => m_layer; set => m_layer = value; }
-        public bool CompareTag(string tag) => m_tag == tag;
 
         public void SetActive(bool value)
         {
@@ -72,21 +71,12 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (var c in m_components) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in m_components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in m_components) if (c is T t) l.Add(t); return l.ToArray(); }
-        public Component[] GetComponents(Type type) => m_components.FindAll(type.IsInstanceOfType).ToArray();
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive) { var a = GetComponentsInChildren(type, includeInactive); return a.Length > 0 ? a[0] : null; }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Walk(m_transform, includeInactive, c => { if (c is T t) l.Add(t); }); return l.ToArray(); }
-        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { var l = new List<Component>(); Walk(m_transform, includeInactive, c => { if (type.IsInstanceOfType(c)) l.Add(c); }); return l.ToArray(); }
 
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) { var a = GetComponentsInParent<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
-        public Component GetComponentInParent(Type type) { foreach (var c in GetComponentsInParent<Component>(false)) if (type.IsInstanceOfType(c)) return c; return null; }
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
         public T[] GetComponentsInParent<T>(bool includeInactive)
         {
             var l = new List<T>();

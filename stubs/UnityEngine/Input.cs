@@ -29,20 +29,15 @@ namespace UnityEngine
         }
 
         public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool multiTouchEnabled { get; set; } = true;
         public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.Portrait;
         public static Vector3 mousePosition { get; private set; }
-        public static bool anyKey => pressed || held.Count > 0;
-        public static bool anyKeyDown => mouseDown || down.Count > 0;
 
         public static void SetMouse(bool isPressed, Vector3 position) => mouseQueue.Enqueue(new MouseState(isPressed, position));
         public static void PressKey(KeyCode key) => keyQueue.Enqueue(key);
-        public static bool Pending => mouseQueue.Count > 0 || keyQueue.Count > 0 || held.Count > 0;
 
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetKey(KeyCode key) => held.Contains(key) || (key == KeyCode.Mouse0 && pressed);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key) || (key == KeyCode.Mouse0 && mouseDown);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key) || (key == KeyCode.Mouse0 && mouseUp);
 

@@ -117,7 +117,6 @@ namespace UnityEngine
         public string error => reply?.error;
         public byte[] bytes => reply?.data ?? new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
-        public Dictionary<string, string> responseHeaders => reply?.headers ?? new Dictionary<string, string>();
         public Texture2D texture { get { if (tex == null) { tex = new Texture2D(2, 2); tex.LoadImage(bytes); } return tex; } }
         public void LoadImageIntoTexture(Texture2D t) { if (t != null) t.LoadImage(bytes); }
         public void Dispose() { }
@@ -143,7 +142,6 @@ namespace UnityEngine.Networking
         internal byte[] bytes;
         public byte[] data => bytes;
         public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
-        public bool isDone => bytes != null;
         public void Dispose() { }
     }
 
@@ -156,7 +154,6 @@ namespace UnityEngine.Networking
 
     public sealed class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         byte[] body;
@@ -173,12 +170,6 @@ namespace UnityEngine.Networking
             foreach (var kv in form.headers) r.headers[kv.Key] = kv.Value;
             return r;
         }
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST) { downloadHandler = new DownloadHandlerBuffer(), body = Encoding.UTF8.GetBytes(postData ?? "") };
-            r.headers["Content-Type"] = "application/x-www-form-urlencoded";
-            return r;
-        }
 
         public string url { get; set; }
         public string method { get; set; } = kHttpVerbGET;
@@ -187,8 +178,6 @@ namespace UnityEngine.Networking
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public DownloadHandler downloadHandler { get; set; }
         public void SetRequestHeader(string name, string value) => headers[name] = value;
-        public string GetRequestHeader(string name) => headers.TryGetValue(name, out var v) ? v : null;
-        public string GetResponseHeader(string name) => reply != null && reply.headers.TryGetValue(name, out var v) ? v : null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -199,13 +188,7 @@ namespace UnityEngine.Networking
         }
 
         public bool isDone => reply != null;
-        public float downloadProgress => isDone ? 1f : 0f;
-        public long responseCode => reply?.code ?? 0;
         public string error => reply?.error;
-        public bool isNetworkError => reply != null && reply.networkError;
-        public bool isHttpError => reply != null && !reply.networkError && reply.code >= 400;
-        public Result result => reply == null ? Result.InProgress : reply.networkError ? Result.ConnectionError : reply.code >= 400 ? Result.ProtocolError : Result.Success;
-        public void Abort() { }
         public void Dispose() { }
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => EngineLoop.QueueDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => EngineLoop.QueueDestroy(obj, t);
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineLoop.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -45,7 +44,6 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         public static Object FindObjectOfType(Type type) { var all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -58,17 +56,10 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        public static Object Instantiate(Object original) => Copy(original, null, false, false, default, default);
-        public static Object Instantiate(Object original, Transform parent) => Copy(original, parent, false, false, default, default);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Copy(original, parent, instantiateInWorldSpace, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Copy(original, null, true, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Copy(original, parent, true, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, false, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Copy(original, parent, false, false, default, default);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Copy(original, parent, worldPositionStays, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Copy(original, null, true, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Copy(original, parent, true, true, position, rotation);
 
         static Object Copy(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
         {

@@ -11,9 +11,6 @@ namespace UnityEngine.SceneManagement
         internal int m_handle;
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public int handle => m_handle;
-        public bool isLoaded => m_handle != 0 && SceneManager.ActiveHandle == m_handle;
-        public bool IsValid() => m_handle != 0;
         public GameObject[] GetRootGameObjects()
         {
             int h = m_handle;
@@ -44,16 +41,9 @@ namespace UnityEngine.SceneManagement
         internal static void ResetState() => s_active = default;
 
         public static Scene GetActiveScene() => s_active;
-
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Request(s_registered.FindIndex(s => s.name == sceneName), sceneName, mode);
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Request(s_registered.FindIndex(s => s.index == sceneBuildIndex), "#" + sceneBuildIndex, mode);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Async(s_registered.FindIndex(s => s.name == sceneName), sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Async(s_registered.FindIndex(s => s.index == sceneBuildIndex), "#" + sceneBuildIndex, mode);
 
         static AsyncOperation Async(int i, string what, LoadSceneMode mode)
         {

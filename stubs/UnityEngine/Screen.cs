@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine's device description: Screen (a 1080x1920 portrait phone), SystemInfo, Handheld, platform enums.
+// Stand-in for UnityEngine's device description: Screen (a 1080x1920 portrait phone), SystemInfo, platform enums.
 using System;
 using System.Security.Cryptography;
 using System.Text;
 
 namespace UnityEngine
 {
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Portuguese = 28, Russian = 30, Spanish = 34, Unknown = 42 }
@@ -16,15 +15,7 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi => 420f;
-        public static Rect safeArea => new Rect(0, 0, width, height);
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static bool fullScreen { get; set; } = true;
     }
 
     public static class SystemInfo
@@ -41,12 +32,5 @@ namespace UnityEngine
         public static string deviceName => "stand-in";
         public static string operatingSystem => "Android OS 10 / API-29";
         public static int systemMemorySize => 4096;
-        public static string graphicsDeviceName => "Stand-in GPU";
-        public static int processorCount => Environment.ProcessorCount;
-    }
-
-    public static class Handheld
-    {
-        public static void Vibrate() { }
     }
 }

@@ -1,14 +1,6 @@
-// Stand-in for UnityEngine.SocialPlatforms: the types of the social API namespace (the game imports it; no platform is signed in).
+// Stand-in for UnityEngine.SocialPlatforms: src/ only imports the namespace.
+
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-    public enum TimeScope { Today, Week, AllTime }
-
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-        bool isFriend { get; }
-        UserState state { get; }
-    }
+    public static class SocialPlatforms { }
 }
