@@ -169,13 +169,11 @@ public class GameEventManager
 	public void OnSubscriptionFreeTrialTimerFinished() => SubscriptionFreeTrialTimerFinished?.Invoke();
 	public void onSimpleDialogueShown( int inAlertType ) => EventOnSimpleDialogueShow?.Invoke( inAlertType );
 	public void onSimpleDialogueClosed( int inAlertType ) => EventOnSimpleDialogueClose?.Invoke( inAlertType );
-	public void onEventForcedTutorialClicked( int inTutorialId ) => EventForcedTutorialClicked?.Invoke( inTutorialId );
 	public void onEventTutorialDialogAnimationCompleted() => EventTutorialDialogAnimationCompleted?.Invoke();
 	public void OnEventLanguageChange() => EventLanguageChange?.Invoke();
 	public void OnEventAchievementClaimed( int inAchievementId ) => EventAchievementClaimed?.Invoke( inAchievementId );
 	public void OnEventServerTimeUpdated() => EventServerTimeUpdated?.Invoke();
 	public void OnLevelPressed( int inLevel ) => LevelPressed?.Invoke( inLevel );
-	public void OnEventPlayCityNameAnim( string inCityTitleKey ) => EventPlayCityNameAnim?.Invoke( inCityTitleKey );
 	public void OnEventCompletedForSpecialEventTimer() => EventCompletedForSpecialEventTimer?.Invoke();
 	public void OnSpecialEventTimerText( string inTimerText ) => SpecialEventTimerText?.Invoke( inTimerText );
 	public void OnSpecialEventTimerTextWithDHM( string inTimerText ) => SpecialEventTimerTextWithDHM?.Invoke( inTimerText );

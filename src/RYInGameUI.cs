@@ -158,19 +158,6 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 	#region SELECTION
 
 	/// <summary>
-	/// The cell's button: tells the scroll view's owner which cell was tapped.
-	/// </summary>
-	public void OnClickCell()
-	{
-		ScrollView view = GetComponentInParent< ScrollView >();
-		int index = view != null ? view.getList().IndexOf( this ) : -1 ;
-		if( index >= 0 && Context != null && Context.OnSelectedIndexChanged != null )
-		{
-			Context.OnSelectedIndexChanged( index );
-		}
-	}
-
-	/// <summary>
 	/// The booster is tapped: with boosters left it is selected for use on the board, else its shop opens.
 	/// </summary>
 	public void OnBooster_PickerClicked()

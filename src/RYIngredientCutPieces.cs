@@ -11,14 +11,6 @@ public class RYIngredientCutPieces : RYEffectPiece
 	private const float kArcHeight = 1.0f ;
 
 	/// <summary>
-	/// Falls into the recipe; the recipe then plays its drop.
-	/// </summary>
-	public void startAnimation( Vector3 inFrom, RYCell inCell )
-	{
-		startAnimation( inFrom, inCell, SelreBexceneManager.SharedInstance().mRecipeController.GetPositionOfCurrentRecipe(), false );
-	}
-
-	/// <summary>
 	/// Falls to inDestination; inIntoCollectible says it is a grocery bag or jam jar rather than the recipe or the chef.
 	/// </summary>
 	public void startAnimation( Vector3 inFrom, RYCell inCell, Vector3 inDestination, bool inIntoCollectible = true )

@@ -46,26 +46,6 @@ public class RYUIScreenFriendsDetailCell : MonoBehaviour
 		mSelectedTick.SetActive( inSelect );
 	}
 
-	/// <summary>
-	/// The cell's button: toggles the tick and tells the screen so that its count follows.
-	/// </summary>
-	public void OnClickCell()
-	{
-		SelectCell( !mIsSelected );
-		if( mScreen == null )
-		{
-			return ;
-		}
-		if( mIsSelected )
-		{
-			mScreen.CheckSelectedCells();
-		}
-		else
-		{
-			mScreen.RemoveSelectAllTick();
-		}
-	}
-
 	public void OnProfilePictureArrived( Texture2D inPicture )
 	{
 		if( inPicture != null )

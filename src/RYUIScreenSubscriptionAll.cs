@@ -127,13 +127,6 @@ public class RYUIScreenSubscriptionAll : RYUserInterface
 
 	#region BUTTONS
 
-	public void OnClickAcceptTerms()
-	{
-		RYSubscriptionManager manager = RYSubscriptionManager.SharedInstance();
-		manager.IS_TERMSCONDITIONS_ACEPTED = !manager.IS_TERMSCONDITIONS_ACEPTED;
-		mTermsAcceptedMark.SetActive(manager.IS_TERMSCONDITIONS_ACEPTED);
-	}
-
 	/// <summary>
 	/// Buys the subscription pack at inPackIndex in the store (with its free trial when the player never used the pack);
 	/// a paid purchase starts the subscription.

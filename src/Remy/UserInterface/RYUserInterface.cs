@@ -95,9 +95,6 @@ namespace Remy.UserInterface
 			set{ mUpdateData = value ;}
 		}
 
-		public bool IS_ENTRY_ANIMATING => mIsEntering ;
-		public bool IS_EXIT_ANIMATING => mIsExiting ;
-
 		#endregion
 
 		#region SHOW
