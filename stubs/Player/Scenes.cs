@@ -208,7 +208,9 @@ public static class Scenes
 			{
 				var group = f.GetValue(dialogue) ?? Activator.CreateInstance(f.FieldType, true);
 				f.SetValue(dialogue, group);
-				Group(group, Obj(f.Name, holder, false).transform, (button, name) =>
+				var groupObject = Obj(f.Name, holder, false);
+				if (kSlidingGroups.Contains(f.Name)) groupObject.AddComponent<RYSlidingAnimationWithBob>();
+				Group(group, groupObject.transform, (button, name) =>
 				{
 					if (name == "mCloseButton") button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
 					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
@@ -249,6 +251,8 @@ public static class Scenes
 
 	static bool IsGroup(Type t) => t.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
 		&& t.Assembly == typeof(RYSimpleDialogue).Assembly && !t.IsArray;
+
+	static readonly HashSet<string> kSlidingGroups = new HashSet<string> { "SlideDialogue", "IAPSuccessDialogue", "SyncGameDialogue", "m_sbuLoginScreen" };
 
 	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton" };
 
