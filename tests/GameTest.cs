@@ -11,6 +11,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string mDataPath;
+	System.Net.HttpListener mServer;
 
 	protected GameTest()
 	{
@@ -38,6 +39,17 @@ public abstract class GameTest : IDisposable
 			}
 			type.TypeInitializer?.Invoke(null, null);
 		}
+	}
+
+	/// Starts the server stand-in on a free loopback port and points the game's requests at it.
+	protected void StartServer()
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		mServer = GameServerStandIn.Program.Start(port);
+		Environment.SetEnvironmentVariable("UNITY_SERVER_URL", "http://127.0.0.1:" + port);
 	}
 
 	protected static void Launch()
@@ -69,6 +81,8 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		EngineLoop.Reset();
+		Environment.SetEnvironmentVariable("UNITY_SERVER_URL", null);
+		mServer?.Close();
 		try { Directory.Delete(mDataPath, true); } catch (IOException) { }
 	}
 }

@@ -17,53 +17,72 @@ namespace GameServerStandIn
         {
             string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
             if (string.IsNullOrWhiteSpace(port)) port = "8089";
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port.Trim() + "/");
-            listener.Start();
+            Start(int.Parse(port.Trim()));
             Console.WriteLine("GameServer: listening on http://127.0.0.1:" + port.Trim() + "/");
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+        }
+
+        /// Listens on the loopback port on a background thread until the listener is stopped.
+        public static HttpListener Start(int port)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
             var game = new GameApi();
             var clans = new ClanApi();
             var analytics = new AnalyticsApi();
-            while (true)
+            var thread = new System.Threading.Thread(() =>
             {
-                HttpListenerContext ctx = listener.GetContext();
-                try
+                while (listener.IsListening)
                 {
-                    string path = ctx.Request.Url.AbsolutePath.TrimEnd('/');
-                    Dictionary<string, string> form = Form(ctx.Request);
-                    int type = form.TryGetValue("message_type", out string t) && int.TryParse(t, out int n) ? n : 0;
-                    JObject data = null;
-                    try { data = form.TryGetValue("data", out string d) ? JObject.Parse(d) : null; } catch (JsonException) { }
-                    JObject common = data?["common"] as JObject ?? new JObject();
-                    JObject msg = data?["message_data"] as JObject ?? new JObject();
-                    JObject reply;
-                    bool gzip = false;
-                    if (path == "/client/api") reply = game.Answer(type, common, msg);
-                    else if (path == "/clans/api/common.php")
-                    {
-                        reply = clans.Answer(type, common, msg, ctx.Request.Headers["Authorization"]);
-                        gzip = Json.Str(common, "compression") == "gz";
-                    }
-                    else if (path == "/clientside_php/common.php") reply = analytics.Answer(type, common, msg);
-                    else { ctx.Response.StatusCode = 404; reply = new JObject { ["error"] = "unknown path " + path }; }
-                    Console.WriteLine("GameServer: " + path + " " + type);
-                    byte[] body = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
-                    if (gzip)
-                    {
-                        using var ms = new MemoryStream();
-                        using (var z = new GZipStream(ms, CompressionMode.Compress)) z.Write(body, 0, body.Length);
-                        body = ms.ToArray();
-                    }
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    HttpListenerContext ctx;
+                    try { ctx = listener.GetContext(); }
+                    catch (Exception) { return; }
+                    Serve(ctx, game, clans, analytics);
                 }
-                catch (Exception e)
+            }) { IsBackground = true };
+            thread.Start();
+            return listener;
+        }
+
+        static void Serve(HttpListenerContext ctx, GameApi game, ClanApi clans, AnalyticsApi analytics)
+        {
+            try
+            {
+                string path = ctx.Request.Url.AbsolutePath.TrimEnd('/');
+                Dictionary<string, string> form = Form(ctx.Request);
+                int type = form.TryGetValue("message_type", out string t) && int.TryParse(t, out int n) ? n : 0;
+                JObject data = null;
+                try { data = form.TryGetValue("data", out string d) ? JObject.Parse(d) : null; } catch (JsonException) { }
+                JObject common = data?["common"] as JObject ?? new JObject();
+                JObject msg = data?["message_data"] as JObject ?? new JObject();
+                JObject reply;
+                bool gzip = false;
+                if (path == "/client/api") reply = game.Answer(type, common, msg);
+                else if (path == "/clans/api/common.php")
                 {
-                    Console.WriteLine("GameServer: " + e);
-                    ctx.Response.StatusCode = 500;
+                    reply = clans.Answer(type, common, msg, ctx.Request.Headers["Authorization"]);
+                    gzip = Json.Str(common, "compression") == "gz";
                 }
-                finally { ctx.Response.Close(); }
+                else if (path == "/clientside_php/common.php") reply = analytics.Answer(type, common, msg);
+                else { ctx.Response.StatusCode = 404; reply = new JObject { ["error"] = "unknown path " + path }; }
+                Console.WriteLine("GameServer: " + path + " " + type);
+                byte[] body = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
+                if (gzip)
+                {
+                    using var ms = new MemoryStream();
+                    using (var z = new GZipStream(ms, CompressionMode.Compress)) z.Write(body, 0, body.Length);
+                    body = ms.ToArray();
+                }
+                ctx.Response.ContentType = "application/json";
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
             }
+            catch (Exception e)
+            {
+                Console.WriteLine("GameServer: " + e);
+                ctx.Response.StatusCode = 500;
+            }
+            finally { ctx.Response.Close(); }
         }
 
         static Dictionary<string, string> Form(HttpListenerRequest rq)
