@@ -542,6 +542,11 @@ public class RYConfigManager
 		return GetInt("refill_minutes_per_heart", 30);
 	}
 
+	public int GetRefillLivesGoldCost()
+	{
+		return GetInt("refill_lives_gold", 12);
+	}
+
 	public List<int> comboMultiplierLengths()
 	{
 		List<int> retVal = new List<int>();

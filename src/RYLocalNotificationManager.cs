@@ -274,8 +274,10 @@ public class RYLocalNotificationManager : MonoBehaviour {
                 ScheduleLocalNotificationForFirstFillEnergy();
                 break;
             case AndroidLocalNotification.eLocalNotificationOfferStarterPackExpire50: // 8
+                ScheduleLocalNotificationForStarterPack50();
                 break;
             case AndroidLocalNotification.eLocalNotificationOfferStarterPackExpire25: //10
+                ScheduleLocalNotificationForStarterPack25();
                 break;
             case AndroidLocalNotification.eLocalNotificationForLevelInCompleteReminder: // 17
                 SceduleLocalNotificationForLevelInCompleteReminder();

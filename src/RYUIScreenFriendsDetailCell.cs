@@ -36,6 +36,7 @@ public class RYUIScreenFriendsDetailCell : MonoBehaviour
 		mFbId = inFbId ;
 		mFbName = inFbName ;
 		mNameText.text = inFbName ;
+		gameObject.SetActive( true );
 		SelectCell( true );
 		RYFacebookManager.SharedInstance().GetFacebookProfilePic( mFbId );
 	}
@@ -44,6 +45,19 @@ public class RYUIScreenFriendsDetailCell : MonoBehaviour
 	{
 		mIsSelected = inSelect ;
 		mSelectedTick.SetActive( inSelect );
+	}
+
+	public void OnClickCell()
+	{
+		SelectCell( !mIsSelected );
+		if( mIsSelected )
+		{
+			mScreen.CheckSelectedCells();
+		}
+		else
+		{
+			mScreen.RemoveSelectAllTick();
+		}
 	}
 
 	public void OnProfilePictureArrived( Texture2D inPicture )

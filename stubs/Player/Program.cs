@@ -39,8 +39,19 @@ public static class Program
 				if (!Execute(line) || EngineLoop.QuitRequested) break;
 			}
 		}
+		ShowNotifications();
 		Console.Out.Flush();
 		return 0;
+	}
+
+	/// The device's notification shade after the game: each local notification still scheduled, at its time, with its text.
+	static void ShowNotifications()
+	{
+		var pending = new List<AndroidPlugins.LocalNotificationActivity.Notification>(AndroidPlugins.LocalNotificationActivity.All).FindAll(n => !n.Cancelled);
+		if (pending.Count == 0) return;
+		pending.Sort((a, b) => a.FireTime.CompareTo(b.FireTime));
+		Console.WriteLine("== notifications the device shows ==");
+		foreach (var n in pending) Console.WriteLine(n);
 	}
 
 	public static bool Execute(string line)
@@ -164,7 +175,7 @@ public static class Program
 		foreach (var c in t.GetComponents<Component>())
 		{
 			if (c is Selectable s) { line.Append(" [").Append(c.GetType().Name).Append(s.IsInteractable() ? "]" : ", off]"); shows = true; }
-			else if (c is TMP_Text tmp && !string.IsNullOrEmpty(tmp.text)) { line.Append(" \"").Append(OneLine(tmp.text)).Append('"'); shows = true; }
+			else if (c is TMP_Text tmp && !string.IsNullOrEmpty(tmp.text) && tmp.color.a > 0f) { line.Append(" \"").Append(OneLine(tmp.text)).Append('"'); shows = true; }
 			else if (c is Text txt && !string.IsNullOrEmpty(txt.text)) { line.Append(" \"").Append(OneLine(txt.text)).Append('"'); shows = true; }
 			else if (c is RYCell cell) { line.Append(CellNote(cell)); sb.AppendLine(line.ToString()); return true; }
 			else if (c is MonoBehaviour && c.GetType().Assembly != typeof(GameObject).Assembly) { line.Append(" <").Append(c.GetType().Name).Append('>'); shows = true; }

@@ -212,7 +212,8 @@ public static class Scenes
 				if (kSlidingGroups.Contains(f.Name)) groupObject.AddComponent<RYSlidingAnimationWithBob>();
 				Group(group, groupObject.transform, (button, name) =>
 				{
-					if (name == "mCloseButton") button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
+					if (name == "mCloseButton" || (name == "OkButton" && f.Name == "AndroidQuitDialogue")) button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
+					else if (name == "EndGameButton") button.onClick.AddListener(dialogue.OnEndGameClick);
 					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
 					else button.onClick.AddListener(dialogue.OnOKButtonClick);
 				});
@@ -254,7 +255,7 @@ public static class Scenes
 
 	static readonly HashSet<string> kSlidingGroups = new HashSet<string> { "SlideDialogue", "IAPSuccessDialogue", "SyncGameDialogue", "m_sbuLoginScreen" };
 
-	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton" };
+	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton", ["mEndGameText"] = "EndGameButton" };
 
 	/// Gives a plain serialized group its pieces under holder: mMainObject is the holder itself, a button carries each button text.
 	static void Group(object target, Transform holder, Action<Button, string> onButton)

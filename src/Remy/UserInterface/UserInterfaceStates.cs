@@ -15,6 +15,7 @@ namespace Remy.UserInterface
         AdsDisplayPopUp,
         Annoucements,
         AppleWatchRewardCredit,
+        AskForLives,
         AutoChefUpgrade,
         AutoLaunchChefScreen,
         BadgeChestScreen,
