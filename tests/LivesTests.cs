@@ -56,6 +56,21 @@ public class LivesTests : GameTest
 	}
 
 	[Fact]
+	public void RefillWithTooFewGoldBarsOpensTheGoldShopAndLeavesTheLives()
+	{
+		OpenLevelMapWithNoLives();
+		RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, 11, true);
+
+		Program.Execute("click HeartButton");
+		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.GetMoreLivesPopUp), 5f));
+		Program.Execute("click RefillButton");
+
+		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.ShopGoldbarUIScreen), 5f));
+		Assert.Equal(0, RYEnergyController.SharedInstance().GetCurrentEnergy());
+		Assert.Equal(11, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+	}
+
+	[Fact]
 	public void AskingFriendsForLivesRefusesNoneChosenAndAsksOnlyTheChosen()
 	{
 		StartServer();
