@@ -40,13 +40,17 @@ public class LivesTests : GameTest
 		Assert.Equal(0, RYEnergyController.SharedInstance().GetCurrentEnergy());
 	}
 
+	static void OpenMoreLivesFromTheHeartButton()
+	{
+		OpenLevelMapWithNoLives();
+		Program.Execute("click HeartButton");
+		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.GetMoreLivesPopUp), 5f));
+	}
+
 	[Fact]
 	public void AtNoLivesTheHeartButtonOpensMoreLivesWhoseRefillSpendsGoldBars()
 	{
-		OpenLevelMapWithNoLives();
-
-		Program.Execute("click HeartButton");
-		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.GetMoreLivesPopUp), 5f));
+		OpenMoreLivesFromTheHeartButton();
 		Program.Execute("click RefillButton");
 
 		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.LevelMap), 5f));
@@ -58,11 +62,8 @@ public class LivesTests : GameTest
 	[Fact]
 	public void RefillWithTooFewGoldBarsOpensTheGoldShopAndLeavesTheLives()
 	{
-		OpenLevelMapWithNoLives();
+		OpenMoreLivesFromTheHeartButton();
 		RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, 11, true);
-
-		Program.Execute("click HeartButton");
-		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.GetMoreLivesPopUp), 5f));
 		Program.Execute("click RefillButton");
 
 		Assert.True(EngineLoop.RunUntil(() => OnTop(UserInterfaceStates.ShopGoldbarUIScreen), 5f));
