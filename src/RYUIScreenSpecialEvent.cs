@@ -19,6 +19,7 @@ public class RYUIScreenSpecialEvent : RYUserInterface
 
 	[SerializeField] private RySpecialEventLevelMap	mLevelMap;
 	[SerializeField] private TextMeshProUGUI		mTimerText;
+	[SerializeField] private GameObject				mLeaderBoardButton;
 
 	private bool mIsLeaving;
 
@@ -37,6 +38,7 @@ public class RYUIScreenSpecialEvent : RYUserInterface
 		GameEventManager.Instance.EventCompletedForSpecialEventTimer -= OnEventTimerCompleted;
 		GameEventManager.Instance.EventCompletedForSpecialEventTimer += OnEventTimerCompleted;
 
+		mLeaderBoardButton.SetActive(RYConfigManager.SharedInstance().checkIfLeaderBoardButtonRequired());
 		SelectPlayerStage();
 		if (mLevelMap == null)
 		{
@@ -103,6 +105,15 @@ public class RYUIScreenSpecialEvent : RYUserInterface
 		else
 		{
 			uiManager.DisplayUserInterface(UserInterfaceStates.SpecialEventGetMoreLivesPopUp, null);
+		}
+	}
+
+	public void OnClickLeaderBoard()
+	{
+		RYUserInterfaceManager uiManager = RYUserInterfaceManager.SharedInstance();
+		if (!mIsLeaving && uiManager.CURRENT_UI == this && !uiManager.UI_ANIMATION_STATUS)
+		{
+			uiManager.DisplayUserInterface(UserInterfaceStates.SpecialEventLeaderBoard, null);
 		}
 	}
 

@@ -45,11 +45,20 @@ namespace GameServerStandIn
             return listener;
         }
 
+        /// A profile picture (graph /{id}/picture): a blank 1x1 PNG.
+        static readonly byte[] kBlankPicture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+
         static void Serve(HttpListenerContext ctx, GameApi game, ClanApi clans, AnalyticsApi analytics)
         {
             try
             {
                 string path = ctx.Request.Url.AbsolutePath.TrimEnd('/');
+                if (path.EndsWith("/picture"))
+                {
+                    ctx.Response.ContentType = "image/png";
+                    ctx.Response.OutputStream.Write(kBlankPicture, 0, kBlankPicture.Length);
+                    return;
+                }
                 Dictionary<string, string> form = Form(ctx.Request);
                 int type = form.TryGetValue("message_type", out string t) && int.TryParse(t, out int n) ? n : 0;
                 JObject data = null;

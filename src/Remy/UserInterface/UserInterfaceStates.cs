@@ -57,6 +57,7 @@ namespace Remy.UserInterface
         ShopStarUIScreen,
         SpecialBoosterTut,
         SpecialEventGetMoreLivesPopUp,
+        SpecialEventLeaderBoard,
         SpecialEventScreen,
         SpecialOfferBundle,
         SpinWheel,
