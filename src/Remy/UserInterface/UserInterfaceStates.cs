@@ -58,6 +58,7 @@ namespace Remy.UserInterface
         ShopStarUIScreen,
         SpecialBoosterTut,
         SpecialEventGetMoreLivesPopUp,
+        SpecialEventLeaderBoard,
         SpecialEventScreen,
         SpecialOfferBundle,
         SpinWheel,
