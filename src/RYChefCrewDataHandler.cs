@@ -3,22 +3,19 @@ using UnityEngine;
 using ZaldaLia.ClanSystem;
 
 /// <summary>
-/// Keeps the player's crew (clan) data in a file under the persistent data path for ClanManager.
+/// Keeps the player's crew (clan) data for ClanManager in the user details (RYUserConfigManager's crew data).
 /// </summary>
 public class RYChefCrewDataHandler : IClanDataHandler
 {
-	private const string kFileName = "chef_crew_data";
-
 	public void Save(ClanSaveData inData)
 	{
-		string json = JsonConvert.SerializeObject(inData);
-		RYUtilities.SaveToFile(kFileName, RYUtilities.GetUTF8EncodedBytes(json), Application.persistentDataPath, true);
+		RYUserConfigManager.SharedInstance().SaveCrewData(JsonConvert.SerializeObject(inData));
 	}
 
 	public ClanSaveData Load()
 	{
 		ClanSaveData retVal = null;
-		string json = RYUtilities.LoadFromFile(kFileName);
+		string json = RYUserConfigManager.SharedInstance().GetSavedCrewData();
 		if (!string.IsNullOrEmpty(json))
 		{
 			try

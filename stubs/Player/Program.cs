@@ -54,6 +54,7 @@ public static class Program
 				else Console.WriteLine("player: usage: wait <seconds>");
 				return true;
 			case "click": Click(rest); EngineLoop.Step(); return true;
+			case "type": Type(parts.Length > 1 ? parts[1] : "", parts.Length > 1 ? rest.Substring(parts[1].Length).Trim() : ""); EngineLoop.Step(); return true;
 			case "drag": Drag(parts); return true;
 			case "key": Key(rest); return true;
 			case "show": Console.Write(Render(true)); return true;
@@ -93,6 +94,14 @@ public static class Program
 		Console.WriteLine(control.Click()
 			? "player: clicked " + control.GetType().Name + " '" + name + "'"
 			: "player: " + control.GetType().Name + " '" + name + "' did not take the tap (not interactable, or input blocked)");
+	}
+
+	static void Type(string name, string text)
+	{
+		var field = FindActive(name)?.GetComponent<InputField>();
+		if (field == null) { Console.WriteLine("player: no active input field named '" + name + "'"); return; }
+		field.text = text;
+		Console.WriteLine("player: typed '" + text + "' into '" + name + "'");
 	}
 
 	static void Drag(string[] parts)
