@@ -25,5 +25,6 @@ public class FreeCredit
 	public int OFFER_ID { get { return mOfferId; } }
 	public string TITLE { get { return mTitle; } }
 	public string DESCRIPTION { get { return mDescription; } }
+	public FreeCreditType CREDIT_TYPE { get { return mCreditType; } }
 	public Dictionary<AppleWatchRewardType, int> REWARD_ITEMS { get { return mRewardItems; } }
 }

@@ -49,7 +49,12 @@ public class RYGiftFromUsSimpleDialogue : MonoBehaviour
 		{
 			mIsCredited = true ;
 			CreditRewards( mFreeCredit.REWARD_ITEMS );
-			if( mFreeCredit.OFFER_ID >= 0 )
+			if( mFreeCredit.CREDIT_TYPE == FreeCreditType.eDeepLinkOffer && PlayerPrefs.HasKey( "deepLink_id" ))
+			{
+				RYServerInterface.SharedInstance().RedeemDeepLinkOffer( PlayerPrefs.GetInt( "deepLink_id" ), ( RYServerResponse inResponse ) => { } );
+				PlayerPrefs.DeleteKey( "deepLink_id" );
+			}
+			else if( mFreeCredit.OFFER_ID >= 0 )
 			{
 				RYServerInterface.SharedInstance().RedeemFreeOffer( mFreeCredit.OFFER_ID, ( RYServerResponse inResponse ) => { } );
 			}

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): one local user from settings (FB_USER_ID, FB_USER_NAME, FB_FRIENDS, FB_LOGGED_IN, FB_APP_LINK); callbacks fire at once and nothing reaches a network.
+// Stand-in for the Facebook SDK (Facebook.Unity): one local user from settings (FB_USER_ID, FB_USER_NAME, FB_FRIENDS, FB_LOGGED_IN, FB_APP_LINK); the local user accepts each dialogue (login, share, invites to the friends offered); nothing reaches a network.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,7 +98,7 @@ namespace Facebook.Unity
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
 
         public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) });
+            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) }));
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
@@ -106,7 +106,7 @@ namespace Facebook.Unity
             var path = (query ?? string.Empty).Split('?')[0].Trim('/');
             object data;
             if (path.EndsWith("friends"))
-                data = new Dictionary<string, object> { ["data"] = MiniJSON.Json.Deserialize(Setting("FB_FRIENDS", "[]")) as List<object> ?? new List<object>() };
+                data = new Dictionary<string, object> { ["data"] = Friends };
             else if (path == "me" || path == UserId)
             {
                 var parts = UserName.Split(new[] { ' ' }, 2);
@@ -120,13 +120,24 @@ namespace Facebook.Unity
             callback?.Invoke(new FBResult(data));
         }
 
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        static List<object> Friends => MiniJSON.Json.Deserialize(Setting("FB_FRIENDS", "[]")) as List<object> ?? new List<object>();
 
-        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        static void Shared(FacebookDelegate<IShareResult> callback) =>
+            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object> { ["postId"] = UserId + "_1" })));
 
-        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Shared(callback);
+
+        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) => Shared(callback);
+
+        /// The local user sends the request to the friends offered (all of them when none are named), up to maxRecipients.
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        {
+            var ids = (to ?? Friends.OfType<Dictionary<string, object>>().Select(f => f.TryGetValue("id", out var id) ? id?.ToString() : null))
+                .Where(id => !string.IsNullOrEmpty(id) && (excludeIds == null || !excludeIds.Contains(id))).Take(maxRecipients ?? int.MaxValue).ToList();
+            var result = ids.Count == 0
+                ? new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true)
+                : new FBResult(new Dictionary<string, object> { ["request"] = "standin-request-" + UserId, ["to"] = ids.Cast<object>().ToList() });
+            SdkStandIns.Later.Run(() => callback?.Invoke(result));
+        }
     }
 }

@@ -200,7 +200,7 @@ namespace GameServerStandIn
                         Keep(levelScores, p.Name, fbUser, (long)p.Value);
                     break;
                 case GameMessage.GetLeaderboard:
-                    data["leaderboard_data"] = Board(levelScores, Json.Str(msg, "level"), Friends(msg, fbUser));
+                    data["leaderboard_data"] = Board(levelScores, "level_" + Json.Str(msg, "level"), Friends(msg, fbUser));
                     break;
                 case GameMessage.GetFriendLevels:
                     data["friends_level"] = new JArray(Friends(msg, null).Where(levels.ContainsKey).Select(f => new JObject { [f] = levels[f] }));
@@ -223,7 +223,14 @@ namespace GameServerStandIn
                     ok = false;
                     break;
                 case GameMessage.DeepLinkOffer:
-                    ok = Json.Num(msg, "status") == 0;
+                    string link = user + "/link/" + Json.Num(msg, "id");
+                    if (Json.Num(msg, "status") == 1) ok = redeemed.Add(link);
+                    else if (!redeemed.Contains(link))
+                        data["offer_data"] = new JObject
+                        {
+                            ["offer_id"] = Json.Num(msg, "id"), ["offer_title"] = "deeplink_offer_title", ["offer_desc"] = "deeplink_offer_desc",
+                            ["reward_items"] = new JObject { ["1"] = 10 }
+                        };
                     break;
                 case GameMessage.RedeemFreeOffer:
                     ok = redeemed.Add(user + "/free/" + Json.Num(msg, "offer_id"));

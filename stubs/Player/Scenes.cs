@@ -214,6 +214,16 @@ public static class Scenes
 				{
 					if (name == "mCloseButton") button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
 					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
+					else if (name == "GameButton")
+					{
+						bool load = button.transform.parent.name == "mCloudGameDetails";
+						button.name = load ? "LoadGameButton" : "KeepGameButton";
+						button.onClick.AddListener(() =>
+						{
+							var events = groupObject.GetComponentInChildren<GameSyncButtonClickEvents>(true);
+							if (load) events.OnClickLoadGame(); else events.OnClickContinueGame();
+						});
+					}
 					else button.onClick.AddListener(dialogue.OnOKButtonClick);
 				});
 			}
@@ -254,7 +264,7 @@ public static class Scenes
 
 	static readonly HashSet<string> kSlidingGroups = new HashSet<string> { "SlideDialogue", "IAPSuccessDialogue", "SyncGameDialogue", "m_sbuLoginScreen" };
 
-	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton" };
+	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton", ["mButtonText"] = "GameButton" };
 
 	/// Gives a plain serialized group its pieces under holder: mMainObject is the holder itself, a button carries each button text.
 	static void Group(object target, Transform holder, Action<Button, string> onButton)
