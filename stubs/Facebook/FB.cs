@@ -91,7 +91,7 @@ namespace Facebook.Unity
                 ["expiration_timestamp"] = new DateTimeOffset(token.ExpirationTime).ToUnixTimeSeconds(),
                 ["permissions"] = token.Permissions.ToList(), ["granted_permissions"] = token.Permissions.ToList(), ["declined_permissions"] = new List<object>(),
             };
-            callback?.Invoke(new FBResult(data) { AccessToken = token });
+            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(data) { AccessToken = token }));
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
