@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.SceneManagement;
 
 namespace Facebook.Unity
 {
@@ -57,7 +58,11 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        static FB() { SdkStandIns.Later.OnReset(() => { IsInitialized = false; AccessToken.CurrentAccessToken = null; }); }
+        static FB()
+        {
+            SdkStandIns.Later.OnReset(() => { IsInitialized = false; AccessToken.CurrentAccessToken = null; pendingAppLinks = null; });
+            SceneManager.sceneLoaded += HandOverAppLinks;
+        }
 
         static string Setting(string name, string fallback) { var v = Environment.GetEnvironmentVariable(name); return string.IsNullOrEmpty(v) ? fallback : v; }
         static string UserId => Setting("FB_USER_ID", "10000000000001");
@@ -97,8 +102,22 @@ namespace Facebook.Unity
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
 
-        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback) =>
-            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) }));
+        /// The link the app was opened with, handed over on a later frame; asked during the start-up scene, once the next scene has loaded.
+        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
+        {
+            Action answer = () => SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) }));
+            if (SceneManager.GetActiveScene().buildIndex > 0) answer();
+            else pendingAppLinks += answer;
+        }
+
+        static Action pendingAppLinks;
+
+        static void HandOverAppLinks(Scene scene, LoadSceneMode mode)
+        {
+            var due = pendingAppLinks;
+            pendingAppLinks = null;
+            due?.Invoke();
+        }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
