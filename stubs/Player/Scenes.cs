@@ -214,20 +214,25 @@ public static class Scenes
 				{
 					if (name == "mCloseButton") button.onClick.AddListener(() => dialogue.OnCloseButtonClick());
 					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
-					else if (name == "GameButton")
-					{
-						bool load = button.transform.parent.name == "mCloudGameDetails";
-						button.name = load ? "LoadGameButton" : "KeepGameButton";
-						button.onClick.AddListener(() =>
-						{
-							var events = groupObject.GetComponentInChildren<GameSyncButtonClickEvents>(true);
-							if (load) events.OnClickLoadGame(); else events.OnClickContinueGame();
-						});
-					}
 					else button.onClick.AddListener(dialogue.OnOKButtonClick);
 				});
+				if (f.Name == "SyncGameDialogue") SyncButtons(groupObject.transform);
 			}
 		return dialogue;
+	}
+
+	/// The game sync dialogue's two choices: a button under each game's button text.
+	static void SyncButtons(Transform dialogue)
+	{
+		var events = dialogue.GetComponentInChildren<GameSyncButtonClickEvents>(true);
+		foreach (var (details, name, click) in new (string, string, UnityEngine.Events.UnityAction)[]
+			{ ("mCloudGameDetails", "LoadGameButton", events.OnClickLoadGame), ("mLocalGameDetails", "KeepGameButton", events.OnClickContinueGame) })
+		{
+			var text = dialogue.Find(details + "/mButtonText");
+			var button = Obj(name, text.parent).AddComponent<Button>();
+			text.SetParent(button.transform, false);
+			button.onClick.AddListener(click);
+		}
 	}
 
 	#endregion
@@ -264,7 +269,7 @@ public static class Scenes
 
 	static readonly HashSet<string> kSlidingGroups = new HashSet<string> { "SlideDialogue", "IAPSuccessDialogue", "SyncGameDialogue", "m_sbuLoginScreen" };
 
-	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton", ["mButtonText"] = "GameButton" };
+	static readonly Dictionary<string, string> kButtonTexts = new Dictionary<string, string> { ["mOkButtonText"] = "OkButton", ["mRetry"] = "RetryButton" };
 
 	/// Gives a plain serialized group its pieces under holder: mMainObject is the holder itself, a button carries each button text.
 	static void Group(object target, Transform holder, Action<Button, string> onButton)
