@@ -210,7 +210,7 @@ public class RYEnergyController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gives lives (rewards, gifts); the count may go past the maximum.
+	/// Gives lives (rewards, gifts); the count may go past the maximum. With lives full they wait in the inbox under their source.
 	/// </summary>
 	public void CreditEnergy(int inCount, NewInboxItemSourceEnum inSource)
 	{
@@ -219,6 +219,11 @@ public class RYEnergyController : MonoBehaviour
 			return;
 		}
 		RYUtilities.LogText("RYEnergyController: " + inCount + " lives from " + inSource);
+		if (mEnergyManager.IsEnergyFull())
+		{
+			RYUserConfigManager.SharedInstance().AddInboxItemToList(inCount, inSource, NewInboxItemType.eHearts);
+			return;
+		}
 		mEnergyManager.CreditEnergy(inCount);
 		if (mEnergyManager.IsEnergyFull())
 		{

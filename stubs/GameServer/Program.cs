@@ -229,7 +229,7 @@ namespace GameServerStandIn
                         data["offer_data"] = new JObject
                         {
                             ["offer_id"] = Json.Num(msg, "id"), ["offer_title"] = "deeplink_offer_title", ["offer_desc"] = "deeplink_offer_desc",
-                            ["reward_items"] = new JObject { ["1"] = 10 }
+                            ["reward_items"] = new JObject { ["1"] = 10, ["3"] = 1 }
                         };
                     break;
                 case GameMessage.RedeemFreeOffer:
