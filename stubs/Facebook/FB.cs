@@ -1,7 +1,8 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): one local user from settings (FB_USER_ID, FB_USER_NAME, FB_FRIENDS, FB_LOGGED_IN, FB_APP_LINK); callbacks fire at once and nothing reaches a network.
+// Stand-in for the Facebook SDK (Facebook.Unity): one local user from settings (FB_USER_ID, FB_USER_NAME, FB_FRIENDS, FB_LOGGED_IN, FB_APP_LINK); the local user accepts each dialogue (login, share, invites to the friends offered); nothing reaches a network.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.SceneManagement;
 
 namespace Facebook.Unity
 {
@@ -57,7 +58,11 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        static FB() { SdkStandIns.Later.OnReset(() => { IsInitialized = false; AccessToken.CurrentAccessToken = null; }); }
+        static FB()
+        {
+            SdkStandIns.Later.OnReset(() => { IsInitialized = false; AccessToken.CurrentAccessToken = null; pendingAppLinks = null; });
+            SceneManager.sceneLoaded += HandOverAppLinks;
+        }
 
         static string Setting(string name, string fallback) { var v = Environment.GetEnvironmentVariable(name); return string.IsNullOrEmpty(v) ? fallback : v; }
         static string UserId => Setting("FB_USER_ID", "10000000000001");
@@ -91,14 +96,28 @@ namespace Facebook.Unity
                 ["expiration_timestamp"] = new DateTimeOffset(token.ExpirationTime).ToUnixTimeSeconds(),
                 ["permissions"] = token.Permissions.ToList(), ["granted_permissions"] = token.Permissions.ToList(), ["declined_permissions"] = new List<object>(),
             };
-            callback?.Invoke(new FBResult(data) { AccessToken = token });
+            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(data) { AccessToken = token }));
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => LogIn(permissions, callback);
 
-        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) });
+        /// The link the app was opened with, handed over on a later frame; asked during the start-up scene, once the next scene has loaded.
+        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
+        {
+            Action answer = () => SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object>()) { Url = Setting("FB_APP_LINK", string.Empty) }));
+            if (SceneManager.GetActiveScene().buildIndex > 0) answer();
+            else pendingAppLinks += answer;
+        }
+
+        static Action pendingAppLinks;
+
+        static void HandOverAppLinks(Scene scene, LoadSceneMode mode)
+        {
+            var due = pendingAppLinks;
+            pendingAppLinks = null;
+            due?.Invoke();
+        }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
@@ -106,7 +125,7 @@ namespace Facebook.Unity
             var path = (query ?? string.Empty).Split('?')[0].Trim('/');
             object data;
             if (path.EndsWith("friends"))
-                data = new Dictionary<string, object> { ["data"] = MiniJSON.Json.Deserialize(Setting("FB_FRIENDS", "[]")) as List<object> ?? new List<object>() };
+                data = new Dictionary<string, object> { ["data"] = Friends };
             else if (path == "me" || path == UserId)
             {
                 var parts = UserName.Split(new[] { ' ' }, 2);
@@ -120,13 +139,24 @@ namespace Facebook.Unity
             callback?.Invoke(new FBResult(data));
         }
 
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        static List<object> Friends => MiniJSON.Json.Deserialize(Setting("FB_FRIENDS", "[]")) as List<object> ?? new List<object>();
 
-        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        static void Shared(FacebookDelegate<IShareResult> callback) =>
+            SdkStandIns.Later.Run(() => callback?.Invoke(new FBResult(new Dictionary<string, object> { ["postId"] = UserId + "_1" })));
 
-        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null) =>
-            callback?.Invoke(new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true));
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) => Shared(callback);
+
+        public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null) => Shared(callback);
+
+        /// The local user sends the request to the friends offered (all of them when none are named), up to maxRecipients.
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        {
+            var ids = (to ?? Friends.OfType<Dictionary<string, object>>().Select(f => f.TryGetValue("id", out var id) ? id?.ToString() : null))
+                .Where(id => !string.IsNullOrEmpty(id) && (excludeIds == null || !excludeIds.Contains(id))).Take(maxRecipients ?? int.MaxValue).ToList();
+            var result = ids.Count == 0
+                ? new FBResult(new Dictionary<string, object> { ["cancelled"] = true }, cancelled: true)
+                : new FBResult(new Dictionary<string, object> { ["request"] = "standin-request-" + UserId, ["to"] = ids.Cast<object>().ToList() });
+            SdkStandIns.Later.Run(() => callback?.Invoke(result));
+        }
     }
 }

@@ -217,8 +217,23 @@ public static class Scenes
 					else if (name == "RetryButton") button.onClick.AddListener(dialogue.OnNetworkRetryClicked);
 					else button.onClick.AddListener(dialogue.OnOKButtonClick);
 				});
+				if (f.Name == "SyncGameDialogue") SyncButtons(groupObject.transform);
 			}
 		return dialogue;
+	}
+
+	/// The game sync dialogue's two choices: a button under each game's button text.
+	static void SyncButtons(Transform dialogue)
+	{
+		var events = dialogue.GetComponentInChildren<GameSyncButtonClickEvents>(true);
+		foreach (var (details, name, click) in new (string, string, UnityEngine.Events.UnityAction)[]
+			{ ("mCloudGameDetails", "LoadGameButton", events.OnClickLoadGame), ("mLocalGameDetails", "KeepGameButton", events.OnClickContinueGame) })
+		{
+			var text = dialogue.Find(details + "/mButtonText");
+			var button = Obj(name, text.parent).AddComponent<Button>();
+			text.SetParent(button.transform, false);
+			button.onClick.AddListener(click);
+		}
 	}
 
 	#endregion
