@@ -447,6 +447,15 @@ public class RYInAppManager : MonoBehaviour, IStoreListener
         {
             builder.AddProduct(GetStoreSpecificIdsForRalveVioOffer(i), ProductType.Consumable, new IDs { { mANDROIDspecialOfferID[i], GooglePlay.Name } });
         }
+        foreach (Remy.CurrencyType currencyType in new Remy.CurrencyType[] { Remy.CurrencyType.eStars, Remy.CurrencyType.eGoldBars })
+        {
+            List<int> productIDs = RYInAppDetailManager.SharedInstance().GetAllProductsOfCurrencyType(currencyType);
+            productIDs.AddRange(RYInAppDetailManager.SharedInstance().GetAllComboProductsOfCurrencyType(currencyType));
+            foreach (int productID in productIDs)
+            {
+                builder.AddProduct(GetStoreSpecificIds(productID, currencyType), ProductType.Consumable, new IDs { { GetStoreSpecificIds(productID, currencyType), GooglePlay.Name } });
+            }
+        }
         arraycount = 0;
         mANDROIDsubscriptionID = RYConfigManager.SharedInstance().getSubscriptionIAPIds(1);
         arraycount = mANDROIDsubscriptionID.Count;        //set total subscriptions
