@@ -128,6 +128,15 @@ public class RYUIScreenSubscriptionAll : RYUserInterface
 	#region BUTTONS
 
 	/// <summary>
+	/// Accepts the subscription terms (or takes the acceptance back); the packs are bought only once they are accepted.
+	/// </summary>
+	public void OnClickTermsButton()
+	{
+		RYSubscriptionManager.SharedInstance().IS_TERMSCONDITIONS_ACEPTED = !RYSubscriptionManager.SharedInstance().IS_TERMSCONDITIONS_ACEPTED;
+		SetSubActiveUIElements();
+	}
+
+	/// <summary>
 	/// Buys the subscription pack at inPackIndex in the store (with its free trial when the player never used the pack);
 	/// a paid purchase starts the subscription.
 	/// </summary>
