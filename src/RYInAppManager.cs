@@ -456,6 +456,7 @@ public class RYInAppManager : MonoBehaviour, IStoreListener
                 builder.AddProduct(GetStoreSpecificIds(productID, currencyType), ProductType.Consumable, new IDs { { GetStoreSpecificIds(productID, currencyType), GooglePlay.Name } });
             }
         }
+        builder.AddProduct(RYPayGateManager.SharedInstance().UnlockProductID(), ProductType.Consumable, new IDs { { RYPayGateManager.SharedInstance().UnlockProductID(), GooglePlay.Name } });
         arraycount = 0;
         mANDROIDsubscriptionID = RYConfigManager.SharedInstance().getSubscriptionIAPIds(1);
         arraycount = mANDROIDsubscriptionID.Count;        //set total subscriptions

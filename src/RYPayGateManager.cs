@@ -5,7 +5,7 @@ using Remy;
 /// <summary>
 /// Pay gates: levels the player may only enter after unlocking the gate, by meeting all of its chef-upgrade conditions
 /// (or by buying the unlock, which the pay gate screen saves). A gate the player has passed stays open.
-/// Gates come from the config "paygate_config" ("paygates": [{"level", "conditions": [{"chef", "upgrade_level"}]}]),
+/// Gates come from the config "paygate_config" ("paygates": [{"level", "conditions": [{"chef", "upgrade_level"}]}], "unlock_product_id", "unlock_price"),
 /// else one gate every kDefaultGateInterval levels asking the starter chefs to be upgraded once more per gate.
 /// </summary>
 public class RYPayGateManager
@@ -132,6 +132,30 @@ public class RYPayGateManager
             }
         }
         return status;
+    }
+
+    /// <summary>
+    /// The chef and the upgrade level that each condition of the gate at inLevel asks for (empty when inLevel has no gate).
+    /// </summary>
+    public List<KeyValuePair<ChefType, int>> conditions(int inLevel)
+    {
+        PayGate gate = GetGateAt(inLevel);
+        return gate != null ? gate.mConditions : new List<KeyValuePair<ChefType, int>>();
+    }
+
+    /// <summary>
+    /// The store product that opens a gate at once, and its price, from the config "paygate_config".
+    /// </summary>
+    public string UnlockProductID()
+    {
+        Dictionary<string, object> config = RYConfigManager.SharedInstance().GetConfigFile(kPayGateConfig);
+        return config.ContainsKey("unlock_product_id") ? config["unlock_product_id"].ToString() : string.Empty;
+    }
+
+    public float UnlockPrice()
+    {
+        Dictionary<string, object> config = RYConfigManager.SharedInstance().GetConfigFile(kPayGateConfig);
+        return config.ContainsKey("unlock_price") ? Convert.ToSingle(config["unlock_price"]) : 0f;
     }
 
     /// <summary>

@@ -1,0 +1,60 @@
+using Remy;
+using Remy.UserInterface;
+using UnityEngine;
+using Xunit;
+
+public class PurchaseTests : GameTest
+{
+	static void OpenLevelMap()
+	{
+		Launch();
+		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
+		Program.Execute("click mPrivacyPolicyConfirmBtn");
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		EngineLoop.Run(10f);
+	}
+
+	static bool Shown(UserInterfaceStates inState)
+	{
+		return RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(inState) != null && !RYUserInterfaceManager.SharedInstance().UI_ANIMATION_STATUS;
+	}
+
+	static bool PurchaseFailedShown()
+	{
+		GameObject header = GameObject.Find("mHeaderText");
+		return header != null && header.GetComponent<TMPro.TextMeshProUGUI>().text == "Purchase Failed";
+	}
+
+	[Fact]
+	public void AStarPackPurchaseIsRefusedAndCreditsNothing()
+	{
+		StartServer();
+		OpenLevelMap();
+		long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
+		Assert.True(Program.Execute("click starButton"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.ShopStarUIScreen), 10f));
+		Assert.True(Program.Execute("click IAPButton"));
+		Assert.True(EngineLoop.RunUntil(PurchaseFailedShown, 20f));
+		Assert.Equal(stars, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.False(RYInAppManager.SharedInstance().isIAPManagerBusy());
+	}
+
+	[Fact]
+	public void ThePayGateRefusesItsPurchaseStaysClosedAndReturnsToTheMap()
+	{
+		OpenLevelMap();
+		RYUserConfigManager.SharedInstance().SaveLevelProgress(1, 0, 100, 1, true);
+		RYUserConfigManager.SharedInstance().SaveLevelProgress(2, 0, 100, 1, true);
+		Restart();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.True(Program.Execute("click Level3"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.PayGate), 10f));
+		Assert.True(Program.Execute("click UnlockButton"));
+		Assert.True(EngineLoop.RunUntil(PurchaseFailedShown, 20f));
+		Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(3));
+		Assert.True(Program.Execute("click CloseButton"));
+		Assert.True(EngineLoop.RunUntil(() => LevelMapShown() && !Shown(UserInterfaceStates.PayGate), 10f));
+		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.TeamSelectionWithGoal));
+	}
+}
