@@ -273,8 +273,9 @@ namespace GameServerStandIn
 
     sealed class AnalyticsApi
     {
-        const int Success = 301, Failure = 302;
+        const int Success = 301, Failure = 302, Campaigns = 6;
         readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
+        readonly HashSet<string> offered = new HashSet<string>();
 
         public JObject Answer(int type, JObject common, JObject msg)
         {
@@ -286,6 +287,19 @@ namespace GameServerStandIn
                 if (!tokens.TryGetValue(device, out string token)) tokens[device] = token = Guid.NewGuid().ToString("N");
                 data["token"] = token;
             }
+            if (type == Campaigns && Json.Str(msg["campaign"] as JObject, "what") == "special_offers" && offered.Add(Json.Str(common, "device_id") ?? ""))
+                data["special_offers"] = new JObject
+                {
+                    ["501"] = new JObject
+                    {
+                        ["special_offer"] = new JArray(new JObject
+                        {
+                            ["offer_type"] = 2, ["advanced_offer_type"] = 0, ["name"] = "special_offer_combo", ["analytics_name"] = "combo_offer_501",
+                            ["goldbar_count"] = 50, ["star_count"] = 1000, ["price"] = 4.99, ["percentage"] = 60, ["duration"] = 1440, ["priority"] = 1,
+                            ["android_id"] = "com.garvitra.fantasticchefs.offerpack1"
+                        })
+                    }
+                };
             return new JObject { ["status"] = Success, ["data"] = data };
         }
     }
