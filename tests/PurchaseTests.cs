@@ -26,16 +26,17 @@ public class PurchaseTests : GameTest
 	}
 
 	[Fact]
-	public void AStarPackPurchaseIsRefusedAndCreditsNothing()
+	public void TheDeliveredOfferIsRefusedByTheStoreAndCreditsNothing()
 	{
 		StartServer();
 		OpenLevelMap();
+		Assert.True(Shown(UserInterfaceStates.SpecialOfferBundle));
 		long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
-		Assert.True(Program.Execute("click starButton"));
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.ShopStarUIScreen), 10f));
-		Assert.True(Program.Execute("click IAPButton"));
+		long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
+		Assert.True(Program.Execute("click BuyNowButton"));
 		Assert.True(EngineLoop.RunUntil(PurchaseFailedShown, 20f));
 		Assert.Equal(stars, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.Equal(gold, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
 		Assert.False(RYInAppManager.SharedInstance().isIAPManagerBusy());
 	}
 
