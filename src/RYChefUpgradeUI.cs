@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using Remy;
+using Remy.UserInterface;
 using TMPro;
 using UnityEngine;
 
@@ -132,17 +134,16 @@ public class RYChefUpgradeUI : MonoBehaviour
 		{
 			return ;
 		}
-		int upgradeLevel = RYUserConfigManager.SharedInstance().GetChefUpgradeLevel( (ChefType)mChefId );
-		int evolveLevel = RYUserConfigManager.SharedInstance().GetChefEvolveLevel( (ChefType)mChefId );
-		int cost = RYChefDetailManager.SharedInstance().GetChefUpgradeData( mChefId, ChefParam.eChefCurrencyValue, upgradeLevel + 1, evolveLevel );
+		List< int > next = RYUserConfigManager.SharedInstance().GetChefNextUpgradeLevel( (ChefType)mChefId );
+		int cost = RYChefDetailManager.SharedInstance().GetChefUpgradeData( mChefId, ChefParam.eChefCurrencyValue, next[ 1 ], next[ 0 ] );
 		long stars = RYUserConfigManager.SharedInstance().GetUserBalance( CurrencyType.eStars );
 		if( stars < cost )
 		{
-			RYUserInterfaceManager.SharedInstance().DisplayUserInterface( Remy.UserInterface.UserInterfaceStates.CoinShop );
+			RYUserInterfaceManager.SharedInstance().DisplayUserInterface( UserInterfaceStates.ShopStarUIScreen, new RYUserInterface.UserInterfaceCommunicationData( UserInterfaceStates.ChefDescriptionScreen, AlertStatus.eNuetral ) );
 			return ;
 		}
+		RYUserConfigManager.SharedInstance().SaveChefUpgradeLevel( (ChefType)mChefId, next[ 1 ], next[ 0 ] );
 		RYUserConfigManager.SharedInstance().SetUserBalance( CurrencyType.eStars, stars - cost, true );
-		RYUserConfigManager.SharedInstance().SaveChefUpgradeLevel( (ChefType)mChefId, upgradeLevel + 1, evolveLevel );
 		CENTER_CHEF.AssignChefProperties( mChefId );
 		CENTER_CHEF.PlayChefAnimation( ChefAnimationStatus.eDanceAnim, false, 1f, ( bool inDone ) => CENTER_CHEF.PlayChefAnimation( ChefAnimationStatus.eIdleAnim, true ) );
 		RefreshDetails();
@@ -161,7 +162,8 @@ public class RYChefUpgradeUI : MonoBehaviour
 		mCookingSpeedText.text = RYChefDetailManager.SharedInstance().GetChefUpgradeData( mChefId, ChefParam.eChefHitPoint, upgradeLevel, evolveLevel ).ToString();
 		int rangeIndex = Mathf.Max( 0, CENTER_CHEF.BOOSTER_RANGE - 1 );
 		mBoosterText.text = RYChefDetailManager.SharedInstance().GetBoosterDetails( CENTER_CHEF.CHEF_BOOSTER, BoosterParam.eName, rangeIndex );
-		mUpgradeCostText.text = RYChefDetailManager.SharedInstance().GetChefUpgradeData( mChefId, ChefParam.eChefCurrencyValue, upgradeLevel + 1, evolveLevel ).ToString();
+		List< int > next = RYUserConfigManager.SharedInstance().GetChefNextUpgradeLevel( (ChefType)mChefId );
+		mUpgradeCostText.text = RYChefDetailManager.SharedInstance().GetChefUpgradeData( mChefId, ChefParam.eChefCurrencyValue, next[ 1 ], next[ 0 ] ).ToString();
 		mUpgradeButton.SetActive( RYChefDetailManager.SharedInstance().IsCharacterUnlocked( mChefId ) );
 	}
 }

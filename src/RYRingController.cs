@@ -90,4 +90,20 @@ public class RYRingController : MonoBehaviour
 	{
 		return CHEF_SPINE.gameObject ;
 	}
+
+	/// <summary>
+	/// The ring's button: opens its chef on the chef screen, a locked chef straight on its info panel.
+	/// </summary>
+	public void OnClickRing()
+	{
+		RYChefDescriptionScreen screen = GetComponentInParent< RYChefDescriptionScreen >();
+		if( mChefId == -1 || screen == null || !screen.CAN_ALLOW_RING_CLICK )
+		{
+			return ;
+		}
+		bool isBypass = !mIsUnlocked ;
+		screen.SelectChefButton( transform.GetSiblingIndex(), mChefId, GetSpineObj(), mIsSpecialChef, RYUserConfigManager.SharedInstance().IsChefPurchased( mChefId ), isBypass );
+		screen.FinishIdleAnimationChef( isBypass );
+		screen.FinishChefMove( isBypass );
+	}
 }
