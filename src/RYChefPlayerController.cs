@@ -67,6 +67,18 @@ public class RYChefPlayerController : MonoBehaviour
 		{
 			chefIds = unlockedChefs ?? new List< int >();
 		}
+		else if( unlockedChefs != null )
+		{
+			foreach( int chefId in unlockedChefs )
+			{
+				object ingredient = RYChefDetailManager.SharedInstance().GetChefDataFromParam( chefId, ChefParam.eIngredientType );
+				if( !chefIds.Exists( ( int inId ) => Equals( RYChefDetailManager.SharedInstance().GetChefDataFromParam( inId, ChefParam.eIngredientType ), ingredient ) ) )
+				{
+					chefIds.Add( chefId );
+				}
+			}
+		}
+		RYGamePlayer.SharedInstance().UpdateCurrentLevelChefs( chefIds, true );
 
 		for( int i = 0; i < chefIds.Count; i++ )
 		{
