@@ -192,7 +192,7 @@ public class RYAchievementManager
 			}
 		}
 		int early = 0;
-		foreach (KeyValuePair<string, object> purchase in RYUserConfigManager.SharedInstance().GetChefPurchasedChefData())
+		foreach (KeyValuePair<string, object> purchase in RYUserConfigManager.SharedInstance().GetChefPurchasedChefData() ?? new Dictionary<string, object>())
 		{
 			int chefId;
 			if (int.TryParse(purchase.Key, out chefId))
