@@ -58,4 +58,39 @@ public class ChefTests : GameTest
 		Program.Execute("click HomeButton");
 		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
 	}
+
+	[Fact]
+	public void TheMapOffersAChefBehindItsUpgradeAndItsUpgradeGoesOnWithTheMap()
+	{
+		Launch();
+		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
+		Program.Execute("click mPrivacyPolicyConfirmBtn");
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		for (int level = 1; level <= 11; level++)
+		{
+			RYUserConfigManager.SharedInstance().SaveLevelProgress(level, 1, 1000, 3, true);
+		}
+		PlayerPrefs.SetInt("RoundRobinLastShownScreen", 2);
+		PlayerPrefs.Save();
+
+		Restart();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.AutoChefUpgrade) && !RYUserInterfaceManager.SharedInstance().UI_ANIMATION_STATUS, 120f));
+		Program.Execute("wait 2");
+		string chefName = GameObject.Find("mChefNameText").GetComponent<TMPro.TextMeshProUGUI>().text;
+		Program.Execute("click GoUpgradeButton");
+		Program.Execute("wait 5");
+		Assert.Equal(chefName, GameObject.Find("ChefsText").GetComponent<TMPro.TextMeshProUGUI>().text);
+		long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
+
+		Program.Execute("click UpgradeButton");
+		Program.Execute("wait 3");
+		Program.Execute("click HomeButton");
+		Program.Execute("wait 5");
+
+		Assert.True(stars > RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.False(Shown(UserInterfaceStates.ChefDescriptionScreen));
+		Assert.False(Shown(UserInterfaceStates.AutoChefUpgrade));
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+	}
 }
