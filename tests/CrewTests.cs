@@ -7,13 +7,8 @@ public class CrewTests : GameTest
 {
 	void PlayInFolder(string inScriptName)
 	{
-		string folder = Path.Combine(mDataPath, inScriptName);
-		Directory.CreateDirectory(folder);
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples", "saves", "level15")))
-		{
-			File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-		}
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(mDataPath, inScriptName));
+		Seed("level15");
 		Restart();
 		Play(inScriptName);
 	}

@@ -52,6 +52,17 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_SERVER_URL", "http://127.0.0.1:" + port);
 	}
 
+	/// Copies a saved data folder (examples/saves/inSave) into the folder the game reads.
+	protected static void Seed(string inSave)
+	{
+		string folder = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+		Directory.CreateDirectory(folder);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples", "saves", inSave)))
+		{
+			File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
+		}
+	}
+
 	protected static void Launch()
 	{
 		Scenes.Register();

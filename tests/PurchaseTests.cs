@@ -14,6 +14,14 @@ public class PurchaseTests : GameTest
 		EngineLoop.Run(10f);
 	}
 
+	static void OpenLevelMapAtLevelThree()
+	{
+		Seed("level3");
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		EngineLoop.Run(10f);
+	}
+
 	static bool Shown(UserInterfaceStates inState)
 	{
 		return RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(inState) != null && !RYUserInterfaceManager.SharedInstance().UI_ANIMATION_STATUS;
@@ -29,7 +37,7 @@ public class PurchaseTests : GameTest
 	public void TheDeliveredOfferIsRefusedByTheStoreAndCreditsNothing()
 	{
 		StartServer();
-		OpenLevelMap();
+		OpenLevelMapAtLevelThree();
 		Assert.True(Shown(UserInterfaceStates.SpecialOfferBundle));
 		long stars = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars);
 		long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);

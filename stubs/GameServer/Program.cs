@@ -289,7 +289,7 @@ namespace GameServerStandIn
 
     sealed class AnalyticsApi
     {
-        const int Success = 301, Failure = 302, Campaigns = 6;
+        const int Success = 301, Failure = 302, Campaigns = 6, kOfferLevel = 3;
         readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
         readonly HashSet<string> offered = new HashSet<string>();
 
@@ -303,7 +303,7 @@ namespace GameServerStandIn
                 if (!tokens.TryGetValue(device, out string token)) tokens[device] = token = Guid.NewGuid().ToString("N");
                 data["token"] = token;
             }
-            if (type == Campaigns && Json.Str(msg["campaign"] as JObject, "what") == "special_offers" && offered.Add(Json.Str(common, "device_id") ?? ""))
+            if (type == Campaigns && Json.Str(msg["campaign"] as JObject, "what") == "special_offers" && Json.Num(msg["campaign"] as JObject, "level") >= kOfferLevel && offered.Add(Json.Str(common, "device_id") ?? ""))
                 data["special_offers"] = new JObject
                 {
                     ["501"] = new JObject
