@@ -8,6 +8,7 @@ using Remy.UserInterface;
 /// The more-lives pop-up the level map opens from the heart button and from a level tapped without enough lives:
 /// the lives and the time until they are full, every life refilled for gold bars (the gold shop when the bars are
 /// too few), and asking Facebook friends for lives (RYUIScreenAskForLives). Closing goes back to the map.
+/// As SpecialEventGetMoreLivesPopUp it shows and refills the special event's own lives.
 /// </summary>
 public class RYUIScreenGetMoreLives : RYUserInterface
 {
@@ -59,7 +60,14 @@ public class RYUIScreenGetMoreLives : RYUserInterface
 		if (goldBars >= cost)
 		{
 			RYUserConfigManager.SharedInstance().SetUserBalance(CurrencyType.eGoldBars, goldBars - cost, true);
-			RYEnergyController.SharedInstance().SetFullEnergy();
+			if (IsSpecialEventLives)
+			{
+				RYSpecialEventEnergyController.SharedInstance().SetFullEnergy();
+			}
+			else
+			{
+				RYEnergyController.SharedInstance().SetFullEnergy();
+			}
 			RYUserConfigManager.SharedInstance().SetNoMoreLivesPurchasedCount(RYUserConfigManager.SharedInstance().GetNoMoreLivesPurchasedCount() + 1);
 			RYAnalyticsEventManager.SharedInstance().GoldSinkByLevel(cost, "Refill Lives");
 			OnBackButtonClick();
@@ -80,10 +88,15 @@ public class RYUIScreenGetMoreLives : RYUserInterface
 
 	#region PRIVATE METHODS
 
+	private bool IsSpecialEventLives
+	{
+		get { return UI_STATE == UserInterfaceStates.SpecialEventGetMoreLivesPopUp; }
+	}
+
 	private void ShowLives()
 	{
-		m_livesCountText.text = RYEnergyController.SharedInstance().GetCurrentEnergy().ToString();
-		double seconds = RYEnergyController.SharedInstance().GetRemainingTimeToFullEnergy();
+		m_livesCountText.text = (IsSpecialEventLives ? RYSpecialEventEnergyController.SharedInstance().GetCurrentEnergy() : RYEnergyController.SharedInstance().GetCurrentEnergy()).ToString();
+		double seconds = IsSpecialEventLives ? RYSpecialEventEnergyController.SharedInstance().GetRemainingEnergyToBeFull() : RYEnergyController.SharedInstance().GetRemainingTimeToFullEnergy();
 		m_timerText.text = seconds > 0 ? RYUtilities.timeDisplay(TimeSpan.FromSeconds(Math.Ceiling(seconds))) : RYLocalizationManager.SharedInstance().getLocalizedString("full");
 	}
 
