@@ -145,7 +145,7 @@ namespace GameServerStandIn
             switch ((GameMessage)type)
             {
                 case GameMessage.ServerTime:
-                    data["server_time"] = Json.Now;
+                    data["server_time"] = Json.Now + 86400 * (long.TryParse(Environment.GetEnvironmentVariable("UNITY_SERVER_DAYS_AHEAD"), out long days) ? days : 0);
                     break;
                 case GameMessage.GameConfig:
                     if (msg["required_configs"] is JArray wanted)
