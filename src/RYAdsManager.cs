@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
+using AudienceNetwork;
 using Remy;
 using UnityEngine;
 
 /// <summary>
 /// Interstitial and rewarded-video ads with their level and per-day limits, and the start of the native ads.
-/// This build links no interstitial or rewarded ad network: requests fail, no such ad is ever ready, and a show request
-/// answers "no ad available".
+/// Interstitials and rewarded videos come from Audience Network: each is loaded ahead, shown when asked, and loaded again once closed.
 /// </summary>
 public class RYAdsManager : MonoBehaviour
 {
@@ -15,6 +15,8 @@ public class RYAdsManager : MonoBehaviour
     private const string kAdsShownCountKey = "ads_shown_count_";
     private const string kAdsShownDayKey = "ads_shown_day";
     private const int kMaxAdsPerDay = 10;
+    private const string kInterstitialPlacementId = "interstitial_levelmap";
+    private const string kRewardedVideoPlacementId = "rewarded_video";
 
     private static RYAdsManager mGlobalRef;
 
@@ -25,6 +27,10 @@ public class RYAdsManager : MonoBehaviour
     private bool mIsIAPPurchaseFail;
     private bool mIsSkipButtonClicked;
     private bool mIsSpinWheelAdsNotShown;
+
+    private InterstitialAd mInterstitialAd;
+    private RewardedVideoAd mRewardedVideoAd;
+    private bool mIsRewardedVideoComplete;
 
     #endregion
 
@@ -39,6 +45,8 @@ public class RYAdsManager : MonoBehaviour
             adsObject.transform.SetParent(controller.transform);
             mGlobalRef = adsObject.AddComponent<RYAdsManager>();
             mGlobalRef.ResetPerDayLimits();
+            mGlobalRef.loadInterestitialAds();
+            mGlobalRef.LoadRewardedVideoAd();
         }
         return mGlobalRef;
     }
@@ -89,11 +97,21 @@ public class RYAdsManager : MonoBehaviour
     #region INTERSTITIAL AND REWARDED
 
     /// <summary>
-    /// Asks the ad network for an interstitial; with none linked the request fails and no ad becomes ready.
+    /// Asks the ad network for an interstitial unless one is loaded or loading.
     /// </summary>
     public void loadInterestitialAds()
     {
-        RYUtilities.LogText("RYAdsManager : no interstitial ad network in this build, request failed");
+        if (mInterstitialAd == null)
+        {
+            mInterstitialAd = new InterstitialAd(kInterstitialPlacementId);
+            mInterstitialAd.LoadAd();
+        }
+    }
+
+    void LoadRewardedVideoAd()
+    {
+        mRewardedVideoAd = new RewardedVideoAd(kRewardedVideoPlacementId);
+        mRewardedVideoAd.LoadAd();
     }
 
     /// <summary>
@@ -112,12 +130,18 @@ public class RYAdsManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Only native ads (Audience Network) can be ready; no interstitial or rewarded ad ever loads in this build.
-    /// </summary>
     bool IsAdReady(AdsType inType)
     {
-        return inType == AdsType.eNativeAds && mIsNativeAdsInitialized;
+        switch (inType)
+        {
+            case AdsType.eNativeAds:
+                return mIsNativeAdsInitialized;
+            case AdsType.eInterstitial:
+                return mInterstitialAd != null && mInterstitialAd.IsValid();
+            case AdsType.eRewardedVideo:
+                return mRewardedVideoAd != null && mRewardedVideoAd.IsValid();
+        }
+        return false;
     }
 
     public bool IsAdsAvailable(AdsType inType, AdsDisplayArea inArea)
@@ -143,25 +167,50 @@ public class RYAdsManager : MonoBehaviour
         {
             mIsSpinWheelAdsNotShown = !available;
         }
-        if (available)
+        if (!available)
         {
-            PlayerPrefs.SetInt(kAdsShownCountKey + inType, PlayerPrefs.GetInt(kAdsShownCountKey + inType, 0) + 1);
+            RYUtilities.LogText("RYAdsManager : no " + inType + " ad ready for " + inPlacement);
+            StartCoroutine(CloseAd(inCallback, false, true));
+            return;
+        }
+        PlayerPrefs.SetInt(kAdsShownCountKey + inType, PlayerPrefs.GetInt(kAdsShownCountKey + inType, 0) + 1);
+        mIsShowingAd = true;
+        RYUtilities.LogText("RYAdsManager : showing " + inType + " for " + inPlacement);
+        if (inType == AdsType.eInterstitial)
+        {
+            mInterstitialAd.InterstitialAdDidClose = () =>
+            {
+                mInterstitialAd = null;
+                loadInterestitialAds();
+                StartCoroutine(CloseAd(inCallback, true, false));
+            };
+            mInterstitialAd.Show();
+        }
+        else if (inType == AdsType.eRewardedVideo)
+        {
+            mIsRewardedVideoComplete = false;
+            mRewardedVideoAd.RewardedVideoAdComplete = () => mIsRewardedVideoComplete = true;
+            mRewardedVideoAd.RewardedVideoAdDidClose = () =>
+            {
+                LoadRewardedVideoAd();
+                StartCoroutine(CloseAd(inCallback, mIsRewardedVideoComplete, false));
+            };
+            mRewardedVideoAd.Show();
         }
         else
         {
-            RYUtilities.LogText("RYAdsManager : no " + inType + " ad ready for " + inPlacement);
+            StartCoroutine(CloseAd(inCallback, true, false));
         }
-        StartCoroutine(CloseAd(inCallback, available));
     }
 
-    IEnumerator CloseAd(Action<bool, bool> inCallback, bool inWasShown)
+    IEnumerator CloseAd(Action<bool, bool> inCallback, bool inWatched, bool inNoAdAvailable)
     {
-        mIsShowingAd = inWasShown;
         yield return null;
         mIsShowingAd = false;
+        RYUtilities.LogText("RYAdsManager : ad closed, watched " + inWatched);
         if (inCallback != null)
         {
-            inCallback(inWasShown, !inWasShown);
+            inCallback(inWatched, inNoAdAvailable);
         }
     }
 

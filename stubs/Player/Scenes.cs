@@ -83,6 +83,7 @@ public static class Scenes
 		Items(display, "mHiddenObjectsSprites", 1);
 		Items(display, "m_IngredientGoalSpritesDetails", 1);
 		Items(display, "m_IngredientPiecesSpritesDetails", 1);
+		Items(display, "mSpinRewards", 1);
 	}
 
 	static SelreBexceneManager GameSceneManager()
