@@ -18,7 +18,7 @@ public class RYJournalManager : MonoBehaviour
 	bool m_JournalAutoOpened;
 	bool m_NewDishCooked;						//uses for particle effects
 	bool m_NewDishAvailable;
- 	bool m_SetJournal;							//checks weather journal have tasks available
+ 	bool m_SetJournal = true;							//checks weather journal have tasks available
 
 	public bool SET_JOURNAL
 	{
