@@ -94,7 +94,7 @@ public class RYUIScreenSpinWheel : RYUserInterface
 
         int index = PickItem();
         SpinInfo item = mWheelItems[index];
-        RYUserConfigManager.SharedInstance().SetSpinWheelState(item.mItemNumber);
+        RYUserConfigManager.SharedInstance().SetSpinWheelState(item.mItemCount);
         float angle = -360f * kSpinTurns - index * 360f / mWheelItems.Count;
         mWheel.DORotate(new Vector3(0f, 0f, angle), kSpinDuration, RotateMode.FastBeyond360).SetEase(Ease.OutCubic).OnComplete(() =>
         {
