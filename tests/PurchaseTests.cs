@@ -18,7 +18,9 @@ public class PurchaseTests : GameTest
 	{
 		Seed("level3");
 		Launch();
-		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.True(EngineLoop.RunUntil(() => RYUserInterfaceManager.SharedInstance() != null && Shown(UserInterfaceStates.DailyLoginScreen), 60f));
+		EngineLoop.Run(20f);
+		Program.Execute("click CloseButton");
 		EngineLoop.Run(10f);
 	}
 

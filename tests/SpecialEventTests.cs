@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Remy;
 using Remy.UserInterface;
 using UnityEngine;
@@ -5,21 +7,35 @@ using Xunit;
 
 public class SpecialEventTests : GameTest
 {
+	static long Gold => RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
+
 	[Fact]
 	public void EventLevelsWonCreditTheStageGiftOnce()
 	{
 		StartServer();
-		Play("special_event.txt");
+		Launch();
+		long goldBeforeClaim = 0;
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "examples", "special_event.txt")))
+		{
+			if (line.Trim() == "click ClaimButton")
+			{
+				goldBeforeClaim = Gold;
+			}
+			if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#"))
+			{
+				Assert.True(Program.Execute(line.Trim()), line);
+			}
+		}
 
 		Assert.True(LevelMapShown());
 		Assert.Equal(3, RYUserConfigManager.SharedInstance().SpecialEventLevelProgress.Count);
-		Assert.Equal(30, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+		Assert.Equal(goldBeforeClaim + 10, Gold);
 
 		Program.Execute("click mSpecialEventButton");
 		EngineLoop.Run(10f);
 		Program.Execute("click GiftButton");
 		EngineLoop.Run(5f);
 		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.RewardOpenLevelMapScreen));
-		Assert.Equal(30, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+		Assert.Equal(goldBeforeClaim + 10, Gold);
 	}
 }
