@@ -111,6 +111,11 @@ public class RYAnnouncementManager
         return true;
     }
 
+    public List<Dictionary<string, object>> GetAllAnnoucements()
+    {
+        return mAnnouncements;
+    }
+
     public List<ushort> GetAllAnnoucementsIds()
     {
         List<ushort> ids = new List<ushort>();

@@ -57,7 +57,7 @@ public class RYGiftFromUsSimpleDialogue : MonoBehaviour
 		RYUserInterfaceManager.SharedInstance().mSimpleDialogue.CloseSimpleDailogue( SimpleAlertTypes.eCreditFreeOffer );
 	}
 
-	private static void CreditRewards( Dictionary< AppleWatchRewardType, int > inRewards )
+	public static void CreditRewards( Dictionary< AppleWatchRewardType, int > inRewards )
 	{
 		if( inRewards == null )
 		{

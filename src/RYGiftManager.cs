@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The timed gift box: from the start level on, each level the player reaches starts a gift timer; the gift of that level
 /// can be opened once the timer has run out, and is claimed once (RYUserConfigManager keeps the claimed levels).
-/// Start level and wait come from the config "timed_gift" (start_level, wait_minutes), else the defaults here.
+/// Start level, wait and gold come from the config "timed_gift" (start_level, wait_minutes, reward_gold), else the defaults here.
 /// </summary>
 public class RYGiftManager
 {
@@ -17,6 +17,7 @@ public class RYGiftManager
     private const string kGiftStartKey = "timed_gift_start";
     private const int kDefaultStartLevel = 10;
     private const int kDefaultWaitMinutes = 240;
+    private const int kDefaultRewardGold = 5;
 
     private static RYGiftManager mGlobalRef;
 
@@ -91,6 +92,14 @@ public class RYGiftManager
             RefreshGiftCycle();
             return PlayerPrefs.GetInt(kGiftLevelKey, 0);
         }
+    }
+
+    /// <summary>
+    /// The gold bars a timed gift holds (config "timed_gift" reward_gold).
+    /// </summary>
+    public int TIMED_GIFT_REWARD
+    {
+        get { return GetConfigValue("reward_gold", kDefaultRewardGold); }
     }
 
     public bool IsTimedGiftBoxIsAvailable()

@@ -647,6 +647,28 @@ public partial class RYLevelMapScreen : RYUserInterface
     }
 
     /// <summary>
+    ///     Raises the support button click event: opens a mail to customer support.
+    /// </summary>
+    public void OnClickSupportButton()
+    {
+        if (m_canTakeButtonsClick && !isAnimating)
+        {
+            RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
+            RYAnalyticsEventManager.SharedInstance().ButtonTaps("Support Button");
+            PlayerPrefs.SetInt("CustomerSupportMailCount", 0);
+            UpdateSuppotCount(0);
+            try
+            {
+                openMailApp(RYLocalizationManager.SharedInstance().getLocalizedString("support_mail_id"), RYLocalizationManager.SharedInstance().getLocalizedString("support_mail_subject"), RYUtilities.GetDeviceIdentifier());
+            }
+            catch (Exception)
+            {
+                displayMailConfigure();
+            }
+        }
+    }
+
+    /// <summary>
     /// Raises the on click FB button event.
     /// </summary>
     public void OnClickFBButton()

@@ -82,4 +82,18 @@ public class RYReferralLinkManager
             inCallback(mInstallReward > 0 || mReferralReward > 0);
         }
     }
+
+    /// <summary>
+    /// The waiting rewards have been credited: none is waiting any more.
+    /// </summary>
+    public void ClaimCreditRewards()
+    {
+        if (mInstallReward > 0)
+        {
+            PlayerPrefs.SetInt(kInstallRewardClaimedKey, 1);
+        }
+        PlayerPrefs.SetInt(kPendingReferralsKey, 0);
+        mInstallReward = 0;
+        mReferralReward = 0;
+    }
 }

@@ -49,6 +49,12 @@ public class RYUIScreenAboutUs : Remy.UserInterface.RYUserInterface
     private TextMeshProUGUI m_text_6;
 
     private bool m_isLocalisationScreenShot = false;
+
+    [SerializeField]
+    private TextMeshProUGUI m_musicText;
+
+    [SerializeField]
+    private TextMeshProUGUI m_soundText;
  
     void Start ()
     {
@@ -64,6 +70,49 @@ public class RYUIScreenAboutUs : Remy.UserInterface.RYUserInterface
         m_versionString = localisationManager.getLocalizedString("version");
 
         m_versionText.text = m_versionString + " 1.8.2";
+        UpdateMusicAndSoundTexts();
+    }
+
+    private void UpdateMusicAndSoundTexts ()
+    {
+        RYLocalizationManager localisationManager = RYLocalizationManager.SharedInstance();
+        m_musicText.text = localisationManager.getLocalizedString("music") + ": " + localisationManager.getLocalizedString(PlayerPrefs.GetInt("music_enabled", 1) == 0 ? "off" : "on");
+        m_soundText.text = localisationManager.getLocalizedString("sound") + ": " + localisationManager.getLocalizedString(PlayerPrefs.GetInt("sound_enabled", 1) == 0 ? "off" : "on");
+    }
+
+    public void OnClickMusic ()
+    {
+        RYSoundManager.SharedInstance ().PlaySFX(AudioClips.sx_ui_default_tap_01, false);
+        bool isMusicOn = PlayerPrefs.GetInt("music_enabled", 1) != 0;
+        PlayerPrefs.SetInt("music_enabled", isMusicOn ? 0 : 1);
+        if (isMusicOn)
+        {
+            RYSoundManager.SharedInstance().StopAllBGMusic();
+        }
+        else
+        {
+            RYSoundManager.SharedInstance().PlayBGMusic(AudioClips.level_map);
+        }
+        UpdateMusicAndSoundTexts();
+    }
+
+    public void OnClickSound ()
+    {
+        RYSoundManager.SharedInstance ().PlaySFX(AudioClips.sx_ui_default_tap_01, false);
+        PlayerPrefs.SetInt("sound_enabled", PlayerPrefs.GetInt("sound_enabled", 1) == 0 ? 1 : 0);
+        UpdateMusicAndSoundTexts();
+    }
+
+    public void OnClickRestorePurchases ()
+    {
+        RYSoundManager.SharedInstance ().PlaySFX(AudioClips.sx_ui_default_tap_01, false);
+        RYInAppManager.SharedInstance().RestorePurchases((bool inSuccess) => RYUtilities.LogText("RYUIScreenAboutUs : RestorePurchases : " + inSuccess));
+    }
+
+    public void OnClickFacebookLogout ()
+    {
+        RYSoundManager.SharedInstance ().PlaySFX(AudioClips.sx_ui_default_tap_01, false);
+        RYFacebookManager.SharedInstance().FacebookLogout((bool inSuccess) => RYUtilities.LogText("RYUIScreenAboutUs : FacebookLogout : " + inSuccess));
     }
 
     public void OnClickPrivacyPolicy ()

@@ -126,7 +126,8 @@ namespace GameServerStandIn
         readonly Dictionary<string, long> levels = new Dictionary<string, long>();
         readonly Dictionary<string, JObject> configs = new Dictionary<string, JObject>();
         readonly HashSet<string> redeemed = new HashSet<string>();
-        readonly List<JObject> announcements = new List<JObject>();
+        readonly List<JObject> announcements = new List<JObject> { new JObject { ["id"] = 1, ["platform"] = 0, ["title"] = "Welcome, chef!", ["message"] = "New levels are cooking." } };
+        readonly Dictionary<string, HashSet<string>> likes = new Dictionary<string, HashSet<string>>();
         int giftCount;
 
         public JObject Answer(int type, JObject common, JObject msg)
@@ -230,6 +231,16 @@ namespace GameServerStandIn
                     break;
                 case GameMessage.GetAnnouncements:
                     data["announcements"] = new JArray(announcements);
+                    break;
+                case GameMessage.LikesCount:
+                    data["likes"] = new JObject(likes.Select(l => new JProperty(l.Key, l.Value.Count)));
+                    break;
+                case GameMessage.LikedOnPost:
+                    foreach (string id in (msg["liked_on"] as JArray ?? new JArray()).Select(i => i.ToString()))
+                    {
+                        if (!likes.ContainsKey(id)) likes[id] = new HashSet<string>();
+                        likes[id].Add(user);
+                    }
                     break;
                 case GameMessage.PushNotificationMessage:
                 case GameMessage.SendDDNAid:
