@@ -5,15 +5,6 @@ using Xunit;
 
 public class PurchaseTests : GameTest
 {
-	static void OpenLevelMap()
-	{
-		Launch();
-		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
-		Program.Execute("click mPrivacyPolicyConfirmBtn");
-		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
-		EngineLoop.Run(10f);
-	}
-
 	static void OpenLevelMapAtLevelThree()
 	{
 		Seed("level3");
@@ -53,17 +44,15 @@ public class PurchaseTests : GameTest
 	[Fact]
 	public void ThePayGateRefusesItsPurchaseStaysClosedAndReturnsToTheMap()
 	{
-		OpenLevelMap();
-		RYUserConfigManager.SharedInstance().SaveLevelProgress(1, 0, 100, 1, true);
-		RYUserConfigManager.SharedInstance().SaveLevelProgress(2, 0, 100, 1, true);
-		Restart();
+		Seed("level21");
 		Launch();
 		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
-		Assert.True(Program.Execute("click Level3"));
+		EngineLoop.Run(10f);
+		Assert.True(Program.Execute("click Chunk_1/Level1"));
 		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.PayGate), 10f));
 		Assert.True(Program.Execute("click UnlockButton"));
 		Assert.True(EngineLoop.RunUntil(PurchaseFailedShown, 20f));
-		Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(3));
+		Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(21));
 		Assert.True(Program.Execute("click CloseButton"));
 		Assert.True(EngineLoop.RunUntil(() => LevelMapShown() && !Shown(UserInterfaceStates.PayGate), 10f));
 		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.TeamSelectionWithGoal));

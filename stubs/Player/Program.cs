@@ -152,6 +152,12 @@ public static class Program
 
 	static GameObject FindActive(string name)
 	{
+		int slash = name.IndexOf('/');
+		if (slash > 0)
+		{
+			var child = FindActive(name.Substring(0, slash))?.transform.Find(name.Substring(slash + 1));
+			return child != null && child.gameObject.activeInHierarchy ? child.gameObject : null;
+		}
 		var queue = new Queue<Transform>();
 		foreach (var g in SceneRoots()) if (g.activeSelf) queue.Enqueue(g.transform);
 		foreach (var g in KeptRoots()) if (g.activeSelf) queue.Enqueue(g.transform);
