@@ -3458,6 +3458,12 @@ public class RYGamePlayScreen : RYUserInterface
 			shouldReanimate = true;
 		}
 
+		if (inData != null && inData.mSourceState == UserInterfaceStates.EndGamePopUp && inData.mAlertStatus != AlertStatus.eOk)
+		{
+			SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
+			RYGamePlayer.SharedInstance().startLevelTimer(false);
+		}
+
 		if (shouldReanimate)
 		{
 			StartAnimation();
