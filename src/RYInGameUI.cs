@@ -109,6 +109,7 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 
 	public void updateInGameBoosterCount()
 	{
+		name = m_currentInGameType.ToString();
 		int count = RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount( VIRTUAL_ITEM );
 		mCountText.text = count > 0 ? count.ToString() : string.Empty ;
 		mAddIcon.SetActive( IS_UNLOCKED && count <= 0 );
@@ -158,6 +159,19 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 	#region SELECTION
 
 	/// <summary>
+	/// The cell's button: tells the scroll view's owner which cell was tapped.
+	/// </summary>
+	public void OnClickCell()
+	{
+		ScrollView view = GetComponentInParent< ScrollView >();
+		int index = view != null ? view.getList().IndexOf( this ) : -1 ;
+		if( index >= 0 && Context != null && Context.OnSelectedIndexChanged != null )
+		{
+			Context.OnSelectedIndexChanged( index );
+		}
+	}
+
+	/// <summary>
 	/// The booster is tapped: with boosters left it is selected for use on the board, else its shop opens.
 	/// </summary>
 	public void OnBooster_PickerClicked()
@@ -167,8 +181,18 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 		{
 			return ;
 		}
+		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager ;
 		if( mIsSelected )
 		{
+			if( m_currentInGameType == InGameUIDisplay.eSwapper && grid.GRID_PLAY_STATE == GridGamePlayState.eSwapperSelected )
+			{
+				if( !grid.canDeselectSwapper() )
+				{
+					return ;
+				}
+				grid.resetSwapperSelection();
+				grid.GRID_PLAY_STATE = GridGamePlayState.ePlay ;
+			}
 			deSelect();
 			screen.hideBoosterUsageUI();
 			return ;
@@ -180,6 +204,13 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 		}
 		mIsSelected = true ;
 		screen.displayBoosterUsageUI( VIRTUAL_ITEM, gameObject );
+		switch( m_currentInGameType )
+		{
+			case InGameUIDisplay.ePicker:		SelreBexceneManager.SharedInstance().OnPickerClicked(); break ;
+			case InGameUIDisplay.eColorBomb:	SelreBexceneManager.SharedInstance().OnColorBombClicked(); break ;
+			case InGameUIDisplay.eSwapper:		GetComponent< RYSwapperButton >().onSwapperButtonClick(); break ;
+			case InGameUIDisplay.eMagicWand:	SelreBexceneManager.SharedInstance().OnMagicWandClicked(); break ;
+		}
 	}
 
 	public void deSelect()

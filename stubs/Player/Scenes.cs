@@ -128,7 +128,11 @@ public static class Scenes
 
 		var grid = go.AddComponent<RYGridManager>();
 		Set(grid, "mHintTrail", Obj("HintTrail", go.transform).AddComponent<RYHintTrail>());
-		Set(grid, "m_piecesMechanism", Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>());
+		var pieces = Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>();
+		var popper = Prefab("PopperItemFall", typeof(RYPopperItemFall));
+		Set(popper.GetComponent<RYPopperItemFall>(), "m_cellSpinModel", Obj("PopperSpin", popper.transform).AddComponent<cellSpinAnimationModel>());
+		Set(pieces, "mPiecePrefabs", new[] { Prefab("Spatula", typeof(RYSpatula)), popper });
+		Set(grid, "m_piecesMechanism", pieces);
 		Set(grid, "mTrackManager", Obj("TrackManager", go.transform).AddComponent<RYGridTrackManager>());
 		Set(grid, "mBoosterSelectionManager", boosters);
 		Set(grid, "mHiddenObjectManager", hidden);
