@@ -1,0 +1,112 @@
+using System.IO;
+using System.Linq;
+using Remy;
+using Remy.UserInterface;
+using UnityEngine;
+using Xunit;
+
+public class BoosterTests : GameTest
+{
+	static RYGridManager Grid => SelreBexceneManager.SharedInstance().mGridManager;
+
+	static bool BoardReady()
+	{
+		return SelreBexceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
+	}
+
+	static bool Shown(UserInterfaceStates inState)
+	{
+		RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();
+		return manager.CURRENT_UI != null && manager.CURRENT_UI.UI_STATE == inState && !manager.UI_ANIMATION_STATUS;
+	}
+
+	static void Tap(RYCell inCell)
+	{
+		Vector3 point = Camera.main.WorldToScreenPoint(inCell.transform.position);
+		Program.Execute("drag " + Mathf.RoundToInt(point.x) + " " + Mathf.RoundToInt(point.y) + " " + Mathf.RoundToInt(point.x) + " " + Mathf.RoundToInt(point.y));
+	}
+
+	void OpenLevel(int inWonLevels)
+	{
+		File.WriteAllText(Path.Combine(mDataPath, "level_progress"), "{" + string.Join(",", Enumerable.Range(1, inWonLevels).Select(l => "\"" + l + "\":{\"score\":1000,\"replay_count\":0,\"badgeCount\":3}")) + "}");
+		Launch();
+		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
+		Program.Execute("click mPrivacyPolicyConfirmBtn");
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		EngineLoop.Run(5f);
+		while (!Shown(UserInterfaceStates.LevelMap))
+		{
+			Program.Execute("key Escape");
+			EngineLoop.Run(2f);
+		}
+		Program.Execute("click Level" + (inWonLevels + 1));
+		if (inWonLevels > 0)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 30f));
+			Program.Execute("click PlayButton");
+		}
+		Assert.True(EngineLoop.RunUntil(BoardReady, 30f));
+	}
+
+	[Fact]
+	public void ASmasherBoughtForGoldIsAppliedToACellAndCountedDown()
+	{
+		OpenLevel(5);
+		long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
+
+		Program.Execute("click ePicker");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.InGameBoosterShop), 10f));
+		Program.Execute("click BuyButton0");
+		EngineLoop.Run(3f);
+		Assert.Equal(gold - 10, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars));
+		Assert.Equal(3, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+		Program.Execute("click CloseButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.GameScene), 10f));
+		EngineLoop.Run(2f);
+
+		Program.Execute("click ePicker");
+		Assert.Equal(InGameUIDisplay.ePicker, RYGamePlayer.SharedInstance().CurrentSelectedBoosterType);
+		Tap(Grid.CELL_HOLDER[0, 0]);
+		EngineLoop.Run(6f);
+
+		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+		Assert.Equal(InGameUIDisplay.eNone, RYGamePlayer.SharedInstance().CurrentSelectedBoosterType);
+		Assert.Equal("2", GameObject.Find("ePicker").transform.Find("Count").GetComponent<TMPro.TextMeshProUGUI>().text);
+	}
+
+	[Fact]
+	public void QuittingALevelFromThePauseMenuCostsALifeAndLeadsToTheMap()
+	{
+		OpenLevel(0);
+		int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
+
+		Program.Execute("click PauseButton");
+		EngineLoop.Run(2f);
+		Program.Execute("click EndGameButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
+		Program.Execute("click QuitLevelButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.LevelFail), 10f));
+		Program.Execute("click CloseButton");
+
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
+		Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
+	}
+
+	[Fact]
+	public void CancellingTheQuitHandsTheLevelBackToPlay()
+	{
+		OpenLevel(0);
+		int moves = RYGamePlayer.SharedInstance().REMAINING_MOVES;
+
+		Program.Execute("click PauseButton");
+		EngineLoop.Run(2f);
+		Program.Execute("click EndGameButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
+		Program.Execute("click CloseButton");
+		Assert.True(EngineLoop.RunUntil(BoardReady, 10f));
+		Program.Execute("drag 101 104 247 104 394 104");
+		EngineLoop.Run(5f);
+
+		Assert.Equal(moves - 1, RYGamePlayer.SharedInstance().REMAINING_MOVES);
+	}
+}
