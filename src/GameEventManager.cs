@@ -169,6 +169,7 @@ public class GameEventManager
 	public void OnSubscriptionFreeTrialTimerFinished() => SubscriptionFreeTrialTimerFinished?.Invoke();
 	public void onSimpleDialogueShown( int inAlertType ) => EventOnSimpleDialogueShow?.Invoke( inAlertType );
 	public void onSimpleDialogueClosed( int inAlertType ) => EventOnSimpleDialogueClose?.Invoke( inAlertType );
+	public void onEventForcedTutorialClicked( int inTutorialId ) => EventForcedTutorialClicked?.Invoke( inTutorialId );
 	public void onEventTutorialDialogAnimationCompleted() => EventTutorialDialogAnimationCompleted?.Invoke();
 	public void OnEventLanguageChange() => EventLanguageChange?.Invoke();
 	public void OnEventAchievementClaimed( int inAchievementId ) => EventAchievementClaimed?.Invoke( inAchievementId );

@@ -3460,6 +3460,7 @@ public class RYGamePlayScreen : RYUserInterface
 
 		if (inData != null && inData.mSourceState == UserInterfaceStates.EndGamePopUp && inData.mAlertStatus != AlertStatus.eOk)
 		{
+			RYUserInterfaceManager.SharedInstance().mTutorials.gameObject.SetActive(true);
 			SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
 			RYGamePlayer.SharedInstance().startLevelTimer(false);
 		}

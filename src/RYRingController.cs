@@ -90,4 +90,17 @@ public class RYRingController : MonoBehaviour
 	{
 		return CHEF_SPINE.gameObject ;
 	}
+
+	/// <summary>
+	/// The ring's button: opens its chef on the chef screen.
+	/// </summary>
+	public void OnClickRing()
+	{
+		RYChefDescriptionScreen screen = GetComponentInParent< RYChefDescriptionScreen >();
+		if( mChefId == -1 || screen == null )
+		{
+			return ;
+		}
+		screen.SelectChefButton( transform.GetSiblingIndex(), mChefId, CHEF_SPINE.gameObject, mIsSpecialChef, RYUserConfigManager.SharedInstance().IsChefPurchased( mChefId ), false );
+	}
 }

@@ -90,6 +90,17 @@ public class RYTutorialInterface : MonoBehaviour
 		} );
 	}
 
+	/// <summary>
+	/// The dialogue's button: a forced tutorial goes on when the player taps it.
+	/// </summary>
+	public void OnClickDialogue()
+	{
+		if( !mIsDialogueAnimating && mTutorialId != -1 )
+		{
+			GameEventManager.Instance.onEventForcedTutorialClicked( mTutorialId );
+		}
+	}
+
 	public void UpdateDetails( TutorialUIRelatedData inData )
 	{
 		if( inData == null )

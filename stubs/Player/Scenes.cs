@@ -178,6 +178,11 @@ public static class Scenes
 		var gamePlayScreen = SceneScreen<RYGamePlayScreen>("GameScene", screens.transform);
 		var tutorials = Obj("Tutorials", go.transform, false).AddComponent<RYTutorialInterface>();
 		Set(tutorials, "mChef", Obj("Chef", tutorials.transform).AddComponent<RYChefUI>());
+		var tutorialDialogue = Obj("TutorialDialogue", tutorials.transform).AddComponent<Button>();
+		tutorialDialogue.onClick.AddListener(tutorials.OnClickDialogue);
+		Set(tutorials, "mDialogue", tutorialDialogue.transform);
+		Set(tutorials, "mTitleText", Obj("mTitleText", tutorialDialogue.transform).AddComponent<TMPro.TextMeshProUGUI>());
+		Set(tutorials, "mDescriptionText", Obj("mDescriptionText", tutorialDialogue.transform).AddComponent<TMPro.TextMeshProUGUI>());
 		var dialogue = SimpleDialogue(go.transform);
 		var progress = Obj("ProgressEditUI", go.transform, false).AddComponent<RYProgressUI>();
 		var manager = go.AddComponent<RYUserInterfaceManager>();
