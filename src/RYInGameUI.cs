@@ -208,7 +208,10 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 		{
 			case InGameUIDisplay.ePicker:		SelreBexceneManager.SharedInstance().OnPickerClicked(); break ;
 			case InGameUIDisplay.eColorBomb:	SelreBexceneManager.SharedInstance().OnColorBombClicked(); break ;
-			case InGameUIDisplay.eSwapper:		GetComponent< RYSwapperButton >().onSwapperButtonClick(); break ;
+			case InGameUIDisplay.eSwapper:
+				GetComponent< RYSwapperButton >().onSwapperButtonClick();
+				SelreBexceneManager.SharedInstance().OnSwapperClicked();
+				break ;
 			case InGameUIDisplay.eMagicWand:	SelreBexceneManager.SharedInstance().OnMagicWandClicked(); break ;
 		}
 	}

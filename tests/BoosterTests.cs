@@ -51,7 +51,7 @@ public class BoosterTests : GameTest
 	[Fact]
 	public void ASmasherBoughtForGoldIsAppliedToACellAndCountedDown()
 	{
-		OpenLevel(5);
+		OpenLevel(6);
 		long gold = RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eGoldBars);
 
 		Program.Execute("click ePicker");
@@ -66,7 +66,7 @@ public class BoosterTests : GameTest
 
 		Program.Execute("click ePicker");
 		Assert.Equal(InGameUIDisplay.ePicker, RYGamePlayer.SharedInstance().CurrentSelectedBoosterType);
-		Tap(Grid.CELL_HOLDER[0, 0]);
+		Tap(Grid.CELL_HOLDER.Cast<RYCell>().First(c => c.CELL_TYPE == CellTypes.eNormal && c.CELL_BLOCKER == IngredientBlockers.eNone));
 		EngineLoop.Run(6f);
 
 		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
