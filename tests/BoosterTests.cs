@@ -109,4 +109,25 @@ public class BoosterTests : GameTest
 
 		Assert.Equal(moves - 1, RYGamePlayer.SharedInstance().REMAINING_MOVES);
 	}
+
+	[Fact]
+	public void LevelOnesTutorialRefusesAnotherChainThenTakesItsOwn()
+	{
+		OpenLevel(0);
+		RYTutorialManager tutorials = RYTutorialManager.SharedInstance();
+		Assert.Equal(1, tutorials.CURRENT_TUTORIAL.TUTORIAL_ID);
+		Assert.True(tutorials.TUTORIAL_IN_VIEW);
+		int moves = RYGamePlayer.SharedInstance().REMAINING_MOVES;
+
+		Program.Execute("drag 101 894 247 894 394 894");
+		EngineLoop.Run(4f);
+		Assert.Equal(moves, RYGamePlayer.SharedInstance().REMAINING_MOVES);
+		Assert.Equal(1, tutorials.CURRENT_TUTORIAL.TUTORIAL_ID);
+
+		Program.Execute("drag 101 104 247 104 394 104");
+		EngineLoop.Run(4f);
+		Assert.Equal(moves - 1, RYGamePlayer.SharedInstance().REMAINING_MOVES);
+		Assert.Null(tutorials.CURRENT_TUTORIAL);
+		Assert.True(RYUserConfigManager.SharedInstance().HasCompletedTutorial(1));
+	}
 }
