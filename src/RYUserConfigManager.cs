@@ -2832,6 +2832,7 @@ public class RYUserConfigManager
 				virtualItems.Add(virtualItem, inAmount);
 			}
 			mUserDetails["inGameBoosterBalance"] = virtualItems;
+			if (writeImmediate) SaveUpdatedUserData ();
 		}
 	}
 	

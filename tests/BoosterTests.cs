@@ -72,6 +72,11 @@ public class BoosterTests : GameTest
 		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
 		Assert.Equal(InGameUIDisplay.eNone, RYGamePlayer.SharedInstance().CurrentSelectedBoosterType);
 		Assert.Equal("2", GameObject.Find("ePicker").transform.Find("Count").GetComponent<TMPro.TextMeshProUGUI>().text);
+
+		Restart();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
 	}
 
 	[Fact]
