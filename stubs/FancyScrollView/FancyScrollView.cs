@@ -48,8 +48,8 @@ namespace FancyScrollView
             int n = cellData.Count;
             for (int i = 0; i < cells.Count; i++)
             {
-                var cell = cells[i];
                 int index = firstIndex + i;
+                var cell = cells[(index % cells.Count + cells.Count) % cells.Count];
                 if (loop && n > 0) index = (index % n + n) % n;
                 float cellPosition = firstPosition + i * cellInterval;
                 if (i >= count || index < 0 || index >= n || cellPosition > 1f) { cell.SetVisible(false); cell.DataIndex = -1; continue; }
