@@ -3458,6 +3458,13 @@ public class RYGamePlayScreen : RYUserInterface
 			shouldReanimate = true;
 		}
 
+		if (inData != null && inData.mSourceState == UserInterfaceStates.EndGamePopUp && inData.mAlertStatus != AlertStatus.eOk)
+		{
+			RYUserInterfaceManager.SharedInstance().mTutorials.gameObject.SetActive(true);
+			SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
+			RYGamePlayer.SharedInstance().startLevelTimer(false);
+		}
+
 		if (shouldReanimate)
 		{
 			StartAnimation();

@@ -129,7 +129,11 @@ public static class Scenes
 
 		var grid = go.AddComponent<RYGridManager>();
 		Set(grid, "mHintTrail", Obj("HintTrail", go.transform).AddComponent<RYHintTrail>());
-		Set(grid, "m_piecesMechanism", Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>());
+		var pieces = Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>();
+		var popper = Prefab("PopperItemFall", typeof(RYPopperItemFall));
+		Set(popper.GetComponent<RYPopperItemFall>(), "m_cellSpinModel", Obj("PopperSpin", popper.transform).AddComponent<cellSpinAnimationModel>());
+		Set(pieces, "mPiecePrefabs", new[] { Prefab("Spatula", typeof(RYSpatula)), popper });
+		Set(grid, "m_piecesMechanism", pieces);
 		Set(grid, "mTrackManager", Obj("TrackManager", go.transform).AddComponent<RYGridTrackManager>());
 		Set(grid, "mBoosterSelectionManager", boosters);
 		Set(grid, "mHiddenObjectManager", hidden);
@@ -175,6 +179,11 @@ public static class Scenes
 		var gamePlayScreen = SceneScreen<RYGamePlayScreen>("GameScene", screens.transform);
 		var tutorials = Obj("Tutorials", go.transform, false).AddComponent<RYTutorialInterface>();
 		Set(tutorials, "mChef", Obj("Chef", tutorials.transform).AddComponent<RYChefUI>());
+		var tutorialDialogue = Obj("TutorialDialogue", tutorials.transform).AddComponent<Button>();
+		tutorialDialogue.onClick.AddListener(tutorials.OnClickDialogue);
+		Set(tutorials, "mDialogue", tutorialDialogue.transform);
+		Set(tutorials, "mTitleText", Obj("mTitleText", tutorialDialogue.transform).AddComponent<TMPro.TextMeshProUGUI>());
+		Set(tutorials, "mDescriptionText", Obj("mDescriptionText", tutorialDialogue.transform).AddComponent<TMPro.TextMeshProUGUI>());
 		var dialogue = SimpleDialogue(go.transform);
 		var progress = Obj("ProgressEditUI", go.transform, false).AddComponent<RYProgressUI>();
 		var manager = go.AddComponent<RYUserInterfaceManager>();
