@@ -184,6 +184,8 @@ public static class Program
 	{
 		var cam = Camera.main;
 		string at = cam == null ? "" : string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", cam.WorldToScreenPoint(cell.transform.position).x, cam.WorldToScreenPoint(cell.transform.position).y);
-		return " <RYCell " + cell.X + "," + cell.Y + " " + cell.CELL_INDEX + at + ">";
+		string booster = cell.CELL_BOOSTER == 0 ? "" : " booster " + (Remy.IngredientBoosters)cell.CELL_BOOSTER;
+		string blocker = cell.CELL_BLOCKER == Remy.IngredientBlockers.eNone ? "" : " blocker " + cell.CELL_BLOCKER + " x" + cell.BLOCKER_STRENGTH;
+		return " <RYCell " + cell.X + "," + cell.Y + " " + cell.CELL_INDEX + booster + blocker + at + ">";
 	}
 }
