@@ -20,6 +20,8 @@ namespace GameServerStandIn
         const int Claim = 1, Help = 2, Accept = 3, Reject = 4, Report = 5, LikeUnlike = 6;
         const int IntraClan = 1, InterClan = 2, Individual = 3, InterClanBoard = 2;
         const long TokenSeconds = 3600, OnlineSeconds = 300;
+        /// GAME_SERVER_TOURNAMENT_SECONDS: a tournament created while it is set starts at once and ends after that many seconds.
+        static long TournamentSeconds => long.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_TOURNAMENT_SECONDS"), out long s) ? s : 0;
 
         sealed class Member { public string Id, Name; public int Role, Level; public long Score, JoinedOn, SeenAt; }
         sealed class Message { public string Id, SenderId, SenderName, Text, For, RequestId; public int Type, Value; public long Time, DeleteAfter; public HashSet<string> Marks = new HashSet<string>(); }
@@ -33,9 +35,9 @@ namespace GameServerStandIn
         sealed class Entry { public string Id, Name, ClanId; public long Score; public bool Claimed; }
         sealed class Tournament
         {
-            public string Id; public int Template, Type, Participants; public long Target, Start, Minutes;
+            public string Id; public int Template, Type, Participants; public long Target, Start, Seconds;
             public List<string> Clans = new List<string>(); public Dictionary<string, Entry> Entries = new Dictionary<string, Entry>();
-            public bool Expired => Json.Now >= Start + Minutes * 60;
+            public bool Expired => Json.Now >= Start + Seconds;
         }
 
         readonly Dictionary<string, long> tokens = new Dictionary<string, long>();
@@ -231,7 +233,7 @@ namespace GameServerStandIn
                     reply["tournament_detail"] = new JObject
                     {
                         ["tournament_id"] = t.Id, ["template_id"] = t.Template, ["tournament_type"] = t.Type, ["expired"] = t.Expired,
-                        ["unlock_time"] = t.Start, ["duration"] = t.Minutes, ["score"] = score, ["target"] = t.Target
+                        ["unlock_time"] = t.Start, ["duration"] = (t.Seconds + 59) / 60, ["score"] = score, ["target"] = t.Target
                     };
                     return Ok;
                 }
@@ -286,11 +288,11 @@ namespace GameServerStandIn
             Tournament found = tournaments.Find(Mine) ?? tournaments.Find(Open);
             if (found == null)
             {
-                long start = Json.Num(msg, "start_time") > 0 ? Json.Num(msg, "start_time") : Json.Now;
+                long start = Json.Num(msg, "start_time") > 0 && TournamentSeconds <= 0 ? Json.Num(msg, "start_time") : Json.Now;
                 found = new Tournament
                 {
                     Id = NewId("tournament"), Template = template, Type = type, Target = Json.Num(msg, "target"), Start = start,
-                    Minutes = Json.Num(msg, "duration"), Participants = (int)Json.Num(msg, "participant_count")
+                    Seconds = TournamentSeconds > 0 ? TournamentSeconds : Json.Num(msg, "duration") * 60, Participants = (int)Json.Num(msg, "participant_count")
                 };
                 if (found.Expired) return Error;
                 tournaments.Add(found);
