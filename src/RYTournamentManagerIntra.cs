@@ -136,6 +136,27 @@ public class RYTournamentManagerIntra : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Claims the player's reward of the crew's finished tournament; the tournament is fetched again when the claim went through.
+	/// </summary>
+	public void ClaimReward(Action<RequestStatus, ServerBasicData> inCallback)
+	{
+		IntraTournamentInfo info = CURRENT_INTRA_TOURNAMENT_INFO;
+		if (info == null)
+		{
+			inCallback(RequestStatus.eFailed, null);
+			return;
+		}
+		ClanManager.Instance.ClaimTournamentReward(null, TournamentType.eIntraClan, (status, response) =>
+		{
+			if (status == RequestStatus.eSuccess && response != null && response.Status == ServerStatusCode.eOk)
+			{
+				UpdateCurrentTournamentInfo();
+			}
+			inCallback(status, response);
+		}, info.SERVER_TOURNAMENT_DETAILS.TournamentID);
+	}
+
+	/// <summary>
 	/// True when the crew's tournament of that template is over, reached its target, and the player was in the crew before its end.
 	/// </summary>
 	public bool CanClaimReward(int inTemplateId)

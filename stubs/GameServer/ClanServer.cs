@@ -246,7 +246,8 @@ namespace GameServerStandIn
                     if (msg["claim_reward"] is JValue claim && (bool)claim)
                     {
                         long reached = t.Type == Individual ? entry?.Score ?? 0 : ClanScore(t, clan.Id);
-                        if (entry == null || entry.Claimed || entry.Score <= 0 || !t.Expired || (t.Target != long.MaxValue && reached < t.Target)) return Error;
+                        if (entry == null && t.Type == IntraClan && self.JoinedOn < t.Start + t.Seconds) t.Entries[playerId] = entry = new Entry { Id = playerId, Name = self.Name, ClanId = clan.Id };
+                        if (entry == null || entry.Claimed || (entry.Score <= 0 && t.Type != IntraClan) || !t.Expired || (t.Target != long.MaxValue && reached < t.Target)) return Error;
                         entry.Claimed = true;
                         return Ok;
                     }
