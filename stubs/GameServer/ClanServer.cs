@@ -233,7 +233,7 @@ namespace GameServerStandIn
                     reply["tournament_detail"] = new JObject
                     {
                         ["tournament_id"] = t.Id, ["template_id"] = t.Template, ["tournament_type"] = t.Type, ["expired"] = t.Expired,
-                        ["unlock_time"] = t.Start, ["duration"] = (t.Seconds + 59) / 60, ["score"] = score, ["target"] = t.Target
+                        ["unlock_time"] = t.Start + t.Seconds - (t.Seconds + 59) / 60 * 60, ["duration"] = (t.Seconds + 59) / 60, ["score"] = score, ["target"] = t.Target
                     };
                     return Ok;
                 }
