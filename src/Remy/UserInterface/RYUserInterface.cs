@@ -130,7 +130,14 @@ namespace Remy.UserInterface
 				manager.StartCoroutine( manager.ClosePreviousUI( this ));
 			}
 
+			int exitToken = mExitToken ;
 			RunHook( () => UpdateDetails( mUpdateData ));
+			if( exitToken != mExitToken )
+			{
+				ReleaseManager();
+				CoroutineHost().StartCoroutine( RemoveOnceStacked());
+				return ;
+			}
 			mIsEntering = true ;
 			mEntryCompletedHandled = false ;
 			RunHook( OnDialogueEntryAnimationStarted );
@@ -282,6 +289,15 @@ namespace Remy.UserInterface
 				RemoveFromTop();
 			}
 			EndExitCount();
+		}
+
+		/// <summary>
+		/// A screen closed from its own UpdateDetails leaves the manager's stack once the manager has put it there.
+		/// </summary>
+		private IEnumerator RemoveOnceStacked()
+		{
+			yield return null ;
+			RemoveFromTop();
 		}
 
 		private void RemoveFromTop()
