@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's HTTP (UnityWebRequest, WWW, WWWForm, Ping): real HTTP to the host named by UNITY_SERVER_URL only, results seen at the next frame.
+// Stand-in for UnityEngine's HTTP (UnityWebRequest, WWW, WWWForm, Ping): real HTTP to the host named by UNITY_SERVER_URL only, results seen at the next frame (the frame waits for them).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
@@ -21,6 +22,8 @@ namespace UnityEngine
     internal static class WebTransport
     {
         public const string NoHost = "Cannot resolve destination host";
+        /// The server is on this machine: the simulated clock waits this long (real time) for a reply before a frame goes on without it.
+        const int kReplyWaitMilliseconds = 10000;
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false, AllowAutoRedirect = false }) { Timeout = Timeout.InfiniteTimeSpan };
         static readonly List<(Task<WebReply> task, Action<WebReply> done)> pending = new List<(Task<WebReply>, Action<WebReply>)>();
 
@@ -72,7 +75,9 @@ namespace UnityEngine
         static void Publish()
         {
             (Task<WebReply> task, Action<WebReply> done)[] list;
-            lock (pending) { if (pending.Count == 0) return; list = pending.ToArray(); pending.Clear(); }
+            lock (pending) { if (pending.Count == 0) return; list = pending.ToArray(); }
+            Task.WaitAll(Array.ConvertAll(list, p => (Task)p.task), kReplyWaitMilliseconds);
+            lock (pending) { list = pending.Where(p => p.task.IsCompleted).ToArray(); pending.RemoveAll(p => p.task.IsCompleted); }
             foreach (var p in list)
             {
                 WebReply r;
