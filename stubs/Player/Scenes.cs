@@ -128,7 +128,13 @@ public static class Scenes
 
 		var grid = go.AddComponent<RYGridManager>();
 		Set(grid, "mHintTrail", Obj("HintTrail", go.transform).AddComponent<RYHintTrail>());
-		Set(grid, "m_piecesMechanism", Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>());
+		var pieces = Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>();
+		var genericGoal = Prefab("GenericGoalCollection", typeof(RYGenericGoalCollection));
+		var genericGoalSpin = Obj("CellSpin", genericGoal.transform);
+		genericGoalSpin.AddComponent<MeshRenderer>();
+		Set(genericGoal.GetComponent<RYGenericGoalCollection>(), "m_cellSpinModel", genericGoalSpin.AddComponent<cellSpinAnimationModel>());
+		Set(pieces, "mPiecePrefabs", new[] { genericGoal });
+		Set(grid, "m_piecesMechanism", pieces);
 		Set(grid, "mTrackManager", Obj("TrackManager", go.transform).AddComponent<RYGridTrackManager>());
 		Set(grid, "mBoosterSelectionManager", boosters);
 		Set(grid, "mHiddenObjectManager", hidden);
