@@ -132,7 +132,11 @@ public static class Scenes
 		var pieces = Obj("PiecesMechanism", go.transform).AddComponent<RYPiecesMechanism>();
 		var popper = Prefab("PopperItemFall", typeof(RYPopperItemFall));
 		Set(popper.GetComponent<RYPopperItemFall>(), "m_cellSpinModel", Obj("PopperSpin", popper.transform).AddComponent<cellSpinAnimationModel>());
-		Set(pieces, "mPiecePrefabs", new[] { Prefab("Spatula", typeof(RYSpatula)), popper });
+		var genericGoal = Prefab("GenericGoalCollection", typeof(RYGenericGoalCollection));
+		var genericGoalSpin = Obj("CellSpin", genericGoal.transform);
+		genericGoalSpin.AddComponent<MeshRenderer>();
+		Set(genericGoal.GetComponent<RYGenericGoalCollection>(), "m_cellSpinModel", genericGoalSpin.AddComponent<cellSpinAnimationModel>());
+		Set(pieces, "mPiecePrefabs", new[] { Prefab("Spatula", typeof(RYSpatula)), popper, genericGoal });
 		Set(grid, "m_piecesMechanism", pieces);
 		Set(grid, "mTrackManager", Obj("TrackManager", go.transform).AddComponent<RYGridTrackManager>());
 		Set(grid, "mBoosterSelectionManager", boosters);
