@@ -1,4 +1,6 @@
-// Stand-in for Facebook Audience Network (AudienceNetwork): a native ad that loads blank content on the next frame and reports impression and click.
+// Stand-in for Facebook Audience Network (AudienceNetwork): a native ad that loads blank content (its icon and cover a blank image file) on the next frame and reports impression and click.
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using SdkStandIns;
@@ -15,9 +17,9 @@ namespace AudienceNetwork
 
         public NativeAd(string placementId) { }
 
-        public string Title => string.Empty;
-        public string IconImageURL => string.Empty;
-        public string CoverImageURL => string.Empty;
+        public string Title => "Blank native ad (ad stand-in)";
+        public string IconImageURL => BlankImageURL();
+        public string CoverImageURL => BlankImageURL();
 
         public FBNativeAdBridgeCallback NativeAdDidLoad { get; set; }
         public FBNativeAdBridgeCallback NativeAdWillLogImpression { get; set; }
@@ -46,6 +48,14 @@ namespace AudienceNetwork
             if (!loaded || impressionLogged || registered == null) return;
             impressionLogged = true;
             NativeAdWillLogImpression?.Invoke();
+        }
+
+        /// A blank 1x1 PNG in the temporary folder, as a file:// address.
+        static string BlankImageURL()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "audience-network-blank-ad.png");
+            if (!File.Exists(path)) File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg=="));
+            return new Uri(path).AbsoluteUri;
         }
 
         public void ExternalClick() { if (loaded) NativeAdDidClick?.Invoke(); }

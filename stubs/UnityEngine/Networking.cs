@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine's HTTP (UnityWebRequest, WWW, WWWForm, Ping): real HTTP to the host named by UNITY_SERVER_URL only, results seen at the next frame (the frame waits for them).
+// Stand-in for UnityEngine's HTTP (UnityWebRequest, WWW, WWWForm, Ping): real HTTP to the host named by UNITY_SERVER_URL only, file:// addresses read from disk, results seen at the next frame (the frame waits for them).
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -44,6 +45,13 @@ namespace UnityEngine
 
         public static void Send(string method, string url, Dictionary<string, string> headers, byte[] body, int timeoutSeconds, Action<WebReply> done)
         {
+            if (url != null && url.StartsWith("file://"))
+            {
+                string path = new Uri(url).LocalPath;
+                var local = File.Exists(path) ? new WebReply { code = 200, data = File.ReadAllBytes(path) } : new WebReply { error = "Cannot open file " + path };
+                lock (pending) pending.Add((Task.FromResult(local), done));
+                return;
+            }
             var target = Target(url);
             if (target == null) { done(new WebReply { error = NoHost, networkError = true }); return; }
             var hs = new Dictionary<string, string>(headers);
