@@ -119,12 +119,17 @@ public static class Scenes
 		Set(boosters, "mCirclePrefab", Prefab("Circle", typeof(RYCircle)).GetComponent<RYCircle>());
 		var hidden = Obj("HiddenObjectManager", go.transform).AddComponent<RYGridHiddenObjectManager>();
 		var ice = Prefab("IceCover", typeof(RYIceCover));
-		Set(ice.GetComponent<RYIceCover>(), "m_iceCoverSpine", Obj("IceSpin", ice.transform).AddComponent<cellSpinAnimationModel>());
+		var iceSpin = Obj("IceSpin", ice.transform);
+		iceSpin.AddComponent<MeshRenderer>();
+		Set(ice.GetComponent<RYIceCover>(), "m_iceCoverSpine", iceSpin.AddComponent<cellSpinAnimationModel>());
 		Set(hidden, "pIcePrefab", ice);
 		Set(hidden, "pHiddenObjectPrefab", Prefab("HiddenObject", typeof(RYHiddenObject)));
 		var large = Obj("LargeBlockerManager", go.transform).AddComponent<RYGridLargeBlockerManager>();
 		var blocker = Prefab("LargeBlocker", typeof(RYLargeBlocker));
 		Set(blocker.GetComponent<RYLargeBlocker>(), "m_blockerSpinModel", Obj("BlockerSpin", blocker.transform).AddComponent<cellSpinAnimationModel>());
+		foreach (var part in new[] { "mJamJarStackBG", "mJamJarStackBaseImage", "mJamJarQueueOverlay" })
+			Set(blocker.GetComponent<RYLargeBlocker>(), part, Obj(part, blocker.transform, false).AddComponent<SpriteRenderer>());
+		Set(blocker.GetComponent<RYLargeBlocker>(), "mRainbowCakeStack", Obj("RainbowCakeStack", blocker.transform, false));
 		Set(large, "pLargeBlockerPrefab", blocker);
 
 		var grid = go.AddComponent<RYGridManager>();
