@@ -193,6 +193,8 @@ public static class Program
 			else if (c is TMP_Text tmp && !string.IsNullOrEmpty(tmp.text) && tmp.color.a > 0f) { line.Append(" \"").Append(OneLine(tmp.text)).Append('"'); shows = true; }
 			else if (c is Text txt && !string.IsNullOrEmpty(txt.text)) { line.Append(" \"").Append(OneLine(txt.text)).Append('"'); shows = true; }
 			else if (c is RYCell cell) { line.Append(CellNote(cell)); sb.AppendLine(line.ToString()); return true; }
+			else if (c is RYIceCover ice) { line.Append(" <RYIceCover ").Append(ice.COUNT_ID < 0 ? "" : "over hidden object " + ice.COUNT_ID + " ").Append(ice.COLLECTED ? "cleared" : "iced").Append(At(t)).Append('>'); shows = true; }
+			else if (c is RYHiddenObject hidden) { line.Append(" <RYHiddenObject ").Append(hidden.COUNT_ID).Append(hidden.COLLECTED ? " collected" : " hidden").Append('>'); shows = true; }
 			else if (c is MonoBehaviour && c.GetType().Assembly != typeof(GameObject).Assembly) { line.Append(" <").Append(c.GetType().Name).Append('>'); shows = true; }
 		}
 		int mark = sb.Length;
@@ -206,10 +208,15 @@ public static class Program
 
 	static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
-	static string CellNote(RYCell cell)
+	static string At(Transform t)
 	{
 		var cam = Camera.main;
-		string at = cam == null ? "" : string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", cam.WorldToScreenPoint(cell.transform.position).x, cam.WorldToScreenPoint(cell.transform.position).y);
+		return cam == null ? "" : string.Format(CultureInfo.InvariantCulture, " at screen {0:0},{1:0}", cam.WorldToScreenPoint(t.position).x, cam.WorldToScreenPoint(t.position).y);
+	}
+
+	static string CellNote(RYCell cell)
+	{
+		string at = At(cell.transform);
 		string booster = cell.CELL_BOOSTER == 0 ? "" : " booster " + (Remy.IngredientBoosters)cell.CELL_BOOSTER;
 		string blocker = cell.CELL_BLOCKER == Remy.IngredientBlockers.eNone ? "" : " blocker " + cell.CELL_BLOCKER + " x" + cell.BLOCKER_STRENGTH;
 		return " <RYCell " + cell.X + "," + cell.Y + " " + cell.CELL_INDEX + booster + blocker + at + ">";
