@@ -45,7 +45,7 @@ public class BoosterTests : GameTest
 			Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 30f));
 			Program.Execute("click PlayButton");
 		}
-		Assert.True(EngineLoop.RunUntil(BoardReady, 30f));
+		Assert.True(EngineLoop.RunUntil(() => BoardReady() || Shown(UserInterfaceStates.LevelFailReminderScreen), 30f));
 	}
 
 	[Fact]
@@ -77,6 +77,21 @@ public class BoosterTests : GameTest
 		Launch();
 		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
 		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSmasher));
+	}
+
+	[Fact]
+	public void TheSwapperReminderWithTooFewStarsOpensTheStarShopAndBuysNothing()
+	{
+		File.WriteAllText(Path.Combine(mDataPath, "PlayerPrefs.json"), "{\"can_show_boosterReminderDialogue\": 0}");
+		File.WriteAllText(Path.Combine(mDataPath, "crucial_user_progress"), "{\"credit_balance\": {\"22\": 20}}");
+		OpenLevel(9);
+		Assert.True(Shown(UserInterfaceStates.LevelFailReminderScreen));
+
+		Program.Execute("click SuggestionButton");
+
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.CoinShop), 10f));
+		Assert.Equal(20, RYUserConfigManager.SharedInstance().GetUserBalance(CurrencyType.eStars));
+		Assert.Equal(0, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
 	}
 
 	[Fact]
