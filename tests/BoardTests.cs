@@ -6,13 +6,6 @@ using Xunit;
 
 public class BoardTests : GameTest
 {
-	static RYGridManager Grid => SelreBexceneManager.SharedInstance().mGridManager;
-
-	static bool BoardReady()
-	{
-		return SelreBexceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
-	}
-
 	/// Saved progress with the levels before inLevel won, then inLevel opened from the map through its team selection.
 	void OpenLevel(int inLevel)
 	{

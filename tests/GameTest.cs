@@ -70,6 +70,13 @@ public abstract class GameTest : IDisposable
 		EngineLoop.Step();
 	}
 
+	protected static RYGridManager Grid => SelreBexceneManager.SharedInstance().mGridManager;
+
+	protected static bool BoardReady()
+	{
+		return SelreBexceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
+	}
+
 	protected static bool LevelMapShown()
 	{
 		RYUserInterfaceManager manager = RYUserInterfaceManager.SharedInstance();

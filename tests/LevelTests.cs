@@ -7,13 +7,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	static RYGridManager Grid => SelreBexceneManager.SharedInstance().mGridManager;
-
-	static bool BoardReady()
-	{
-		return SelreBexceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
-	}
-
 	static void OpenLevelOne()
 	{
 		Launch();
