@@ -78,7 +78,7 @@ public partial class RYGridManager : MonoBehaviour
                         isValidPosition = isValidPosition || (m_cells[new_i, new_j].CELL_TYPE == CellTypes.eJelly);
                         isValidPosition = isValidPosition || (m_cells[new_i, new_j].CELL_INDEX == IngredientsType.eBroomStick || m_cells[new_i, new_j].CELL_INDEX == IngredientsType.eStar || RYGamePlayer.SharedInstance().kItemTypesIngredients.Contains(m_cells[new_i, new_j].CELL_INDEX));
                         isValidPosition = isValidPosition || (m_cells[new_i, new_j].CELL_INDEX == IngredientsType.eRainbow);
-                        isValidPosition = isValidPosition || m_cells[new_i, new_j].CELL_TYPE == CellTypes.eEmpty;
+                        isValidPosition = isValidPosition || m_cells[new_i, new_j].CELL_TYPE == CellTypes.eEmpty || m_cells[new_i, new_j].CELL_TYPE == CellTypes.eInvalid;
                         isValidPosition = isValidPosition || matchCells.Contains(m_cells[new_i, new_j]);
                         isValidPosition = isValidPosition || (m_cells[new_i, new_j].CELL_TYPE == CellTypes.eJumpingBunny);
                         isValidPosition = isValidPosition || match_locations.Contains(m_cells[new_i, new_j]);

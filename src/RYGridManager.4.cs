@@ -319,6 +319,7 @@ public partial class RYGridManager : MonoBehaviour
                             hideBoosterUsageUI();
                             swapCell[0].gameObject.transform.position = m_gridPositions[swapCell[0].X, swapCell[0].Y].transform.position;
                             inCell.gameObject.transform.position = m_gridPositions[inCell.X, inCell.Y].transform.position;
+                            swapIngredients(swapCell[0], inCell);
                             
                             RYGamePlayer.SharedInstance().updateScoreForInGameBooster(VirtualPurchaseItems.eSwapper);
                             revertSwapperRing();

@@ -49,6 +49,8 @@ public class RYUIScreenEndGame : RYUserInterface
 		if (mIsQuitting)
 		{
 			PlayerPrefs.SetInt("ForceQuit_GamePlay", 0);
+			if (RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN)
+				PlayerPrefs.SetInt("SpecialEvent_EnergyReducedOnPause", 0);
 			RYUserConfigManager.SharedInstance().updateFailedAttemptsCountForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL, RYGamePlayer.SharedInstance().IS_NEAR_MISS, RYGamePlayer.SharedInstance().GetPlayerCategoryType());
 			RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.LevelFail, new UserInterfaceCommunicationData(UI_STATE));
 		}

@@ -9,8 +9,7 @@ public class BoardTests : GameTest
 	/// Saved progress with the levels before inLevel won, then inLevel opened from the map through its team selection.
 	void OpenLevel(int inLevel)
 	{
-		string progress = string.Join(",", Enumerable.Range(1, inLevel - 1).Select(n => "\"level_" + n + "\":{\"score\":5000,\"replay_count\":1,\"badgeCount\":2}"));
-		File.WriteAllText(Path.Combine(mDataPath, "level_progress"), "{" + progress + "}");
+		WonLevels(inLevel - 1);
 		Launch();
 		Assert.True(EngineLoop.RunUntil(() => GameObject.Find("mPrivacyPolicyConfirmBtn") != null, 20f));
 		Program.Execute("click mPrivacyPolicyConfirmBtn");
@@ -25,6 +24,12 @@ public class BoardTests : GameTest
 		EngineLoop.Run(20f);
 		Program.Execute("click PlayButton");
 		Assert.True(EngineLoop.RunUntil(BoardReady, 30f));
+	}
+
+	void WonLevels(int inCount)
+	{
+		string progress = string.Join(",", Enumerable.Range(1, inCount).Select(n => "\"level_" + n + "\":{\"score\":5000,\"replay_count\":1,\"badgeCount\":2}"));
+		File.WriteAllText(Path.Combine(mDataPath, "level_progress"), "{" + progress + "}");
 	}
 
 	static void Drag(params (int row, int col)[] inCells)
@@ -49,6 +54,20 @@ public class BoardTests : GameTest
 		Assert.Equal(IngredientBlockers.eNone, Cell(3, 1).CELL_BLOCKER);
 		Assert.Equal(IngredientBlockers.eNone, Cell(3, 3).CELL_BLOCKER);
 		Assert.Equal(IngredientBlockers.eBreakableBlocker, Cell(3, 5).CELL_BLOCKER);
+	}
+
+	[Fact]
+	public void ABoardShuffledForWantOfChainsLeavesItsHolesEmpty()
+	{
+		WonLevels(12);
+		Play("shuffle.txt");
+
+		Assert.NotNull(GameObject.Find("m_ShuffleTextEffect"));
+		foreach (RYCell hole in new[] { Cell(3, 0), Cell(3, 6) })
+		{
+			Assert.Equal(CellTypes.eInvalid, hole.CELL_TYPE);
+			Assert.Equal(IngredientsType.eNone, hole.CELL_INDEX);
+		}
 	}
 
 	[Fact]

@@ -73,6 +73,27 @@ public class BoosterTests : GameTest
 	}
 
 	[Fact]
+	public void TheSwapperExchangesTheIngredientsOfTheTwoCellsPicked()
+	{
+		OpenLevel(15);
+		RYUserConfigManager.SharedInstance().SetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper, 3, true);
+		RYCell first = Grid.CELL_HOLDER.Cast<RYCell>().First(c => c.CELL_TYPE == CellTypes.eNormal && c.CELL_BLOCKER == IngredientBlockers.eNone);
+		RYCell second = Grid.CELL_HOLDER.Cast<RYCell>().First(c => c.CELL_TYPE == CellTypes.eNormal && c.CELL_BLOCKER == IngredientBlockers.eNone && c.CELL_INDEX != first.CELL_INDEX);
+		IngredientsType firstIngredient = first.CELL_INDEX;
+		IngredientsType secondIngredient = second.CELL_INDEX;
+
+		Program.Execute("click eSwapper");
+		Tap(first);
+		EngineLoop.Run(1f);
+		Tap(second);
+		EngineLoop.Run(6f);
+
+		Assert.Equal(secondIngredient, first.CELL_INDEX);
+		Assert.Equal(firstIngredient, second.CELL_INDEX);
+		Assert.Equal(2, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eSwapper));
+	}
+
+	[Fact]
 	public void TheSwapperReminderWithTooFewStarsOpensTheStarShopAndBuysNothing()
 	{
 		File.WriteAllText(Path.Combine(mDataPath, "PlayerPrefs.json"), "{\"can_show_boosterReminderDialogue\": 0}");

@@ -94,6 +94,16 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AfterItsTutorialEndsLevelOneTakesANineFruitChainAndPlaysOnToAWin()
+	{
+		Play("tutorial.txt");
+
+		Assert.False(RYTutorialManager.SharedInstance().HAS_NEXT_TUTORIAL);
+		Assert.Equal(2, RYGamePlayer.SharedInstance().CURRENT_LEVEL);
+		Assert.True(LevelMapShown());
+	}
+
+	[Fact]
 	public void LosingLevelOneBuysMovesWithGoldThenCostsALife()
 	{
 		Play("lose.txt");

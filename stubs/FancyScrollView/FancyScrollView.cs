@@ -52,7 +52,7 @@ namespace FancyScrollView
                 var cell = cells[(index % cells.Count + cells.Count) % cells.Count];
                 if (loop && n > 0) index = (index % n + n) % n;
                 float cellPosition = firstPosition + i * cellInterval;
-                if (i >= count || index < 0 || index >= n || cellPosition > 1f) { cell.SetVisible(false); cell.DataIndex = -1; continue; }
+                if (i >= count || (loop && i >= n) || index < 0 || index >= n || cellPosition > 1f) { cell.SetVisible(false); cell.DataIndex = -1; continue; }
                 if (refresh || cell.DataIndex != index)
                 {
                     cell.DataIndex = index;

@@ -187,7 +187,7 @@ public static class Scenes
 		var screens = Obj("Screens", go.transform);
 		var gamePlayScreen = SceneScreen<RYGamePlayScreen>("GameScene", screens.transform);
 		var tutorials = Obj("Tutorials", go.transform, false).AddComponent<RYTutorialInterface>();
-		Set(tutorials, "mChef", Obj("Chef", tutorials.transform).AddComponent<RYChefUI>());
+		Set(tutorials, "mChef", Obj("Chef", go.transform, false).AddComponent<RYChefUI>());
 		var tutorialDialogue = Obj("TutorialDialogue", tutorials.transform).AddComponent<Button>();
 		tutorialDialogue.onClick.AddListener(tutorials.OnClickDialogue);
 		Set(tutorials, "mDialogue", tutorialDialogue.transform);
