@@ -128,7 +128,7 @@ public class RYPayGateManager
         {
             for (int i = 0; i < gate.mConditions.Count; i++)
             {
-                status.Add(RYUserConfigManager.SharedInstance().GetChefUpgradeLevel(gate.mConditions[i].Key) >= gate.mConditions[i].Value);
+                status.Add(RYUserConfigManager.SharedInstance().GetChefUpgradeLevel(gate.mConditions[i].Key) + 1 >= gate.mConditions[i].Value);
             }
         }
         return status;

@@ -57,4 +57,20 @@ public class PurchaseTests : GameTest
 		Assert.True(EngineLoop.RunUntil(() => LevelMapShown() && !Shown(UserInterfaceStates.PayGate), 10f));
 		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.TeamSelectionWithGoal));
 	}
+
+	[Fact]
+	public void ThePayGateOpensWhenBothChefsShowTheLevelItAsksFor()
+	{
+		Seed("level21");
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		EngineLoop.Run(10f);
+		var conditions = RYPayGateManager.SharedInstance().conditions(21);
+		RYUserConfigManager.SharedInstance().SaveChefUpgradeLevel(conditions[0].Key, conditions[0].Value - 1, 1);
+		Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(21));
+		RYUserConfigManager.SharedInstance().SaveChefUpgradeLevel(conditions[1].Key, conditions[1].Value - 1, 1);
+		Assert.True(Program.Execute("click Chunk_1/Level1"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 10f));
+		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.PayGate));
+	}
 }
