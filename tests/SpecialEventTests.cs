@@ -38,4 +38,18 @@ public class SpecialEventTests : GameTest
 		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.RewardOpenLevelMapScreen));
 		Assert.Equal(goldBeforeClaim + 10, Gold);
 	}
+
+	[Fact]
+	public void AnEventLevelLeftFromThePauseMenuCostsOneEventLifeOnly()
+	{
+		StartServer();
+		File.WriteAllText(Path.Combine(mDataPath, "level_progress"), "{\"level_1\":{\"score\":5000,\"replay_count\":1,\"badgeCount\":2}}");
+		Play("special_event_quit.txt");
+		Assert.Equal(4, RYSpecialEventEnergyController.SharedInstance().GetCurrentEnergy());
+
+		Restart();
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		Assert.Equal(4, RYSpecialEventEnergyController.SharedInstance().GetCurrentEnergy());
+	}
 }
