@@ -35,7 +35,7 @@ public class ScrollView : FancyScrollView< CellData, ScrollViewContext >
 	}
 
 	/// <summary>
-	/// The cells of the view; the list fills as the view makes its cells.
+	/// The cells that show a booster, in the order of the boosters; the list fills as the view makes its cells.
 	/// </summary>
 	public List< RYInGameUI > getList()
 	{
@@ -105,10 +105,11 @@ public class ScrollView : FancyScrollView< CellData, ScrollViewContext >
 		for( int i = 0; i < cells.Count; i++ )
 		{
 			RYInGameUI cell = cells[ i ] as RYInGameUI ;
-			if( cell != null )
+			if( cell != null && cell.DataIndex >= 0 )
 			{
 				mCells.Add( cell );
 			}
 		}
+		mCells.Sort( ( RYInGameUI inFirst, RYInGameUI inSecond ) => inFirst.DataIndex.CompareTo( inSecond.DataIndex ) );
 	}
 }

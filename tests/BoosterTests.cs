@@ -94,6 +94,27 @@ public class BoosterTests : GameTest
 	}
 
 	[Fact]
+	public void TheBoosterBarShowsEachUnlockedBoosterOnceAgainWhenTheLevelStartsASecondTime()
+	{
+		OpenLevel(15);
+		Program.Execute("click PauseButton");
+		EngineLoop.Run(2f);
+		Program.Execute("click EndGameButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
+		Program.Execute("click QuitLevelButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.LevelFail), 10f));
+		Program.Execute("click CloseButton");
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
+		Program.Execute("click Level16");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 30f));
+		Program.Execute("click PlayButton");
+		Assert.True(EngineLoop.RunUntil(BoardReady, 30f));
+
+		InGameUIDisplay[] bar = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollView.GetComponentsInChildren<RYInGameUI>().Select(c => c.INGAME_BOOSTER_TYPE).ToArray();
+		Assert.Equal(new[] { InGameUIDisplay.ePicker, InGameUIDisplay.eSwapper, InGameUIDisplay.eColorBomb, InGameUIDisplay.eMagicWand }, bar.OrderBy(t => t).ToArray());
+	}
+
+	[Fact]
 	public void TheSwapperReminderWithTooFewStarsOpensTheStarShopAndBuysNothing()
 	{
 		File.WriteAllText(Path.Combine(mDataPath, "PlayerPrefs.json"), "{\"can_show_boosterReminderDialogue\": 0}");
