@@ -41,6 +41,19 @@ public class BoosterTests : GameTest
 		Assert.True(EngineLoop.RunUntil(() => BoardReady() || Shown(UserInterfaceStates.LevelFailReminderScreen), 30f));
 	}
 
+	/// The pause menu's end game, quit: the level fail screen, then the map.
+	static void QuitToTheMap()
+	{
+		Program.Execute("click PauseButton");
+		EngineLoop.Run(2f);
+		Program.Execute("click EndGameButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
+		Program.Execute("click QuitLevelButton");
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.LevelFail), 10f));
+		Program.Execute("click CloseButton");
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
+	}
+
 	[Fact]
 	public void ASmasherBoughtForGoldIsAppliedToACellAndCountedDown()
 	{
@@ -97,14 +110,7 @@ public class BoosterTests : GameTest
 	public void TheBoosterBarShowsEachUnlockedBoosterOnceAgainWhenTheLevelStartsASecondTime()
 	{
 		OpenLevel(15);
-		Program.Execute("click PauseButton");
-		EngineLoop.Run(2f);
-		Program.Execute("click EndGameButton");
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
-		Program.Execute("click QuitLevelButton");
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.LevelFail), 10f));
-		Program.Execute("click CloseButton");
-		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
+		QuitToTheMap();
 		Program.Execute("click Level16");
 		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 30f));
 		Program.Execute("click PlayButton");
@@ -135,15 +141,8 @@ public class BoosterTests : GameTest
 		OpenLevel(0);
 		int lives = RYEnergyController.SharedInstance().GetCurrentEnergy();
 
-		Program.Execute("click PauseButton");
-		EngineLoop.Run(2f);
-		Program.Execute("click EndGameButton");
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.EndGamePopUp), 10f));
-		Program.Execute("click QuitLevelButton");
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.LevelFail), 10f));
-		Program.Execute("click CloseButton");
+		QuitToTheMap();
 
-		Assert.True(EngineLoop.RunUntil(LevelMapShown, 30f));
 		Assert.Equal(lives - 1, RYEnergyController.SharedInstance().GetCurrentEnergy());
 	}
 
