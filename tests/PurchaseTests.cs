@@ -20,6 +20,16 @@ public class PurchaseTests : GameTest
 		return RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(inState) != null && !RYUserInterfaceManager.SharedInstance().UI_ANIMATION_STATUS;
 	}
 
+	static void OpenThePayGateOfLevel21()
+	{
+		Seed("level21");
+		Launch();
+		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
+		EngineLoop.Run(10f);
+		Assert.True(Program.Execute("click Chunk_1/Level1"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.PayGate), 10f));
+	}
+
 	static bool PurchaseFailedShown()
 	{
 		GameObject header = GameObject.Find("mHeaderText");
@@ -44,12 +54,7 @@ public class PurchaseTests : GameTest
 	[Fact]
 	public void ThePayGateRefusesItsPurchaseStaysClosedAndReturnsToTheMap()
 	{
-		Seed("level21");
-		Launch();
-		Assert.True(EngineLoop.RunUntil(LevelMapShown, 60f));
-		EngineLoop.Run(10f);
-		Assert.True(Program.Execute("click Chunk_1/Level1"));
-		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.PayGate), 10f));
+		OpenThePayGateOfLevel21();
 		Assert.True(Program.Execute("click UnlockButton"));
 		Assert.True(EngineLoop.RunUntil(PurchaseFailedShown, 20f));
 		Assert.False(RYPayGateManager.SharedInstance().isPaygateUnlocked(21));
@@ -72,5 +77,25 @@ public class PurchaseTests : GameTest
 		Assert.True(Program.Execute("click Chunk_1/Level1"));
 		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.TeamSelectionWithGoal), 10f));
 		Assert.Null(RYUserInterfaceManager.SharedInstance().GetAnyUSerInterfaceInHierarchy(UserInterfaceStates.PayGate));
+	}
+
+	[Fact]
+	public void AChefOpenedFromThePayGateLeavesTheMapsChefScreenWithEveryIngredient()
+	{
+		OpenThePayGateOfLevel21();
+		Assert.True(Program.Execute("click ConditionButton1"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.ChefDescriptionScreen), 10f));
+		EngineLoop.Run(10f);
+		Assert.Null(GameObject.Find("GreenButton"));
+		Assert.True(Program.Execute("click HomeButton"));
+		EngineLoop.Run(5f);
+		Assert.True(Program.Execute("click CloseButton"));
+		EngineLoop.Run(5f);
+		Assert.True(Program.Execute("click ChefUpgradeUIButton"));
+		Assert.True(EngineLoop.RunUntil(() => Shown(UserInterfaceStates.ChefDescriptionScreen), 10f));
+		foreach (string button in new[] { "GreenButton", "YellowButton", "RedButton", "BrownButton", "PinkButton" })
+		{
+			Assert.NotNull(GameObject.Find(button));
+		}
 	}
 }
