@@ -143,7 +143,7 @@ public class NNAndroidLocalNotificationPlugin : MonoBehaviour
                 int lNotificationID = -1;
                 if (!String.IsNullOrEmpty(lStatus))
                 {
-                    lNotificationID = Convert.ToInt16(lStatus);
+                    lNotificationID = Convert.ToInt32(lStatus);
 
                     if (OnGameLaunchedByNotification != null)
                     {
