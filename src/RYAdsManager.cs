@@ -104,6 +104,7 @@ public class RYAdsManager : MonoBehaviour
         if (mInterstitialAd == null)
         {
             mInterstitialAd = new InterstitialAd(kInterstitialPlacementId);
+            mInterstitialAd.InterstitialAdDidFailWithError = (error) => mInterstitialAd = null;
             mInterstitialAd.LoadAd();
         }
     }
@@ -111,6 +112,7 @@ public class RYAdsManager : MonoBehaviour
     void LoadRewardedVideoAd()
     {
         mRewardedVideoAd = new RewardedVideoAd(kRewardedVideoPlacementId);
+        mRewardedVideoAd.RewardedVideoAdDidFailWithError = (error) => mRewardedVideoAd = null;
         mRewardedVideoAd.LoadAd();
     }
 
@@ -139,6 +141,10 @@ public class RYAdsManager : MonoBehaviour
             case AdsType.eInterstitial:
                 return mInterstitialAd != null && mInterstitialAd.IsValid();
             case AdsType.eRewardedVideo:
+                if (mRewardedVideoAd == null)
+                {
+                    LoadRewardedVideoAd();
+                }
                 return mRewardedVideoAd != null && mRewardedVideoAd.IsValid();
         }
         return false;

@@ -7,6 +7,8 @@ namespace AudienceNetwork
 {
     public delegate void FBInterstitialAdBridgeCallback();
     public delegate void FBRewardedVideoAdBridgeCallback();
+    public delegate void FBInterstitialAdBridgeErrorCallback(string error);
+    public delegate void FBRewardedVideoAdBridgeErrorCallback(string error);
 
     public abstract class FullScreenAd
     {
@@ -41,6 +43,7 @@ namespace AudienceNetwork
         public InterstitialAd(string placementId) : base("InterstitialAd") { }
 
         public FBInterstitialAdBridgeCallback InterstitialAdDidClose { get; set; }
+        public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError { get; set; }
 
         protected override void Finished() => InterstitialAdDidClose?.Invoke();
     }
@@ -51,6 +54,7 @@ namespace AudienceNetwork
 
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdComplete { get; set; }
         public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClose { get; set; }
+        public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError { get; set; }
 
         protected override void Finished() { RewardedVideoAdComplete?.Invoke(); RewardedVideoAdDidClose?.Invoke(); }
     }
