@@ -77,7 +77,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                     {
                         piecPos.z = 0f;
                     }
-                    if(!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+                    if(recipe == null || !RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(recipe.mRecipeType))
                     {
 						piece.startAnimation(piecPos, this, pos, groceryBag != null || jamJar != null);
                     }
