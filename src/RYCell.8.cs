@@ -116,7 +116,7 @@ public partial class RYCell : MonoBehaviour,IRYCell
 
 	public void enteredNormalState()
 	{
-		if (RYTutorialManager.SharedInstance ().CURRENT_TUTORIAL != null && RYTutorialManager.SharedInstance ().CURRENT_TUTORIAL.TUTORIAL_ID != 388) {
+		if (RYTutorialManager.SharedInstance ().CURRENT_TUTORIAL == null || RYTutorialManager.SharedInstance ().CURRENT_TUTORIAL.TUTORIAL_ID != 388) {
 			changeSortingOrder(12);
 		}
 		string idleAnimation = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eIdle, false);
