@@ -625,7 +625,8 @@ public partial class RYCell : MonoBehaviour, IRYCell
                                          isAnimationCompleted && IsNewBoosterEffectCompleted &&
                                          leftsideCellsAnimationCompleted() && rightsideCellsAnimationCompleted() &&
                                          topsideCellsAnimationCompleted() && bottomsideCellsAnimationCompleted() &&
-                                         bomberCellsAnimationCompleted() && crossBlasterCellsAnimationCompleted() && diagonalBlasterCellsAnimationCompleted();
+                                         bomberCellsAnimationCompleted() && crossBlasterCellsAnimationCompleted() && diagonalBlasterCellsAnimationCompleted() &&
+                                         broomstickCellAnimationCompleted();
             return allCellsAnimationCompleted;
         }
 
