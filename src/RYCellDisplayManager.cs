@@ -397,7 +397,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 	public Sprite getBoosterSprite(IngredientBoosters boost, IngredientsType type, IngredientSet inSet)
 	{
 		Sprite pSprite = null;
-		BoosterDetail[] details = getBoosterDetailSprites(boost, type, IngredientSet.eVegetable);
+		BoosterDetail[] details = getBoosterDetailSprites(boost, type, inSet);
 		for (int i = 0; i < details.Length; i++) {
 			if(details[i].m_boosterType == boost)
 			{
@@ -3270,53 +3270,53 @@ public class RYCellDisplayManager : MonoBehaviour {
 				case CellAnimations.eChop:
 					if((boosterType & (int)IngredientBoosters.eIngredientRotator) == (int)IngredientBoosters.eIngredientRotator)
 					{
-						animName = "rt_idle";
+						animName = animName + "rt_idle";
 					}
-					if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
+					else if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
 					{
 						animName = animName + "hb_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eCrossBlaster) == (int)IngredientBoosters.eCrossBlaster)
+					else if((boosterType & (int)IngredientBoosters.eCrossBlaster) == (int)IngredientBoosters.eCrossBlaster)
 					{
 						animName = animName + "cross_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eDiagonalBooster) == (int)IngredientBoosters.eDiagonalBooster)
+					else if((boosterType & (int)IngredientBoosters.eDiagonalBooster) == (int)IngredientBoosters.eDiagonalBooster)
 					{
 						animName = animName + "diagonal_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eMultipleIngredientConverter) == (int)IngredientBoosters.eMultipleIngredientConverter)
+					else if((boosterType & (int)IngredientBoosters.eMultipleIngredientConverter) == (int)IngredientBoosters.eMultipleIngredientConverter)
 					{
 						animName = animName + string.Format("mul{0}_selected", boosterStrengthMultiple);
 					}
-					if((boosterType & (int)IngredientBoosters.eVerticalBooster) == (int)IngredientBoosters.eVerticalBooster)
+					else if((boosterType & (int)IngredientBoosters.eVerticalBooster) == (int)IngredientBoosters.eVerticalBooster)
 					{
 						animName = animName + "vb_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eBomberBooster) == (int)IngredientBoosters.eBomberBooster)
+					else if((boosterType & (int)IngredientBoosters.eBomberBooster) == (int)IngredientBoosters.eBomberBooster)
 					{
 						animName = animName + "bb_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.e3MovesBooster) == (int)IngredientBoosters.e3MovesBooster)
+					else if((boosterType & (int)IngredientBoosters.e3MovesBooster) == (int)IngredientBoosters.e3MovesBooster)
 					{
 						animName = animName + string.Format("m{0}_selected", m3BoosterRange);
 					}
-					if((boosterType & (int)IngredientBoosters.eExtraMatchBooster) == (int)IngredientBoosters.eExtraMatchBooster)
+					else if((boosterType & (int)IngredientBoosters.eExtraMatchBooster) == (int)IngredientBoosters.eExtraMatchBooster)
 					{
 						animName = string.Format("ex{0}_selected", boosterRange);
 					}
-					if((boosterType & (int)IngredientBoosters.ePestBuster) == (int)IngredientBoosters.ePestBuster)
+					else if((boosterType & (int)IngredientBoosters.ePestBuster) == (int)IngredientBoosters.ePestBuster)
 					{
 						animName = animName + "pest_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eMagicalHatBooster) == (int)IngredientBoosters.eMagicalHatBooster)
+					else if((boosterType & (int)IngredientBoosters.eMagicalHatBooster) == (int)IngredientBoosters.eMagicalHatBooster)
 					{
 						animName = animName + "hat_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eElfBooster) == (int)IngredientBoosters.eElfBooster)
+					else if((boosterType & (int)IngredientBoosters.eElfBooster) == (int)IngredientBoosters.eElfBooster)
 					{
 						animName = animName + "elf_bag_selected";
 					}
-					if((boosterType & (int)IngredientBoosters.eConverterBooster) == (int)IngredientBoosters.eConverterBooster)
+					else if((boosterType & (int)IngredientBoosters.eConverterBooster) == (int)IngredientBoosters.eConverterBooster)
 					{
 						animName = animName + "cb_selected";
 					}
@@ -3593,7 +3593,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 						animName = animName + "bb";
 					}
 
-					if((boosterType & (int)IngredientBoosters.eCrossBlaster) == (int)IngredientBoosters.eCrossBlaster)
+					else if((boosterType & (int)IngredientBoosters.eCrossBlaster) == (int)IngredientBoosters.eCrossBlaster)
 					{
 						animName = animName + "cross";
 					}
@@ -3602,7 +3602,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 						animName = animName + "diagonal";
 					}
 
-					if((boosterType & (int)IngredientBoosters.eMultipleIngredientConverter) == (int)IngredientBoosters.eMultipleIngredientConverter)
+					else if((boosterType & (int)IngredientBoosters.eMultipleIngredientConverter) == (int)IngredientBoosters.eMultipleIngredientConverter)
 					{
 						animName = animName + string.Format("mul{0}", boosterStrengthMultiple);
 					}
@@ -3859,7 +3859,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 					{
 						animName = animName + string.Format("m{0}",m3BoosterRange);
 					}
-					if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
+					else if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
 					{
 						animName = animName +  "hb_bounce";
 					}
@@ -3929,7 +3929,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 					{
 						animName = animName + string.Format("m{0}_selected",m3BoosterRange);
 					}
-					if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
+					else if((boosterType & (int)IngredientBoosters.eHorizontalBooster) == (int)IngredientBoosters.eHorizontalBooster)
 					{
 						animName = animName + "hb_selected";
 					}
