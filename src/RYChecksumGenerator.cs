@@ -37,7 +37,7 @@ public class RYChecksumGenerator : MonoBehaviour
 
     public string ComputeChecksumBytes(byte[] bytes)
     {
-        return BitConverter.GetBytes(ComputeChecksum(bytes)).ToString();
+        return BitConverter.ToString(BitConverter.GetBytes(ComputeChecksum(bytes)));
     }
 
 }
