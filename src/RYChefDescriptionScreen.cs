@@ -616,17 +616,24 @@ public class RYChefDescriptionScreen : RYUserInterface
     {
         List<SameIngredientData> SameIngredientChifIds_Temp = new List<SameIngredientData>();
         List<int> levelValues = new List<int>();
+        List<int> sortedIndices = new List<int>();
         Dictionary<int, SameIngredientData> valueAsDict = new Dictionary<int, SameIngredientData>();
         for (int i = 0; i < SameIngredientChifIds.Count; ++i)
         {
             int level = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(SameIngredientChifIds[i].chefId, ChefParam.eChefUnlockLevel));
-            levelValues.Add(level);
-            valueAsDict.Add(level, SameIngredientChifIds[i]);
+            int insertAt = levelValues.Count;
+            while (insertAt > 0 && levelValues[insertAt - 1] > level)
+            {
+                --insertAt;
+            }
+            levelValues.Insert(insertAt, level);
+            sortedIndices.Insert(insertAt, i);
+            valueAsDict.Add(i, SameIngredientChifIds[i]);
         }
         levelValues.Sort();
         for (int i = 0; i < levelValues.Count; ++i)
         {
-            SameIngredientChifIds_Temp.Add(valueAsDict[levelValues[i]]);
+            SameIngredientChifIds_Temp.Add(valueAsDict[sortedIndices[i]]);
         }
         levelValues.Clear();
         valueAsDict.Clear();
