@@ -125,6 +125,12 @@ public class RYEnergyController : MonoBehaviour
 		{
 			SaveState();
 		}
+		else if (mEnergyManager != null)
+		{
+			mEnergyManager = new RYEnergyManager();
+			StartManager();
+			EnergyChanged();
+		}
 	}
 
 	private void OnApplicationQuit()
