@@ -169,6 +169,7 @@ public class RYEnvtSystem : MonoBehaviour
         for (int patternIndex = 0; patternIndex < PatternNameList.Count; patternIndex++)
         {
             string rc = string.Format("KitchenSetPrefabs/{0}", PatternNameList[patternIndex]);
+            int index = patternIndex;
             GameObject finalPrefab = null;
 
             string currentUrl = RYAssetBundleManager.SharedInstance().GetPathForAssetBundle(RemyAssetBundleType.ekitchensetprefabs);
@@ -181,10 +182,10 @@ public class RYEnvtSystem : MonoBehaviour
                         RYAssetBundleManager.SharedInstance().loadCachedAssetBundleFromStream(currentUrl, RemyAssetBundleType.ekitchensetprefabs, (bool obj) =>
                         {
                             {
-                                finalPrefab = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, PatternNameList[patternIndex]) as GameObject;
-                                LoadFromDownloadedAsset(PatternNameList[patternIndex], finalPrefab, (data) =>
+                                finalPrefab = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, PatternNameList[index]) as GameObject;
+                                LoadFromDownloadedAsset(PatternNameList[index], finalPrefab, (data) =>
                                 {
-                                    if (inLoaded != null && patternIndex == PatternNameList.Count - 1)
+                                    if (inLoaded != null && index == PatternNameList.Count - 1)
                                     {
                                         inLoaded(true);
                                     }
@@ -193,6 +194,20 @@ public class RYEnvtSystem : MonoBehaviour
                         }, null);
                     }
                 });
+            }
+            else
+            {
+                RYAssetBundleManager.SharedInstance().loadCachedAssetBundleFromStream(currentUrl, RemyAssetBundleType.ekitchensetprefabs, (bool obj) =>
+                {
+                    finalPrefab = RYAssetBundleManager.SharedInstance().getAssetFromAssetBundle(RemyAssetBundleType.ekitchensetprefabs, PatternNameList[index]) as GameObject;
+                    LoadFromDownloadedAsset(PatternNameList[index], finalPrefab, (data) =>
+                    {
+                        if (inLoaded != null && index == PatternNameList.Count - 1)
+                        {
+                            inLoaded(true);
+                        }
+                    });
+                }, null);
             }
         }
     }
