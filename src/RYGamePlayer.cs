@@ -2575,7 +2575,7 @@ public class RYGamePlayer : IDisposable
             {
                 retVal = GameFailReason.eIngredientGoalFail;
             }
-            else
+            else if (ingredientCount > 0)
             {
                 retVal = GameFailReason.eNearMissGoal;
             }
@@ -3893,11 +3893,9 @@ public class RYGamePlayer : IDisposable
                     IngredientsType type = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(retVal[i], ChefParam.eIngredientType));
                     if (type == item) {
                         currritemToRemove = retVal[i];
-                        retVal.ForEach(delegate (int s) {
+                        retVal.RemoveAll(delegate (int s) {
                             IngredientsType t = (IngredientsType)System.Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(s, ChefParam.eIngredientType));
-                            if (t == type) {
-                                retVal.Remove(s);
-                            }
+                            return t == type;
                         });
                     }
                     if (currritemToRemove != -1) {
