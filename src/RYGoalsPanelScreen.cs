@@ -261,6 +261,8 @@ public class RYGoalsPanelScreen : MonoBehaviour
 
 	void slideInAnimationComplete ()
 	{
+		if (m_isMoveoutCalled)
+			return;
 		Hashtable argus = new Hashtable();
 		argus["time"] = 0.8f;
 		argus["amount"] = new Vector3(1.0f, 1.0f, 1.0f);
@@ -361,6 +363,7 @@ public class RYGoalsPanelScreen : MonoBehaviour
 	IEnumerator slideInGoalPanel ()
 	{
 		m_SkipButton.gameObject.SetActive(true);
+		m_isMoveoutCalled = false;
 		m_can_take_skipButton_tap = true;
 		yield return null;
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_goal_panel_sliding_in_01, false, 0.0f, 1.0f, 1.0f);
