@@ -60,11 +60,11 @@ public class RYGridConfigManger : IDisposable {
             Dictionary<string,System.Object> levelInfoDic = RYConfigManager.SharedInstance().GetLevelDetailFileForLevel(inLevel);
             mLevelDetails = levelInfoDic["level_" + inLevel] as Dictionary<string,System.Object>;
             m_currentLevel = inLevel;
+			mMaxAttemptsForLevelFromConfig = GetMaxAttemptsForLevelFromConfig(true);
 			mCurrentLevelColumnCount = gridMaxColumnCountFromConfig(m_currentLevel);
 			mCurrentLevelRowCount = gridMaxRowCountFromConfig(m_currentLevel);
 			mCurrentBalancingMethod = getCurrentBalancingMethod();
 			getIntialCellLayoutForLevelFromConfig(inLevel);
-			mMaxAttemptsForLevelFromConfig = GetMaxAttemptsForLevelFromConfig(true);
 			mIntialDistributionFromConfigForLevel = GetIntialDistributionFromConfigForLevel(true);
 			
 		}catch{
@@ -269,6 +269,7 @@ public class RYGridConfigManger : IDisposable {
 		}
 
 		if(badgePercentageList == null || badgePercentageList.Count < 3){
+			badgePercentageList = new List<System.Object>();
 			badgePercentageList.Add(10);
 			badgePercentageList.Add(20);
 			badgePercentageList.Add(30);
@@ -2312,7 +2313,7 @@ public class RYGridConfigManger : IDisposable {
 				level = i / 7;
 				index = i % 7;
 
-				if(byObject.GetType() == typeof(long)){
+				if(byObject != null && byObject.GetType() == typeof(long)){
 					int byNumber = Convert.ToInt32(byObject);
 					
 					if (byNumber == 0) {                        
@@ -2387,7 +2388,7 @@ public class RYGridConfigManger : IDisposable {
 				level = i / 7;
 				index = i % 7;
 				
-				if(byObject.GetType() == typeof(long)){
+				if(byObject != null && byObject.GetType() == typeof(long)){
 					int byNumber = Convert.ToInt32(byObject);
 					
 					if (byNumber == 0) {                        
@@ -2682,8 +2683,8 @@ public class RYGridConfigManger : IDisposable {
 			int hrztlIndx = 0;
 			while (hrztlLvl < 8 && hrztlIndx < colCount) {
 				bool hrztlStckExist = false;
-				for (int rwColumn = 0; rwColumn < colCount; rwColumn++) {
-					if (tempHorizontalStick[rwColumn, hrztlLvl] != -1) {
+				for (int rwColumn = 0; rwColumn < rowCount; rwColumn++) {
+					if (tempHrztlStickrows[rwColumn, hrztlLvl] != -1) {
 						hrztlStckExist = true;
 						break;
 					}
@@ -2755,8 +2756,8 @@ public class RYGridConfigManger : IDisposable {
 			int vrtlclmnIndx = 0;
 			while (vrtlclmnLvl < 7 && vrtlclmnIndx < colCount) {
 				bool vrtlclmnStckExist = false;
-				for (int vrtlclmnColumn = 0; vrtlclmnColumn < colCount; vrtlclmnColumn++) {
-					if (tempVerticalStick[vrtlclmnColumn, vrtlclmnLvl] != -1) {
+				for (int vrtlclmnColumn = 0; vrtlclmnColumn < rowCount; vrtlclmnColumn++) {
+					if (tempVrtlStckclmns[vrtlclmnColumn, vrtlclmnLvl] != -1) {
 						vrtlclmnStckExist = true;
 						break;
 					}
@@ -2826,8 +2827,8 @@ public class RYGridConfigManger : IDisposable {
 			int hrztlIndx = 0;
 			while (hrztlLvl < 7 && hrztlIndx < colCount) {
 				bool hrztlStckExist = false;
-				for (int rwColumn = 0; rwColumn < colCount; rwColumn++) {
-					if (largeBlockerDetailsArrayTemp[rwColumn, hrztlLvl] == null || largeBlockerDetailsArrayTemp[rwColumn, hrztlLvl].GetType() != typeof(int)) {
+				for (int rwColumn = 0; rwColumn < rowCount; rwColumn++) {
+					if (tempHrztlStickrows[rwColumn, hrztlLvl] == null || tempHrztlStickrows[rwColumn, hrztlLvl].GetType() != typeof(int)) {
 						hrztlStckExist = true;
 						break;
 					}
@@ -2907,8 +2908,8 @@ public class RYGridConfigManger : IDisposable {
 			int hrztlIndx = 0;
 			while (hrztlLvl < 7 && hrztlIndx < colCount) {
 				bool hrztlStckExist = false;
-				for (int rwColumn = 0; rwColumn < colCount; rwColumn++) {
-					if (hiddenObjectArrayTemp[rwColumn, hrztlLvl] == null || hiddenObjectArrayTemp[rwColumn, hrztlLvl].GetType() != typeof(int)) {
+				for (int rwColumn = 0; rwColumn < rowCount; rwColumn++) {
+					if (tempHrztlStickrows[rwColumn, hrztlLvl] == null || tempHrztlStickrows[rwColumn, hrztlLvl].GetType() != typeof(int)) {
 						hrztlStckExist = true;
 						break;
 					}
@@ -2991,8 +2992,8 @@ public class RYGridConfigManger : IDisposable {
 			int hrztlIndx = 0;
 			while (hrztlLvl < 7 && hrztlIndx < colCount) {
 				bool hrztlStckExist = false;
-				for (int rwColumn = 0; rwColumn < colCount; rwColumn++) {
-					if (tempCellDetails[rwColumn, hrztlLvl] == null || tempCellDetails[rwColumn, hrztlLvl].GetType() != typeof(int)) {
+				for (int rwColumn = 0; rwColumn < rowCount; rwColumn++) {
+					if (tempHrztlrowreadjustment[rwColumn, hrztlLvl] == null || tempHrztlrowreadjustment[rwColumn, hrztlLvl].GetType() != typeof(int)) {
 						hrztlStckExist = true;
 						break;
 					}
@@ -3148,8 +3149,8 @@ public class RYGridConfigManger : IDisposable {
 		int finalGridIndex = 0;
 		while (finalGridLevel < 7 && finalGridIndex < colCount) {
 			bool isCellPresent = false;
-			for (int subIndex = 0; subIndex < colCount; subIndex++) {
-				if (tempGrid[subIndex, finalGridLevel] != -1) {
+			for (int subIndex = 0; subIndex < rowCount; subIndex++) {
+				if (tempGridforCalculation[subIndex, finalGridLevel] != -1) {
 					isCellPresent = true;
 					break;
 				}
@@ -3393,8 +3394,8 @@ public class RYGridConfigManger : IDisposable {
 		int finalGridIndex = 0;
 		while (finalGridLevel < 7 && finalGridIndex < columnCount) {
 			bool isCellPresent = false;
-			for (int subIndex = 0; subIndex < columnCount; subIndex++) {
-				if (tempGrid[subIndex, finalGridLevel] != -1) {
+			for (int subIndex = 0; subIndex < rowCount; subIndex++) {
+				if (tempGridforCalculation[subIndex, finalGridLevel] != -1) {
 					isCellPresent = true;
 					break;
 				}
@@ -3580,7 +3581,7 @@ public class RYGridConfigManger : IDisposable {
 					retVal = new KeyValuePair<int, string>(Convert.ToInt32(mLevelDetails["ch_chef_id"]),(string )(mLevelDetails["ch_hint_string"].ToString()));
 				}else if(currentCount > startingCount){
 					int repeatRate = Convert.ToInt32(mLevelDetails["ch_repete_rate"]);
-					while(currentCount > startingCount){
+					while(repeatRate > 0 && currentCount > startingCount){
 						startingCount += repeatRate;
 					}
 					if (currentCount == startingCount) {
