@@ -167,7 +167,7 @@ public partial class RYGridManager : MonoBehaviour
                                                                       leftCellType == CellTypes.ePlant ||
                                                                       leftCellType == CellTypes.eBasket ||
                                                                       (isABlockerCell(left) && !IsNeglectableBlocker(left.CELL_BLOCKER)) ||
-                                                                      leftCellType == CellTypes.ePumkin;
+                                                                      leftCellType == CellTypes.eJumpingBunny;
                                 }
 
 
