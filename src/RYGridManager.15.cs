@@ -60,10 +60,9 @@ public partial class RYGridManager : MonoBehaviour {
 				tempItemTypeLogicForCellFallTypeHardFall.Add (itemType [i]);
 			}
 
-			int cellFallIndex = 0;
 			for (int i = blockerCounters - 1; i >= 0; i--) {
 				if (!RYGamePlayer.SharedInstance ().IsValidIngredient (tempItemTypeLogicForCellFallTypeHardFall [i])) {
-					DistributionOrder order = new DistributionOrder (cellFallIndex, tempItemTypeLogicForCellFallTypeHardFall [i]);
+					DistributionOrder order = new DistributionOrder (i, tempItemTypeLogicForCellFallTypeHardFall [i]);
 					validIngredientsIndexes.Add (order);
 					tempItemTypeLogicForCellFallTypeHardFall.RemoveAt (i);
 				}
@@ -192,10 +191,9 @@ public partial class RYGridManager : MonoBehaviour {
 				tempItemTypeLogicForCellFallTypeHardFall.Add (itemType [i]);
 			}
 
-			int cellFallIndex1 = 0;
 			for (int i = blockerCounters - 1; i >= 0; i--) {
 				if (!RYGamePlayer.SharedInstance ().IsValidIngredient (tempItemTypeLogicForCellFallTypeHardFall [i])) {
-					DistributionOrder order = new DistributionOrder (cellFallIndex1, tempItemTypeLogicForCellFallTypeHardFall [i]);
+					DistributionOrder order = new DistributionOrder (i, tempItemTypeLogicForCellFallTypeHardFall [i]);
 					validIngredientsIndexes.Add (order);
 					tempItemTypeLogicForCellFallTypeHardFall.RemoveAt (i);
 				}
@@ -462,7 +460,8 @@ public partial class RYGridManager : MonoBehaviour {
 												}
 											}
 											if (boosterCountHowmanyWeNeed > 0 && isGoalRequired == false) {
-												m_cells [i, j].changeCellTypeTo (newItem, Remy.IngredientBlockers.eNone, 0,(BoosterData)null);
+												BoosterData data = new BoosterData(Remy.IngredientBoosters.eIngredientRotator, 1);
+												m_cells [i, j].changeCellTypeTo (newItem, Remy.IngredientBlockers.eNone, 0,data);
 												boosterCountHowmanyWeNeed--;
 											} else {
 												m_cells [i, j].changeCellTypeTo (newItem, Remy.IngredientBlockers.eNone, 0,(BoosterData)null);
