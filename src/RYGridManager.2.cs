@@ -96,6 +96,7 @@ public partial class RYGridManager : MonoBehaviour {
         if (m_rewardSelectedCells.Count == 0)
         {
             rewardLastFallAnimCompleted(-1);
+            yield break;
         }
         yield return null;
         rewardLastFallAnimCompleted(-1);
