@@ -19,6 +19,7 @@ public partial class RYGridManager : MonoBehaviour
 
         if (this.IsAnyOfTheAdjcentCellsAreSpider())
         {
+            this.m_adjcentWrongMatchForSpider = false;
             for (int i = 0; i < this.m_matchedCells.Count; i++)
             {
                 List<RYCell> adjcent_cells = this.getAdjacentCells(this.m_matchedCells[i]);
@@ -29,7 +30,7 @@ public partial class RYGridManager : MonoBehaviour
                     {
                         if (RYGamePlayer.SharedInstance().IsColorSpecificBlocker(adjcent_cells[j].CELL_BLOCKER))
                         {
-                            this.m_adjcentWrongMatchForSpider =
+                            this.m_adjcentWrongMatchForSpider |=
                                 !RYGamePlayer.SharedInstance().isBlockerDestructionIsValidForColoredBlocker(
                                     this.m_matchedCells[i].CELL_INDEX, adjcent_cells[j].CELL_BLOCKER);
                         }
