@@ -759,7 +759,7 @@ public partial class RYGridManager : MonoBehaviour
     {
         bool isBoosterExist = false;
 
-        if ( ( booster_value & 1 ) != 0 )
+        if ( ( booster_value & (int)booster ) != 0 )
         {
 
             isBoosterExist = true;
