@@ -107,13 +107,12 @@ public partial class RYGridManager : MonoBehaviour
                 allingredientsTypes.Add(IngredientsType.eMeat);
                 allingredientsTypes.Add(IngredientsType.eMilkProducts);
                 allingredientsTypes.Add(IngredientsType.eVeggies);
-                var spid = 0;
                 for (int i = newCellCount-1; i >= 0; i--)
                 {
                     //if candy remove it add in list for distribution
                     if (!allingredientsTypes.Contains(newOrderIngredientList[i]))
                     {
-                        var newDisOrder = new DistributionOrder(spid, newOrderIngredientList[i]);
+                        var newDisOrder = new DistributionOrder(i, newOrderIngredientList[i]);
                         distributionOrder.Add(newDisOrder);
                         newOrderIngredientList.RemoveAt(i);
                     }
@@ -280,13 +279,12 @@ public partial class RYGridManager : MonoBehaviour
                 allingredientsTypes.Add(IngredientsType.eMeat);
                 allingredientsTypes.Add(IngredientsType.eMilkProducts);
                 allingredientsTypes.Add(IngredientsType.eVeggies);
-                var spid = 0;
                 for (int i = newCellCount-1; i >= 0; i--)
                 {
                     //if candy remove it add in list for distribution
                     if (!allingredientsTypes.Contains(newOrderIngredientList[i]))
                     {
-                        var newDisOrder = new DistributionOrder(spid, newOrderIngredientList[i]);
+                        var newDisOrder = new DistributionOrder(i, newOrderIngredientList[i]);
                         distributionOrder.Add(newDisOrder);
                         newOrderIngredientList.RemoveAt(i);
                     }
@@ -562,13 +560,12 @@ public partial class RYGridManager : MonoBehaviour
                 allingredientsTypes.Add(IngredientsType.eMeat);
                 allingredientsTypes.Add(IngredientsType.eMilkProducts);
                 allingredientsTypes.Add(IngredientsType.eVeggies);
-                var spid = 0;
                 for (int i = totalEmptySpacesToFill-1; i >= 0; i--)
                 {
                     //if candy remove it add in list for distribution
                     if (!allingredientsTypes.Contains(newOrderIngredientList[i]))
                     {
-                        var newDisOrder = new DistributionOrder(spid, newOrderIngredientList[i]);
+                        var newDisOrder = new DistributionOrder(i, newOrderIngredientList[i]);
                         distributionOrder.Add(newDisOrder);
                         newOrderIngredientList.RemoveAt(i);
                     }
@@ -735,13 +732,12 @@ public partial class RYGridManager : MonoBehaviour
                 allingredientsTypes.Add(IngredientsType.eMeat);
                 allingredientsTypes.Add(IngredientsType.eMilkProducts);
                 allingredientsTypes.Add(IngredientsType.eVeggies);
-                var spid = 0;
                 for (int i = totalEmptySpacesToFill-1; i >= 0; i--)
                 {
                     //if candy remove it add in list for distribution
                     if (!allingredientsTypes.Contains(newOrderIngredientList[i]))
                     {
-                        var newDisOrder = new DistributionOrder(spid, newOrderIngredientList[i]);
+                        var newDisOrder = new DistributionOrder(i, newOrderIngredientList[i]);
                         distributionOrder.Add(newDisOrder);
                         newOrderIngredientList.RemoveAt(i);
                     }
