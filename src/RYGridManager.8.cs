@@ -782,7 +782,7 @@ public partial class RYGridManager : MonoBehaviour
 								{
 									break;
 								}
-								if (j == tempFoundCellsAgainstPossibility.Count - 1) 
+								if (j == matchCount - 1) 
 								{
 									if (!(BC.Contains (tempCell)))
 									{
