@@ -433,14 +433,14 @@ public partial class RYGridManager : MonoBehaviour
 
                     if (honeyJar.BLOCKER_STRENGTH == 1)
                     {
-                        StartCoroutine(cell.CollectHoney(honeyJar.X, honeyJar.Y, listCellInHoney[i].InitialHoneyData));
+                        StartCoroutine(cell.CollectHoney(honeyJar.X, honeyJar.Y, honeyJar.InitialHoneyData));
                         cellInHoney.Add(null);
                         updatedHoneyStrengths.Add(-1);
                     }
                     else if (m_cells[honeyJar.X + 1, honeyJar.Y].CELL_TYPE == Remy.CellTypes.eNormal &&
                                 honeyJar.CAN_HONEYJAR_STRENGTH_REDUCED == false)
                     {
-                        StartCoroutine(cell.CollectHoney(honeyJar.X, honeyJar.Y, listCellInHoney[i].InitialHoneyData));
+                        StartCoroutine(cell.CollectHoney(honeyJar.X, honeyJar.Y, honeyJar.InitialHoneyData));
                         if (honeyJar.BLOCKER_STRENGTH == 0)
                         {
                             honeyJar.SetBlockerStrengthForhoneyJar(cell.INITIAL_HONEY_DATA);
