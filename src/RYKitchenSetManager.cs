@@ -213,7 +213,7 @@ public class RYKitchenSetManager : MonoBehaviour
 	public void setItemAnimation( int inIndex, SkeletonDataAsset inAnimation, bool inLeft )
 	{
 		GameObject item = Item( inLeft, inIndex ).gameObject ;
-		SkeletonAnimation skeleton = item.GetComponent< SkeletonAnimation >();
+		SkeletonAnimation skeleton = item.GetComponentInChildren< SkeletonAnimation >( true );
 		if( inAnimation == null )
 		{
 			if( skeleton != null )
@@ -225,7 +225,9 @@ public class RYKitchenSetManager : MonoBehaviour
 		}
 		if( skeleton == null )
 		{
-			skeleton = item.AddComponent< SkeletonAnimation >();
+			GameObject spine = new GameObject( "Spine" );
+			spine.transform.SetParent( item.transform, false );
+			skeleton = spine.AddComponent< SkeletonAnimation >();
 		}
 		skeleton.enabled = true ;
 		skeleton.skeletonDataAsset = inAnimation ;
