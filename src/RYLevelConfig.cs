@@ -216,6 +216,7 @@ public class RYLevelConfig : IDisposable
 		}
 		if(badgesArray == null || badgesArray.Count < 3)
 		{
+			badgesArray						= new List<object>();
 			badgesArray.Add(10);
 			badgesArray.Add(20);
 			badgesArray.Add(30);
@@ -974,7 +975,7 @@ public class RYLevelConfig : IDisposable
 				row							= i / MAX_COL_COUNT;
                 col							= i % MAX_COL_COUNT;
 				//If long, then it is a blank or thats it				
-				if(cellLayOut.GetType() == typeof(Int64))
+				if(cellLayOut != null && cellLayOut.GetType() == typeof(Int64))
 				{
 					int cellVal          	= Convert.ToInt32(cellLayOut);
 					if(cellVal ==  0)
@@ -1066,7 +1067,7 @@ public class RYLevelConfig : IDisposable
 				row = i / MAX_COL_COUNT;
                 col = i % MAX_COL_COUNT;
                 //If long, then it is a blank or thats it				
-                if (cellLayOut.GetType() == typeof(Int64))
+                if (cellLayOut != null && cellLayOut.GetType() == typeof(Int64))
                 {
                     int cellVal = Convert.ToInt32(cellLayOut);
                     if (cellVal == 0)
@@ -1172,9 +1173,9 @@ public class RYLevelConfig : IDisposable
 				{
 					//Check if the line has atleast a single entry, else ignore the line.
 					bool computeCol		= false;
-					for(int j = 0; j < maxCols; j++)
+					for(int j = 0; j < maxRows; j++)
 					{
-						if(temp[j, colCounter] != -1)
+						if(postRowRemoval[j, colCounter] != -1)
 						{
 							computeCol	= true;
 							break;
@@ -1273,9 +1274,9 @@ public class RYLevelConfig : IDisposable
 				{
 					//Check if the line has atleast a single entry, else ignore the line.
 					bool computeCol		= false;
-					for(int j = 0; j < maxCols; j++)
+					for(int j = 0; j < maxRows; j++)
 					{
-						if(temp[j, colCounter] != -1)
+						if(postRowRemoval[j, colCounter] != -1)
 						{
 							computeCol	= true;
 							break;
@@ -1372,9 +1373,9 @@ public class RYLevelConfig : IDisposable
 			{
 				//Check if the line has atleast a single entry, else ignore the line.
 				bool computeCol	= false;
-				for(int j = 0; j < maxCols; j++)
+				for(int j = 0; j < maxRows; j++)
 				{
-					if(temp[j, colCounter] == null || temp[j, colCounter].GetType() != typeof(Int32))
+					if(postRowRemoval[j, colCounter] == null || postRowRemoval[j, colCounter].GetType() != typeof(Int32))
 					{
 						computeCol	= true;
 						break;
@@ -1487,9 +1488,9 @@ public class RYLevelConfig : IDisposable
             {
                 //Check if the line has atleast a single entry, else ignore the line.
                 bool computeCol = false;
-                for (int j = 0; j < maxCols; j++)
+                for (int j = 0; j < maxRows; j++)
                 {
-                    if (temp[j, colCounter] == null || temp[j, colCounter].GetType() != typeof(Int32))
+                    if (postRowRemoval[j, colCounter] == null || postRowRemoval[j, colCounter].GetType() != typeof(Int32))
                     {
                         computeCol = true;
                         break;
