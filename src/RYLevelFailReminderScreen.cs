@@ -77,6 +77,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
     VirtualPurchaseItems m_itemId;
     bool isAnimating = false;
     bool isEventTriggerd = false; 
+    bool isNotchOffsetApplied = false;
 
     private void OnEnable()
     {
@@ -120,6 +121,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
                         }
                         else if (tempDictionary.ContainsKey("chef_upgrade"))
                         {
+                            currentScreen = RemiderScreen.eChefUpgrade;
                             StartCoroutine(SelreBexceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());  
                         }
                     }
@@ -155,8 +157,9 @@ public class RYLevelFailReminderScreen : RYUserInterface
 
     void InitializeText()
     {
-        if(RYUtilities.IsDeviceIPhoneX())
+        if(RYUtilities.IsDeviceIPhoneX() && !isNotchOffsetApplied)
         {
+            isNotchOffsetApplied = true;
             Vector3 goldTopPos = m_goldTopParent.transform.localPosition;
             goldTopPos.y -= 150f;
             m_goldTopParent.transform.localPosition = goldTopPos;
