@@ -378,9 +378,9 @@ public class RYLocalNotificationManager : MonoBehaviour {
 
             currTime = DateTime.Now;        // getting the current system time
             TimeSpan diffTimeSpanForDayEnd = TimeSpan.FromDays(1) - currTime.TimeOfDay;
-            TimeSpan diffTimeSpanForXHour = diffTimeSpanForDayEnd.Add(new TimeSpan(hourXInMs, 0, 0));
-            TimeSpan diffTimeSpanForYHour = diffTimeSpanForDayEnd.Add(new TimeSpan(hourYInMs, 0, 0));
-            TimeSpan diffTimeSpanForZHour = diffTimeSpanForDayEnd.Add(new TimeSpan(hourZInMs, 0, 0));
+            TimeSpan diffTimeSpanForXHour = diffTimeSpanForDayEnd.Subtract(new TimeSpan(hourXInMs, 0, 0));
+            TimeSpan diffTimeSpanForYHour = diffTimeSpanForDayEnd.Subtract(new TimeSpan(hourYInMs, 0, 0));
+            TimeSpan diffTimeSpanForZHour = diffTimeSpanForDayEnd.Subtract(new TimeSpan(hourZInMs, 0, 0));
 
             double xTimeNotifTimeMilliSec = hourXInMs > 0 ? diffTimeSpanForXHour.TotalSeconds : -1;
             double yTimeNotifTimeMilliSec = hourYInMs > 0 ? diffTimeSpanForYHour.TotalSeconds : -1;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using AndroidPlugins;
 using Remy;
 using Remy.UserInterface;
 using UnityEngine;
@@ -51,6 +52,8 @@ public class RewardTests : GameTest
 		Program.Execute("click PlayButton");
 		string saved = Path.Combine(mDataPath, "user_details");
 		Assert.True(EngineLoop.RunUntil(() => File.Exists(saved) && File.ReadAllText(saved).Contains("\"login_claimed\":true"), 30f));
+		RYLocalNotificationManager.SharedInstance().ScheduleLocalNotification();
+		Assert.All(LocalNotificationActivity.All.Where(n => n.Id == (int)RYLocalNotificationManager.AndroidLocalNotification.eLocalNotificationForDailyLoginBonus), n => Assert.True(n.FireTime < DateTime.Today.AddDays(1)));
 
 		Environment.SetEnvironmentVariable("UNITY_SERVER_DAYS_AHEAD", "1");
 		try
