@@ -68,8 +68,20 @@ public class RYNativeAdsManager : MonoBehaviour
 		}
 	}
 
+	private void DestroyNativeAdLoaders(List<RYNativeAdsLoadandCache> loaders)
+	{
+		foreach (RYNativeAdsLoadandCache loader in loaders)
+		{
+			if (loader != null)
+				Destroy (loader.gameObject);
+		}
+	}
+
 	void RefreshNativeAds()
 	{
+		DestroyNativeAdLoaders (m_nativeAdLoader_Achievements);
+		DestroyNativeAdLoaders (m_nativeAdLoader_FBInbox);
+		DestroyNativeAdLoaders (m_nativeAdLoader_LevelMap);
 		m_nativeAdLoader_Achievements.Clear ();
 		m_nativeAdLoader_FBInbox.Clear ();
 		m_nativeAdLoader_LevelMap.Clear ();
