@@ -206,6 +206,11 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 							LoadComicStrip();
 						}, null);
 					}
+					else
+					{
+						m_comicStripParent.SetActive(false);
+						StartFirstAnimation();
+					}
                 }, true, false, RemyAssetBundle.eNone);
 			}
 			else
@@ -229,6 +234,11 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 						{
 							LoadComicStrip();
 						}, null);
+					}
+					else
+					{
+						m_comicStripParent.SetActive(false);
+						StartFirstAnimation();
 					}
 				}, false, false, RemyAssetBundle.eNone);
 			}
