@@ -126,7 +126,7 @@ public class RYRecipePlayController : MonoBehaviour
 			recipeObject.transform.SetParent( transform, false );
 			recipeObject.AddComponent< Spine.Unity.SkeletonAnimation >();
 			RYRecipeAnimation built = recipeObject.AddComponent< RYRecipeAnimation >();
-			built.mRenderer = recipeObject.AddComponent< MeshRenderer >();
+			built.mRenderer = recipeObject.GetComponent< MeshRenderer >() ?? recipeObject.AddComponent< MeshRenderer >();
 			built.mOverlay = Child( recipeObject, "Overlay" ).AddComponent< SpriteRenderer >();
 			built.mSmoke = Child( recipeObject, "Smoke" ).AddComponent< ParticleSystem >();
 			built.mBubble = Child( recipeObject, "Bubble" );
