@@ -70,14 +70,25 @@ public class RYRingController : MonoBehaviour
 		if( inDuration <= 0f )
 		{
 			transform.localScale = inScale ;
+			if( inHideWhenDone )
+			{
+				gameObject.SetActive( false );
+			}
 			return ;
 		}
-		transform.DOScale( inScale, inDuration );
+		transform.DOScale( inScale, inDuration ).OnComplete( () =>
+		{
+			if( inHideWhenDone )
+			{
+				gameObject.SetActive( false );
+			}
+		} );
 	}
 
 	public void ResetRingController()
 	{
 		transform.localScale = Vector3.one ;
+		gameObject.SetActive( true );
 		CHEF_SPINE.transform.DOKill();
 		CHEF_SPINE.transform.localScale = Vector3.one ;
 		if( mChefId != -1 )
