@@ -116,6 +116,7 @@ public class RYServerInterface : MonoBehaviour,IDisposable
             {
                 // Potential Dns error from Ping, so check with Url
                 WWW tempWWW = new WWW("https://www.google.co.in");
+                yield return tempWWW;
                 if (tempWWW.error == null)
                 {
                     //Response Recieved
