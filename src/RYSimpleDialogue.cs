@@ -919,7 +919,7 @@ public class RYSimpleDialogue : MonoBehaviour
                     }
                     break;
             }
-            switch (mRewardTypeCombo2)
+            switch (mCurrentRewardRef1 != null ? mRewardTypeCombo2 : RewardTypes.eNone)
             {
                 case RewardTypes.eGoldBars:
                     mCurrentRewardRef1.mMainObject.SetActive(true);
