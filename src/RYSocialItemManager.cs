@@ -326,9 +326,9 @@ public class RYSocialItemManager: MonoBehaviour
 														retVal.Add(new RYFriendLevelInfo(key[0], Convert.ToInt32(friendObject[key[0]])));
 													}
 
-													if(inCompletionCallback != null && retVal.Count > 0)
+													if(inCompletionCallback != null)
 													{
-														inCompletionCallback(true, retVal);
+														inCompletionCallback(retVal.Count > 0, retVal);
 													}
 												}
 												else if(inCompletionCallback != null)
@@ -406,7 +406,19 @@ public class RYSocialItemManager: MonoBehaviour
 										inCompletionCallback(false, null);
 									}
 								}
+								else if(inCompletionCallback != null)
+								{
+									inCompletionCallback(false, null);
+								}
 							}
+							else if(inCompletionCallback != null)
+							{
+								inCompletionCallback(false, null);
+							}
+						}
+						else if(inCompletionCallback != null)
+						{
+							inCompletionCallback(false, null);
 						}
 					}
 					else if(inCompletionCallback != null)
@@ -464,7 +476,19 @@ public class RYSocialItemManager: MonoBehaviour
 										inCompletionCallback(false, 0);
 									}
 								}
+								else if(inCompletionCallback != null)
+								{
+									inCompletionCallback(false, 0);
+								}
 							}
+							else if(inCompletionCallback != null)
+							{
+								inCompletionCallback(false, 0);
+							}
+						}
+						else if(inCompletionCallback != null)
+						{
+							inCompletionCallback(false, 0);
 						}
 					}
 					else if(inCompletionCallback != null)
