@@ -97,6 +97,10 @@ public class RYSpecialEventEnergyController : MonoBehaviour
 		{
 			Save();
 		}
+		else
+		{
+			Load();
+		}
 	}
 
 	private void OnApplicationQuit()
