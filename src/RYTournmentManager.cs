@@ -146,7 +146,12 @@ public class RYTournmentManager : MonoBehaviour
 	public long GetCurrentScore()
 	{
 		long score = 0;
-		GeneralLeaderboard leaderBoardEntry = CurrentPlayerEntryInLeaderboard(CurrentInterCrewTournament.TournamentDetail.TournamentID);
+		ServerResponseTournamentDetails currentTournament = CurrentInterCrewTournament;
+		if (currentTournament == null)
+		{
+			return score;
+		}
+		GeneralLeaderboard leaderBoardEntry = CurrentPlayerEntryInLeaderboard(currentTournament.TournamentDetail.TournamentID);
 		if(leaderBoardEntry != null)
 		{
 			score = leaderBoardEntry.Score;
