@@ -193,6 +193,14 @@ public class RYUIScreenDailyLogin : RYUserInterface
 
         
         mCommonCellGrid.constraintCount = mMaxDays > 5 ? 3 : 2;
+        if (mCellList != null)
+        {
+            for (int i = 0; i < mCellList.Count; i++)
+            {
+                if (mCellList[i] != null)
+                    Destroy(mCellList[i].gameObject);
+            }
+        }
         mCellList = new List<RYDailyLoginCell>();
         mCellPrefab.SetActive(true);
         mGiantCellPrefab.SetActive(true);
