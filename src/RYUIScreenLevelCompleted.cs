@@ -560,9 +560,25 @@ public class RYUIScreenLevelCompleted : RYUserInterface
             }
         }
 		
+		CheckRankOneAchievement ();
 		m_scrollRect.enabled = true;
 		CancelInvoke ("SetInviteButtonPosition");
 		Invoke("SetInviteButtonPosition", 0.2f);
+	}
+
+	private void CheckRankOneAchievement(){
+		if (RYSpecialEventManager.SharedInstance ().IS_SPECIAL_EVENT_SCREEN || !RYFacebookManager.SharedInstance ().IS_FB_LOGGEDIN)
+			return;
+		LevelWithRankOne = RYUserConfigManager.SharedInstance().GetUsersLevelCountInRankOne();
+		if (LevelWithRankOne == null || LevelWithRankOne.Contains (RYGamePlayer.SharedInstance ().CURRENT_LEVEL))
+			return;
+		if (m_highScoreCellList.FindIndex (a => a.FB_ID == RYFacebookManager.SharedInstance ().CurrentUser.mFbID) == 0) {
+			int achievementProgressValue = RYAchievementManager.SharedInstance().GetAchievementCurrentProgress(AchievementId.eHighest_Score_In_Level_x);
+			achievementProgressValue++;
+			RYAchievementManager.SharedInstance().AchievementCheckForHighestScoreInLevels(achievementProgressValue);
+			LevelWithRankOne.Add (RYGamePlayer.SharedInstance ().CURRENT_LEVEL);
+			RYUserConfigManager.SharedInstance().SetUsersLevelCountInRankOne(LevelWithRankOne);
+		}
 	}
 
 	private void SetInviteButtonPosition(){
