@@ -153,6 +153,10 @@ public class RYUIScreenNewInbox : RYUserInterface
 					{
 						StartCoroutine(CreateCells(response.Messages == null ? null : response.Messages.ToList<MessageInfo>()));
 					}
+					else
+					{
+						DisplayCells();
+					}
 				}
 				else
 				{
