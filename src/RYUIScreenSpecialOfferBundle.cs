@@ -802,7 +802,7 @@ public class RYUIScreenSpecialOfferBundle : RYUserInterface
 			if (newBooster.Count >= 4) {
 				path = 7;
 			} else {
-				bool[] m_isActiveBooster = new bool[4];
+				bool[] m_isActiveBooster = new bool[5];
 
 				foreach (var item in newBooster) {
 					int itemNumber = Convert.ToInt16(item.Key);
@@ -1245,7 +1245,7 @@ public class RYUIScreenSpecialOfferBundle : RYUserInterface
 						float Apsalar_IAP_Cost = m_localfilePrice;
 						Apsalar_IAP_Cost += PlayerPrefs.GetFloat ("Apsalar_IAP_Total_Cost", 0.0f);
 						PlayerPrefs.SetFloat ("Apsalar_IAP_Total_Cost", Apsalar_IAP_Cost);
-						updateSpend (Apsalar_IAP_Cost);
+						updateSpend (m_localfilePrice);
 
 						RYRalveVioEventManager.SharedInstance ().SendInAppEvent (m_offerAnalyticsName, m_storeSpecificID, m_localfilePrice);
 						RYRalveVioEventManager.SharedInstance ().OfferPurchased (m_campaignID);
