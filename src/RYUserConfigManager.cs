@@ -648,7 +648,7 @@ public class RYUserConfigManager
 		}
 		else
 		{
-			mUserDetails.Add(kLevelNumberWithFirstRank, 0);
+			mUserDetails.Add(kLevelNumberWithFirstRank, UsersLevelCountInRankOne);
 		}
 	}
 
@@ -656,7 +656,12 @@ public class RYUserConfigManager
 	{
 		List<int> UsersLevelCountInRankOne = new List<int>();
 		if (mUserDetails.ContainsKey (kLevelNumberWithFirstRank)) {
-			UsersLevelCountInRankOne = mUserDetails [kLevelNumberWithFirstRank] as List<int>;
+			object storedLevels = mUserDetails [kLevelNumberWithFirstRank];
+			if (storedLevels is List<int>) {
+				UsersLevelCountInRankOne = (List<int>)storedLevels;
+			} else if (storedLevels is List<object>) {
+				UsersLevelCountInRankOne = ((List<object>)storedLevels).Select (x => Convert.ToInt32 (x)).ToList ();
+			}
 		} else {
 			mUserDetails.Add (kLevelNumberWithFirstRank, 0);
 		}
@@ -1839,8 +1844,6 @@ public class RYUserConfigManager
 			mUserSessionData.Add(kSessionDetails, null);
 		}
 		
-		char[] delimiterChars = { '/' };
-
 		Dictionary< string, object > sessionDictn =  mUserSessionData[kSessionDetails] as Dictionary< string, object >;
 
 		if (sessionDictn != null) {
@@ -1855,9 +1858,7 @@ public class RYUserConfigManager
 				currentIndex = 0;
 			}
 
-			string[] words = sessionKeys [currentIndex].Split (delimiterChars, StringSplitOptions.RemoveEmptyEntries);
-			
-			DateTime oldestDate = new DateTime (Convert.ToInt32 (words [2]), Convert.ToInt32 (words [0]), Convert.ToInt32 (words [1]));
+			DateTime oldestDate = DateTime.Parse (sessionKeys [currentIndex]).Date;
 
 			TimeSpan difference = oldestDate - currentDate;
 			if (difference.TotalMinutes < 0)
@@ -2717,7 +2718,7 @@ public class RYUserConfigManager
 		long virtualItem = 0;
 		string virtualItemKey =  ((int)inType).ToString();
 		
-		Dictionary < string,object > virtualItems =  mCrucialUserProgress [kUserVirtualItemBalanceKey] as Dictionary < string,object >;
+		Dictionary < string,object > virtualItems = mCrucialUserProgress.ContainsKey (kUserVirtualItemBalanceKey) ? mCrucialUserProgress [kUserVirtualItemBalanceKey] as Dictionary < string,object > : null;
 		virtualItems = (virtualItems == null) ? new Dictionary < string,object > () : virtualItems;
 		
 		if( virtualItems.ContainsKey(virtualItemKey) )
