@@ -115,6 +115,12 @@ public class RYUserInterfaceManager : MonoBehaviour
 			
 		mEventSystem.enabled = false ;
 		RYUserInterface uiInstance = GetPooledUserInterface( inUserInterfaceToShow );
+		if( uiInstance == null )
+		{
+			mAnimationStatus = false;
+			mEventSystem.enabled = true;
+			return;
+		}
 		uiInstance.transform.localScale = Vector3.one;
 		RYUserInterface currentUI = null ;
 		
@@ -393,7 +399,7 @@ public class RYUserInterfaceManager : MonoBehaviour
 			if(uiObject != null)
 				uiPrefab = uiObject.GetComponent<RYUserInterface>();
 				
-			if(uiPrefab.UI_STATE == inUserInterfaceToShow)
+			if(uiPrefab != null && uiPrefab.UI_STATE == inUserInterfaceToShow)
 			{
 				ui = uiPrefab ;
 				ui = GameObject.Instantiate(uiPrefab.gameObject).GetComponent<RYUserInterface>();
@@ -463,7 +469,7 @@ public class RYUserInterfaceManager : MonoBehaviour
 	IEnumerator DisplaySafeUI(UserInterfaceStates inState)
 	{
 		yield return new WaitForSeconds(0.5f);
-		SharedInstance().DisplayUserInterface(UserInterfaceStates.LevelFail);
+		SharedInstance().DisplayUserInterface(inState);
 	}
 
 
