@@ -42,8 +42,8 @@ namespace RensaVo
 			STEServerInterface.Instance.PostReqest(eSTEMessageType.eServerSync, message, response =>
 			{
 				Dictionary<string, object> reply = response != null && response.m_status == eSTEResponseStatus.Success ? response.m_data as Dictionary<string, object> : null;
-				bool success = reply != null && (!reply.ContainsKey(STEServerConstants.kREQUESTKEY_MESSAGE_STATUS)
-					|| Convert.ToInt32(reply[STEServerConstants.kREQUESTKEY_MESSAGE_STATUS]) == STEServerConstants.kREQUESTKEY_STATUS_SUCCESS);
+				bool success = reply != null && reply.ContainsKey(STEServerConstants.kREQUESTKEY_MESSAGE_STATUS)
+					&& Convert.ToInt32(reply[STEServerConstants.kREQUESTKEY_MESSAGE_STATUS]) == STEServerConstants.kREQUESTKEY_STATUS_SUCCESS;
 				if (success)
 				{
 					Dictionary<string, object> data = reply.ContainsKey(STEServerConstants.kREQUESTKEY_DATA) ? reply[STEServerConstants.kREQUESTKEY_DATA] as Dictionary<string, object> : null;
