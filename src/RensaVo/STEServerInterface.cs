@@ -150,14 +150,14 @@ public class STEServerInterface : STEAutoSingletonManager<STEServerInterface>
 			//Encode the data 
 			byte[] byteData = ASCIIEncoding.ASCII.GetBytes(formData);
 
-			MemoryStream cipherTextStream = new MemoryStream(byteData);
+			MemoryStream cipherTextStream = new MemoryStream();
 			GZipStream cipherStream = new GZipStream(cipherTextStream, CompressionMode.Compress);
-			StreamReader cipherTextReader = new StreamReader(cipherStream);
-			var dataToCompress = cipherTextReader.ReadToEnd();
+			cipherStream.Write(byteData, 0, byteData.Length);
+			cipherStream.Close();
 
-			byte[] byteArray = Convert.FromBase64String(dataToCompress);
+			byte[] byteArray = cipherTextStream.ToArray();
 			string tempData = Convert.ToBase64String(byteArray);
-			cipherTextReader.Close();
+			cipherTextStream.Close();
 
 			kRequestKeyData = "encoded=1&" + kRequestKeyData + "=" + WWW.EscapeURL(tempData);
 		}
