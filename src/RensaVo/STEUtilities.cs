@@ -352,7 +352,11 @@ public class STEUtilities
 			ms.Position = 0;
 			using (var zip = new GZipStream(ms, CompressionMode.Decompress))
 			{
-				zip.Read(buffer, 0, buffer.Length);
+				int offset = 0, bytesRead;
+				while (offset < buffer.Length && (bytesRead = zip.Read(buffer, offset, buffer.Length - offset)) > 0)
+				{
+					offset += bytesRead;
+				}
 			}
 
 			return Encoding.UTF8.GetString(buffer);
