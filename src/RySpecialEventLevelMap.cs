@@ -474,7 +474,8 @@ public class RySpecialEventLevelMap : MonoBehaviour
     #region 2D Method Updates
     void SetUILevelElements2DMap(int totalLevels)
     {
-        int levelProgressCount = RYUserConfigManager.SharedInstance().LevelProgress.Count+1;
+        int stageLevelOffset = RYSpecialEventDetailManager.SharedInstance().GetTotalLevelCountTillCurrentStage() - RYSpecialEventDetailManager.SharedInstance().GetTotalLevelCountInStage(RYSpecialEventManager.SharedInstance().SELECTED_STAGE_INDEX);
+        int levelProgressCount = RYUserConfigManager.SharedInstance().LevelProgress.Count+1 - stageLevelOffset;
         bool isCurrentLevelUnlocked = true;
         for (int i = 0; i < totalLevels; i++)
         {
@@ -482,7 +483,7 @@ public class RySpecialEventLevelMap : MonoBehaviour
             m_levels[i].gameObject.SetActive(true);
             if (isCurrentLevelUnlocked)
             {
-                m_levels[i].Initialize(i + 1, true, RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(10000 + (i + 1)),levelProgressCount == i + 1);
+                m_levels[i].Initialize(i + 1, true, RYUserConfigManager.SharedInstance().getUserBadgeCountForLevel(10000 + (i + 1) + stageLevelOffset),levelProgressCount == i + 1);
             }
             else
                 m_levels[i].Initialize(i + 1, false, 0,false);
