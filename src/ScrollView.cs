@@ -74,6 +74,10 @@ public class ScrollView : FancyScrollView< CellData, ScrollViewContext >
 
 	public void ResetScrollView()
 	{
+		if( mScrollPositionController != null )
+		{
+			mScrollPositionController.JumpTo( 0 );
+		}
 		mIsScrolling = false ;
 		if( context != null )
 		{
