@@ -1259,7 +1259,7 @@ public class SelreBexceneManager : MonoBehaviour
         RYChefPlayerController controller = SharedInstance().mChefController;
         bool mBasketShouldGoToChef = (rec != null && rec.mRecipeType == Remy.RecipeType.eBasket) || (controller != null && !(controller.gameObject.activeSelf) ||
                                      (chef == null)) ? false : true;
-        bool mRecipeShouldGoToChef = (chef != null) && ((rec.mRecipeType != Remy.RecipeType.eBasket) && (controller != null) &&
+        bool mRecipeShouldGoToChef = (chef != null) && (rec != null) && ((rec.mRecipeType != Remy.RecipeType.eBasket) && (controller != null) &&
                                     (controller.gameObject.activeSelf)) ? true : false;
         bool mCommonResult = mBasketShouldGoToChef && mRecipeShouldGoToChef;
         return mCommonResult;
@@ -1501,7 +1501,6 @@ public class SelreBexceneManager : MonoBehaviour
         GameEventManager.Instance.EventPieceFallCompleted -= OnEachChoopedPieceFalllComplete;
         GameEventManager.Instance.EventBackAnimationFinish -= EventBackAnimationFinish;
         GameEventManager.Instance.EventChopAnimationComplete += OnChopComplete;
-        GameEventManager.Instance.EventPieceFallCompleted += OnEachChoopedPieceFalllComplete;
         GameEventManager.Instance.EventPieceFallCompleted += OnEachChoopedPieceFalllComplete;
         GameEventManager.Instance.EventBackAnimationFinish += EventBackAnimationFinish;
 
