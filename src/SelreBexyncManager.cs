@@ -28,7 +28,11 @@ public class SelreBexyncManager : MonoBehaviour
       if (resp.m_status == Remy.eResponseStatus.Success)
         hasBestGame = true;
       if (!hasBestGame && !forcedFetch)
+      {
+        if (inCompletion != null)
+          inCompletion(false);
         return;
+      }
       RYServerInterface.SharedInstance().GetProgressFromServer((System.Action<RYServerResponse>) (callback =>
       {
         if (callback.m_status == Remy.eResponseStatus.Success)
