@@ -506,12 +506,16 @@ namespace ZaldaLia.ClanSystem
                                 mClientRequests[j].Status = RequestStatus.eWaiting;
                         }
                     }
+                    else if (mClientRequests[i].Endpoint == ServerMessageType.eRefreshToken)
+                        FailPausedRequests(i);
                     StartCoroutine(ExecuteResponseCallback(mClientRequests[i]));
                     mClientRequests.RemoveAt(i);
 
                 }
                 else if (mClientRequests[i].Status == RequestStatus.eFailed)
                 {
+                    if (mClientRequests[i].Endpoint == ServerMessageType.eRefreshToken)
+                        FailPausedRequests(i);
                     StartCoroutine(ExecuteResponseCallback(mClientRequests[i]));
                     mClientRequests.RemoveAt(i);
                 }
@@ -521,6 +525,21 @@ namespace ZaldaLia.ClanSystem
             }
         }
 
+
+        private void FailPausedRequests(int inExcludeIndex)
+        {
+            for (int j = mClientRequests.Count - 1; j >= 0; j--)
+            {
+                if (j != inExcludeIndex && mClientRequests[j].Status == RequestStatus.ePaused)
+                    mClientRequests[j].Status = RequestStatus.eFailed;
+            }
+        }
+
+        private string GetCurrentPlayerName()
+        {
+            MemberInfo member = GetMemberInfoById(PlayerID);
+            return member == null ? null : member.Name;
+        }
 
         bool IsAlreadyRequestedToJoinForClan(string inClanId)
         {
@@ -745,7 +764,7 @@ namespace ZaldaLia.ClanSystem
                     {
                         if (!IsMemberOfClan && inData != null && inData.Status == ServerStatusCode.eOk)
                         {
-                            List<ClanAcknowledgement> ackStatus = inData.AcknowledgementStatus.ToList<ClanAcknowledgement>();
+                            List<ClanAcknowledgement> ackStatus = inData.AcknowledgementStatus == null ? null : inData.AcknowledgementStatus.ToList<ClanAcknowledgement>();
 
                             // No Acknowledgement found
                             if (ackStatus == null)
@@ -857,7 +876,7 @@ namespace ZaldaLia.ClanSystem
                             if (inCallback != null)
                                 inCallback(inStatus, mCurrentClanInfo);
                         }
-                        if (inCallback != null)
+                        if (inCallback != null && inStatus != RequestStatus.eFailed)
                             inCallback(inStatus, mCurrentClanInfo);
 
                     });
@@ -913,7 +932,7 @@ namespace ZaldaLia.ClanSystem
                 if (isSaveRequired)
                     SaveData();
             }
-            else
+            else if (mCurrentClanInfo == null)
             {
                 List<string> clanIDs = new List<string>();
                 if (mClanSavedData.RequestedClanIds != null)
@@ -922,7 +941,7 @@ namespace ZaldaLia.ClanSystem
                 if (!clanIDs.Contains(inReqClanId))
                     clanIDs.Add(inReqClanId);
 
-                mClanSavedData.ChangeDetails(mCurrentClanInfo.Id, mClanStatus.PlayerID, inRequestId, clanIDs.ToArray());
+                mClanSavedData.ChangeDetails(mClanSavedData.ClanId, mClanSavedData.PlayerId, inRequestId, clanIDs.ToArray());
                 if (isSaveRequired)
                     SaveData();
             }
@@ -1109,7 +1128,7 @@ namespace ZaldaLia.ClanSystem
                 mCachedMessages = null;
                 if(status == RequestStatus.eSuccess)
                 {
-                    if(data.Status == ServerStatusCode.eOk)
+                    if(data != null && data.Status == ServerStatusCode.eOk)
                     {
                         ClearCurrentClanData();
                     }
@@ -1354,7 +1373,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------ClaimReceivedResource------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eClaim, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eClaim, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
@@ -1373,7 +1392,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------SendHelp------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eHelp, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eHelp, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
@@ -1392,7 +1411,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------AcceptJoinRequest------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eAccept, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eAccept, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
@@ -1411,7 +1430,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------RejectJoinRequest------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eReject, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eReject, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
@@ -1429,7 +1448,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------ReportMessage------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eReport, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eReport, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
@@ -1447,7 +1466,7 @@ namespace ZaldaLia.ClanSystem
             {
                 NNDebug.Log("-----------------LikeMessage------------------");
                 ServerMessageType endpoint = ServerMessageType.eModifyOrDeleteMessage;
-                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eLikeUnlike, GetMemberInfoById(PlayerID).Name);
+                ClientRequestModifyMessage request = new ClientRequestModifyMessage(ClanID, PlayerID, inTargetMessageID, (int)ChatModificationType.eLikeUnlike, GetCurrentPlayerName());
                 IClientRequest req1 = new ClientRequest<ServerBasicData>(endpoint, GetCompressionFormat(), request, mJsonWrapper, inCallback);
                 AddRequestToQueue(req1);
             }
