@@ -68,6 +68,7 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 	[SerializeField] private RectTransform					m_infoScreen;
 
 	private bool											isComicStripLoad = false;
+	private bool											isNotchOffsetApplied = false;
 	private RectTransform									rectTransAlphaLayer;
 	private int												mChefId = -1;
 	private IngredientsType									mIngredientType;
@@ -158,8 +159,9 @@ public class RYNewChefOpenScreenNew : RYUserInterface
 		gameObject.SetActive(true);
 		m_comicStripParent.SetActive(false);
 		m_comicStripContinueHolder.transform.localScale = new Vector3(0f, 0f, 0f);
-		if (RYUtilities.IsDeviceIPhoneX())
+		if (RYUtilities.IsDeviceIPhoneX() && !isNotchOffsetApplied)
 		{
+			isNotchOffsetApplied = true;
 			Vector3 pos = m_comicStripContinueHolder.transform.localPosition;
 			pos.y += 50f;
 			m_comicStripContinueHolder.transform.localPosition = pos;
