@@ -846,7 +846,7 @@ public class RYSubscriptionManager
         totalSpend += PlayerPrefs.GetFloat("Apsalar_IAP_Total_Cost", 0);
         PlayerPrefs.SetFloat("Apsalar_IAP_Total_Cost", totalSpend);
 
-        updateSpend(totalSpend);
+        updateSpend(CURRENT_SBCPTN_INFO.PRODUCT_PRICE);
 
         RYRalveVioEventManager.SharedInstance().SendInAppEvent(CURRENT_SBCPTN_INFO.ANALYTICS_NAME, CURRENT_SBCPTN_INFO.PRODUCT_ID, CURRENT_SBCPTN_INFO.PRODUCT_PRICE);
         RYAnalyticsEventManager.SharedInstance().OfferPackPurchaseDoneEvents(CURRENT_SBCPTN_INFO.ANALYTICS_NAME, CURRENT_SBCPTN_INFO.PRODUCT_ID, CURRENT_SBCPTN_INFO.PRODUCT_PRICE, 0, 0);
