@@ -10,9 +10,9 @@ public class GameSyncButtonClickEvents : MonoBehaviour
 	{
 		PlayerPrefs.SetInt( "sync_continue_clicked", 1 );
 		PlayerPrefs.SetInt( "GameSync_HasCloudProgress", 0 );
-		if( SelreBexyncManager.SharedInstance() != null )
+		if( GameSyncManager.SharedInstance() != null )
 		{
-			SelreBexyncManager.SharedInstance().PostUserProgressToServer();
+			GameSyncManager.SharedInstance().PostUserProgressToServer();
 		}
 		RYUserInterfaceManager.SharedInstance().mSimpleDialogue.CloseSimpleDailogue( SimpleAlertTypes.eGameSyncDialogue );
 	}
@@ -21,7 +21,7 @@ public class GameSyncButtonClickEvents : MonoBehaviour
 	{
 		PlayerPrefs.SetInt( "sync_continue_clicked", 1 );
 		PlayerPrefs.SetInt( "GameSync_HasCloudProgress", 0 );
-		SelreBexyncManager.SharedInstance().GetUserProgressFromServer( null, true );
+		GameSyncManager.SharedInstance().GetUserProgressFromServer( null, true );
 		RYUserInterfaceManager.SharedInstance().mSimpleDialogue.CloseSimpleDailogue( SimpleAlertTypes.eGameSyncDialogue );
 	}
 }

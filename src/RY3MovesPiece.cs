@@ -17,7 +17,7 @@ public class RY3MovesPiece : RYEffectPiece
 		text.text = "+" + inMovesAdded ;
 		text.color = RYCellDisplayManager.SharedInstance().getScoreTextColor( inIngredient );
 		text.sortingOrder = 50 ;
-		RYGamePlayScreen screen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN ;
+		RYGamePlayScreen screen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN ;
 		Vector3 target = screen != null ? screen.getMovesPosition() : inFallbackTarget ;
 		transform.DOMove( target, kFlyDuration ).SetEase( Ease.InQuad ).OnComplete( Finish );
 	}

@@ -209,7 +209,7 @@ public class RYBOT
 
 	public List<List<RYCell>> getAllPossibleMatches(Remy.IngredientsType type)
 	{
-		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
+		RYGridManager m_grid = GameSceneManager.SharedInstance ().mGridManager;
 		List<bool> bools = new List<bool>();
 		RYCell[,] cells = m_grid.CELL_HOLDER;
 		int m_rows = m_grid.TOTAL_ROWS;
@@ -277,7 +277,7 @@ public class RYBOT
 
 	public List<List<RYCell>> getAllPossibleIsLands(Remy.IngredientsType type)
 	{
-		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
+		RYGridManager m_grid = GameSceneManager.SharedInstance ().mGridManager;
 		List<bool> bools = new List<bool>();
 		RYCell[,] cells = m_grid.CELL_HOLDER;
 		int m_rows = m_grid.TOTAL_ROWS;
@@ -336,7 +336,7 @@ public class RYBOT
 
 	private int totalCollectibleInTheMatch(List<RYCell> match, Remy.Collectibles type)
 	{
-		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
+		RYGridManager m_grid = GameSceneManager.SharedInstance ().mGridManager;
 		int count = 0;
 		for(int i = 0; i < match.Count; i++)
 		{
@@ -352,7 +352,7 @@ public class RYBOT
 
 	private int totalStarsAdjcentToTheMatch(List<RYCell> match, Remy.IngredientsType type)
 	{
-		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
+		RYGridManager m_grid = GameSceneManager.SharedInstance ().mGridManager;
 
 		int totalStars = 0;
 
@@ -637,7 +637,7 @@ public class RYBOT
 		RYChefAnimation chef = null;
 		if(match != null && match.Count > 0)
 		{
-			chef = SelreBexceneManager.SharedInstance ().mChefController.GetChefObjectFronIngredient (match [0].CELL_INDEX);
+			chef = GameSceneManager.SharedInstance ().mChefController.GetChefObjectFronIngredient (match [0].CELL_INDEX);
 		}
 
 		float tempValue = 0.0f;
@@ -650,7 +650,7 @@ public class RYBOT
 
 	private void makeTheMatch(List<RYCell> match)
 	{
-		RYGridManager m_grid = SelreBexceneManager.SharedInstance ().mGridManager;
+		RYGridManager m_grid = GameSceneManager.SharedInstance ().mGridManager;
 		if((match[0].CELL_BOOSTER & (int)RYBoosterType.eBoosterType_Stripe) != 0)
 		{
 			match.Reverse();

@@ -36,7 +36,7 @@ public class RYBoosterSelectionManager : MonoBehaviour {
             rtn = newCircle;
         }
 
-        rtn.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+        rtn.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
         return rtn;
     }
     public void StopAllBoosterSelections()

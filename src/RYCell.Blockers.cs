@@ -12,14 +12,14 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
     public void boosterAffectedBlocker()
     {
-        RYGridManager _gridM = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager _gridM = GameSceneManager.SharedInstance().mGridManager;
         if (RYGamePlayer.SharedInstance().IsBreakableBlocker(m_cellBlockerType))
         {
             string key = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eChop);
             isAnimationCompleted = false;
             if (m_cellBlockerType == IngredientBlockers.eFungus)
             {
-                SelreBexceneManager.SharedInstance().mGridManager.setFungusSpawning(false);
+                GameSceneManager.SharedInstance().mGridManager.setFungusSpawning(false);
             }
 
             if (m_blockerDestroyedInThisTurn == false || m_allowMultipleBlockerDestruction == true)
@@ -51,7 +51,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                         || m_cellBlockerType == IngredientBlockers.eGreenPot
                         || m_cellBlockerType == IngredientBlockers.eBrownPot)
                     {
-                        var spiderCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.GetAvailableAnimation<RYSpiderCollections>();
+                        var spiderCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.GetAvailableAnimation<RYSpiderCollections>();
                         spiderCollection.Animate(m_cellBlockerType, this.gameObject.transform.position);
                     }
                     else if (m_cellBlockerType == IngredientBlockers.eMussels)
@@ -96,7 +96,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                             else if (m_cellBlockerType == IngredientBlockers.eHoney)
                             {
                                 genericCollectionAnimation();
-                                if (SelreBexceneManager.SharedInstance().mGridManager.IsHoneyHasStrengthIsOne(this.x_CoOrdinate, this.y_CoOrdinate))
+                                if (GameSceneManager.SharedInstance().mGridManager.IsHoneyHasStrengthIsOne(this.x_CoOrdinate, this.y_CoOrdinate))
                                 {
                                 }
                             }
@@ -123,7 +123,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
             m_blockerSpinModel.playAnimation(_key, false, delegate (bool val)
             {
-                List<RYCell> _matchedCell = SelreBexceneManager.SharedInstance().mGridManager.MATCHED_CELLS;
+                List<RYCell> _matchedCell = GameSceneManager.SharedInstance().mGridManager.MATCHED_CELLS;
 
                 m_blocker_strength -= _gridM.totalCellsAffectedByBooster(m_cellIndex) + _gridM.totalCellsOfTypeInMatch(m_cellIndex);
                 m_blocker_strength = (m_blocker_strength < 0) ? 0 : m_blocker_strength;
@@ -221,7 +221,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
         mJellyAdjacentCellsType = null;
 
-        var grid = SelreBexceneManager.SharedInstance().mGridManager;
+        var grid = GameSceneManager.SharedInstance().mGridManager;
         RYSpiralEffect _spiralEffect = grid.m_piecesMechanism.getAvailableSpiralEffect();
         _spiralEffect.StartEffect(this.gameObject.transform.position, inType,
           () =>
@@ -302,7 +302,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                     isAnimationCompleted = false;
                     if (m_cellBlockerType == IngredientBlockers.eFungus)
                     {
-                        SelreBexceneManager.SharedInstance().mGridManager.setFungusSpawning(false);
+                        GameSceneManager.SharedInstance().mGridManager.setFungusSpawning(false);
                     }
 
                     if (m_blockerDestroyedInThisTurn == false)
@@ -373,7 +373,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                                 else if (m_cellBlockerType == IngredientBlockers.eHoney)
                                 {
                                     genericCollectionAnimation();
-                                    if (SelreBexceneManager.SharedInstance().mGridManager.IsHoneyHasStrengthIsOne(this.x_CoOrdinate, this.y_CoOrdinate))
+                                    if (GameSceneManager.SharedInstance().mGridManager.IsHoneyHasStrengthIsOne(this.x_CoOrdinate, this.y_CoOrdinate))
                                     {
                                     }
                                 }
@@ -443,11 +443,11 @@ public partial class RYCell : MonoBehaviour, IRYCell
             if (anim == CellAnimations.eChop && m_cellIndex == IngredientsType.eStar)
             {
                 _key = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.ePressed);
-                RYStarCollection _starCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
+                RYStarCollection _starCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
                 _starCollection.StartAnimation(this.gameObject.transform.position, Vector3.zero, RewardTypes.eStars);
                 m_cellSpinModel.playAnimationNoRandom(_key, loop, delegate (bool val)
                 {
-                    RYGridManager _gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+                    RYGridManager _gridManager = GameSceneManager.SharedInstance().mGridManager;
 
                     bool _isExclusive = _gridManager.HasTableCloth(x_CoOrdinate, y_CoOrdinate);
                     if (_isExclusive)
@@ -464,7 +464,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                         callback(true);
 
                     RYGamePlayer.SharedInstance().collectedIngredients(IngredientsType.eStar);
-                    SelreBexceneManager.SharedInstance().mGridManager.collectCollectible(this);
+                    GameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
 
                     updateCellDisplay();
                 }, timeScale, setUpPose);
@@ -536,7 +536,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
             {
                 m_plantData.m_grownUp = false;
 
-                RYGridManager _gridmanager = SelreBexceneManager.SharedInstance().mGridManager;
+                RYGridManager _gridmanager = GameSceneManager.SharedInstance().mGridManager;
                 int _totalTomato = m_plantData.m_totalTomatoToSpawn;
 
                 List<RYCell> _targetRand = new List<RYCell>();
@@ -637,7 +637,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     public IEnumerator CollectHoney(int x, int y, int inInitialStrength)
     {
         yield return RYConstants.kPointOneTwoSeconds;
-        RYGridManager _gridmanager = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager _gridmanager = GameSceneManager.SharedInstance().mGridManager;
 
         _gridmanager.ResetHoney(x_CoOrdinate, y_CoOrdinate);
 
@@ -650,7 +650,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     {
         genericCollectionAnimation();
 
-        RYGridManager _gridmanager = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager _gridmanager = GameSceneManager.SharedInstance().mGridManager;
         if (_gridmanager.IsHoneyHasStrengthIsOne(x, y))
         {
         }

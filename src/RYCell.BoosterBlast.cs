@@ -18,7 +18,7 @@ public partial class RYCell : MonoBehaviour,IRYCell {
 			}
 		}
 
-		RYGridManager gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager gridManager = GameSceneManager.SharedInstance().mGridManager;
 		List<RYCell> matchedCells = gridManager.MATCHED_CELLS;
 
 		// ***** Horizontal ****

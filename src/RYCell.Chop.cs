@@ -23,7 +23,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			if((inBooster & RYMovesBoosters.BLAST_BOOSTER)==0 &&
 				(mAffectedBooster & RYMovesBoosters.BLAST_BOOSTER)==0)
 			{
-				RYEachCellblastEffect cellBlastEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getCellBlastEffect();
+				RYEachCellblastEffect cellBlastEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getCellBlastEffect();
    			    cellBlastEffect.gameObject.transform.position = this.gameObject.transform.position;
                 cellBlastEffect.StartParticleAnimation(val);
             }
@@ -69,10 +69,10 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			IsNewBoosterEffectCompleted = true;
 		}
 
-		RYLargeBlocker collectibbleGroceryBag = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
+		RYLargeBlocker collectibbleGroceryBag = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
 		Vector3 position;
-		RYLargeBlocker jamjarStack = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out position);
-		RYLargeBlocker jamjarQueue = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
+		RYLargeBlocker jamjarStack = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out position);
+		RYLargeBlocker jamjarQueue = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
 		if (collectibbleGroceryBag != null) {
 			collectibbleGroceryBag.playCellAnimation (CellAnimations.eChop, false, 1f, m_cellIndex, null, true);
 		}else if (jamjarStack != null) {
@@ -80,7 +80,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		}else if (jamjarQueue != null) {
 			jamjarQueue.playCellAnimation (CellAnimations.eChop, false, 1f, m_cellIndex, null, false);
 		}
-		RYGridManager gridManager=SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager gridManager=GameSceneManager.SharedInstance().mGridManager;
 		
 		if(RYGamePlayer.SharedInstance().LEVEL_COMPLETE_SHOWN)
 		{
@@ -91,7 +91,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 		if(!RYGamePlayer.SharedInstance().LEVEL_COMPLETE_SHOWN)
 		{
-			RYSplashesNew splashNew = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableSplashesNewPiece();
+			RYSplashesNew splashNew = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableSplashesNewPiece();
 			IngredientBoosters ingredientBooster = IngredientBoosters.eNone;
 
 			if (m_booster != null)
@@ -173,7 +173,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     public void moveCandy(List<Vector3> positions, bool isCollected, Action<bool> callback)
 	{
 		changeSortingOrder(23);
-		RYCandyTrail candyTrail = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCandyTrail();
+		RYCandyTrail candyTrail = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCandyTrail();
 		candyTrail.transform.localScale = Vector3.one;
 		candyTrail.transform.position = this.gameObject.transform.position;
 		candyTrail.startAnimation(positions, 7f);
@@ -280,7 +280,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			{
 				RYGamePlayer.SharedInstance().collectedIngredients(m_cellIndex, 1);
 
-				SelreBexceneManager.SharedInstance().mGridManager.collectCollectible(this);
+				GameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
 			}
 
 			if ((boosterIndex & (int)RYBoosterPopup.RYBoosterIndexes.Booster_Marmalade_CandyBooster) != 0)
@@ -302,7 +302,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 			animateAffectedSticks();
 			if(CELL_TYPE == CellTypes.eGlaze)
 			{
-				RYGridManager grid=SelreBexceneManager.SharedInstance().mGridManager;
+				RYGridManager grid=GameSceneManager.SharedInstance().mGridManager;
 				isAnimationCompleted = false;
 				if(m_cellBlockerType == IngredientBlockers.eOilSpill || m_cellBlockerType == IngredientBlockers.eFungus ||
 					m_cellBlockerType == IngredientBlockers.eCharcoal)
@@ -352,7 +352,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 				}
 				updateCellDisplay();
 				isAnimationCompleted = true;
-				SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+				GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
 			}
 			else if(CELL_TYPE == CellTypes.eBasket)
 			{
@@ -372,7 +372,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                 string spinAnimationName = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eChop);
 				m_blockerSpinModel.playAnimation(spinAnimationName, false, (bool val) => {});
                 isAnimationCompleted = true;
-				SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+				GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
 			}
 			else if(CELL_TYPE == CellTypes.eCandies)
 			{
@@ -395,7 +395,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 				}
 				updateCellDisplay();
 				isAnimationCompleted = true;
-				SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+				GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
 			}
 			else
 			{
@@ -406,7 +406,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 	void cupcakeCollectionAnimation()
 	{
-		RYCupCakeCollection cupCakeCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCupCake();
+		RYCupCakeCollection cupCakeCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCupCake();
 		cupCakeCollection.transform.localScale = this.gameObject.transform.localScale;
 		cupCakeCollection.transform.position = this.gameObject.transform.position;
 		cupCakeCollection.startAnimation(this.gameObject.transform.position, m_cellBlockerType, m_cellIndex,this);
@@ -414,21 +414,21 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 	void basketCollectionAnimation()
 	{
-		RYBasketCollection basketCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBasket();
+		RYBasketCollection basketCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBasket();
 		basketCollection.transform.localScale = this.gameObject.transform.localScale;
 		basketCollection.transform.position = this.gameObject.transform.position;
 		basketCollection.startAnimation(this.gameObject.transform.position, IngredientBlockers.eCandyBasket, IngredientsType.eCandy, this);
 	}
 	void candyCollectionAnimation()
     {
-		RYCandyCollection candyCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCandyCollection();
+		RYCandyCollection candyCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCandyCollection();
 		candyCollection.transform.localScale = this.gameObject.transform.localScale;
 		candyCollection.transform.position = this.gameObject.transform.position;
 		candyCollection.startAnimation(this.gameObject.transform.position, IngredientBlockers.eCandyBasket, IngredientsType.eCandy, this);
 	}
 	void chickEggCollectionAnimation()
 	{
-		RYChickeEggCollection chickCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableChickenEgg();
+		RYChickeEggCollection chickCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableChickenEgg();
 		chickCollection.transform.localScale = this.gameObject.transform.localScale;
 		chickCollection.transform.position = this.gameObject.transform.position;
 		chickCollection.startAnimation(this.gameObject.transform.position, m_cellBlockerType);
@@ -438,12 +438,12 @@ public partial class RYCell : MonoBehaviour, IRYCell
 	{
         if (m_cellBlockerType == IngredientBlockers.eHoney)
         {
-            RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+            RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
             grid.SetHoneyJarDestroyTurn(x_CoOrdinate, y_CoOrdinate);
         }
 		if(RYGamePlayer.SharedInstance().IsBlockerTypeExistInGoal(m_cellBlockerType))
 		{
-            RYGenericGoalCollection genericGoalCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+            RYGenericGoalCollection genericGoalCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
 			genericGoalCollection.transform.localScale = this.gameObject.transform.localScale;
 			genericGoalCollection.transform.position = this.gameObject.transform.position;
 			genericGoalCollection.startAnimation(this.gameObject.transform.position, m_cellBlockerType, m_cellIndex);
@@ -553,9 +553,9 @@ public partial class RYCell : MonoBehaviour, IRYCell
         {
 
             List<Vector3> sweepPoses = new List<Vector3>();
-            RYCell[,] cellHolder = SelreBexceneManager.SharedInstance().mGridManager.CELL_HOLDER;
-            int totalRows = SelreBexceneManager.SharedInstance().mGridManager.TOTAL_ROWS;
-            int totalCols = SelreBexceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS;
+            RYCell[,] cellHolder = GameSceneManager.SharedInstance().mGridManager.CELL_HOLDER;
+            int totalRows = GameSceneManager.SharedInstance().mGridManager.TOTAL_ROWS;
+            int totalCols = GameSceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS;
             for (var i = 0; i < totalRows; i++)
             {
                 if (i % 2 == 0)
@@ -568,13 +568,13 @@ public partial class RYCell : MonoBehaviour, IRYCell
                 }
             }
             Vector3[] poses = sweepPoses.ToArray();
-            RYBroomStick broomSticke = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBroomStick();
+            RYBroomStick broomSticke = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBroomStick();
             broomSticke.gameObject.transform.position = this.gameObject.transform.position;
             broomSticke.startSweeping(poses);
 
         }
-        int t_totalRows = SelreBexceneManager.SharedInstance().mGridManager.TOTAL_ROWS;
-        int t_totalCols = SelreBexceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS;
+        int t_totalRows = GameSceneManager.SharedInstance().mGridManager.TOTAL_ROWS;
+        int t_totalCols = GameSceneManager.SharedInstance().mGridManager.TOTAL_COLUMNS;
 
         for (var i = 0; i < cellsAffectedBroomStickSide.Count; i++)
         {

@@ -14,43 +14,43 @@ public partial class RYCell : MonoBehaviour, IRYCell {
         int i = 0;
         m_cellSpinModel.gameObject.SetActive (false);
         if (CELL_TYPE != CellTypes.eGlaze) {
-            RYChefAnimation currentChef = SelreBexceneManager.SharedInstance().mChefController.CURRENT_CHEF;
-            RYRecipeAnimation recipe = SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE;
-            RYChefPlayerController controller = SelreBexceneManager.SharedInstance().mChefController;
+            RYChefAnimation currentChef = GameSceneManager.SharedInstance().mChefController.CURRENT_CHEF;
+            RYRecipeAnimation recipe = GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE;
+            RYChefPlayerController controller = GameSceneManager.SharedInstance().mChefController;
             bool isRecipeExist = ((recipe != null && recipe.mRecipeType == RecipeType.eBasket) || (controller != null && !controller.gameObject.activeSelf) || currentChef == null) ? false : true;
-            bool shouldForceRecipe = SelreBexceneManager.SharedInstance ().mGridManager.TutorialMatchWhenPointerUp? true : false;
+            bool shouldForceRecipe = GameSceneManager.SharedInstance ().mGridManager.TutorialMatchWhenPointerUp? true : false;
             RYGamePlayer.SharedInstance().MATCHED_CELL = this;
-            RYGamePlayer.SharedInstance().MATCH_COUNT = SelreBexceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count;
+            RYGamePlayer.SharedInstance().MATCH_COUNT = GameSceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count;
             if (m_cellIndex == IngredientsType.eRainbow)
             {
                 m_cellSpinModel.gameObject.SetActive(false);
-                SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+                GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
             }
             else if (!isRecipeExist || shouldForceRecipe)
             {
-                RYIngredientCutPieces piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableIngredientCutPieces(this);
+                RYIngredientCutPieces piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableIngredientCutPieces(this);
                 if (piece != null)
                 {
                     bool isChefExists = currentChef != null ? true : false;
                     Vector3 pos = Vector3.zero;
-                    RYLargeBlocker groceryBag = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
-                    RYLargeBlocker jamJar = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out pos);
-					RYLargeBlocker jamJarQueue = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
+                    RYLargeBlocker groceryBag = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
+                    RYLargeBlocker jamJar = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out pos);
+					RYLargeBlocker jamJarQueue = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
                     if (groceryBag != null)
                     {
 						groceryBag.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex);
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         groceryBag.UpdateCellBlockerDisplay(1);
                         pos = groceryBag.gameObject.transform.position;
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         piece.startAnimation(this.gameObject.transform.position, this, pos);
                     }
                     else if (jamJar != null)
                     {
 						jamJar.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex, null, false);
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         jamJar.UpdateCellBlockerDisplay(1);
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         piece.startAnimation(this.gameObject.transform.position, this, pos);
 
                     }
@@ -58,19 +58,19 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 					{
 						pos = jamJarQueue.gameObject.transform.position;
 						jamJarQueue.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex, null, false);
-						SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+						GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
 						jamJarQueue.UpdateCellBlockerDisplay(1);
-						SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+						GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
 						piece.startAnimation(this.gameObject.transform.position, this, pos);
 					}
                     else if (!shouldForceRecipe && isChefExists && recipe.mRecipeType != RecipeType.eBasket && (controller != null) && controller.gameObject.activeSelf)
                     {
-                        pos = SelreBexceneManager.SharedInstance().mChefController.GetPositionOfCurrentChef().position;
+                        pos = GameSceneManager.SharedInstance().mChefController.GetPositionOfCurrentChef().position;
 
                     }
                     else
                     {
-                        pos = SelreBexceneManager.SharedInstance().mRecipeController.GetPositionOfCurrentRecipe();
+                        pos = GameSceneManager.SharedInstance().mRecipeController.GetPositionOfCurrentRecipe();
                     }
                     Vector3 piecPos = this.gameObject.transform.position;
                     if (RYUtilities.IsDeviceIPhoneX())
@@ -86,7 +86,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                     float waitTime = .05f;
                     try
                     {
-                        if (SelreBexceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count <= 3)
+                        if (GameSceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count <= 3)
                         {
                             waitTime = 0.1f;
                         }
@@ -97,33 +97,33 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                     }
                     yield return new WaitForSeconds(waitTime);
                     if (i == 0)
-                        SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+                        GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
 
                 }
             }
             else
             {
-                RYIngridientPiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableIngridientPiece(this);
+                RYIngridientPiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableIngridientPiece(this);
                 if (piece != null)
                 {
                     Vector3 pos = Vector3.zero;
-                    RYLargeBlocker groceryBag = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
-                    RYLargeBlocker jamJar = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out pos);
-					RYLargeBlocker jamjarQueue = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
+                    RYLargeBlocker groceryBag = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetGroceryBagOfCollectibleType(m_cellIndex);
+                    RYLargeBlocker jamJar = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarStackOfCollectibleType(m_cellIndex, out pos);
+					RYLargeBlocker jamjarQueue = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.GetJamJarQueueCollectableTypes(m_cellIndex);
                     if (groceryBag != null)
                     {
                         groceryBag.UpdateCellBlockerDisplay(1);
 						groceryBag.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex);
 
                         pos = groceryBag.gameObject.transform.position;
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         piece.startAnimation(this.gameObject.transform.position, this, pos);
                     }
                     else if (jamJar != null)
                     {
                         jamJar.UpdateCellBlockerDisplay(1);
 						jamJar.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex, null, false);
-                        SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+                        GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
                         piece.startAnimation(this.gameObject.transform.position, this, pos);
                     }
 					else if (jamjarQueue != null)
@@ -131,10 +131,10 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 						jamjarQueue.UpdateCellBlockerDisplay(1);
 						pos = jamjarQueue.gameObject.transform.position;
 						jamjarQueue.playCellAnimation(CellAnimations.eChop, false, 1.0f, m_cellIndex, null, false);
-						SelreBexceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
+						GameSceneManager.SharedInstance().mGridManager.mIsBasketCollectionExists = true;
 						piece.startAnimation(this.gameObject.transform.position, this, pos);
 					}
-                    else if (!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+                    else if (!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
                     {
                         piece.startAnimation(this.gameObject.transform.position, this);
                     }
@@ -143,7 +143,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                     float waitTime = 0f;
                     try
                     {
-                        if (SelreBexceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count <= 3)
+                        if (GameSceneManager.SharedInstance().mGridManager.MATCHED_CELLS.Count <= 3)
                         {
                             waitTime = 0f;
                         }
@@ -158,19 +158,19 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 					}
 
                     if (i == 0)
-                        SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
+                        GameSceneManager.SharedInstance().mGridManager.nextCellToChop(m_matchIndex);
                 }
             }
         }
         else
         {
-            SelreBexceneManager.SharedInstance().mGridManager.nextCellToChop (m_matchIndex);
+            GameSceneManager.SharedInstance().mGridManager.nextCellToChop (m_matchIndex);
       
 		}
         
         bool isBoosterExist = m_booster != null &&  m_booster.m_boosterIndex != 0;
 
-        var grid = SelreBexceneManager.SharedInstance().mGridManager;
+        var grid = GameSceneManager.SharedInstance().mGridManager;
         bool allow_tableCloth = grid.HasTableCloth(x_CoOrdinate, y_CoOrdinate, null, null);
         if (allow_tableCloth)
         {
@@ -194,19 +194,19 @@ public partial class RYCell : MonoBehaviour, IRYCell {
     void boosterBlastEffects(int booster) {
         if (booster != 0) {
             if ((booster & 1) != 0) {
-                RYBoosterParticle particle = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
+                RYBoosterParticle particle = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
                 if (particle != null) {
                     particle.startAnimation(gameObject.transform.position, IngredientBoosters.eHorizontalBooster, m_cellIndex);
                 }
             }
             else if ((booster & 2) != 0) {
-                RYBoosterParticle particle = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
+                RYBoosterParticle particle = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
                 if (particle != null) {
                     particle.startAnimation(gameObject.transform.position, IngredientBoosters.eVerticalBooster,m_cellIndex);
                 }
             }
             else if ((booster & 16) != 0) {
-                RYBoosterParticle particle = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
+                RYBoosterParticle particle = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBoosterParticleEffect();
                 RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_bomb,false,0,1,1);
                 if (particle != null) {
                     particle.startAnimation(gameObject.transform.position, IngredientBoosters.eBomberBooster, m_cellIndex);

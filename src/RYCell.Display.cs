@@ -37,7 +37,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         string animationName = RYCellDisplayManager.SharedInstance().getIngridientAnimationNames(this, CellAnimations.eEat);
         m_blockerSpinModel.transform.localScale = Vector3.one * 1.2f;
 
-        RYFlashEffectPiece flashEffectPiece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece();
+        RYFlashEffectPiece flashEffectPiece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece();
         flashEffectPiece.StartAnimation(m_blockerSpinModel.transform.position);
         RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_rat_eating_ingredient);
         
@@ -773,7 +773,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         
 		if (setNone)
 		{
-            var grid = SelreBexceneManager.SharedInstance().mGridManager;
+            var grid = GameSceneManager.SharedInstance().mGridManager;
             bool allow_tableCloth = grid.HasTableCloth(x_CoOrdinate, y_CoOrdinate);
             if(allow_tableCloth)
             {
@@ -809,7 +809,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                
                 if (m_cellIndex == IngredientsType.eStar)
                 {
-                    RYStarCollection starcollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
+                    RYStarCollection starcollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
                     starcollection.StartAnimation(gameObject.transform.position, Vector3.zero, RewardTypes.eStars);
                 }
                
@@ -820,7 +820,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
                 StartCoroutine(eachCellBlast(m_booster == null ? 0 : m_booster.m_boosterIndex));
 
-                var grid = SelreBexceneManager.SharedInstance().mGridManager;
+                var grid = GameSceneManager.SharedInstance().mGridManager;
                 bool allow_tableCloth = grid.HasTableCloth(x_CoOrdinate, y_CoOrdinate);
                 if (allow_tableCloth)
                 {

@@ -15,7 +15,7 @@ public partial class RYCell : MonoBehaviour,IRYCell
 
 		for(int i=0;i<cells.Count;i++)
 		{
-			RYIngredientSeed ingredientMove = SelreBexceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableIngredientSeed();
+			RYIngredientSeed ingredientMove = GameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableIngredientSeed();
 			ingredientMove.transform.position = this.gameObject.transform.position;
 			if (m_cellBlockerType == IngredientBlockers.eBreadToaster) {
 				ingredientMove.startAnimation (IngredientBlockers.eBread, this.gameObject.transform.position, cells [i].transform.position, throwTime, cells [i], delegate(bool val) {	
@@ -227,7 +227,7 @@ public partial class RYCell : MonoBehaviour,IRYCell
 
 		if (!RYGamePlayer.SharedInstance ().LEVEL_COMPLETE_SHOWN) 
 		{
-			RYGridManager gridManager = SelreBexceneManager.SharedInstance ().mGridManager;
+			RYGridManager gridManager = GameSceneManager.SharedInstance ().mGridManager;
 			if (gridManager != null)
 				gridManager.ingredientMoveEffect (this, true);
 		}
@@ -271,7 +271,7 @@ public partial class RYCell : MonoBehaviour,IRYCell
 	public void MoveItemToMagicBowl()
 	{
 		m_cellRender.sortingOrder = 17;
-		Vector3 magicBowlPos = SelreBexceneManager.SharedInstance().mGridManager.transform.position;
+		Vector3 magicBowlPos = GameSceneManager.SharedInstance().mGridManager.transform.position;
 		Vector3 itemSourcePos = m_MagicWandItemSourcePos;
 		itemSourcePos.y = magicBowlPos.y + 4;
 		itemSourcePos.x = m_MagicWandItemSourcePos.x + (m_MagicWandItemSourcePos.x - magicBowlPos.x)/(4);
@@ -295,7 +295,7 @@ public partial class RYCell : MonoBehaviour,IRYCell
 
 	public void MoveItemFromMagicBowl()
 	{
-		Vector3 magicBowlPos = SelreBexceneManager.SharedInstance().mGridManager.transform.position;
+		Vector3 magicBowlPos = GameSceneManager.SharedInstance().mGridManager.transform.position;
 		Vector3 itemSourcePos = m_MagicWandItemDestination;
 		itemSourcePos.y = magicBowlPos.y + 4;
 		itemSourcePos.x = m_MagicWandItemDestination.x + (m_MagicWandItemDestination.x - magicBowlPos.x)/(4);

@@ -16,11 +16,11 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             RYGamePlayer.SharedInstance().addToTheRemainingMove(mBoosterRange);
 
             //Start the 3Moves dispenstion Particle.
-            RY3MovesPiece moves = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailable3MovesBoosterPiece();
+            RY3MovesPiece moves = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailable3MovesBoosterPiece();
             moves.StartAnimation(this.transform.position,new Vector3(0f,3.5f,0f), mBoosterRange, RYGamePlayer.SharedInstance().REMAINING_MOVES,this.m_booster.m_boosterIndex,m_cellIndex);
              
             //Dont remove this next line till we reach the endpoint, as it used when we generate around3 move booster
-            m_booster.m_boosterIndex = SelreBexceneManager.SharedInstance().mGridManager.
+            m_booster.m_boosterIndex = GameSceneManager.SharedInstance().mGridManager.
                                         removeBoosterAfromB((int)IngredientBoosters.eMoreMoves, m_booster.m_boosterIndex);
         }
     }
@@ -51,10 +51,10 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             int mBoosterRange = CELL_BOOSTER_RANGE;
 
             //Dont remove this next line till we reach the endpoint, as it used when we generate around 4 pestbuster booster
-            m_booster.m_boosterIndex = SelreBexceneManager.SharedInstance().mGridManager.
+            m_booster.m_boosterIndex = GameSceneManager.SharedInstance().mGridManager.
                                         removeBoosterAfromB((int)IngredientBoosters.ePestBuster, m_booster.m_boosterIndex);
             //Fungus blocker, and oilspill blocker.
-            RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+            RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
 
             List<RYCell> pestBusterAffectedCells = current_Grid_Manager.getBlockerCells(IngredientBlockers.eFungus);
             pestBusterAffectedCells.AddRange(current_Grid_Manager.getBlockerCells(IngredientBlockers.eOilSpill));
@@ -81,7 +81,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 
     IEnumerator starFromMagicHat()
     {
-        RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
 
         for (int noofStar = 0; noofStar < 7; noofStar++)
         {
@@ -95,7 +95,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
     }
     IEnumerator starFromElfBag()
     {
-        RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
 
         for (int noofStar = 0; noofStar < 7; noofStar++)
         {
@@ -113,11 +113,11 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             int mBoosterRange = CELL_BOOSTER_RANGE;
 
             //Dont remove this next line till we reach the endpoint, as it used when we generate around 5 MultipleIngredient booster
-            m_booster.m_boosterIndex = SelreBexceneManager.SharedInstance().mGridManager.
+            m_booster.m_boosterIndex = GameSceneManager.SharedInstance().mGridManager.
                                         removeBoosterAfromB((int)IngredientBoosters.eMagicalHatBooster, m_booster.m_boosterIndex);
 
 
-            RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+            RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
             List<RYCell> existingCells = new List<RYCell>();
 
             existingCells.AddRange(current_Grid_Manager.magicalHatSelectedCells);
@@ -171,13 +171,13 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             int mBoosterRange = CELL_BOOSTER_RANGE;
 
             //Dont remove this next line till we reach the endpoint, as it used when we generate around 5 MultipleIngredient booster
-            m_booster.m_boosterIndex = SelreBexceneManager.SharedInstance().mGridManager.
+            m_booster.m_boosterIndex = GameSceneManager.SharedInstance().mGridManager.
                                         removeBoosterAfromB((int)IngredientBoosters.eElfBooster, m_booster.m_boosterIndex);
 
 
             #region ElfBagAnim
 
-            RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+            RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
 
             List<RYCell> existingCells = new List<RYCell>();
 
@@ -245,10 +245,10 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             int mBoosterRange = CELL_BOOSTER_RANGE;
 
             //Dont remove this next line till we reach the endpoint, as it used when we generate around 5 MultipleIngredient booster
-            m_booster.m_boosterIndex = SelreBexceneManager.SharedInstance().mGridManager.
+            m_booster.m_boosterIndex = GameSceneManager.SharedInstance().mGridManager.
                                         removeBoosterAfromB((int)IngredientBoosters.eMultipleIngredientConverter, m_booster.m_boosterIndex);
 
-            RYGridManager current_Grid_Manager = SelreBexceneManager.SharedInstance().mGridManager;
+            RYGridManager current_Grid_Manager = GameSceneManager.SharedInstance().mGridManager;
             List<RYCell> affectedMultipleIngredientCells = current_Grid_Manager.
                                                                         getCellsToPlaceCustomBooster(
                                                                             IngredientBoosters.eMultipleIngredientConverter, m_cellIndex, CELL_BOOSTER_RANGE, null);
@@ -273,7 +273,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 
         RYCell cellsToChange = this;
 
-        RYMultipleIngredientBoosterEffect klaim1 = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
+        RYMultipleIngredientBoosterEffect klaim1 = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
         klaim1.StartAnimation(this.transform.position);
 
         BoosterData boostData = new BoosterData(det.BOOSTER_TYPE, det.BOOSTER_RANGE);
@@ -289,7 +289,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
         yield return new WaitForSeconds(1f);
 
         RYCell cellsToChange = this;
-        RYMultipleIngredientBoosterEffect klaim1 = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
+        RYMultipleIngredientBoosterEffect klaim1 = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
         klaim1.StartAnimation(this.transform.position);
 
         cellsToChange.changeCellTypeTo(type, cellsToChange.CELL_BLOCKER, cellsToChange.BLOCKER_STRENGTH, cellsToChange.CELL_BOOSTER_DATA);
@@ -323,7 +323,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
         if (m_cellIndex != IngredientsType.eNone && m_cellBlockerType == IngredientBlockers.eNone)
         {
             RYGamePlayer.SharedInstance().collectedIngredients(m_cellIndex, 1);
-            SelreBexceneManager.SharedInstance().mGridManager.collectCollectible(this);
+            GameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
         }
 
         changeSortingOrder(14);
@@ -355,7 +355,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
         else
         {
             //tablecloth
-            var currentlevelgridmanager = SelreBexceneManager.SharedInstance().mGridManager;
+            var currentlevelgridmanager = GameSceneManager.SharedInstance().mGridManager;
 
             var HasTablecloth = currentlevelgridmanager.HasTableCloth(x_CoOrdinate, y_CoOrdinate, null, null);
 
@@ -387,7 +387,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
          && m_cellBlockerType != IngredientBlockers.eStagnantCounterBlocker && m_cellBlockerType != IngredientBlockers.eNormalCounterBlocker && m_cellBlockerType != IngredientBlockers.eColorStagnantCounterBlocker
          && m_cellBlockerType != IngredientBlockers.eColorNormalCounterBlocker && m_cellBlockerType != IngredientBlockers.eColorMovingCounterBlocker && m_cellBlockerType != IngredientBlockers.eHoney) {
             if (m_cellBlockerType != IngredientBlockers.eWobblyJelly || BLOCKER_STRENGTH != 1) {
-                RYBlockerPieces pieces = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBlockerPiece();
+                RYBlockerPieces pieces = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBlockerPiece();
                 pieces.animateBlockerPieces(this.gameObject.transform.position, m_cellBlockerType, m_cellIndex, false);
             }
         }
@@ -398,7 +398,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
     }
 
     public void MusselCollectionAnimation() {
-        RYGenericGoalCollection genericGoal = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+        RYGenericGoalCollection genericGoal = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
         genericGoal.transform.position = this.gameObject.transform.position;
 
         genericGoal.startAnimation(this.gameObject.transform.position, IngredientBlockers.eMussels, m_cellIndex);
@@ -427,7 +427,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
             if (m_cellIndex != IngredientsType.eNone && m_cellBlockerType == IngredientBlockers.eNone)
             {
                 RYGamePlayer.SharedInstance().collectedIngredients(m_cellIndex, 1);
-                SelreBexceneManager.SharedInstance().mGridManager.collectCollectible(this);
+                GameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
             }
 
             changeSortingOrder(14);
@@ -504,7 +504,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                         {
                             //honeyDrum
                             genericCollectionAnimation();
-                            var currentlevelgridmanager = SelreBexceneManager.SharedInstance().mGridManager;
+                            var currentlevelgridmanager = GameSceneManager.SharedInstance().mGridManager;
                             if (!currentlevelgridmanager.IsHoneyHasStrengthIsOne(x_CoOrdinate, y_CoOrdinate))
                             {
                             }
@@ -513,7 +513,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                         {
 
                             //Wobbly Jelly
-                            RYWobblyJellyCollection iceCollection = SelreBexceneManager.SharedInstance()
+                            RYWobblyJellyCollection iceCollection = GameSceneManager.SharedInstance()
                                 .mGridManager.m_piecesMechanism.getAvailableWobblyJellyCollection();
                             iceCollection.transform.position = this.gameObject.transform.position;
 
@@ -680,7 +680,7 @@ public partial class RYCell : MonoBehaviour, IRYCell {
                 RYGamePlayer.SharedInstance().collectedIngredients(m_cellIndex, 1);
             }
 
-            SelreBexceneManager.SharedInstance().mGridManager.collectCollectible(this);
+            GameSceneManager.SharedInstance().mGridManager.collectCollectible(this);
         }
 
         int currentBooster = 0;
@@ -748,14 +748,14 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 
         changeCellTypeTo(IngredientsType.eNone, IngredientBlockers.eNone, 0, null);
 
-        RYItemCollection itemCollection = SelreBexceneManager.SharedInstance().mGridManager.
+        RYItemCollection itemCollection = GameSceneManager.SharedInstance().mGridManager.
             m_piecesMechanism.getAvailableItemPiece();
 
         itemCollection.transform.localScale = this.gameObject.transform.localScale;
 
         itemCollection.transform.position = this.gameObject.transform.position;
 
-        itemCollection.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+        itemCollection.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
         itemCollection.transform.localScale = this.gameObject.transform.localScale;
 
         itemCollection.startAnimation(this.gameObject.transform.position + new Vector3(0, -this.gameObject.transform.localScale.y, 0), itemtype, pos, isAllocatedPos,this.gameObject.transform.localScale);

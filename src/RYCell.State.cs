@@ -157,7 +157,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 	{
 		for (int i = 0; i < inRewardCount; i++)
 		{
-			RYStarCollection starCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
+			RYStarCollection starCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableStarCollection();
 			starCollection.StartAnimation(gameObject.transform.position, Vector3.zero, RewardTypes.eStars);
 		}
 	}
@@ -235,7 +235,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 	#region Chocolate monsters
 	private List<RYCell> adjacentChocolates()
 	{
-		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
 		List<RYCell> chocolates = new List<RYCell>();
 		List<RYCell> adjacent = grid.getAdjacentCells(this);
 		for (int i = 0; i < adjacent.Count; i++)
@@ -288,7 +288,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 	public void JumpMonsterEatChocolate(Action<bool> callback)
 	{
-		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
 		List<RYCell> chocolates = new List<RYCell>();
 		for (int i = 0; i < grid.TOTAL_ROWS; i++)
 		{

@@ -60,7 +60,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
     private void animateAffectedSticks()
     {
-        RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
         List<RYStickUnit> affectedSticks = grid.getAdjcentSticksOfCell(this);
         for (int i = 0; i < affectedSticks.Count; i++)
         {
@@ -83,7 +83,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         }
         else
         {
-            RYCharcoalPiece charcolPiece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCharcoalPiece();
+            RYCharcoalPiece charcolPiece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableCharcoalPiece();
             Vector3 fromPos = new Vector3(0.0f, 3.5f);
             charcolPiece.transform.localScale = Vector3.one / 3;
             charcolPiece.startAnimation(fromPos, gameObject.transform.position, 1f, ((bool obj) =>
@@ -243,7 +243,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
     #region CELL_ANIMATION
     private void affectedAdjcentCellsAnimations()
     {
-        RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
         List<RYCell> affectedCells = grid.getAdjacentCells(this);
         List<RYCell> cellsToAnimate = new List<RYCell>();
         if (CELL_TYPE != CellTypes.eNone && CELL_TYPE != CellTypes.eBreakableBlocker && CELL_TYPE != CellTypes.eBlocker && CELL_TYPE != CellTypes.eCrate && CELL_TYPE != CellTypes.eCrabCrate && CELL_TYPE != CellTypes.eJar && CELL_TYPE != CellTypes.eJelly && CELL_TYPE != CellTypes.eHoneyJar )
@@ -323,7 +323,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
                                     }
                                     else
                                     {
-                                        RYGridManager gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+                                        RYGridManager gridManager = GameSceneManager.SharedInstance().mGridManager;
                                         Positions pos = gridManager.getCellPosition(this, affectedCells[i]);
                                         if(pos!= Positions.eBottomLeft && pos != Positions.eBottomRight && pos != Positions.eTopLeft && pos !=Positions.eTopRight)
                                         {
@@ -641,10 +641,10 @@ public partial class RYCell : MonoBehaviour, IRYCell
             playCellAnimation(CellAnimations.eIdle, true, 1f, null, false);
         }
         else
-            if (CELL_TYPE == CellTypes.eItem && SelreBexceneManager.SharedInstance().mGridManager.isItemIsInLastRow(x_CoOrdinate, y_CoOrdinate))
+            if (CELL_TYPE == CellTypes.eItem && GameSceneManager.SharedInstance().mGridManager.isItemIsInLastRow(x_CoOrdinate, y_CoOrdinate))
         {
             playCellAnimation(CellAnimations.eIdle, true, 1f, null, true);
-            if (SelreBexceneManager.SharedInstance().mGridManager.isItemIsInLastRow(x_CoOrdinate, y_CoOrdinate))
+            if (GameSceneManager.SharedInstance().mGridManager.isItemIsInLastRow(x_CoOrdinate, y_CoOrdinate))
             {
                 changeSortingOrder(26);
             }
@@ -692,7 +692,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
         {
             if (m_pathIds.Contains(id + 1) || m_pathIds.Contains(id - 1))
             {
-                RYPortal[,] cellPortals = SelreBexceneManager.SharedInstance().mGridManager.m_portalCells;
+                RYPortal[,] cellPortals = GameSceneManager.SharedInstance().mGridManager.m_portalCells;
                 if (cellPortals != null && cellPortals[x_CoOrdinate, y_CoOrdinate].PORTAL_TYPE != CellPortalType.eNone)
                 {
                     m_pathIds.Add(id);

@@ -1710,7 +1710,7 @@ public class RYCellDisplayManager : MonoBehaviour {
 
 	public RYFireBlast getBlastTrail()
 	{
-		RYFireBlast pBlastTrail = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBlastPiece();
+		RYFireBlast pBlastTrail = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableBlastPiece();
 		return pBlastTrail;
 	}
 

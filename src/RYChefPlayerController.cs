@@ -7,7 +7,7 @@ using Remy.UserInterface;
 using UnityEngine;
 
 /// <summary>
-/// The team of chefs in a level (made by SelreBexceneManager as "Chef_Controller"): one chef for each ingredient
+/// The team of chefs in a level (made by GameSceneManager as "Chef_Controller"): one chef for each ingredient
 /// colour, which cooks what the player matches, drops its booster on the board when its meter is full, and dances
 /// when the level is won.
 /// </summary>
@@ -192,7 +192,7 @@ public class RYChefPlayerController : MonoBehaviour
 	/// </summary>
 	public IEnumerator CheckForBoosterFall( Action< bool > inOnComplete )
 	{
-		RYGridManager grid = SelreBexceneManager.SharedInstance() != null ? SelreBexceneManager.SharedInstance().mGridManager : null ;
+		RYGridManager grid = GameSceneManager.SharedInstance() != null ? GameSceneManager.SharedInstance().mGridManager : null ;
 		float waited = 0f ;
 		while( grid != null && grid.GRID_BUSY && waited < kGridWaitLimit )
 		{
@@ -254,7 +254,7 @@ public class RYChefPlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The level is left (SelreBexceneManager.ResetGameScene): the meters go, and with them this team; the next level makes its own.
+	/// The level is left (GameSceneManager.ResetGameScene): the meters go, and with them this team; the next level makes its own.
 	/// </summary>
 	public void DeleteAllBoosterMeter()
 	{
@@ -285,7 +285,7 @@ public class RYChefPlayerController : MonoBehaviour
 			chef.PlayChefAnimation( ChefAnimationStatus.eIdleAnim, true );
 			yield return new WaitForSeconds( kChefEnableDelay );
 		}
-		SelreBexceneManager scene = SelreBexceneManager.SharedInstance();
+		GameSceneManager scene = GameSceneManager.SharedInstance();
 		if( scene != null && scene.gameObject.activeInHierarchy )
 		{
 			scene.StartCoroutine( scene.StartTutorial() );
@@ -304,9 +304,9 @@ public class RYChefPlayerController : MonoBehaviour
 	{
 		ForEachChef( ( RYChefAnimation inChef ) => inChef.PlayChefAnimation( ChefAnimationStatus.eDanceAnim, true ) );
 		yield return new WaitForSeconds( kDanceDuration );
-		if( SelreBexceneManager.SharedInstance() != null )
+		if( GameSceneManager.SharedInstance() != null )
 		{
-			SelreBexceneManager.SharedInstance().LevelCompleted();
+			GameSceneManager.SharedInstance().LevelCompleted();
 		}
 	}
 
@@ -328,7 +328,7 @@ public class RYChefPlayerController : MonoBehaviour
 
 	private IEnumerator PlayLevelEnd( float inEffectDuration )
 	{
-		SelreBexceneManager scene = SelreBexceneManager.SharedInstance();
+		GameSceneManager scene = GameSceneManager.SharedInstance();
 		bool effectDone = inEffectDuration <= 0f || scene == null || scene.mLevelEndEffect == null ;
 		if( !effectDone )
 		{

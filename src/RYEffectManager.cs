@@ -31,7 +31,7 @@ public class RYEffectManager : MonoBehaviour
 	{
 		if (m_globalManger == null)
 		{
-			m_globalManger = SelreBexceneManager.SharedInstance().mEnvtSystem.gameObject.GetComponent<RYEffectManager>();
+			m_globalManger = GameSceneManager.SharedInstance().mEnvtSystem.gameObject.GetComponent<RYEffectManager>();
 		}
 		return m_globalManger;
 	}
@@ -41,7 +41,7 @@ public class RYEffectManager : MonoBehaviour
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_level_complete_purplerays_01, false);
 		StartCoroutine("LevelFinishAnimation");
 
-		SelreBexceneManager.SharedInstance().CheckForLevelComplete();
+		GameSceneManager.SharedInstance().CheckForLevelComplete();
 	}
 
 	public void createRecipeFinishAnimation(Vector3 currentSetPos)

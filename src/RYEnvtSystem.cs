@@ -114,7 +114,7 @@ public class RYEnvtSystem : MonoBehaviour
     // Use this function to Change recpies health after the recipe level is increase beacuse it will only change data not going to update the goalbar in the UI  
     public void ChangerecipiesHealthAfterChefUpgrade(int recipeHealth)
     {
-        if (this.currentManager != null && !RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (this.currentManager != null && !RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
             this.currentManager.SetMaxHealth(recipeHealth);
         }
@@ -650,9 +650,9 @@ public class RYEnvtSystem : MonoBehaviour
 
             try
             {
-                if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+                if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
                 {
-                    this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
+                    this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
                     isDummy = true;
 
                 }
@@ -684,7 +684,7 @@ public class RYEnvtSystem : MonoBehaviour
 
                     // call this method to update the goal list if required
                     /***********************************************/
-                    RYRecipePlayController reciepeController = SelreBexceneManager.SharedInstance().mRecipeController;
+                    RYRecipePlayController reciepeController = GameSceneManager.SharedInstance().mRecipeController;
                     if (reciepeController != null)
                     {
                         reciepeController.UpdateReciepeObjectives();
@@ -931,12 +931,12 @@ public class RYEnvtSystem : MonoBehaviour
 
     void OnItemsCollected(IngredientsType inItem)
     {
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
             SetHealthPoint(0, 0.4f, 0, true, false, 1.0f);
     }
     void OnBlockerCollected(IngredientBlockers inItem)
     {
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
             SetHealthPoint(0, 0.4f, 0, true, false, 1.0f);
     }
 
@@ -945,11 +945,11 @@ public class RYEnvtSystem : MonoBehaviour
         int iMultiplier = 1;
 
         // for goal oriented recipes, a fruit counts as 1. So multiplier should be 1 for goal oriented recipe no matter what the actual multiplier for this turn is
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
             score = 0;
             iMultiplier = 1;
-            currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
+            currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
         }
 
         mHideOverlay = hideOverlay;
@@ -990,7 +990,7 @@ public class RYEnvtSystem : MonoBehaviour
         else
         {
             //Recipe HealthPoint
-            if (!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+            if (!RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
                 GameEventManager.Instance.onEventRecipeHealthFilled(true);
         }
 
@@ -998,7 +998,7 @@ public class RYEnvtSystem : MonoBehaviour
     }
     public void OnGridActionCompleteEvent()
     {
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
             //Recipe HealthPoint
             GameEventManager.Instance.onEventRecipeHealthFilled(true);
@@ -1008,9 +1008,9 @@ public class RYEnvtSystem : MonoBehaviour
     public bool IsGoalOrientedDishCompleted()
     {
         bool isGoalCompleted = false;
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
-            if (RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType) >= currentManager.GetMaxHealth())
+            if (RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType) >= currentManager.GetMaxHealth())
             {
                 isGoalCompleted = true;
             }
@@ -1042,12 +1042,12 @@ public class RYEnvtSystem : MonoBehaviour
             if (RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER == AudioClips.VO_AWESOME)
             {
                 RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_WELLDONE;
-                SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_15_plus_alternate"), AudioClips.VO_WELLDONE);
+                GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_15_plus_alternate"), AudioClips.VO_WELLDONE);
             }
             else
             {
                 RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_AWESOME;
-                SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_15_plus"), AudioClips.VO_AWESOME);
+                GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_15_plus"), AudioClips.VO_AWESOME);
             }
         }
         else if (matchCount >= 8)
@@ -1057,12 +1057,12 @@ public class RYEnvtSystem : MonoBehaviour
                 if (RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER == AudioClips.VO_TASTY)
                 {
                     RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_NICEMOVE;
-                    SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_alternate"), AudioClips.VO_NICEMOVE);
+                    GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_alternate"), AudioClips.VO_NICEMOVE);
                 }
                 else
                 {
                     RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_TASTY;
-                    SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus"), AudioClips.VO_TASTY);
+                    GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus"), AudioClips.VO_TASTY);
                 }
             }
             else
@@ -1070,12 +1070,12 @@ public class RYEnvtSystem : MonoBehaviour
                 if (RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER == AudioClips.VO_GOODJOB)
                 {
                     RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_WELLDONE;
-                    SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_good_job_alternate"), AudioClips.VO_WELLDONE);
+                    GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_good_job_alternate"), AudioClips.VO_WELLDONE);
                 }
                 else
                 {
                     RYGamePlayer.SharedInstance().PREVIOUS_VOICE_OVER = AudioClips.VO_GOODJOB;
-                    SelreBexceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_good_job"), AudioClips.VO_GOODJOB);
+                    GameSceneManager.SharedInstance().mGridManager.AnimateTextEffect(RYLocalizationManager.SharedInstance().getLocalizedString("match_8_plus_good_job"), AudioClips.VO_GOODJOB);
                 }
             }
         }
@@ -1094,9 +1094,9 @@ public class RYEnvtSystem : MonoBehaviour
 
     bool IncreaseHealthBar(float fillSpeed, float NewHealth)
     {
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
-            this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
+            this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
         }
         this.currentHealth = this.currentHealth + fillSpeed;
         ryGoalBarController.UpdateHitPointAnimationText(this.currentHealth, this.currentManager.GetMaxHealth());
@@ -1183,9 +1183,9 @@ public class RYEnvtSystem : MonoBehaviour
 
     public void ChopAnimationComplete()
     {
-        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
+        if (RYGamePlayer.SharedInstance().IsGoalSpecificRecipe(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType))
         {
-            this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(SelreBexceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
+            this.currentHealth = RYGamePlayer.SharedInstance().AchievedGoalCountForRecipeHealth(GameSceneManager.SharedInstance().mRecipeController.CURRENT_RECIPE.mRecipeType);
         }
         if (isGoalBarFull && isChopAnimCompleate)
         {
@@ -1193,7 +1193,7 @@ public class RYEnvtSystem : MonoBehaviour
             isChopAnimCompleate = false;
             // call this method to update the goal list if required
             /***********************************************/
-            RYRecipePlayController reciepeController = SelreBexceneManager.SharedInstance().mRecipeController;
+            RYRecipePlayController reciepeController = GameSceneManager.SharedInstance().mRecipeController;
             if (reciepeController != null)
             {
                 reciepeController.UpdateReciepeObjectives();

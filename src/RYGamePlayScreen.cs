@@ -884,9 +884,9 @@ public class RYGamePlayScreen : RYUserInterface
 
 	public void ShowLevelCompleteAlert()
 	{
-		if (SelreBexceneManager.SharedInstance().mChefController != null)
+		if (GameSceneManager.SharedInstance().mChefController != null)
 		{
-			SelreBexceneManager.SharedInstance().mChefController.DisableAllBoosterMeters();
+			GameSceneManager.SharedInstance().mChefController.DisableAllBoosterMeters();
 		}
 		
 		m_lvlCmpltAlertScreen.startTextAnimation();
@@ -978,9 +978,9 @@ public class RYGamePlayScreen : RYUserInterface
 
 	public void TEstFall()
 	{
-		SelreBexceneManager.SharedInstance().STOP_CELL_FALL = !SelreBexceneManager.SharedInstance().STOP_CELL_FALL;
+		GameSceneManager.SharedInstance().STOP_CELL_FALL = !GameSceneManager.SharedInstance().STOP_CELL_FALL;
 
-		if (SelreBexceneManager.SharedInstance().STOP_CELL_FALL)
+		if (GameSceneManager.SharedInstance().STOP_CELL_FALL)
 		{
 			TESTTEXT.text = "TRUE";
 		}
@@ -1010,7 +1010,7 @@ public class RYGamePlayScreen : RYUserInterface
 	{
 		if (m_isPauseBtnAnimating ||
 			RYGamePlayer.SharedInstance().LEVEL_COMPLETE_SHOWN ||
-				isAnyInGameUISelected() || RYGamePlayer.SharedInstance().REMAINING_MOVES <= 0 || SelreBexceneManager.SharedInstance() == null)
+				isAnyInGameUISelected() || RYGamePlayer.SharedInstance().REMAINING_MOVES <= 0 || GameSceneManager.SharedInstance() == null)
 		{
 			return;
 		}
@@ -1018,12 +1018,12 @@ public class RYGamePlayScreen : RYUserInterface
 		if (
 			RYGamePlayer.SharedInstance().isGoalCleared() ||
 			RYGamePlayer.SharedInstance().m_itemsFalling ||
-			SelreBexceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning)
+			GameSceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning)
 		{
 			return;
 		}
 
-		if (!SelreBexceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP)
+		if (!GameSceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP)
 		{
 			return;
 		}
@@ -1036,7 +1036,7 @@ public class RYGamePlayScreen : RYUserInterface
 
 		RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01);
 
-		RYGridManager gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager gridManager = GameSceneManager.SharedInstance().mGridManager;
 
 		if (!m_isPaused)
 		{
@@ -1213,11 +1213,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, objectives[i].SubType == 7 ? IngredientsType.eMoves : IngredientsType.eIngredientCopper, runAnim);
 							}
 
@@ -1287,11 +1287,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1365,11 +1365,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1443,11 +1443,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1521,11 +1521,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1599,11 +1599,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1677,11 +1677,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1758,11 +1758,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 							if (this.gameObject.activeSelf)
 							{
-								var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+								var gridManager = GameSceneManager.SharedInstance().mGridManager;
 								if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 									&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 								{
-									RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+									RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 									mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 								}
 
@@ -1837,11 +1837,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -1927,11 +1927,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 							if (this.gameObject.activeSelf)
 							{
-								var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+								var gridManager = GameSceneManager.SharedInstance().mGridManager;
 								if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 									&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 								{
-									RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+									RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 									mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 								}
 
@@ -2007,11 +2007,11 @@ public class RYGamePlayScreen : RYUserInterface
 
 						if (this.gameObject.activeSelf)
 						{
-							var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+							var gridManager = GameSceneManager.SharedInstance().mGridManager;
 							if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 								&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 							{
-								RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+								RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 								mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 							}
 
@@ -2204,11 +2204,11 @@ public class RYGamePlayScreen : RYUserInterface
 				prevCountValue[0] = recipeGoalCount;
 				if (this.gameObject.activeSelf)
 				{
-					var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+					var gridManager = GameSceneManager.SharedInstance().mGridManager;
 					if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 						&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1)
 					{
-						RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
+						RYHudEffect mHudEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableHudEffect();
 						mHudEffect.startAnimation(objGoals[j].transform.gameObject.transform.position, IngredientsType.eNone, runAnim);
 					}
 
@@ -2290,12 +2290,12 @@ public class RYGamePlayScreen : RYUserInterface
 				prevCountValue[index] = objectives[i].COUNT;
 				if (this.gameObject.activeSelf)
 				{
-					var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+					var gridManager = GameSceneManager.SharedInstance().mGridManager;
 					if (gridManager != null && gridManager.GRID_PLAY_STARTED && !mSplashScreen.activeSelf && !mHintTemplate.gameObject.activeSelf
 						&& m_leftPanel.activeSelf && mLeftPanel.alpha == 1 &&
-					    SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism != null)
+					    GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism != null)
 					{
-						RYHudEffect mHudEffect = SelreBexceneManager.SharedInstance()
+						RYHudEffect mHudEffect = GameSceneManager.SharedInstance()
 										 .mGridManager.m_piecesMechanism.getAvailableHudEffect();
 						if (mHudEffect != null)
 						{
@@ -2595,7 +2595,7 @@ public class RYGamePlayScreen : RYUserInterface
 
 	void OnConnectedToInternet()
 	{
-		if ((SelreBexceneManager.SharedInstance().mGridManager != null) && (!mAssetDownloadComplete))
+		if ((GameSceneManager.SharedInstance().mGridManager != null) && (!mAssetDownloadComplete))
 		{
 			downloadRecipeAssets();
 		}
@@ -2626,27 +2626,27 @@ public class RYGamePlayScreen : RYUserInterface
 		totalCutsceneLines = localizedCutSceneRawTextString.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 		m_SkipText.text = RYLocalizationManager.SharedInstance().getLocalizedString("skip");
 		RYEnvtCamController.SharedInstance().setCameraState(RYEnvtCamController.CameraState.eGamePlay, isCutSceneBeforePlay);
-		SelreBexceneManager.SharedInstance().mEnvtSystem.StartEnvtSystem();
-		SelreBexceneManager.SharedInstance().mEnvtSystem.SetActiveStatusOfItems(false);
+		GameSceneManager.SharedInstance().mEnvtSystem.StartEnvtSystem();
+		GameSceneManager.SharedInstance().mEnvtSystem.SetActiveStatusOfItems(false);
 		if (cutSceneType == CutSceneType.eCutSceneLvl_1)
 		{
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForCutscean(false);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForCutscean(false);
 		}
 		
 		if (cutSceneType == CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(true);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(true);
 		}
 		
 		if (cutSceneType == CutSceneType.eCutsceneBunny)
 		{
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(true);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(true);
 		}
-		SelreBexceneManager.SharedInstance().mEnvtSystem.AdjustFlame(true);
+		GameSceneManager.SharedInstance().mEnvtSystem.AdjustFlame(true);
 		RYAssetBundleManager.SharedInstance().UnloadAllComicStripAssetBundles();
-		SelreBexceneManager.SharedInstance().mGridManager.StartGrid(isCutSceneBeforePlay);
-		SelreBexceneManager.SharedInstance().mGridManager.createGridBackGround(isCutSceneBeforePlay);
-		SelreBexceneManager.SharedInstance().mGridManager.ChangeGradientAlpha(0f, 0.1f);
+		GameSceneManager.SharedInstance().mGridManager.StartGrid(isCutSceneBeforePlay);
+		GameSceneManager.SharedInstance().mGridManager.createGridBackGround(isCutSceneBeforePlay);
+		GameSceneManager.SharedInstance().mGridManager.ChangeGradientAlpha(0f, 0.1f);
 
 		if (m_shouldShowTV)
 		{
@@ -2695,7 +2695,7 @@ public class RYGamePlayScreen : RYUserInterface
 
 		if (cutSceneType != CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().CreateRecipe(isCutSceneBeforePlay,false);
+			GameSceneManager.SharedInstance().CreateRecipe(isCutSceneBeforePlay,false);
 		}
 	}
 
@@ -2778,7 +2778,7 @@ public class RYGamePlayScreen : RYUserInterface
 		m_FullSkipButtonObj.SetActive(true);
 		if (cutSceneType != CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().mRecipeController.StartParallaxEffect(1.3f);
+			GameSceneManager.SharedInstance().mRecipeController.StartParallaxEffect(1.3f);
 			RYEnvtCamController.SharedInstance().StartParallaxEffect(1.3f,3f);
 		}
 		else
@@ -2882,23 +2882,23 @@ public class RYGamePlayScreen : RYUserInterface
 
 	void curtainClosed()
 	{
-		SelreBexceneManager.SharedInstance().mEnvtSystem.SetActiveStatusOfItems(true);
+		GameSceneManager.SharedInstance().mEnvtSystem.SetActiveStatusOfItems(true);
 		if (cutSceneType == CutSceneType.eCutSceneLvl_1)
 		{
-			Destroy(SelreBexceneManager.SharedInstance().mRecipeController.gameObject);
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForCutscean(true);
+			Destroy(GameSceneManager.SharedInstance().mRecipeController.gameObject);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForCutscean(true);
 		}
 
 		if (cutSceneType == CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(false);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(false);
 		}
 		
 		if (cutSceneType == CutSceneType.eCutsceneBunny)
 		{
-			SelreBexceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(false);
+			GameSceneManager.SharedInstance().mEnvtSystem.UpdateKetchenSetForGingiManCutscene(false);
 		}
-		SelreBexceneManager.SharedInstance().mEnvtSystem.AdjustFlame(false);
+		GameSceneManager.SharedInstance().mEnvtSystem.AdjustFlame(false);
 		m_lvlCmpltAlertScreen.ResetBob();
 	}
 
@@ -2954,13 +2954,13 @@ public class RYGamePlayScreen : RYUserInterface
 			m_TvBorderExtraRight.gameObject.SetActive(false);
 		}
 
-		SelreBexceneManager.SharedInstance().mGridManager.ChangeGradientAlpha(1f, cutSceneResetDuration);
+		GameSceneManager.SharedInstance().mGridManager.ChangeGradientAlpha(1f, cutSceneResetDuration);
 		RYEnvtCamController.SharedInstance().ResetCamHintToPlay(cutSceneResetDuration, cutSceneResetEase);
-		SelreBexceneManager.SharedInstance().mGridManager.animateBackGround(cutSceneResetDuration, cutSceneResetEase, ResetCutScenePosCompleate);
+		GameSceneManager.SharedInstance().mGridManager.animateBackGround(cutSceneResetDuration, cutSceneResetEase, ResetCutScenePosCompleate);
 		
 		if (cutSceneType != CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().mRecipeController.ResetRecipeAfterCutScene(cutSceneResetEase, cutSceneResetDuration);
+			GameSceneManager.SharedInstance().mRecipeController.ResetRecipeAfterCutScene(cutSceneResetEase, cutSceneResetDuration);
 		}
 
 		m_CutSceneTextFx.gameObject.SetActive(false);
@@ -2971,11 +2971,11 @@ public class RYGamePlayScreen : RYUserInterface
 		m_CutSceneTextFx.transform.position = cutSceneTextPrevPos;
 		if (cutSceneType == CutSceneType.eCutSceneLvl_1)
 		{
-			SelreBexceneManager.SharedInstance().CreateRecipe(isCutSceneBeforePlay,true);
+			GameSceneManager.SharedInstance().CreateRecipe(isCutSceneBeforePlay,true);
 		}
 		if (cutSceneType == CutSceneType.eCutScene_GingiMan)
 		{
-			SelreBexceneManager.SharedInstance().CreateRecipe(false, false);
+			GameSceneManager.SharedInstance().CreateRecipe(false, false);
 		}
 
 		if (m_shouldShowTV)
@@ -2989,14 +2989,14 @@ public class RYGamePlayScreen : RYUserInterface
 	{
 		RYUserConfigManager.SharedInstance().SaveUpdatedUserData();
 
-		SelreBexceneManager.SharedInstance().clearPoolObjects();
-		SelreBexceneManager.SharedInstance().poolObjects();
+		GameSceneManager.SharedInstance().clearPoolObjects();
+		GameSceneManager.SharedInstance().poolObjects();
 		
-		SelreBexceneManager.SharedInstance().StartGame(isCutSceneBeforePlay);
+		GameSceneManager.SharedInstance().StartGame(isCutSceneBeforePlay);
 
 		HidePauseMenu(false);
-		SelreBexceneManager.SharedInstance().DisplayGoalPanel();
-		SelreBexceneManager.SharedInstance().StartPlay();
+		GameSceneManager.SharedInstance().DisplayGoalPanel();
+		GameSceneManager.SharedInstance().StartPlay();
 	}
 
 	IEnumerator LoadGame()
@@ -3012,21 +3012,21 @@ public class RYGamePlayScreen : RYUserInterface
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
 		mLoadProgress = 0.1f; //progress = 0.1
-		SelreBexceneManager.SharedInstance().mGridManager.StartGrid(false);
-		SelreBexceneManager.SharedInstance().mGridManager.createGridBackGround(false);
+		GameSceneManager.SharedInstance().mGridManager.StartGrid(false);
+		GameSceneManager.SharedInstance().mGridManager.createGridBackGround(false);
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
 		mLoadProgress = 0.3f; //progress = 0.3
 		RYUserConfigManager.SharedInstance().SaveUpdatedUserData();
 		LoadChefSpineAsset();
-		SelreBexceneManager.SharedInstance().clearPoolObjects();
+		GameSceneManager.SharedInstance().clearPoolObjects();
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
-		SelreBexceneManager.SharedInstance().poolObjects();
+		GameSceneManager.SharedInstance().poolObjects();
 		mLoadProgress = 0.5f; //progress = 0.5
 		yield return null;
 		totalTime = totalTime + Time.deltaTime;
-		SelreBexceneManager.SharedInstance().StartGame(false);
+		GameSceneManager.SharedInstance().StartGame(false);
 		
 		HidePauseMenu(false);
 		mLoadProgress = 0.8f; // progress = 0.8
@@ -3054,8 +3054,8 @@ public class RYGamePlayScreen : RYUserInterface
 		mSplashScreen.gameObject.SetActive(false);
 		totalTime = 0.0f;
 
-		SelreBexceneManager.SharedInstance().DisplayGoalPanel();
-		SelreBexceneManager.SharedInstance().StartPlay();
+		GameSceneManager.SharedInstance().DisplayGoalPanel();
+		GameSceneManager.SharedInstance().StartPlay();
 		
 		m_scrollController.ScrollTo(0,0);
 		if (UnlockedBoosters.Count > 3)
@@ -3279,10 +3279,10 @@ public class RYGamePlayScreen : RYUserInterface
 		mMainBoosterBackgroundSprite.gameObject.SetActive(false);
 		mMainBoosterDescription.gameObject.SetActive(false);
 
-		if (SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mChefController != null)
+		if (GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mChefController != null)
 		{
-			SelreBexceneManager.SharedInstance().mGridManager.setTopGridBackgroundVisibility(true);
-			SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
+			GameSceneManager.SharedInstance().mGridManager.setTopGridBackgroundVisibility(true);
+			GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
 		}
 
 		if (mBoosterpanel != null)
@@ -3303,9 +3303,9 @@ public class RYGamePlayScreen : RYUserInterface
 			mBoosterUsageWhitePanel.gameObject.SetActive(false);
 		}
 
-		if (mDisplayHealthBar && SelreBexceneManager.SharedInstance() != null)
+		if (mDisplayHealthBar && GameSceneManager.SharedInstance() != null)
 		{
-			GameObject goalBar = SelreBexceneManager.SharedInstance().mEnvtSystem.GetGoadBarGameObject();
+			GameObject goalBar = GameSceneManager.SharedInstance().mEnvtSystem.GetGoadBarGameObject();
 			goalBar.SetActive(true);
 			mDisplayHealthBar = false;
 		}
@@ -3325,7 +3325,7 @@ public class RYGamePlayScreen : RYUserInterface
 			mMainBoosterBackgroundSprite.gameObject.SetActive(false);
 		}
 
-		SelreBexceneManager.SharedInstance().mGridManager.setTopGridBackgroundVisibility(false);
+		GameSceneManager.SharedInstance().mGridManager.setTopGridBackgroundVisibility(false);
 		mMainBoosterSprite.gameObject.SetActive(true);
 		mMainBoosterDescription.gameObject.SetActive(true);
 		mMainBoosterSprite.sprite = RYCellDisplayManager.SharedInstance().getSpriteForVirtualItem(item);
@@ -3362,7 +3362,7 @@ public class RYGamePlayScreen : RYUserInterface
 			}
 		}
 
-		SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
+		GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
 
 		if (mBoosterpanel == null)
 		{
@@ -3384,7 +3384,7 @@ public class RYGamePlayScreen : RYUserInterface
 		mBoosterUsageWhitePanel.transform.position = selectedBooster.transform.GetChild(0).transform.GetChild(0).gameObject.transform.position;
 		StartCoroutine(resetWhitePanelPos(selectedBooster.transform.GetChild(0).transform.GetChild(0).gameObject));
 
-		GameObject goalBar = SelreBexceneManager.SharedInstance().mEnvtSystem.GetGoadBarGameObject();
+		GameObject goalBar = GameSceneManager.SharedInstance().mEnvtSystem.GetGoadBarGameObject();
 		if (goalBar.activeSelf)
 		{
 			mDisplayHealthBar = true;
@@ -3441,13 +3441,13 @@ public class RYGamePlayScreen : RYUserInterface
 					int count = idsList.Count;
 					for (int i = 0; i < count; i++)
 					{
-						SelreBexceneManager.SharedInstance().mChefController.mChefGenerated[i]
+						GameSceneManager.SharedInstance().mChefController.mChefGenerated[i]
 							.mChefModel.AssignChefProperties(idsList[i]);
-						SelreBexceneManager.SharedInstance().mChefController.mChefGenerated[i]
+						GameSceneManager.SharedInstance().mChefController.mChefGenerated[i]
 							.mChefModel.PlayChefAnimation(ChefAnimationStatus.eIdleAnim, true, 1f);
 					}
 
-					SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
+					GameSceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
 				}
 				break;
 			}
@@ -3461,7 +3461,7 @@ public class RYGamePlayScreen : RYUserInterface
 		if (inData != null && inData.mSourceState == UserInterfaceStates.EndGamePopUp && inData.mAlertStatus != AlertStatus.eOk)
 		{
 			RYUserInterfaceManager.SharedInstance().mTutorials.gameObject.SetActive(true);
-			SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
+			GameSceneManager.SharedInstance().mGridManager.GRID_BUSY = false;
 			RYGamePlayer.SharedInstance().startLevelTimer(false);
 		}
 
@@ -3812,7 +3812,7 @@ public class RYGamePlayScreen : RYUserInterface
 		boosters.Add(VirtualPurchaseItems.eSmasher);
 		boosters.Add(VirtualPurchaseItems.eSwapper);
 		boosters.Add(VirtualPurchaseItems.eMagicWand);
-		RYGridManager gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager gridManager = GameSceneManager.SharedInstance().mGridManager;
 
 		RYCell[,] cells = gridManager.CELL_HOLDER;
 		if (RYGamePlayer.SharedInstance().REMAINING_MOVES <= RYConfigManager.SharedInstance().GetNumberOfMovesToShowBoosterHighLight())
@@ -4187,10 +4187,10 @@ public class RYGamePlayScreen : RYUserInterface
 				RYTutorialManager.SharedInstance().TriggerCurrentTutorialExecuted();
 				m_chefUpgradeButton.transform.SetParent(m_chefUpgradeButtonParent);
 				m_chefUpgradeButton.transform.SetSiblingIndex(m_chefUpgradeButtonSiblingIndex);
-				SelreBexceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
+				GameSceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
 			}
 		}
-		SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
+		GameSceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
 		RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.TeamSelectionInGameplay, null);
 	}
 
@@ -4252,8 +4252,8 @@ public class RYGamePlayScreen : RYUserInterface
 			otherData.Add("chef_id", 202);
 			otherData.Add("hint_string", "Bob_New_MagicBowl_Booster_Popout");
 			
-			SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
-			SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
+			GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
+			GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
 			
 			UserInterfaceCommunicationData uiData = new UserInterfaceCommunicationData(UserInterfaceStates.GameScene,
 				AlertStatus.eNuetral, otherData);

@@ -1189,7 +1189,7 @@ public class RYGamePlayer : IDisposable
             {
 
                 RYCellDetails[,] cellDetails = RYGridConfigManger.Instance().getIntialCellLayoutForLevel(m_currentLevel);
-                RYCell[,] aCellHolder = SelreBexceneManager.SharedInstance().mGridManager.CELL_HOLDER;
+                RYCell[,] aCellHolder = GameSceneManager.SharedInstance().mGridManager.CELL_HOLDER;
                 List<IngredientBlockers> counterBlockerID = new List<IngredientBlockers>();
                 counterBlockerID.Add(IngredientBlockers.eMovingCounterBlocker);
                 counterBlockerID.Add(IngredientBlockers.eNormalCounterBlocker);
@@ -1457,7 +1457,7 @@ public class RYGamePlayer : IDisposable
         percentage = 0;
 
         RYCellDetails[,] _cellDetails = RYGridConfigManger.Instance().getIntialCellLayoutForLevel(m_currentLevel);
-        RYCell[,] aCellHolder = SelreBexceneManager.SharedInstance().mGridManager.CELL_HOLDER;
+        RYCell[,] aCellHolder = GameSceneManager.SharedInstance().mGridManager.CELL_HOLDER;
 
         retVal = true;
 
@@ -1741,8 +1741,8 @@ public class RYGamePlayer : IDisposable
 
         RYCellDetails[,] _cellDetails = RYGridConfigManger.Instance().getIntialCellLayoutForLevel(m_currentLevel);
         RYLargeBlockerDetails[,] _lBlockerDetails = RYGridConfigManger.Instance().getLargeBlockerLayoutForLevel(m_currentLevel);
-        RYCell[,] aCellHolder = SelreBexceneManager.SharedInstance().mGridManager.CELL_HOLDER;
-        List<RYLargeBlocker> aLBlockerHolder = SelreBexceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.CurrentLargeBlockerLayout();
+        RYCell[,] aCellHolder = GameSceneManager.SharedInstance().mGridManager.CELL_HOLDER;
+        List<RYLargeBlocker> aLBlockerHolder = GameSceneManager.SharedInstance().mGridManager.mLargeBlockerObjectManager.CurrentLargeBlockerLayout();
 
         float retVal = 0;
         if (m_cell_spawned_first_time) {
@@ -2329,7 +2329,7 @@ public class RYGamePlayer : IDisposable
 
         if (type == IngredientBlockers.eFungus)
         {
-            SelreBexceneManager.SharedInstance().mGridManager.TOTAL_CONSECUTIVE_MOVES_MADE_WITHOUT_FUNGUS_REMOVAL = 0;
+            GameSceneManager.SharedInstance().mGridManager.TOTAL_CONSECUTIVE_MOVES_MADE_WITHOUT_FUNGUS_REMOVAL = 0;
         }
         List<IngredientBlockers> counterBlockerID = new List<IngredientBlockers>();
         counterBlockerID.Add(IngredientBlockers.eMovingCounterBlocker);
@@ -2762,64 +2762,64 @@ public class RYGamePlayer : IDisposable
 
     public void updatePizzaGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdatePizzaBlockerObjectives(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdatePizzaBlockerObjectives(m_goalDetails);
         }
     }
 
     public void updateRainbowCakeGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateRainbowCakeObjectives(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateRainbowCakeObjectives(m_goalDetails);
         }
     }
 
     public void updateGroceryBagGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateGroceryBagObjectives(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateGroceryBagObjectives(m_goalDetails);
         }
     }
 
     public void updatePumpkinGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdatePumpkinBlockerObjectives(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdatePumpkinBlockerObjectives(m_goalDetails);
         }
     }
 
     public void updateWobblyJellyGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBlockerObjectives(m_goalDetails, IngredientBlockers.eWobblyJelly);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBlockerObjectives(m_goalDetails, IngredientBlockers.eWobblyJelly);
         }
     }
     public void updateBlockerGoalsPanel(IngredientBlockers blocker)
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBlockerObjectives(m_goalDetails, blocker);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBlockerObjectives(m_goalDetails, blocker);
         }
     }
 
     public void updateHiddenObjectGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.updateHiddenObjectGoalsPanel(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.updateHiddenObjectGoalsPanel(m_goalDetails);
         }
     }
 
     public void updateBasketBlockerGoalsPanel()
     {
-        if (SelreBexceneManager.SharedInstance() != null)
+        if (GameSceneManager.SharedInstance() != null)
         {
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBasketBlockerObjectives(m_goalDetails);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.UpdateBasketBlockerObjectives(m_goalDetails);
         }
     }
 
@@ -3705,7 +3705,7 @@ public class RYGamePlayer : IDisposable
 
     public void ChangeTotalHitPointsAfterChefUpgrade() {
         CURRENT_LEVEL = m_currentLevel;
-        SelreBexceneManager.SharedInstance().mEnvtSystem.ChangerecipiesHealthAfterChefUpgrade(m_receipeHealthAfterChefUpgrade);
+        GameSceneManager.SharedInstance().mEnvtSystem.ChangerecipiesHealthAfterChefUpgrade(m_receipeHealthAfterChefUpgrade);
     }
 
     public static RYGamePlayer SharedInstance()
@@ -4158,7 +4158,7 @@ public class RYGamePlayer : IDisposable
                 }
             }
         }
-        RYGridManager gridMgr = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager gridMgr = GameSceneManager.SharedInstance().mGridManager;
         RYCell[,] grid = gridMgr.CELL_HOLDER;
         for (int i = 0; i < gridMgr.TOTAL_ROWS; i++) {
             for (int j = 0; j < gridMgr.TOTAL_COLUMNS; j++) {
@@ -4193,7 +4193,7 @@ public class RYGamePlayer : IDisposable
                 }
             }
         }
-        RYGridManager gridMgr = SelreBexceneManager.SharedInstance().mGridManager;
+        RYGridManager gridMgr = GameSceneManager.SharedInstance().mGridManager;
         RYCell[,] grid = gridMgr.CELL_HOLDER;
         for (int i = 0; i < gridMgr.TOTAL_ROWS; i++) {
             for (int j = 0; j < gridMgr.TOTAL_COLUMNS; j++) {
@@ -4434,7 +4434,7 @@ public class RYGamePlayer : IDisposable
             return;
         }
         RYChefAnimation chefObj = null;
-        chefObj = SelreBexceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(type);
+        chefObj = GameSceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(type);
 
         int evolve = 1;
         if (chefObj != null) {

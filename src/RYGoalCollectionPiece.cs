@@ -18,7 +18,7 @@ public abstract class RYGoalCollectionPiece : RYEffectPiece
 	protected static Vector3 GoalPosition( Predicate< GoalDetail > inIsGoal )
 	{
 		Vector3 position = new Vector3( -2.5f, 5f, 0f );
-		RYGamePlayScreen screen = SelreBexceneManager.SharedInstance() != null ? SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN : null ;
+		RYGamePlayScreen screen = GameSceneManager.SharedInstance() != null ? GameSceneManager.SharedInstance().GAME_PLAY_SCREEN : null ;
 		if( screen == null )
 		{
 			return position ;

@@ -100,7 +100,7 @@ public class RYGoalsPanelScreen : MonoBehaviour
 		yield return new WaitForSeconds(1.6f);
 
 		scaleDownGoalText();
-		RYGamePlayScreen screen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+		RYGamePlayScreen screen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
 		{
 			Hashtable tb = new Hashtable();
 			tb["time"] = 0.6f;
@@ -279,7 +279,7 @@ public class RYGoalsPanelScreen : MonoBehaviour
 		m_panel.gameObject.SetActive(false);
 		if(RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN)
 		{
-			StartCoroutine(SelreBexceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
+			StartCoroutine(GameSceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
 		}
 		else
 		{
@@ -319,7 +319,7 @@ public class RYGoalsPanelScreen : MonoBehaviour
 			else
 			{
 				PlayerPrefs.SetInt("can_show_boosterReminderDialogue",-1);
-				StartCoroutine(SelreBexceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
+				StartCoroutine(GameSceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
 			}
 		}
 	}

@@ -16,7 +16,7 @@ public class RYGridBaseManager : MonoBehaviour
 	public void createBaseBorders(GridColor inGridColor)
 	{
 		clearCurrentBaseSetup();
-		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
 		GameObject[,] positions = grid.GRID_POSITIONS;
 		RYCell[,] cells = grid.CELL_HOLDER;
 		if (positions == null || cells == null)

@@ -578,7 +578,7 @@ public class RYGridConfigManger : IDisposable {
 
 			xValue = 1.0f;
 		}
-		float yValue =  SelreBexceneManager.SharedInstance().mGridManager.getValueForCurve(xValue,getLevelsAttemptsCurve());
+		float yValue =  GameSceneManager.SharedInstance().mGridManager.getValueForCurve(xValue,getLevelsAttemptsCurve());
 
 		return (maxValue-minValue) * yValue + minValue;
 	}
@@ -591,9 +591,9 @@ public class RYGridConfigManger : IDisposable {
 
 			xValue = 1.0f;
 		}
-		float yValue = SelreBexceneManager.SharedInstance().mGridManager.getValueFormMoveCurve(xValue,getLevelsMoveCurve());
+		float yValue = GameSceneManager.SharedInstance().mGridManager.getValueFormMoveCurve(xValue,getLevelsMoveCurve());
 		if(RYUserConfigManager.SharedInstance().getFailedAttemptCountForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL) >= GetMaxAttemptsForLevelFromConfig()){//if it crosses the maxattempt difference curve will be applied  
-			yValue = SelreBexceneManager.SharedInstance().mGridManager.getValueFormMoveCurveAfterMaxAttempts(xValue);
+			yValue = GameSceneManager.SharedInstance().mGridManager.getValueFormMoveCurveAfterMaxAttempts(xValue);
 		}
 		return (maxValue-minValue) * yValue + minValue;
 	}

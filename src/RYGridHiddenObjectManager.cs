@@ -40,7 +40,7 @@ public class RYGridHiddenObjectManager : MonoBehaviour
 				this.mHiddenObjects = new List<RYHiddenObject>();
 			}
 			this.mHiddenObjects.Add(gameObject.GetComponent<RYHiddenObject>());
-            gameObject.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+            gameObject.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
 		}
 	}
 
@@ -204,7 +204,7 @@ public class RYGridHiddenObjectManager : MonoBehaviour
 
 							mIceCoverLayout [i, j] = icePrefab.GetComponent<RYIceCover>();
 							mIceCoverLayout[i, j].initialize(deta);
-                            icePrefab.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+                            icePrefab.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
 						}
 						else
 						{
@@ -215,7 +215,7 @@ public class RYGridHiddenObjectManager : MonoBehaviour
                                 icePrefab.transform.localScale = new Vector3(baseHeight * 1.1098901f / 1.5f, baseHeight * 1.1098901f / 1.5f, 1f);
 								mIceCoverLayout[i, j] = icePrefab.GetComponent<RYIceCover>();
 								mIceCoverLayout[i, j].initialize(new RYHiddenObjectDetail(Remy.HiddenObjectTypes.eNone, -1));
-                                icePrefab.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+                                icePrefab.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
 							}
 							else
 							{
@@ -232,7 +232,7 @@ public class RYGridHiddenObjectManager : MonoBehaviour
                             icePrefab.transform.localScale = new Vector3(baseHeight * 1.1098901f / 1.5f, baseHeight * 1.1098901f / 1.5f, 1f);
 							mIceCoverLayout [i, j] = icePrefab.GetComponent<RYIceCover>();
 							mIceCoverLayout[i, j].initialize(new RYHiddenObjectDetail(Remy.HiddenObjectTypes.eNone, -1));
-                            icePrefab.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+                            icePrefab.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
 						}
 						else
 						{

@@ -163,7 +163,7 @@ public class RYGridLargeBlockerManager : MonoBehaviour
                 mLargeBlockerObjects = new List<RYLargeBlocker>();
             }
             mLargeBlockerObjects.Add(gameObject.GetComponent<RYLargeBlocker>());
-            gameObject.transform.SetParent(SelreBexceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
+            gameObject.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
         }
     }
 

@@ -104,9 +104,9 @@ public partial class RYGridManager : MonoBehaviour {
 
     private void hideOverlay()
     {
-        if(m_kitchenActivityCompleted && m_allMoveEffectsCompleted && SelreBexceneManager.SharedInstance().mChefController != null)
+        if(m_kitchenActivityCompleted && m_allMoveEffectsCompleted && GameSceneManager.SharedInstance().mChefController != null)
         {
-            SelreBexceneManager.SharedInstance().mChefController.IS_GRID_OVERLAY_ACTIVE = false;
+            GameSceneManager.SharedInstance().mChefController.IS_GRID_OVERLAY_ACTIVE = false;
             if(FirstMatch == null && !RYTutorialManager.SharedInstance().FORCED_TUTORIAL)
             {
                 float alpha = m_finalAlpha;
@@ -119,7 +119,7 @@ public partial class RYGridManager : MonoBehaviour {
     {
         try
         {
-            SelreBexceneManager.SharedInstance().mGridBaseManager.changeOverLaysAlpha(alpha);
+            GameSceneManager.SharedInstance().mGridBaseManager.changeOverLaysAlpha(alpha);
         }
         catch(Exception)
         {

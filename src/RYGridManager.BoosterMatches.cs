@@ -118,9 +118,9 @@ public partial class RYGridManager : MonoBehaviour
 	private void firstMatchDone()
 	{
 		RYGamePlayer.SharedInstance ().setUserMadeFirstMove (true);
-		SelreBexceneManager.SharedInstance ().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false, false);
+		GameSceneManager.SharedInstance ().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false, false);
 		RYCellDisplayManager.SharedInstance ().UnloadCharacterSprite ();
-		RYGamePlayScreen gamePlayScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+		RYGamePlayScreen gamePlayScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
 		gamePlayScreen.MoveBoostersPanelDown (true);
 	}
 

@@ -13,7 +13,7 @@ public partial class RYGridManager : MonoBehaviour
     //********************************
     IEnumerator pickerMode(RYCell inCell)
     {
-        RYGamePlayScreen gameScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+        RYGamePlayScreen gameScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
         gameScreen.m_scrollController.SetScrollSensitivity(0);
         bool isMoveValidForTutorial = true;
         RYGamePlayer.SharedInstance().BoosterSelectedIngredient = inCell;
@@ -65,7 +65,7 @@ public partial class RYGridManager : MonoBehaviour
             RYGamePlayer.SharedInstance().updateScoreForInGameBooster(VirtualPurchaseItems.eSmasher);
             RYGamePlayer.SharedInstance().updateInGameBoosterDetails(VirtualPurchaseItems.eSmasher);
             {
-                RYGamePlayScreen screen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+                RYGamePlayScreen screen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
                 if (screen != null)
                 {
                     screen.deselectInGameBooster(InGameUIDisplay.ePicker);
@@ -85,7 +85,7 @@ public partial class RYGridManager : MonoBehaviour
                     screen.updateInGameBoosterCount();
                 }
 
-                SelreBexceneManager.SharedInstance().OnPickerUserd();
+                GameSceneManager.SharedInstance().OnPickerUserd();
                 RYGamePlayer.SharedInstance().UpdateScoreForGoalComplete(); // When booster is used this needs to be updated as score will not be updated until the board has settled
                 RYSpatula spatula = m_piecesMechanism.getAvailableSpatula();
                 spatula.transform.SetParent(m_currentGrid.transform);
@@ -138,7 +138,7 @@ public partial class RYGridManager : MonoBehaviour
             m_kitchenActivityCompleted = false;
             m_allMoveEffectsCompleted = false;
             RYGamePlayer.SharedInstance().updateRecipeCompletedInThisTurn(score);
-            SelreBexceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.4f, extraList.Count, true, true, 1.0f);
+            GameSceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.4f, extraList.Count, true, true, 1.0f);
 
             if (inCell.CELL_TYPE == CellTypes.eNormal)
             {
@@ -158,7 +158,7 @@ public partial class RYGridManager : MonoBehaviour
             inCell.popperAction();
             m_IsNeutralJellyActive = true;
             mBoosterSelectionManager.StopAllBoosterSelections();
-            SelreBexceneManager.SharedInstance().PostMatch(inCell.CELL_INDEX, 1);
+            GameSceneManager.SharedInstance().PostMatch(inCell.CELL_INDEX, 1);
             yield return new WaitForSeconds(0.1f);
 
             //Waiting till all the animation is completed
@@ -222,7 +222,7 @@ public partial class RYGridManager : MonoBehaviour
 
     IEnumerator swapperMode(RYCell inCell)
     {
-        RYGamePlayScreen gameScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+        RYGamePlayScreen gameScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
         if (inCell != null)
         {
             bool isSwapperAllowedOnCell = !isABlockerCell(inCell) && isIntractableCell(inCell) && inCell.CELL_TYPE != CellTypes.eBasket && !RYGamePlayer.SharedInstance().IsCandyTypeIngredient(inCell.CELL_INDEX);
@@ -254,7 +254,7 @@ public partial class RYGridManager : MonoBehaviour
                         inCell.enteredNormalState();
                         inCell.changeSortingOrder(100);
                         m_currentSwapperRing.stickThisIngredientToFork(inCell.gameObject);
-                        SelreBexceneManager.SharedInstance().OnSwapperClicked();
+                        GameSceneManager.SharedInstance().OnSwapperClicked();
                     }
                     gameScreen.m_scrollController.SetScrollSensitivity(0);
                 }
@@ -285,10 +285,10 @@ public partial class RYGridManager : MonoBehaviour
                                 RYUserConfigManager.SharedInstance().SetUserVirtualItemUsed(VirtualPurchaseItems.eSwapper, 1L);
                             }
 
-                            SelreBexceneManager.SharedInstance().OnSwapperUserd();
+                            GameSceneManager.SharedInstance().OnSwapperUserd();
                             RYGamePlayer.SharedInstance().UpdateScoreForGoalComplete(); // When booster is used this needs to be updated as score will not be updated until the board has settled
                             RYGamePlayer.SharedInstance().updateInGameBoosterDetails(VirtualPurchaseItems.eSwapper);
-                            RYGamePlayScreen screen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+                            RYGamePlayScreen screen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
                             swapCell.Add(inCell);
                             inCell.enteredPressedState();
                             RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_swipe_ingame_booster_pick);
@@ -323,7 +323,7 @@ public partial class RYGridManager : MonoBehaviour
                             
                             RYGamePlayer.SharedInstance().updateScoreForInGameBooster(VirtualPurchaseItems.eSwapper);
                             revertSwapperRing();
-                            SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
+                            GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
                             m_currentSwapperRing.gameObject.SetActive(false);
 
                             screen.updateInGameBoosterCount();
@@ -462,19 +462,19 @@ public partial class RYGridManager : MonoBehaviour
             for (int i = 0; i < m_matchedCells.Count; i++)
             {
                 GameObject objectToBeUsed = null;
-                int totalnoOfPooledObjects = SelreBexceneManager.SharedInstance().mPooledObjectsForConnection.Count;
+                int totalnoOfPooledObjects = GameSceneManager.SharedInstance().mPooledObjectsForConnection.Count;
                 if (i != 0)
                 {
                     if (i < totalnoOfPooledObjects)
                     {
-                        objectToBeUsed = SelreBexceneManager.SharedInstance().mPooledObjectsForConnection[i];
+                        objectToBeUsed = GameSceneManager.SharedInstance().mPooledObjectsForConnection[i];
                         objectToBeUsed.transform.position = avgPositions[i];
                     }
                     else
                     {
-                        GameObject o = Instantiate(SelreBexceneManager.SharedInstance().mConnectionPrefab);
-                        SelreBexceneManager.SharedInstance().mPooledObjectsForConnection.Add(o);
-                        o.transform.SetParent(SelreBexceneManager.SharedInstance().mPooledObjectsForConnection[0].transform.parent);
+                        GameObject o = Instantiate(GameSceneManager.SharedInstance().mConnectionPrefab);
+                        GameSceneManager.SharedInstance().mPooledObjectsForConnection.Add(o);
+                        o.transform.SetParent(GameSceneManager.SharedInstance().mPooledObjectsForConnection[0].transform.parent);
                         o.transform.position = avgPositions[i];
                         objectToBeUsed = o;
                     }
@@ -566,9 +566,9 @@ public partial class RYGridManager : MonoBehaviour
         }
         if (objectToBeUsed == null)
         {
-            GameObject o = Instantiate(SelreBexceneManager.SharedInstance().mConnectionBoosterPrefab, Vector3.zero, Quaternion.identity);
+            GameObject o = Instantiate(GameSceneManager.SharedInstance().mConnectionBoosterPrefab, Vector3.zero, Quaternion.identity);
             mPooledMusroomConnections.Add(o);
-            o.transform.SetParent(SelreBexceneManager.SharedInstance().mPooledObjectsForConnection[0].transform.parent);
+            o.transform.SetParent(GameSceneManager.SharedInstance().mPooledObjectsForConnection[0].transform.parent);
             objectToBeUsed = o;
         }
 
@@ -640,11 +640,11 @@ public partial class RYGridManager : MonoBehaviour
 
     private void ResetConnectedLines()
     {
-        if (SelreBexceneManager.SharedInstance().mPooledObjectsForConnection != null)
+        if (GameSceneManager.SharedInstance().mPooledObjectsForConnection != null)
         {
-            for (int i = 0; i < SelreBexceneManager.SharedInstance().mPooledObjectsForConnection.Count; i++)
+            for (int i = 0; i < GameSceneManager.SharedInstance().mPooledObjectsForConnection.Count; i++)
             {
-                GameObject obj = SelreBexceneManager.SharedInstance().mPooledObjectsForConnection[i];
+                GameObject obj = GameSceneManager.SharedInstance().mPooledObjectsForConnection[i];
                 obj.transform.position = new Vector3(99, 99, 0);
                 obj.SetActive(false);
             }
@@ -683,7 +683,7 @@ public partial class RYGridManager : MonoBehaviour
         m_hintShowing = false;
         mIsTableClothAnimating = false;
 
-        bool isRecipeEffectRunning = !SelreBexceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning;
+        bool isRecipeEffectRunning = !GameSceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning;
 
         if (GRID_ACTION_COMPLETED && isRecipeEffectRunning && p.x >= m_gridBaseLeftMostPos && p.x <= m_gridBaseRightMostPos && p.y <= m_gridBaseTopMostPos && p.y >= m_gridBaseBottomMostPos)
         {

@@ -21,7 +21,7 @@ public partial class RYGridManager : MonoBehaviour
         RYGamePlayer.SharedInstance().m_InitialLoadAnimation =true;
         RYCellDetails[,] cell_layout = RYGridConfigManger.Instance().getIntialCellLayoutForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL);
         var overrideWithEasyDist = RYGridConfigManger.Instance().overrideWithEasyDistribution() && RYGridConfigManger.Instance().CanLoadFinalLayout();
-        StartCoroutine(SelreBexceneManager.SharedInstance().OnGridLoadAnimation());
+        StartCoroutine(GameSceneManager.SharedInstance().OnGridLoadAnimation());
         if (cell_layout == null)
         {
             
@@ -940,7 +940,7 @@ public partial class RYGridManager : MonoBehaviour
         
         if (RYGamePlayer.SharedInstance().CURRENT_LEVEL <= 1)
         {
-            StartCoroutine(SelreBexceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
+            StartCoroutine(GameSceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());
         }
         
         setOneNoisyRat();

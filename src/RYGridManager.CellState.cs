@@ -439,7 +439,7 @@ public partial class RYGridManager : MonoBehaviour
 
 		if( m_matchedCells!=null && m_matchedCells.Count>0)
 		{
-			chef=SelreBexceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(m_matchedCells[0].CELL_INDEX);
+			chef=GameSceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(m_matchedCells[0].CELL_INDEX);
 		}
 
 
@@ -457,7 +457,7 @@ public partial class RYGridManager : MonoBehaviour
 			{
 				if(m_boosterSelectedCells[i].CELL_INDEX!=IngredientsType.eNone)
 				{
-					chef=SelreBexceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(m_boosterSelectedCells[i].CELL_INDEX);
+					chef=GameSceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(m_boosterSelectedCells[i].CELL_INDEX);
 					float currentHitPoint = chef != null ? chef.CHEF_HIT_POINT : 50.0f;
 					score+=currentHitPoint;
 				}
@@ -470,7 +470,7 @@ public partial class RYGridManager : MonoBehaviour
 			{
 				if(extraList[i].CELL_INDEX!=IngredientsType.eNone)
 				{
-					chef=SelreBexceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(extraList[i].CELL_INDEX);
+					chef=GameSceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient(extraList[i].CELL_INDEX);
 					float currentHitPoint = chef != null ? chef.CHEF_HIT_POINT : 50.0f;
 					score+=currentHitPoint;
 				}
@@ -698,7 +698,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			swapCell.Clear();
 		}
-		SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
+		GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
 
 		if(m_currentSwapperRing == null) 
 		{
@@ -714,7 +714,7 @@ public partial class RYGridManager : MonoBehaviour
 		m_currentSwapperRing.transform.SetParent (m_currentGrid.transform);
 		m_currentSwapperRing.transform.localScale = Vector3.one;
 
-		SelreBexceneManager gameScene = SelreBexceneManager.SharedInstance ();
+		GameSceneManager gameScene = GameSceneManager.SharedInstance ();
 		if (gameScene != null) {
 			Vector3 newSwapperPosition = gameScene.GAME_PLAY_SCREEN.getInGameBoosterUI (InGameUIDisplay.eSwapper).transform.position;
 			m_currentSwapperRing.transform.position = new Vector3(0, 3.5f,0);
@@ -723,7 +723,7 @@ public partial class RYGridManager : MonoBehaviour
 	}
 	private void hideBoosterUsageUI(){
 		try {
-			SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.hideBoosterUsageUI(true);
+			GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.hideBoosterUsageUI(true);
 		}
 		catch {
 			RYUtilities.LogError("Probably Game Play Screen is null");

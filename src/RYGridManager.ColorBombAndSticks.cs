@@ -129,7 +129,7 @@ public partial class RYGridManager : MonoBehaviour
         animateOverLay(0, m_finalAlpha, m_overlayTime);
 
         inCell.playFlyAnimation(0.0f, 0, 1);
-        SelreBexceneManager.SharedInstance().PostMatch(inCell.CELL_INDEX, 1);
+        GameSceneManager.SharedInstance().PostMatch(inCell.CELL_INDEX, 1);
         fillBoosterMeter(extraCells);
 
         int score = getScore(extraCells);
@@ -137,7 +137,7 @@ public partial class RYGridManager : MonoBehaviour
         RYGamePlayer.SharedInstance().updateInGameBoosterCount();
         m_kitchenActivityCompleted = false;
         m_allMoveEffectsCompleted = false;
-        SelreBexceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.4f, m_matchedCells.Count, true, true, 1);
+        GameSceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.4f, m_matchedCells.Count, true, true, 1);
         animateScoreValueOnIngredient(score, m_matchedCells[0].CELL_INDEX, m_matchedCells[m_matchedCells.Count - 1].transform.position);
         RYGamePlayer.SharedInstance().updateRemainingHitPoints(score);
         RYCell lastcell = inCell;
@@ -182,7 +182,7 @@ public partial class RYGridManager : MonoBehaviour
 
     private void animateScoreValueOnIngredient(int score, IngredientsType inType, Vector3 pos)
     {
-        RYScoreAnimation temp = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableScoreAnimationPieces();
+        RYScoreAnimation temp = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableScoreAnimationPieces();
         temp.StartAnimation(pos, new Vector3(0, 3.5f, 0), score, RYCellDisplayManager.SharedInstance().getScoreTextColor(inType), inType);
     }
 
@@ -202,7 +202,7 @@ public partial class RYGridManager : MonoBehaviour
             if (!isToBeShown)
             {
                 inText = RYLocalizationManager.SharedInstance().getLocalizedString(inText);
-                RYScoreAnimation temp = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableScoreAnimationPieces();
+                RYScoreAnimation temp = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableScoreAnimationPieces();
                 temp.StartTextAnimation(pos, new Vector3(0, 3.5f, 0), inText, RYCellDisplayManager.SharedInstance().getScoreTextColor(inType), inType);
             }
         }
@@ -228,7 +228,7 @@ public partial class RYGridManager : MonoBehaviour
 
     IEnumerator colorBombMode(RYCell inCell)
     {
-        RYGamePlayScreen gameScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+        RYGamePlayScreen gameScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
         gameScreen.m_scrollController.SetScrollSensitivity(0);
 
         bool isMoveValidForTutorial = true;
@@ -270,7 +270,7 @@ public partial class RYGridManager : MonoBehaviour
             }
             
 
-            SelreBexceneManager.SharedInstance().OnColorUserd();
+            GameSceneManager.SharedInstance().OnColorUserd();
             RYGamePlayer.SharedInstance().updateInGameBoosterDetails(Remy.VirtualPurchaseItems.eColorBomb);
             hideBoosterUsageUI();
                 screen.updateInGameBoosterCount();
@@ -315,7 +315,7 @@ public partial class RYGridManager : MonoBehaviour
 
                 getBoosterHighlightedCells(inCell, inCell.CELL_BOOSTER);
                 lastcell = inCell;
-                SelreBexceneManager.SharedInstance().PostMatch(lastcell.CELL_INDEX, 1);
+                GameSceneManager.SharedInstance().PostMatch(lastcell.CELL_INDEX, 1);
                 for (int i = 0; i < m_GridRowCount; i++)
                 {
                     for (int j = 0; j < m_GridColumnCount; j++)
@@ -345,7 +345,7 @@ public partial class RYGridManager : MonoBehaviour
             m_allMoveEffectsCompleted = false;
             m_kitchenActivityCompleted = false;
             RYGamePlayer.SharedInstance().updateRecipeCompletedInThisTurn(score);
-            SelreBexceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.0f, 1, false, true, 1);
+            GameSceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(score, 0.0f, 1, false, true, 1);
             animateScoreValueOnIngredient(score, inCell.CELL_INDEX, inCell.transform.position);
             RYGamePlayer.SharedInstance().updateRemainingHitPoints(score);
 

@@ -271,7 +271,7 @@ public partial class RYGridManager : MonoBehaviour
 		if (m_matchedCells == null || m_matchedCells.Count == 0)
 			return;
 		bool validMatch = isValidMatch(m_matchedCells);
-		SelreBexceneManager.SharedInstance().OnUserPointerUp(validMatch);
+		GameSceneManager.SharedInstance().OnUserPointerUp(validMatch);
 		if (validMatch)
 		{
 			matchSuccessful();
@@ -327,7 +327,7 @@ public partial class RYGridManager : MonoBehaviour
 		}
 		updateMatchedCellsAndBoosterAffectedCellsCount();
 		fillBoosterMeterAlpha(null);
-		SelreBexceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(0);
+		GameSceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(0);
 		if (inShowTutorialAgain)
 			animateMatchForTutorial();
 	}
@@ -432,14 +432,14 @@ public partial class RYGridManager : MonoBehaviour
 	{
 		foreach (KeyValuePair<IngredientsType, int> count in boosterMeterCounts(inExtraCells, false))
 		{
-			SelreBexceneManager.SharedInstance().PostMatch(count.Key, count.Value);
+			GameSceneManager.SharedInstance().PostMatch(count.Key, count.Value);
 		}
 	}
 
 	/// <summary>Previews on the chefs' meters what the chain being drawn would bring.</summary>
 	private void fillBoosterMeterAlpha(List<RYCell> inExtraCells)
 	{
-		RYChefPlayerController chefs = SelreBexceneManager.SharedInstance().mChefController;
+		RYChefPlayerController chefs = GameSceneManager.SharedInstance().mChefController;
 		if (chefs == null)
 			return;
 		foreach (KeyValuePair<IngredientsType, int> count in boosterMeterCounts(inExtraCells, true))
@@ -488,7 +488,7 @@ public partial class RYGridManager : MonoBehaviour
 	/// </summary>
 	private void postCellFallActions()
 	{
-		RYChefPlayerController chefs = SelreBexceneManager.SharedInstance().mChefController;
+		RYChefPlayerController chefs = GameSceneManager.SharedInstance().mChefController;
 		if (chefs != null)
 			StartCoroutine(chefs.CheckForBoosterFall((fell) => spawnOilSpill(System.Convert.ToBoolean(fell))));
 		else

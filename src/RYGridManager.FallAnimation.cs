@@ -750,7 +750,7 @@ public partial class RYGridManager : MonoBehaviour
            
             yield return new WaitForSeconds(waitTime);
 
-            SelreBexceneManager.SharedInstance().RUNNING_GRID_ANIMATION = false;
+            GameSceneManager.SharedInstance().RUNNING_GRID_ANIMATION = false;
             m_allMoveEffectsCompleted = true;
 
             hideOverlay();

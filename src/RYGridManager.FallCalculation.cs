@@ -28,7 +28,7 @@ public partial class RYGridManager : MonoBehaviour {
 	{
 		GameEventManager.Instance.onEventChopAnimationComplete ();
 
-        SelreBexceneManager.SharedInstance().CheckForEffect();
+        GameSceneManager.SharedInstance().CheckForEffect();
 
 		resetBoosterBlockerSelectionAnimation ();
 

@@ -559,7 +559,7 @@ public partial class RYGridManager : MonoBehaviour
             m_cells[row, col].updateCellDisplay(true);
             saveIntialCellState();
 
-			RYGenericGoalCollection genericCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+			RYGenericGoalCollection genericCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
 			genericCollection.transform.localScale = m_cells[row, col].transform.localScale;
 			genericCollection.transform.position = m_cells[row - 1, col].transform.position;
 			genericCollection.startOtherAnimation(m_cells[row, col].transform.position, IngredientBlockers.eHoney, delegate (bool b) 
@@ -577,7 +577,7 @@ public partial class RYGridManager : MonoBehaviour
 
         if (isItemIsInLastRow(row, col))
         {
-			RYGenericGoalCollection genericCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+			RYGenericGoalCollection genericCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
 			genericCollection.transform.localScale = m_cells[row, col].transform.localScale;
 			genericCollection.transform.position = m_cells[row, col].transform.position;
 			genericCollection.StartAnimation(m_cells[row, col].transform.position.y * 2, IngredientBlockers.eHoneyJar);

@@ -163,7 +163,7 @@ public partial class RYGridManager : MonoBehaviour
 		{
 			if (m_currentGrid != null)
 			{
-				SelreBexceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(0);
+				GameSceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(0);
 			}
 		}
 	}
@@ -632,7 +632,7 @@ public partial class RYGridManager : MonoBehaviour
 	
 		createCurrentTrackInfo();
 
-		SelreBexceneManager.SharedInstance().mGridBaseManager.createBaseBorders(RYGridConfigManger.Instance().getGridColorForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL));
+		GameSceneManager.SharedInstance().mGridBaseManager.createBaseBorders(RYGridConfigManger.Instance().getGridColorForLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL));
 	
 		if (animate)
 		{

@@ -9,7 +9,7 @@ public partial class RYGridManager : MonoBehaviour {
 
     IEnumerator MagicWandAction(RYCell inCell){
 
-        RYGamePlayScreen gameScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+        RYGamePlayScreen gameScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
         gameScreen.m_scrollController.SetScrollSensitivity(0);
 
         bool isMoveValidForTutorial = true;
@@ -77,14 +77,14 @@ public partial class RYGridManager : MonoBehaviour {
                 mInGameBoosterUsageDone = false;
                 hideBoosterUsageUI();
 
-                RYGamePlayScreen screen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+                RYGamePlayScreen screen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
                 if(screen != null){
                     screen.deselectInGameBooster(InGameUIDisplay.eMagicWand);
                 }
                 screen.DisableChefUpgradeButtonOnBoosterUsage();
 
 
-                SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
+                GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
 
 			    //Update UI
                 if(!RYTutorialManager.SharedInstance().TUTORIAL_IN_VIEW 
@@ -101,13 +101,13 @@ public partial class RYGridManager : MonoBehaviour {
                     RYUserConfigManager.SharedInstance().SetUserVirtualItemUsed(VirtualPurchaseItems.eMagicWand, 1);
                 }
 
-                SelreBexceneManager.SharedInstance().OnMagicWandUsed();
+                GameSceneManager.SharedInstance().OnMagicWandUsed();
 			
 			    //End
                 RYMagicWand magicWand = m_piecesMechanism.getAvailableMagicWand();
                 magicWand.StartMagicWandAnimation();
 
-                SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
+                GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(false);
                 
                 m_isGridBusy = true;
                 for(int i = 0; i < m_GridRowCount; ++i){
@@ -358,7 +358,7 @@ public partial class RYGridManager : MonoBehaviour {
 			    yield return RYConstants.kPointTwoSeconds;
 
                 screen.EnableChefUpgradeButtonOnBoosterUsage();
-                SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
+                GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity(true);
                 
 
 

@@ -109,7 +109,7 @@ public partial class RYGridManager : MonoBehaviour {
 							animateStarIfSelected ();
 
 							fillBoosterMeterAlpha (null);
-							SelreBexceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
+							GameSceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
 
 							//Reset Blocker Display
 							resetCounterBlockerStrengthDisplay (false);
@@ -450,7 +450,7 @@ public partial class RYGridManager : MonoBehaviour {
 									}
 
 									fillBoosterMeterAlpha (null);
-									SelreBexceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
+									GameSceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
 
 									if (m_matchedCells.Count >= m_validMatchLength) {
 										for (int i = 0; i < m_matchedCells.Count; i++) {
@@ -545,7 +545,7 @@ public partial class RYGridManager : MonoBehaviour {
     /// <param name="inCell">Cell for which the overlay needs to be displayed.</param>
     /// <param name="alpha">Variable to maintain the amount of visibility.</param>
     private void displayOverlayForCell(RYCell inCell, float alpha){
-        SelreBexceneManager.SharedInstance().mGridBaseManager.changeOverLayForPosition(inCell.X, inCell.Y, alpha);
+        GameSceneManager.SharedInstance().mGridBaseManager.changeOverLayForPosition(inCell.X, inCell.Y, alpha);
     }
 
 
@@ -630,12 +630,12 @@ public partial class RYGridManager : MonoBehaviour {
 							}
 							boosterAffectedCellsDisplay (m_matchedCells [m_matchedCells.Count - 1]);
 
-							SelreBexceneManager.SharedInstance ().mChefController.PlayChefAttentiveAnimation (inCell.CELL_INDEX);
+							GameSceneManager.SharedInstance ().mChefController.PlayChefAttentiveAnimation (inCell.CELL_INDEX);
 							StartCoroutine (displaySplash (Remy.Positions.eBottom, m_gridPositions [m_matchedCells [0].X, m_matchedCells [0].Y].transform.position, m_matchedCells [0]));
 
 
 							fillBoosterMeterAlpha (null);
-							SelreBexceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
+							GameSceneManager.SharedInstance ().mEnvtSystem.setHealthPointAlpha (getScore (null));
 
 							for (int i = 0; i < m_GridRowCount; i++) {
 								for (int j = 0; j < m_GridColumnCount; j++) {

@@ -90,7 +90,7 @@ public partial class RYGridManager : MonoBehaviour
         this.m_consecutiveMovesMadeWithoutFungusRemoval++;
         RYGamePlayer.SharedInstance().storeMatchedCellsDetails(this.m_matchedCells);
         this.m_recipeCompleted = false;
-        SelreBexceneManager.SharedInstance().RUNNING_GRID_ANIMATION = true;
+        GameSceneManager.SharedInstance().RUNNING_GRID_ANIMATION = true;
         RYGamePlayer.SharedInstance().setCurrentMathLength(this.m_matchedCells.Count);
         bool isGoalRecipe = false;
         List<GoalDetail> goalDetails = RYGamePlayer.SharedInstance().GOAL_DETAILS;
@@ -302,7 +302,7 @@ public partial class RYGridManager : MonoBehaviour
         {
             startPositions[i] = this.m_matchedCells[i].gameObject.transform.position;
         }
-        SelreBexceneManager.SharedInstance().PostMatch(this.m_matchedCells[0].CELL_INDEX, this.m_matchedCells.Count);
+        GameSceneManager.SharedInstance().PostMatch(this.m_matchedCells[0].CELL_INDEX, this.m_matchedCells.Count);
         if (this.FirstMatch != null)
         {
             this.FirstMatch();
@@ -312,12 +312,12 @@ public partial class RYGridManager : MonoBehaviour
         this.postCellFallComplete = false;
         RYGamePlayer.SharedInstance().userMadeAMove(this.m_matchedCells[0].CELL_INDEX, this.m_matchedCells.Count);
         int localScore = this.getScore(null);
-        SelreBexceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(localScore);
+        GameSceneManager.SharedInstance().mEnvtSystem.setHealthPointAlpha(localScore);
         this.m_kitchenActivityCompleted = false;
         this.m_allMoveEffectsCompleted = false;
         this.fillBoosterMeter(null);
         RYGamePlayer.SharedInstance().updateRecipeCompletedInThisTurn(localScore);
-        SelreBexceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(localScore,
+        GameSceneManager.SharedInstance().mEnvtSystem.SetHealthPoint(localScore,
             this.timeRequiredToChop(this.m_matchedCells.Count), this.m_matchedCells.Count, true, false,
             this.getComboMultiplier());
         this.animateScoreValueOnIngredient(localScore, this.m_matchedCells[0].CELL_INDEX,

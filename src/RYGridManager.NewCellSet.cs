@@ -89,7 +89,7 @@ public partial class RYGridManager : MonoBehaviour
     {
         if (boosterType == (int)Remy.IngredientBoosters.eMultipleIngredientConverter)
         {
-            RYMultipleIngredientBoosterEffect multipleIngredientConverter = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
+            RYMultipleIngredientBoosterEffect multipleIngredientConverter = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
             multipleIngredientConverter.StartAnimation(inCell.transform.position);
 
             BoosterData inData = new BoosterData((Remy.IngredientBoosters)boosterType, RYVirtualItemDetailManager.SharedInstance().getBoosterLength((Remy.IngredientBoosters)boosterType, inType));
@@ -111,7 +111,7 @@ public partial class RYGridManager : MonoBehaviour
             dustEffect.startAnimation(inCell.gameObject.transform.position, Remy.IngredientsType.eVeggies);
             ingredientMoveEffect(inCell, true);
 
-            RYFlashEffectPiece FlashEffecPiece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece();
+            RYFlashEffectPiece FlashEffecPiece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece();
             FlashEffecPiece.StartAnimation(inCell.transform.position);
 
             RYFireBlast fireBlast = m_piecesMechanism.getAvailableBlastPiece();

@@ -139,7 +139,7 @@ public partial class RYGridManager : MonoBehaviour
 
 	public void warpZoneClick()
 	{
-		SelreBexceneManager.SharedInstance().ResetGameScene(true);
+		GameSceneManager.SharedInstance().ResetGameScene(true);
 		RYGamePlayer.SharedInstance().CURRENT_LEVEL++;
 		Debug.Log("CURRENTLY ON LEVEL " + RYGamePlayer.SharedInstance().CURRENT_LEVEL);
 		RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.GameScene);

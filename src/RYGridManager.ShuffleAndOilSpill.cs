@@ -14,7 +14,7 @@ public partial class RYGridManager : MonoBehaviour
 
 	IEnumerator shuffleTheGrid(IngredientsType matchType)
     {
-		RYGamePlayScreen gamePlayScreen = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN;
+		RYGamePlayScreen gamePlayScreen = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN;
 		gamePlayScreen.DisplayShuffleTextEffect();
 
         yield return RYConstants.kOneSeconds;
@@ -322,7 +322,7 @@ public partial class RYGridManager : MonoBehaviour
         }
         else
         {
-            float boosterMeterValue = SelreBexceneManager.SharedInstance().mChefController.GetBoosterMeterValue(IngredientsType.eFruits);
+            float boosterMeterValue = GameSceneManager.SharedInstance().mChefController.GetBoosterMeterValue(IngredientsType.eFruits);
 
             if (boosterMeterValue > 0.5f)
             {
@@ -766,7 +766,7 @@ public partial class RYGridManager : MonoBehaviour
                     {
                         cell.changeCellTypeTo(cell.CELL_INDEX, blockers, blocker_strength, cell.CELL_BOOSTER_DATA);
                         cell.updateCellDisplay(true);
-                        SelreBexceneManager.SharedInstance().mRecipeController.PlayDropAnimOnCurrentRecipe();
+                        GameSceneManager.SharedInstance().mRecipeController.PlayDropAnimOnCurrentRecipe();
                     }
                     else
                     {

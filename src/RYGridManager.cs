@@ -541,7 +541,7 @@ public partial class RYGridManager : MonoBehaviour
 				if(matchLengths.Contains(currentMatchCnt))
 				{
 					float multiplierVal = RYConfigManager.SharedInstance().getComboMultipliers(currentMatchCnt);	
-					RYComboMultiplierPiece	piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableComboMultiplierPiece();
+					RYComboMultiplierPiece	piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableComboMultiplierPiece();
 					piece.StartAnimation(m_matchedCells[m_matchedCells.Count - 1].gameObject.transform.position,
 					                     new Vector3 (0, 3.5f, 0.0f), 
 					                     multiplierVal,
@@ -667,7 +667,7 @@ public partial class RYGridManager : MonoBehaviour
 									isSFXPlayed = true;
 								}
 								cellToBlast.playFlyAnimation(0, 0, 1);
-								SelreBexceneManager.SharedInstance().PostMatch(cellToBlast.CELL_INDEX, 1);
+								GameSceneManager.SharedInstance().PostMatch(cellToBlast.CELL_INDEX, 1);
 								
 								int respectiveCounts = 0;
 
@@ -746,7 +746,7 @@ public partial class RYGridManager : MonoBehaviour
 							cellToBlast.setAnimationState(true);
 							cellToBlast.gameObject.transform.DOScale(Vector3.zero, 0.3f);
 							cellToBlast.playFlyAnimation(0, 0, starRewardCount / 4);
-							SelreBexceneManager.SharedInstance().PostMatch(cellToBlast.CELL_INDEX, 1);
+							GameSceneManager.SharedInstance().PostMatch(cellToBlast.CELL_INDEX, 1);
 							GameEventManager.Instance.onEventChopAnimationComplete();
 						}
 					}
@@ -762,7 +762,7 @@ public partial class RYGridManager : MonoBehaviour
 			{
 				yield return new WaitForSeconds(1.0f);
 				animateBlackOverlay(m_finalAlpha,0,m_overlayTime);
-				SelreBexceneManager.SharedInstance().OnLevelBlastAnimationComplete();
+				GameSceneManager.SharedInstance().OnLevelBlastAnimationComplete();
 			}
 			else //Table cloth level fly animation
 			{
@@ -790,7 +790,7 @@ public partial class RYGridManager : MonoBehaviour
 			}
 		}
 		yield return RYConstants.kOneSeconds;
-		SelreBexceneManager.SharedInstance().OnLevelBlastAnimationComplete();
+		GameSceneManager.SharedInstance().OnLevelBlastAnimationComplete();
 	}
 
 	public void stopBlackOverlay()

@@ -14,7 +14,7 @@ public class RYGridTrackManager : MonoBehaviour
 	public void createTrack(List<int> inTrackLayout)
 	{
 		clearTrack();
-		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager;
+		RYGridManager grid = GameSceneManager.SharedInstance().mGridManager;
 		GameObject[,] positions = grid.GRID_POSITIONS;
 		if (inTrackLayout == null || positions == null)
 			return;

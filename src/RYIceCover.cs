@@ -49,7 +49,7 @@ public class RYIceCover : MonoBehaviour {
 	public void iceRemoveAnimation(){
 		string animation = "ice_disappear";
 
-		RYIceCubeEffect i = SelreBexceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableIceCubeEffect ();
+		RYIceCubeEffect i = GameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableIceCubeEffect ();
 
 
 		i.gameObject.transform.position = this.gameObject.transform.position;

@@ -176,12 +176,12 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 	/// </summary>
 	public void OnBooster_PickerClicked()
 	{
-		RYGamePlayScreen screen = SelreBexceneManager.SharedInstance() != null ? SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN : null ;
+		RYGamePlayScreen screen = GameSceneManager.SharedInstance() != null ? GameSceneManager.SharedInstance().GAME_PLAY_SCREEN : null ;
 		if( screen == null || !IS_UNLOCKED || screen.isAnyOtherInGameUISelected( m_currentInGameType ) )
 		{
 			return ;
 		}
-		RYGridManager grid = SelreBexceneManager.SharedInstance().mGridManager ;
+		RYGridManager grid = GameSceneManager.SharedInstance().mGridManager ;
 		if( mIsSelected )
 		{
 			if( m_currentInGameType == InGameUIDisplay.eSwapper && grid.GRID_PLAY_STATE == GridGamePlayState.eSwapperSelected )
@@ -206,13 +206,13 @@ public class RYInGameUI : FancyScrollViewCell< CellData, ScrollViewContext >
 		screen.displayBoosterUsageUI( VIRTUAL_ITEM, gameObject );
 		switch( m_currentInGameType )
 		{
-			case InGameUIDisplay.ePicker:		SelreBexceneManager.SharedInstance().OnPickerClicked(); break ;
-			case InGameUIDisplay.eColorBomb:	SelreBexceneManager.SharedInstance().OnColorBombClicked(); break ;
+			case InGameUIDisplay.ePicker:		GameSceneManager.SharedInstance().OnPickerClicked(); break ;
+			case InGameUIDisplay.eColorBomb:	GameSceneManager.SharedInstance().OnColorBombClicked(); break ;
 			case InGameUIDisplay.eSwapper:
 				GetComponent< RYSwapperButton >().onSwapperButtonClick();
-				SelreBexceneManager.SharedInstance().OnSwapperClicked();
+				GameSceneManager.SharedInstance().OnSwapperClicked();
 				break ;
-			case InGameUIDisplay.eMagicWand:	SelreBexceneManager.SharedInstance().OnMagicWandClicked(); break ;
+			case InGameUIDisplay.eMagicWand:	GameSceneManager.SharedInstance().OnMagicWandClicked(); break ;
 		}
 	}
 

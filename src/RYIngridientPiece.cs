@@ -15,7 +15,7 @@ public class RYIngridientPiece : RYEffectPiece
 	/// </summary>
 	public void startAnimation( Vector3 inFrom, RYCell inCell )
 	{
-		SelreBexceneManager scene = SelreBexceneManager.SharedInstance();
+		GameSceneManager scene = GameSceneManager.SharedInstance();
 		Vector3 destination = scene.mChefController != null && scene.mChefController.CURRENT_CHEF != null
 			? scene.mChefController.GetPositionOfCurrentChef().position
 			: scene.mRecipeController.GetPositionOfCurrentRecipe();

@@ -991,7 +991,7 @@ public class RYLargeBlocker : MonoBehaviour
 						proceed = true;
 						isAnimationCompleted = false;
 						if(RYGamePlayer.SharedInstance().IS_PIZZA_BLOCKER_GOAL) {
-							RYPizzaPiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailablePizzaPiece();
+							RYPizzaPiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailablePizzaPiece();
 							piece.transform.position = this.gameObject.transform.position;
 							piece.transform.localScale = this.gameObject.transform.localScale;
 							piece.StartAnimation();
@@ -1000,7 +1000,7 @@ public class RYLargeBlocker : MonoBehaviour
 					else {
 						RYGamePlayer.SharedInstance().brokeBlockers(m_cellBlockerType, 1);
 						if(RYGamePlayer.SharedInstance().IS_PIZZA_BLOCKER_GOAL) {
-							RYPizzaPiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailablePizzaPiece();
+							RYPizzaPiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailablePizzaPiece();
 							piece.transform.position = this.gameObject.transform.position;
 							piece.transform.localScale = this.gameObject.transform.localScale;
 							piece.StartAnimation();
@@ -1085,7 +1085,7 @@ public class RYLargeBlocker : MonoBehaviour
 					}
 					else {
 						if(RYGamePlayer.SharedInstance().IS_RAINBOW_CAKE_GOAL) {
-							RYRainboCakePiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
+							RYRainboCakePiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
 							piece.transform.position = this.gameObject.transform.position;
 							piece.transform.localScale = this.gameObject.transform.localScale;
 							piece.StartAnimation(prevTyp);
@@ -1100,7 +1100,7 @@ public class RYLargeBlocker : MonoBehaviour
 							RYGamePlayer.SharedInstance().brokeBlockers(m_cellBlockerType, 1);
 
 							if(RYGamePlayer.SharedInstance().IS_RAINBOW_CAKE_GOAL) {
-								RYRainboCakePiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
+								RYRainboCakePiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
 								piece.transform.position = this.gameObject.transform.position;
 								piece.transform.localScale = this.gameObject.transform.localScale;
 								piece.StartAnimation(prevTyp);
@@ -1159,7 +1159,7 @@ public class RYLargeBlocker : MonoBehaviour
 							}
 						}
 						if(RYGamePlayer.SharedInstance().IS_GROCERYBAG_BLOCKER_GOAL) {
-							RYGroceryBagCollection collection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGroceryBag();
+							RYGroceryBagCollection collection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGroceryBag();
 							collection.transform.position = this.gameObject.transform.position;
 							collection.transform.localScale = this.gameObject.transform.localScale;
 							collection.StartAnimation(m_collectibleType);
@@ -1210,7 +1210,7 @@ public class RYLargeBlocker : MonoBehaviour
 							}
 							m_blocker_strength = getTotalStrengthBottles(m_cellBlockerType);
 							if(RYGamePlayer.SharedInstance().IsBlockerTypeExistInGoal(IngredientBlockers.eEssenceBottle)) {
-								RYRainboCakePiece piece = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
+								RYRainboCakePiece piece = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableRainbowCakePiece();
 								piece.transform.position = this.gameObject.transform.position;
 								piece.transform.localScale = this.gameObject.transform.localScale;
 								piece.StartAnimation(matchedIngredient);
@@ -1324,7 +1324,7 @@ public class RYLargeBlocker : MonoBehaviour
 					if(removeWholeBottle) {
 						RYGamePlayer.SharedInstance().brokeBlockers(m_cellBlockerType, 1);
 						if(RYGamePlayer.SharedInstance().IsBlockerTypeExistInGoal(IngredientBlockers.eJamJarStack)) {
-							RYGenericGoalCollection genericCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+							RYGenericGoalCollection genericCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
 							genericCollection.transform.localScale = gameObject.transform.localScale;
 							genericCollection.transform.position = spinModelObj.spinModel.gameObject.transform.position;
 							genericCollection.startAnimation(spinModelObj.spinModel.gameObject.transform.position, m_cellBlockerType, bottleType);
@@ -1452,7 +1452,7 @@ public class RYLargeBlocker : MonoBehaviour
 					mCurrentIndex++;
 					RYGamePlayer.SharedInstance().brokeBlockers(m_cellBlockerType, 1);
 					if(RYGamePlayer.SharedInstance().IsBlockerTypeExistInGoal(IngredientBlockers.eJamJarQueue)) {
-						RYGenericGoalCollection genericCollection = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
+						RYGenericGoalCollection genericCollection = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableGenericCollection();
 						genericCollection.transform.localScale = gameObject.transform.localScale;
 						genericCollection.transform.position = spinModelObj.spinModel.gameObject.transform.position;
 						genericCollection.startAnimation(spinModelObj.spinModel.gameObject.transform.position, m_cellBlockerType, bottleType);
@@ -1573,7 +1573,7 @@ public class RYLargeBlocker : MonoBehaviour
 							last_ing_broken = false;
 							if(RYGamePlayer.SharedInstance().IsBlockerTypeExistInGoal(IngredientBlockers.eIcingFlowers))
 							{
-								RYIcingFlowerCollection IceCream = SelreBexceneManager.SharedInstance().mGridManager.m_piecesMechanism.GetAvailableIcingFlowers();
+								RYIcingFlowerCollection IceCream = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.GetAvailableIcingFlowers();
 								IceCream.transform.localScale = gameObject.transform.localScale;
 								IceCream.transform.position = this.gameObject.transform.position;
 								IceCream.startAnimation(transform.localPosition, mRainbowCakesSpines,mIceCream,mRainbowCakesOrder);

@@ -65,7 +65,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 	}
 
 	public void ShowLevelCompleteAlert() {
-		SelreBexceneManager.SharedInstance ().mGridManager.hideBonusStar ();
+		GameSceneManager.SharedInstance ().mGridManager.hideBonusStar ();
 		slideInAlertPanel();
 	}
 
@@ -93,7 +93,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 	}
 
 	private void slideOutAnimationComplete() {
-		StartCoroutine (SelreBexceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
+		StartCoroutine (GameSceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
 	}
 
 	private void AnimateBob() {
@@ -132,8 +132,8 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
     {
 		if (m_BunnyAnimation != null) {
 			m_BunnyAnimation.gameObject.SetActive (false);
-			SelreBexceneManager.SharedInstance ().EnableRecipeAfterCutScenePlay ();
-			SelreBexceneManager.SharedInstance ().mEnvtSystem.resetApplFalseForCutscenePlay();
+			GameSceneManager.SharedInstance ().EnableRecipeAfterCutScenePlay ();
+			GameSceneManager.SharedInstance ().mEnvtSystem.resetApplFalseForCutscenePlay();
 			m_BunnyAnimation.transform.SetParent (this.transform);
 		}
     }
@@ -141,7 +141,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 	public void StartCutSceneAnimation(CutSceneType sceneType)
 	{
 		string animName = GetCutSceneBobAnimationName (sceneType);
-		m_ryChefAnimationHint.transform.SetParent (SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
+		m_ryChefAnimationHint.transform.SetParent (GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
 		m_ryChefAnimationHint.AssignCutSceneItemProperties (RYHintBobController.ItemAnimType.eBob);
 		m_ryChefAnimationHint.gameObject.SetActive(true);
 		m_ryChefAnimationHint.PlayCutSceneItemAnimation(animName,false,0.0f,null);
@@ -149,11 +149,11 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 		if (sceneType == CutSceneType.eCutScene_GingiMan) 
 		{
 			m_ryChefAnimationHint.transform.localScale = Vector3.zero;
-			m_GingiManAnimation.transform.SetParent (SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
+			m_GingiManAnimation.transform.SetParent (GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
 			m_GingiManAnimation.AssignCutSceneItemProperties (RYHintBobController.ItemAnimType.eGingiMan);
-			m_HumpyAnimation.transform.SetParent (SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
+			m_HumpyAnimation.transform.SetParent (GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
 			m_HumpyAnimation.AssignCutSceneItemProperties (RYHintBobController.ItemAnimType.eHumpy);
-			m_GummyBearAnimation.transform.SetParent (SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
+			m_GummyBearAnimation.transform.SetParent (GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
 			m_GummyBearAnimation.AssignCutSceneItemProperties(RYHintBobController.ItemAnimType.eGummyBear);
 		}
 
@@ -163,9 +163,9 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 			{
 				m_ryChefAnimationHint.transform.localScale = Vector3.zero;
 				m_ryChefAnimationHint.gameObject.SetActive(false);
-				m_BunnyAnimation.transform.SetParent (SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
-				SelreBexceneManager.SharedInstance().mEnvtSystem.setApplFalseForCutscenePlay();
-				SelreBexceneManager.SharedInstance ().DisableRecipeForCutSceneType ();
+				m_BunnyAnimation.transform.SetParent (GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform);
+				GameSceneManager.SharedInstance().mEnvtSystem.setApplFalseForCutscenePlay();
+				GameSceneManager.SharedInstance ().DisableRecipeForCutSceneType ();
 				m_BunnyAnimation.AssignCutSceneItemProperties (RYHintBobController.ItemAnimType.eBunny);
 			}
 
@@ -180,8 +180,8 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 
 	IEnumerator PlayCutScene (string animName, CutSceneType sceneType) {
 		isStopCalled = false;
-		Vector3 applincePos = SelreBexceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform.position;
-		int applinceOrder = SelreBexceneManager.SharedInstance().mEnvtSystem.GetApplinceOrderLayer();
+		Vector3 applincePos = GameSceneManager.SharedInstance().mEnvtSystem.getCurrentKitchenSet().transform.position;
+		int applinceOrder = GameSceneManager.SharedInstance().mEnvtSystem.GetApplinceOrderLayer();
 		m_ryChefAnimationHint.ChangeSortingOrder(applinceOrder - 2);
 		m_ryChefAnimationHint.transform.position = new Vector3(applincePos.x - 1.28f, applincePos.y - 1.1f, applincePos.z);
 
@@ -419,7 +419,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 				mPurpleBg.DOFade(0f, 0.3f);
 				mWhiteBg.DOFade(0f, 0.1f).OnComplete(() => {mRayParticleEffect.gameObject.SetActive(false);});
 			});
-		SelreBexceneManager.SharedInstance ().mGridManager.stopBlackOverlay();
+		GameSceneManager.SharedInstance ().mGridManager.stopBlackOverlay();
 		RYSoundManager.SharedInstance ().PlaySFX (AudioClips.sx_level_complete_logo_animation, false, 0.0f, 1.0f, 1.0f);
 		if (RYGamePlayer.SharedInstance ().CURRENT_LEVEL > m_skipTextAllowedLevel) {
 			m_blackPanel.SetActive (true);
@@ -440,7 +440,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 
 	void OnTextAnimComplete( TrackEntry inEntry )
 	{
-		StartCoroutine (SelreBexceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
+		StartCoroutine (GameSceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
 		mLevelCompleteFantasticChef.AnimationState.Complete -= OnTextAnimComplete;
 		mLevelCompleteFantasticChef.gameObject.SetActive(false);
 	}
@@ -448,7 +448,7 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 	IEnumerator TextAnimationCompleate()
 	{
 		yield return new WaitForSeconds(4.4f);
-		StartCoroutine (SelreBexceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
+		StartCoroutine (GameSceneManager.SharedInstance ().mGridManager.levelCompleteRewards ());
 	}
 
 	#region Tap to skip
@@ -459,15 +459,15 @@ public class RYLevelCompleteAlertScreen : MonoBehaviour {
 			m_isSkipButtonTapTaken = false;
 		}
 		if (m_isSkipButtonTapTaken) {
-			SelreBexceneManager.SharedInstance ().IS_NEW_RECIEPE_EFFECT_RUNNING = true;
-			SelreBexceneManager.SharedInstance().mNewRecipeEffect.IS_SKIP_BUTTON_PRESSED = true;
+			GameSceneManager.SharedInstance ().IS_NEW_RECIEPE_EFFECT_RUNNING = true;
+			GameSceneManager.SharedInstance().mNewRecipeEffect.IS_SKIP_BUTTON_PRESSED = true;
 			GameEventManager.Instance.OnGameEventCompletedAction ();
 			m_isSkipButtonTapTaken = false;
 			mLevelCompleteFantasticChef.AnimationState.Complete -= OnTextAnimComplete;
 			mLevelCompleteFantasticChef.gameObject.SetActive (false);
 			m_skipText.gameObject.transform.DOKill(false);
 			m_skipText.transform.localPosition = m_SkipTextPos;
-			var gridManager = SelreBexceneManager.SharedInstance ().mGridManager;
+			var gridManager = GameSceneManager.SharedInstance ().mGridManager;
 			if(gridManager!=null)
 			{
 				gridManager.StopCoroutineForBlastBooster ();

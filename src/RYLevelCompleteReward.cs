@@ -56,7 +56,7 @@ public class RYLevelCompleteReward : MonoBehaviour
 		m_completeCallback = callback;
 		Vector3 movesTarget = new Vector3 (1.8f, 4.5f, 0);
 		try{
-			movesTarget = SelreBexceneManager.SharedInstance ().GAME_PLAY_SCREEN.getMovesPosition ();
+			movesTarget = GameSceneManager.SharedInstance ().GAME_PLAY_SCREEN.getMovesPosition ();
 		}
 		catch{
 

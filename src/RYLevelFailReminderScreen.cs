@@ -122,7 +122,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
                         else if (tempDictionary.ContainsKey("chef_upgrade"))
                         {
                             currentScreen = RemiderScreen.eChefUpgrade;
-                            StartCoroutine(SelreBexceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());  
+                            StartCoroutine(GameSceneManager.SharedInstance().mChefController.PlayChefEnableAnimation());  
                         }
                     }
                   
@@ -306,7 +306,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
             isEventTriggerd = true;
         }
         if (currentScreen != RemiderScreen.eChefUpgrade) { 
-            SelreBexceneManager.SharedInstance().mChefController.StartTheCoroutin();
+            GameSceneManager.SharedInstance().mChefController.StartTheCoroutin();
         }
             
         
@@ -380,7 +380,7 @@ public class RYLevelFailReminderScreen : RYUserInterface
 
     void ResetOtherData()
     {
-        SelreBexceneManager.SharedInstance().ResetGameScene(false);
+        GameSceneManager.SharedInstance().ResetGameScene(false);
         if (!RYUnlimitedLivesManager.SharedInstance().IsUnlimitedLivesEnabled())
         {
             GameEventManager.Instance.onEventReduceEnergySuccess();

@@ -672,7 +672,7 @@ public partial class RYLevelMapScreen : RYUserInterface
                     else if (resp.m_status == eResponseStatus.Failure)
                     {
 
-                        SelreBexyncManager.SharedInstance().PostUserProgressToServer();
+                        GameSyncManager.SharedInstance().PostUserProgressToServer();
 
                     }
 

@@ -75,15 +75,15 @@ public class RYPestBusterParticle : MonoBehaviour
 		if (mAffectedCell != null && mBoosterType == Remy.IngredientBoosters.eMultipleIngredientConverter)
 		{
 
-			RYDustEffect dustEffect = SelreBexceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableDustEffect ();
+			RYDustEffect dustEffect = GameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableDustEffect ();
 			dustEffect.startAnimation (mAffectedCell.gameObject.transform.position, Remy.IngredientsType.eVeggies);
 
-			SelreBexceneManager.SharedInstance().mGridManager.ingredientMoveEffect(mAffectedCell, true);
+			GameSceneManager.SharedInstance().mGridManager.ingredientMoveEffect(mAffectedCell, true);
 
-			RYFlashEffectPiece flashEffect = SelreBexceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece ();
+			RYFlashEffectPiece flashEffect = GameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableFlashEffectPiece ();
 			flashEffect.StartAnimation (mAffectedCell.transform.position);
 
-			RYFireBlast blastEffect = SelreBexceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableBlastPiece ();
+			RYFireBlast blastEffect = GameSceneManager.SharedInstance ().mGridManager.m_piecesMechanism.getAvailableBlastPiece ();
 			blastEffect.scales (mAffectedCell.gameObject.transform.position);
 
 		}

@@ -398,9 +398,9 @@ public class RYRecipeAnimation : RYSpineAnimationModel
     IEnumerator DelayedCallToJumpAnimation() 
     {
         yield return RYConstants.kPointFourSeconds;
-        if(SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mEnvtSystem != null)
+        if(GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mEnvtSystem != null)
         {
-            SelreBexceneManager.SharedInstance().mEnvtSystem.PlayItemAnimation();
+            GameSceneManager.SharedInstance().mEnvtSystem.PlayItemAnimation();
         }
     }
 

@@ -5,7 +5,7 @@ using Remy;
 using UnityEngine;
 
 /// <summary>
-/// The recipes of a level, one after another on the kitchen appliance (made by SelreBexceneManager as
+/// The recipes of a level, one after another on the kitchen appliance (made by GameSceneManager as
 /// "Recipe_Controller"): sets each recipe up with the hit points it needs, plays its drops as ingredients fall in,
 /// and serves it when the kitchen says it is cooked.
 /// </summary>
@@ -76,7 +76,7 @@ public class RYRecipePlayController : MonoBehaviour
 		StartCoroutine( recipe.ResetRecipeObject( inIsIntroCutScene, inIsCutSceneSecond ) );
 		PlayIdleOnCurrentRecipe();
 
-		SelreBexceneManager scene = SelreBexceneManager.SharedInstance();
+		GameSceneManager scene = GameSceneManager.SharedInstance();
 		if( scene != null && scene.mEnvtSystem != null )
 		{
 			RecipeComplexityLevel complexity = (RecipeComplexityLevel)ToInt( RYRecipeDetailManager.SharedInstance().GetRecipeDataFromParam( inRecipeId, RecipeParam.eRecipeComplexityLevel ), 0 );

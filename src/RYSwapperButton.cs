@@ -4,6 +4,6 @@ public class RYSwapperButton : MonoBehaviour {
 
 	
 	public void onSwapperButtonClick(){
-		SelreBexceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = Remy.GridGamePlayState.eSwapperSelected;
+		GameSceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = Remy.GridGamePlayState.eSwapperSelected;
 	}
 }

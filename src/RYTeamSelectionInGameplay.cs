@@ -302,7 +302,7 @@ public class RYTeamSelectionInGameplay : RYUserInterface
 					m_evolveButtons[2].transform.SetSiblingIndex(m_chefUpgradeButtonSiblingIndex);
 					m_chefEvolveTutorial = true;
 				}
-				SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
+				GameSceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
 				Dictionary<string, object> data = new Dictionary<string, object> ();
 				data.Add("chef",m_chefIdsForButton[index]);
 				if(m_chefEvolveTutorial)

@@ -114,11 +114,11 @@ public class RYTutorialManager : IDisposable {
 
 			if(inTutorialId != -1) {
 
-				if(SelreBexceneManager.SharedInstance() != null &&
-				   SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN != null &&
+				if(GameSceneManager.SharedInstance() != null &&
+				   GameSceneManager.SharedInstance().GAME_PLAY_SCREEN != null &&
 				   CURRENT_TUTORIAL !=null && CURRENT_TUTORIAL.TUTORIAL_TYPE != TutorialType.eChefEvolvAndUpgradeTutorial)
                 {
-				    SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
+				    GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(false);
 				}
 
 				mHasNextTutorial = true;
@@ -224,8 +224,8 @@ public class RYTutorialManager : IDisposable {
 			}
 			if(mCurrentTutorialData.CHEF_REQUIRED) {
 
-				if(SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mChefController != null) {
-					SelreBexceneManager.SharedInstance().mChefController.DeactivateChefForCurrentLevel(chefId , false);
+				if(GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mChefController != null) {
+					GameSceneManager.SharedInstance().mChefController.DeactivateChefForCurrentLevel(chefId , false);
 				}
 				dicProperty.Add("require_chef" , mCurrentTutorialData.CHEF_REQUIRED);
 
@@ -243,9 +243,9 @@ public class RYTutorialManager : IDisposable {
 
 			if(mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eRecipeTutorial || 
 				mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eGoalTutorial)
-				SelreBexceneManager.SharedInstance().mGridManager.displayTutorialPanel(true);
+				GameSceneManager.SharedInstance().mGridManager.displayTutorialPanel(true);
 			else  if(mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eMovesType)
-                SelreBexceneManager.SharedInstance().mGridManager.displayTutorialPanel(false);
+                GameSceneManager.SharedInstance().mGridManager.displayTutorialPanel(false);
 
 			bool shouldEnableOverlay = mCurrentTutorialData.TUTORIAL_TYPE == TutorialType.eNonGamePlay &&  
 				RYUserInterfaceManager.SharedInstance().CURRENT_UI.UI_STATE != UserInterfaceStates.TeamSelectionWithGoal &&
@@ -270,7 +270,7 @@ public class RYTutorialManager : IDisposable {
 
 			if(mCurrentTutorialData!=null && mCurrentTutorialData.TUTORIAL_ID == 355) {
 				try {
-					SelreBexceneManager.SharedInstance().mGridManager.animateTrackForTutorial();
+					GameSceneManager.SharedInstance().mGridManager.animateTrackForTutorial();
 					RYGamePlayer.SharedInstance().m_disableTouch = true;
 				} catch {
 				}
@@ -278,13 +278,13 @@ public class RYTutorialManager : IDisposable {
 
             if (mCurrentTutorialData!=null && mCurrentTutorialData.TUTORIAL_ID == 388) {
 				try {
-					SelreBexceneManager.SharedInstance().mGridManager.animatePortalForTutorial();
+					GameSceneManager.SharedInstance().mGridManager.animatePortalForTutorial();
 				} catch {
 				}
 			}
 
 			if(mCurrentTutorialData!=null && mCurrentTutorialData.TUTORIAL_ID == 401) {
-				SelreBexceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP = true;
+				GameSceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP = true;
 			}
 
 			mStartedTutorialId = CURRENT_TUTORIAL.TUTORIAL_ID;
@@ -305,7 +305,7 @@ public class RYTutorialManager : IDisposable {
 
 		if(CURRENT_TUTORIAL != null && CURRENT_TUTORIAL.TUTORIAL_ID == 388) {
 			try {
-				SelreBexceneManager.SharedInstance().mGridManager.resrPortalForTutorial();
+				GameSceneManager.SharedInstance().mGridManager.resrPortalForTutorial();
 			} catch {
 			}
 		}
@@ -327,8 +327,8 @@ public class RYTutorialManager : IDisposable {
 			TriggerEvents();
 
 
-			if(SelreBexceneManager.SharedInstance() != null  ) {
-				SelreBexceneManager.SharedInstance().mGridManager.hideFocusOverlay();
+			if(GameSceneManager.SharedInstance() != null  ) {
+				GameSceneManager.SharedInstance().mGridManager.hideFocusOverlay();
 			}
 
 			RYUserConfigManager.SharedInstance().SetTutorialProgress(mCurrentTutorialData.TUTORIAL_ID, true);
@@ -398,8 +398,8 @@ public class RYTutorialManager : IDisposable {
 				TutorialUIRelatedData hidedata = new TutorialUIRelatedData(TutorialScreenCommand.eHideElements , hideElementList);
 				RYUserInterfaceManager.SharedInstance().mTutorials.UpdateDetails(hidedata);
 
-				if(SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mChefController != null) {
-					RYChefAnimation chefobj = SelreBexceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient( IngredientsType.eVeggies );
+				if(GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mChefController != null) {
+					RYChefAnimation chefobj = GameSceneManager.SharedInstance().mChefController.GetChefObjectFronIngredient( IngredientsType.eVeggies );
 
 					if(chefobj != null) {
 						chefobj.UpdateColorOfChef(Color.white);
@@ -408,8 +408,8 @@ public class RYTutorialManager : IDisposable {
 			}
 		}
 
-		if(SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mChefController != null) {
-			SelreBexceneManager.SharedInstance().mChefController.DeactivateChefForCurrentLevel((int)inType , true);
+		if(GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mChefController != null) {
+			GameSceneManager.SharedInstance().mChefController.DeactivateChefForCurrentLevel((int)inType , true);
 		}
 
 		RYUserInterfaceManager.SharedInstance().mTutorials.DiableOverlay();
@@ -450,7 +450,7 @@ public class RYTutorialManager : IDisposable {
 	public void EndTutorial(bool isSwaperTutorialEnd = false)
 	{
 		if(mCurrentTutorialData != null && mCurrentTutorialData.TUTORIAL_ID == 401) {
-			SelreBexceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP = true;
+			GameSceneManager.SharedInstance().CAN_SETTING_BUTTON_TAKE_TAP = true;
 		}
 		RYGamePlayer.SharedInstance().HAS_TUT_FLOW_STARTED = false;
 		mHasNextTutorial = false;
@@ -460,8 +460,8 @@ public class RYTutorialManager : IDisposable {
 		mForcedTutorial = false;
 		mCurrentTutorialUIState = UserInterfaceStates.NoState;
 
-		if(SelreBexceneManager.SharedInstance() != null && SelreBexceneManager.SharedInstance().mChefController != null && !isSwaperTutorialEnd) {
-			SelreBexceneManager.SharedInstance().mChefController.setAllChefsVisiblity( true );
+		if(GameSceneManager.SharedInstance() != null && GameSceneManager.SharedInstance().mChefController != null && !isSwaperTutorialEnd) {
+			GameSceneManager.SharedInstance().mChefController.setAllChefsVisiblity( true );
 		}
 
 		RYUserInterfaceManager.SharedInstance().mTutorials.DisableAllTutorialElements();

@@ -304,7 +304,7 @@ public class RYUIIScreenBoosterPurchase : RYUserInterface
         {
             try
             {
-                var gridManager = SelreBexceneManager.SharedInstance().mGridManager;
+                var gridManager = GameSceneManager.SharedInstance().mGridManager;
 
                 if (gridManager != null)
                 {

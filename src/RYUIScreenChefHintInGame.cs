@@ -26,7 +26,7 @@ public class RYUIScreenChefHintInGame : RYUserInterface {
 	public override void UpdateDetails (object data)
 	{
         if ((RYGamePlayer.SharedInstance().CURRENT_LEVEL) >= System.Convert.ToInt32(RYVirtualItemDetailManager.SharedInstance().getVirtualCurrencyParam(VirtualPurchaseItems.eMagicWand, VirtualItemsParam.eUnlockLevel)))
-            SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollController.QuickScroll(3);
+            GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollController.QuickScroll(3);
 
         StartCoroutine(DisableScrollForBooster());
         m_booster_MW_Object.SetActive(false);
@@ -71,13 +71,13 @@ public class RYUIScreenChefHintInGame : RYUserInterface {
     {
         yield return RYConstants.kPointFourSeconds;
 
-        SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.DisableInGameAnimation();
+        GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.DisableInGameAnimation();
     }
 
     IEnumerator UpdatePosition()
     {
 		yield return RYConstants.kPointFourSeconds;
-		List<RYInGameUI> currentInGameBoosterUI= SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollView.getList();
+		List<RYInGameUI> currentInGameBoosterUI= GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollView.getList();
 		if (currentInGameBoosterUI != null) {
 				for (int i = 0; i < currentInGameBoosterUI.Count; i++) {
 					if(currentInGameBoosterUI[i].m_currentInGameType==InGameUIDisplay.eMagicWand)
@@ -131,10 +131,10 @@ public class RYUIScreenChefHintInGame : RYUserInterface {
 	public override void OnBackButtonClick ()
 	{
 		if (m_canTakeBackBtnTap) {
-			if (SelreBexceneManager.SharedInstance () != null) {
-				SelreBexceneManager.SharedInstance ().mChefController.setAllChefsVisiblity (true);
+			if (GameSceneManager.SharedInstance () != null) {
+				GameSceneManager.SharedInstance ().mChefController.setAllChefsVisiblity (true);
 
-                SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(true, false);
+                GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.EnableUpgradeChefButton(true, false);
             }
 			base.OnBackButtonClick ();
 		}

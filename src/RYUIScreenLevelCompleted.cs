@@ -188,7 +188,7 @@ public class RYUIScreenLevelCompleted : RYUserInterface
         m_titlePanelImage.sprite = RYCellDisplayManager.SharedInstance().GetUITitlePanlelSprite();
         m_BGPanelImage.sprite = RYCellDisplayManager.SharedInstance().GetUIBGPanelSprite();
         m_medalPanelImage.sprite = RYCellDisplayManager.SharedInstance().GetDescriptionPanelSprite();
-        SelreBexceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
+        GameSceneManager.SharedInstance().mGridManager.GRID_BUSY = true;
 
         m_goldenCrown.transform.localScale = Vector3.zero;
         m_goldenCrown.gameObject.SetActive (false);
@@ -1028,7 +1028,7 @@ public class RYUIScreenLevelCompleted : RYUserInterface
                             .OnComplete(() =>
                 {
                     mCanvasGroup.alpha = 0;
-                    SelreBexceneManager.SharedInstance().ResetGameScene(false);
+                    GameSceneManager.SharedInstance().ResetGameScene(false);
                     RYUserInterfaceManager.SharedInstance().SetCommonSplashActive(true);
                     this.transform.localScale = Vector3.zero;
                     StartCoroutine(SwitchToLevelMap());
@@ -1036,7 +1036,7 @@ public class RYUIScreenLevelCompleted : RYUserInterface
             }
             else if (newChefUnLocked != -1)
             {
-                SelreBexceneManager.SharedInstance().ResetGameScene(false);
+                GameSceneManager.SharedInstance().ResetGameScene(false);
 
                 RYRemyExtraDataHolderManager.SharedInstance().CONTINUE_BUTTON_NOT_REQUIRED = false;
                 RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.NewChefOpenScreen, newChefUnLocked);
@@ -1046,7 +1046,7 @@ public class RYUIScreenLevelCompleted : RYUserInterface
             {
                 RYGamePlayer.SharedInstance().SetShowLoadingPrecentage(false);
                 RYUserInterfaceManager.SharedInstance().SetCommonSplashActive(true);
-                SelreBexceneManager.SharedInstance().ResetGameScene(false);
+                GameSceneManager.SharedInstance().ResetGameScene(false);
 
                 if (RYSpecialEventManager.SharedInstance().IS_SPECIAL_EVENT_SCREEN)
                 {

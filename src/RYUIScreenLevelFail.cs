@@ -45,7 +45,7 @@ public class RYUIScreenLevelFail : RYUserInterface
 		RYUserInterfaceManager.SharedInstance().mTutorials.CloseTutorials();
 		RYTutorialManager.SharedInstance().EndTutorial(false);
 		RYUserInterfaceManager.SharedInstance().SetCommonSplashActive(true);
-		SelreBexceneManager.SharedInstance().ResetGameScene(false);
+		GameSceneManager.SharedInstance().ResetGameScene(false);
 		StartCoroutine(SwitchToLevelMap());
 	}
 

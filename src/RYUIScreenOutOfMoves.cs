@@ -305,7 +305,7 @@ public class RYUIScreenOutOfMoves : RYUserInterface
             RYUserConfigManager.SharedInstance().writeUserPlayDataToFile(RYGamePlayer.SharedInstance().CURRENT_LEVEL, false);
             RYSoundManager.SharedInstance().PlaySFX(AudioClips.sx_ui_default_tap_01, false, 0f, 1f, 1f);
             base.OnBackButtonClick();
-            SelreBexceneManager.SharedInstance().OnSkipToLevelComplete(0.3f);
+            GameSceneManager.SharedInstance().OnSkipToLevelComplete(0.3f);
             RYAnalyticsEventManager.SharedInstance().SkipLevel(RYGamePlayer.SharedInstance().CURRENT_LEVEL, "out_of_moves");
         }
 
@@ -550,7 +550,7 @@ public class RYUIScreenOutOfMoves : RYUserInterface
         if (m_isFiveMovesPurchased)
         {
             Debug.Log(" ************ OUT OF MOVES Exit Animation : GRID PLAY STATE ************");
-            SelreBexceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
+            GameSceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
         }
     }
 
@@ -756,7 +756,7 @@ public class RYUIScreenOutOfMoves : RYUserInterface
             GameEventManager.Instance.onUpdateRemainingMoves(RYGamePlayer.SharedInstance().REMAINING_MOVES);
 
             m_isFiveMovesPurchased = true;
-            SelreBexceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
+            GameSceneManager.SharedInstance().mGridManager.GRID_PLAY_STATE = GridGamePlayState.ePlay;
 
             Debug.Log(" ************ OUT OF MOVES : GRID PLAY STATE ************");
 

@@ -1748,7 +1748,7 @@ public class RYUserConfigManager
 		{
 			if (!isFromProgressEdit) 
 			{
-				SelreBexyncManager.SharedInstance().SaveLevelDataToServer ();
+				GameSyncManager.SharedInstance().SaveLevelDataToServer ();
 				RYSocialItemManager.SharedInstance().SetUserLeaderboard();
 			}
 		}

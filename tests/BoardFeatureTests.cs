@@ -36,7 +36,7 @@ public class BoardFeatureTests : GameTest
 	public void LevelSevenJamJarBottleCountsDownItsIngredient()
 	{
 		StartLevel(7);
-		Assert.Equal(IngredientBlockers.eLargeBlockerBottom, SelreBexceneManager.SharedInstance().mGridManager.CELL_HOLDER[5, 2].CELL_BLOCKER);
+		Assert.Equal(IngredientBlockers.eLargeBlockerBottom, GameSceneManager.SharedInstance().mGridManager.CELL_HOLDER[5, 2].CELL_BLOCKER);
 		RYIngredientBottle[] bottles = Object.FindObjectsOfType(typeof(RYIngredientBottle)).Cast<RYIngredientBottle>().ToArray();
 		Assert.Equal(new[] { "5", "5" }, bottles.Select(b => b.m_BlockerCountText.text));
 

@@ -116,7 +116,7 @@ public class BoosterTests : GameTest
 		Program.Execute("click PlayButton");
 		Assert.True(EngineLoop.RunUntil(BoardReady, 30f));
 
-		InGameUIDisplay[] bar = SelreBexceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollView.GetComponentsInChildren<RYInGameUI>().Select(c => c.INGAME_BOOSTER_TYPE).ToArray();
+		InGameUIDisplay[] bar = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollView.GetComponentsInChildren<RYInGameUI>().Select(c => c.INGAME_BOOSTER_TYPE).ToArray();
 		Assert.Equal(new[] { InGameUIDisplay.ePicker, InGameUIDisplay.eSwapper, InGameUIDisplay.eColorBomb, InGameUIDisplay.eMagicWand }, bar.OrderBy(t => t).ToArray());
 	}
 

@@ -70,11 +70,11 @@ public abstract class GameTest : IDisposable
 		EngineLoop.Step();
 	}
 
-	protected static RYGridManager Grid => SelreBexceneManager.SharedInstance().mGridManager;
+	protected static RYGridManager Grid => GameSceneManager.SharedInstance().mGridManager;
 
 	protected static bool BoardReady()
 	{
-		return SelreBexceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
+		return GameSceneManager.SharedInstance() != null && Grid.m_introCompleted && !Grid.GRID_BUSY && Grid.CELL_HOLDER != null;
 	}
 
 	protected static bool LevelMapShown()

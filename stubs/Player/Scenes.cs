@@ -86,7 +86,7 @@ public static class Scenes
 		Items(display, "mSpinRewards", 1);
 	}
 
-	static SelreBexceneManager GameSceneManager()
+	static GameSceneManager GameSceneManager()
 	{
 		var go = Obj("GameSceneManager", null, true, "GameSceneManager");
 		var grid = GridManager(go.transform);
@@ -100,7 +100,7 @@ public static class Scenes
 		var levelEnd = Obj("LevelEndEffect", go.transform).AddComponent<RYLevelEndEffect>();
 		var newRecipe = Obj("NewRecipeEffect", go.transform).AddComponent<RYNewRecipeEffect>();
 
-		var manager = go.AddComponent<SelreBexceneManager>();
+		var manager = go.AddComponent<GameSceneManager>();
 		Set(manager, "mGridManager", grid);
 		Set(manager, "mGridBaseManager", gridBase);
 		Set(manager, "mEnvtSystem", envt);

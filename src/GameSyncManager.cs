@@ -2,20 +2,20 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SelreBexyncManager : MonoBehaviour
+public class GameSyncManager : MonoBehaviour
 {
-  private static SelreBexyncManager mGlobalRef = null;
+  private static GameSyncManager mGlobalRef = null;
 
-  public static SelreBexyncManager SharedInstance()
+  public static GameSyncManager SharedInstance()
   {
-    if (SelreBexyncManager.mGlobalRef == null)
+    if (GameSyncManager.mGlobalRef == null)
     {
       GameObject controller = RYUtilityManagerController.GetController();
-      GameObject gameObject = new GameObject("SelreBexyncManager");
+      GameObject gameObject = new GameObject("GameSyncManager");
       gameObject.transform.SetParent(controller.transform);
-      SelreBexyncManager.mGlobalRef = gameObject.AddComponent<SelreBexyncManager>();
+      GameSyncManager.mGlobalRef = gameObject.AddComponent<GameSyncManager>();
     }
-    return SelreBexyncManager.mGlobalRef;
+    return GameSyncManager.mGlobalRef;
   }
 
   public void GetUserProgressFromServer(System.Action<bool> inCompletion, bool forcedFetch = false)

@@ -6,11 +6,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SelreBexceneManager : MonoBehaviour
+public class GameSceneManager : MonoBehaviour
 {
     #region Variables
     public bool STOP_CELL_FALL = false;
-    private static SelreBexceneManager mGlobalRef = null;
+    private static GameSceneManager mGlobalRef = null;
 
     // these variables is our object references
     [SerializeField]
@@ -76,14 +76,14 @@ public class SelreBexceneManager : MonoBehaviour
         }
     }
 
-    public static SelreBexceneManager SharedInstance()
+    public static GameSceneManager SharedInstance()
     {
         if (mGlobalRef == null)
         {
             GameObject mGameObject = GameObject.FindGameObjectWithTag("GameSceneManager");
             if (mGameObject != null)
             {
-                mGlobalRef = mGameObject.GetComponent<SelreBexceneManager>();
+                mGlobalRef = mGameObject.GetComponent<GameSceneManager>();
             }
         }
         return mGlobalRef;
