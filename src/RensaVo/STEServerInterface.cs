@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using System.Text;
 using Unity.IO.Compression;
-using RensaVoJSON;
+using MiniJSON;
 using RYCommonAPI;
 
 namespace RensaVo {

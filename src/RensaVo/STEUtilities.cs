@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using System.Text;
 using System.Security.Cryptography;
-using RensaVoJSON;
+using MiniJSON;
 using System.IO.Compression;
 
 namespace RensaVo {
