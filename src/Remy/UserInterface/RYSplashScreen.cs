@@ -27,27 +27,27 @@ namespace Remy.UserInterface
 		private void InitializeTexts()
 		{
 			loadTextStrings = RYConfigManager.SharedInstance().GetLoadTexts();
-			int num = PlayerPrefs.GetInt("LoadFirst");
+			int tipNumber = PlayerPrefs.GetInt("LoadFirst");
 			int tipIndex = 0;
 			if (loadTextStrings != null && loadTextStrings.Count != 0)
 			{
-				if (num == 1)
+				if (tipNumber == 1)
 				{
-					m_loadingText.text = RYLocalizationManager.SharedInstance().getLocalizedString(loadTextStrings[num - 1]);
-					tipIndex = num - 1;
-					PlayerPrefs.SetInt("LoadSecond", num);
-					num++;
+					m_loadingText.text = RYLocalizationManager.SharedInstance().getLocalizedString(loadTextStrings[tipNumber - 1]);
+					tipIndex = tipNumber - 1;
+					PlayerPrefs.SetInt("LoadSecond", tipNumber);
+					tipNumber++;
 				}
-				else if (num < loadTextStrings.Count + 1)
+				else if (tipNumber < loadTextStrings.Count + 1)
 				{
 					for (int i = 1; i < loadTextStrings.Count + 1; i++)
 					{
-						if (i == num)
+						if (i == tipNumber)
 						{
 							m_loadingText.text = RYLocalizationManager.SharedInstance().getLocalizedString(loadTextStrings[i - 1]);
 							tipIndex = i - 1;
-							PlayerPrefs.SetInt("LoadSecond", num);
-							num++;
+							PlayerPrefs.SetInt("LoadSecond", tipNumber);
+							tipNumber++;
 							break;
 						}
 						m_loadingText.text = string.Empty;
@@ -55,11 +55,11 @@ namespace Remy.UserInterface
 				}
 				else
 				{
-					num = 0;
-					m_loadingText.text = RYLocalizationManager.SharedInstance().getLocalizedString(loadTextStrings[num]);
-					tipIndex = num;
-					num++;
-					PlayerPrefs.SetInt("LoadSecond", num);
+					tipNumber = 0;
+					m_loadingText.text = RYLocalizationManager.SharedInstance().getLocalizedString(loadTextStrings[tipNumber]);
+					tipIndex = tipNumber;
+					tipNumber++;
+					PlayerPrefs.SetInt("LoadSecond", tipNumber);
 				}
 			}
 			else if (m_loadingText != null)
@@ -113,34 +113,34 @@ namespace Remy.UserInterface
 		private void loadChefs()
 		{
 			List<int> allChefIds = RYChefDetailManager.SharedInstance().GetAllChefIds();
-			List<int> list = new List<int>();
+			List<int> unlockedChefIds = new List<int>();
 			if (allChefIds != null)
 			{
 				for (int i = 0; i < allChefIds.Count; i++)
 				{
 					if (RYChefDetailManager.SharedInstance().IsCharacterUnlocked(allChefIds[i]))
 					{
-						list.Add(allChefIds[i]);
+						unlockedChefIds.Add(allChefIds[i]);
 					}
 				}
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < unlockedChefIds.Count; j++)
 			{
-				RYSpineAnimationController.SharedInstance().GetChefSpineAnimationAsset((ChefType)list[j]).GetSkeletonData(quiet: false);
+				RYSpineAnimationController.SharedInstance().GetChefSpineAnimationAsset((ChefType)unlockedChefIds[j]).GetSkeletonData(quiet: false);
 			}
-			List<int> list2 = new List<int>();
+			List<int> lockedChefIds = new List<int>();
 			if (allChefIds != null)
 			{
 				for (int k = 0; k < allChefIds.Count; k++)
 				{
 					if (!RYChefDetailManager.SharedInstance().IsCharacterUnlocked(allChefIds[k]))
 					{
-						list2.Add(allChefIds[k]);
+						lockedChefIds.Add(allChefIds[k]);
 					}
 				}
 			}
-			List<int> list3 = new List<int>();
-			IngredientsType[] array = new IngredientsType[5]
+			List<int> chefIdsToPreload = new List<int>();
+			IngredientsType[] ingredientTypes = new IngredientsType[5]
 			{
 				IngredientsType.eMeat,
 				IngredientsType.eFruits,
@@ -148,40 +148,40 @@ namespace Remy.UserInterface
 				IngredientsType.eMilkProducts,
 				IngredientsType.eSpices
 			};
-			for (int l = 0; l < array.Length; l++)
+			for (int l = 0; l < ingredientTypes.Length; l++)
 			{
-				List<int> list4 = new List<int>();
-				for (int m = 0; m < list2.Count; m++)
+				List<int> lockedChefIdsOfIngredient = new List<int>();
+				for (int m = 0; m < lockedChefIds.Count; m++)
 				{
-					IngredientsType ingredientsType = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(list2[m], ChefParam.eIngredientType));
-					if (ingredientsType == array[l])
+					IngredientsType ingredientsType = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(lockedChefIds[m], ChefParam.eIngredientType));
+					if (ingredientsType == ingredientTypes[l])
 					{
-						list4.Add(list2[m]);
+						lockedChefIdsOfIngredient.Add(lockedChefIds[m]);
 					}
 				}
-				if (list4.Count > 0)
+				if (lockedChefIdsOfIngredient.Count > 0)
 				{
-					int value = list4[list4.Count - 1];
-					for (int num = list4.Count - 1; num >= 0; num--)
+					int chefIdToPreload = lockedChefIdsOfIngredient[lockedChefIdsOfIngredient.Count - 1];
+					for (int chefIndex = lockedChefIdsOfIngredient.Count - 1; chefIndex >= 0; chefIndex--)
 					{
-						IngredientsType ingredientsType2 = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(list4[num], ChefParam.eIngredientType));
-						int num2 = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(list4[num], ChefParam.eChefUnlockLevel));
-						for (int num3 = num - 1; num3 >= 0; num3--)
+						IngredientsType chefIngredientType = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(lockedChefIdsOfIngredient[chefIndex], ChefParam.eIngredientType));
+						int chefUnlockLevel = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(lockedChefIdsOfIngredient[chefIndex], ChefParam.eChefUnlockLevel));
+						for (int otherChefIndex = chefIndex - 1; otherChefIndex >= 0; otherChefIndex--)
 						{
-							IngredientsType ingredientsType3 = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(list4[num3], ChefParam.eIngredientType));
-							int num4 = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(list4[num3], ChefParam.eChefUnlockLevel));
-							if (ingredientsType2 == ingredientsType3 && num4 < num2)
+							IngredientsType otherChefIngredientType = (IngredientsType)Convert.ToInt16(RYChefDetailManager.SharedInstance().GetChefDataFromParam(lockedChefIdsOfIngredient[otherChefIndex], ChefParam.eIngredientType));
+							int otherChefUnlockLevel = Convert.ToInt32(RYChefDetailManager.SharedInstance().GetChefDataFromParam(lockedChefIdsOfIngredient[otherChefIndex], ChefParam.eChefUnlockLevel));
+							if (chefIngredientType == otherChefIngredientType && otherChefUnlockLevel < chefUnlockLevel)
 							{
-								value = list4[num3];
+								chefIdToPreload = lockedChefIdsOfIngredient[otherChefIndex];
 							}
 						}
 					}
-					list3.Add(value);
+					chefIdsToPreload.Add(chefIdToPreload);
 				}
 			}
-			for (int n = 0; n < list3.Count; n++)
+			for (int n = 0; n < chefIdsToPreload.Count; n++)
 			{
-				RYSpineAnimationController.SharedInstance().GetChefSpineAnimationAsset((ChefType)list3[n]).GetSkeletonData(quiet: false);
+				RYSpineAnimationController.SharedInstance().GetChefSpineAnimationAsset((ChefType)chefIdsToPreload[n]).GetSkeletonData(quiet: false);
 			}
 		}
 	}
