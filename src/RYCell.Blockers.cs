@@ -238,8 +238,8 @@ public partial class RYCell : MonoBehaviour, IRYCell
             {
                 m_blockerDestroyedInThisTurn = true;
 
-                var isSiloassList = RYGridConfigManger.Instance().CanLoadFinalLayout();
-                bool _isShootingFinalIngredients = isSiloassList || RYGridConfigManger.Instance().DropPercentageReached;
+                var canLoadFinalLayout = RYGridConfigManger.Instance().CanLoadFinalLayout();
+                bool _isShootingFinalIngredients = canLoadFinalLayout || RYGridConfigManger.Instance().DropPercentageReached;
 
                 List<int> _candidateIngredientsTypes = JELLY_ADJACENT_CELL_DESTROYED;
                 if (_candidateIngredientsTypes != null)

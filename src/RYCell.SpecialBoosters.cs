@@ -273,8 +273,8 @@ public partial class RYCell : MonoBehaviour, IRYCell {
 
         RYCell cellsToChange = this;
 
-        RYMultipleIngredientBoosterEffect klaim1 = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
-        klaim1.StartAnimation(this.transform.position);
+        RYMultipleIngredientBoosterEffect converterEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
+        converterEffect.StartAnimation(this.transform.position);
 
         BoosterData boostData = new BoosterData(det.BOOSTER_TYPE, det.BOOSTER_RANGE);
         if (cellsToChange.CELL_TYPE != CellTypes.eCrab && !RYGamePlayer.SharedInstance().IsCandyTypeIngredient(cellsToChange.m_cellIndex) && !RYGamePlayer.SharedInstance().IsCandyTypeIngredient(cellsToChange.m_cellIndex)) {
@@ -289,8 +289,8 @@ public partial class RYCell : MonoBehaviour, IRYCell {
         yield return new WaitForSeconds(1f);
 
         RYCell cellsToChange = this;
-        RYMultipleIngredientBoosterEffect klaim1 = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
-        klaim1.StartAnimation(this.transform.position);
+        RYMultipleIngredientBoosterEffect converterEffect = GameSceneManager.SharedInstance().mGridManager.m_piecesMechanism.getAvailableMultipleIngredientConverterEffectPiece();
+        converterEffect.StartAnimation(this.transform.position);
 
         cellsToChange.changeCellTypeTo(type, cellsToChange.CELL_BLOCKER, cellsToChange.BLOCKER_STRENGTH, cellsToChange.CELL_BOOSTER_DATA);
         cellsToChange.updateCellDisplay(true);
