@@ -3455,8 +3455,8 @@ public class RYUserConfigManager
 				if (value.Count > 0) {
 					if (toDelete) {
 						for (int i=0; i<value.Count; i++) {
-							int learplaied = Convert.ToInt32 (value [i]);
-							if (learplaied == chefId) {
+							int savedChefId = Convert.ToInt32 (value [i]);
+							if (savedChefId == chefId) {
 								value.Remove (value [i]);
 							}
 						}
