@@ -819,8 +819,8 @@ public class RYSocialItemManager: MonoBehaviour
 		{
             DateTime currentDateTime;
             currentDateTime = new DateTime(Convert.ToInt64(PlayerPrefs.GetString("current_time_new")));
-            long dinero = Convert.ToInt64(PlayerPrefs.GetString("current_date", currentDateTime.AddDays(1).ToBinary().ToString()));
-            DateTime storedTime = DateTime.FromBinary(dinero);
+            long storedDateBinary = Convert.ToInt64(PlayerPrefs.GetString("current_date", currentDateTime.AddDays(1).ToBinary().ToString()));
+            DateTime storedTime = DateTime.FromBinary(storedDateBinary);
             if (currentDateTime.Subtract(storedTime).Days == 0)
             {
                 currentDateTime = new DateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day);
