@@ -635,29 +635,29 @@ public class RYLargeBlocker : MonoBehaviour
 					mRainbowCakesSpines[i].gameObject.SetActive(false);
 				}
 				else {
-					string skineName = "default";
+					string skinName = "default";
 					switch (mRainbowCakesOrder [i]) {
 						case IngredientsType.eFruits:
-						skineName = "red";
+						skinName = "red";
 						break;
 						case IngredientsType.eMeat:
-						skineName = "pink";
+						skinName = "pink";
 						break;
 						case IngredientsType.eMilkProducts:
-						skineName = "yellow";
+						skinName = "yellow";
 						break;
 						case IngredientsType.eVeggies:
-						skineName = "green";
+						skinName = "green";
 						break;
 						case IngredientsType.eSpices:
-						skineName = "brown";
+						skinName = "brown";
 						break;
 						default:
-						skineName = "default";
+						skinName = "default";
 						break;
 					}
 					mRainbowCakesSpines[i].gameObject.SetActive(true);
-					mRainbowCakesSpines[i].changeSkin(skineName);
+					mRainbowCakesSpines[i].changeSkin(skinName);
 				}
 			}
 			playCellAnimation(CellAnimations.eIdle, true, 1, IngredientsType.eNone);
@@ -1648,29 +1648,29 @@ public class RYLargeBlocker : MonoBehaviour
 	}
 	string GetSkinName(IngredientsType inIngredientType)
 	{
-		string Skineme = "default";
+		string skinName = "default";
 		switch (inIngredientType) {
 		case IngredientsType.eFruits:
-			Skineme = "red";
+			skinName = "red";
 			break;
 		case IngredientsType.eMeat:
-			Skineme = "pink";
+			skinName = "pink";
 			break;
 		case IngredientsType.eMilkProducts:
-			Skineme = "yellow";
+			skinName = "yellow";
 			break;
 		case IngredientsType.eVeggies:
-			Skineme = "green";
+			skinName = "green";
 			break;
 		case IngredientsType.eSpices:
-			Skineme = "brown";
+			skinName = "brown";
 			break;
 		default:
-			Skineme = "default";
+			skinName = "default";
 			break;
 		}
 
-		return Skineme;
+		return skinName;
 	}
 
 	public void PickerUsageOnLargeBlocker(Vector3 inPos)
