@@ -3513,8 +3513,8 @@ public class RYGamePlayer : IDisposable
                             GoalDetail goalX = new GoalDetail(GoalType.eRecipe, ids[i], 1, recipeHealths[i]);
                             goalDetailsX.Add(goalX);
                         }
-                        GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ids[i], 1, recipeHealths[i]);
-                        m_goalDetailsTemp.Add(goueTemp);
+                        GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ids[i], 1, recipeHealths[i]);
+                        m_goalDetailsTemp.Add(recipeGoal);
                         mRecipeHealthSequence.Add(recipeHealths[i]);
                     }
                 }
@@ -3583,18 +3583,18 @@ public class RYGamePlayer : IDisposable
                         IngredientsType e_type = (IngredientsType)goalDetailsX[i].SubType;
                         if (IsItemTypeIngredient(e_type) && !isItemAdded) {
                             isItemAdded = true;
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eYummyGummy), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eIngrdientType));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eYummyGummy), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eIngrdientType));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eYummyGummy);
                         }
                         if (e_type == IngredientsType.eStar) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eStars), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eStars));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eStars), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eStars));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eStars);
                         }
                         if (mPlantExistInThisLevel && e_type == IngredientsType.eFruits) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eTomatoStrawbery), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eTomatoStrawbery));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eTomatoStrawbery), 1, InitialGoalsCountsForRecipeHealth(GoalType.eIngredient, GoalSubTypeForGoalRecipes.eTomatoStrawbery));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eTomatoStrawbery);
                         }
                     }
@@ -3604,58 +3604,58 @@ public class RYGamePlayer : IDisposable
                         if (bl_type == IngredientBlockers.eStagnantCounterBlocker ||
                             bl_type == IngredientBlockers.eNormalCounterBlocker ||
                             bl_type == IngredientBlockers.eMovingCounterBlocker) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eCupCake), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eCupCakes));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eCupCake), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eCupCakes));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eCupCake);
                         }
                         if (bl_type == IngredientBlockers.eCandyBasket) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eChocolateBox), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eChocolateBox));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eChocolateBox), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eChocolateBox));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eChocolateBox);
                         }
                         if (bl_type == IngredientBlockers.ePumpkin) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.ePumpkins), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePumpkins));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.ePumpkins), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePumpkins));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.ePumpkins);
                         }
                         if (bl_type == IngredientBlockers.ePizza) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.ePizzaSlice), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePizzaSlice));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.ePizzaSlice), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePizzaSlice));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.ePizzaSlice);
                         }
                         if (bl_type == IngredientBlockers.eRainbowCake) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenDonuts), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eDonuts));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenDonuts), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eDonuts));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenDonuts);
                         }
                         if (bl_type == IngredientBlockers.ePopCorn) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenPopCorns), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePopcorns));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenPopCorns), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.ePopcorns));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenPopCorns);
                         }
                         if (bl_type == IngredientBlockers.eBread) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenBreadToaster), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eBreadToaster));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenBreadToaster), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eBreadToaster));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenBreadToaster);
                         }
                         if (bl_type == IngredientBlockers.eMussels) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenMussles), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eMussels));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenMussles), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eMussels));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenMussles);
                         }
                         if (bl_type == IngredientBlockers.eIcingFlowers) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.IcingFlower), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eIcingFlower));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.IcingFlower), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eIcingFlower));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.IcingFlower);
                         }
                         if (bl_type == IngredientBlockers.eHoney) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenHoney), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eHoney));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenHoney), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eHoney));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenHoney);
                         }
                         if (bl_type == IngredientBlockers.eJumpingBunny) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenCarrot), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eBunnyCarrot));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eKitchenCarrot), 1, InitialGoalsCountsForRecipeHealth(GoalType.eBlockers, GoalSubTypeForGoalRecipes.eBunnyCarrot));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eKitchenCarrot);
                         }
                     }
@@ -3663,8 +3663,8 @@ public class RYGamePlayer : IDisposable
                         goalDetailsX[i].COUNT > 0) {
                         Collectibles col_type = (Collectibles)goalDetailsX[i].SubType;
                         if (col_type == Collectibles.eBlueberryJam) {
-                            GoalDetailTemp goueTemp = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eBlueberryJam), 1, InitialGoalsCountsForRecipeHealth(GoalType.eCollectible, GoalSubTypeForGoalRecipes.eBlueBerryJam));
-                            m_goalDetailsTemp.Add(goueTemp);
+                            GoalDetailTemp recipeGoal = new GoalDetailTemp(GoalType.eRecipe, ((int)RecipeSubType.eBlueberryJam), 1, InitialGoalsCountsForRecipeHealth(GoalType.eCollectible, GoalSubTypeForGoalRecipes.eBlueBerryJam));
+                            m_goalDetailsTemp.Add(recipeGoal);
                             ids.Add((int)RecipeSubType.eBlueberryJam);
                         }
                     }
