@@ -1488,20 +1488,20 @@ public class RYGridConfigManger : IDisposable {
 	public void testPercentage(int levl){
 		RYGamePlayer.SharedInstance().CURRENT_LEVEL = levl;
 		
-		float [] testf = getFinalDistributionFromConfigForLevel();
+		float [] finalDistribution = getFinalDistributionFromConfigForLevel();
 		float totalPercentage = 0.0f;
-		for (int i = 0; i < testf.Length; i++) {
-			totalPercentage += testf[i] * 100.0f;
+		for (int i = 0; i < finalDistribution.Length; i++) {
+			totalPercentage += finalDistribution[i] * 100.0f;
 		}
 		if (totalPercentage < 100.0f) {
 		}
 
 
-		float [] test = GetIntialDistributionFromConfigForLevel();
+		float [] initialDistribution = GetIntialDistributionFromConfigForLevel();
 		
 		float totalPercentage1 = 0.0f;
-		for (int i = 0; i < test.Length; i++) {
-			totalPercentage1 += test[i] * 100.0f;
+		for (int i = 0; i < initialDistribution.Length; i++) {
+			totalPercentage1 += initialDistribution[i] * 100.0f;
 		}
 		if( totalPercentage1 < 100.0f ){
 		}
@@ -2201,16 +2201,16 @@ public class RYGridConfigManger : IDisposable {
 		IngredientBlockers retVal = blockerId;
 		bool canProceedWithConverting = false;
 
-		IngredientBlockers[] gardenBlockers = {IngredientBlockers.eWaterSink4,IngredientBlockers.eGarabage,IngredientBlockers.eDesert,IngredientBlockers.eGarden,IngredientBlockers.eGrinder};
-		for (int i = 0; i < gardenBlockers.Length; i++) {
-			if (gardenBlockers[i] == blockerId) {
+		IngredientBlockers[] convertibleBlockers = {IngredientBlockers.eWaterSink4,IngredientBlockers.eGarabage,IngredientBlockers.eDesert,IngredientBlockers.eGarden,IngredientBlockers.eGrinder};
+		for (int i = 0; i < convertibleBlockers.Length; i++) {
+			if (convertibleBlockers[i] == blockerId) {
 				canProceedWithConverting = true;
 				break;
 			}
 		}
 		
 		if( canProceedWithConverting ){
-			IngredientBlockers[] gardenetc = {IngredientBlockers.eGarden,IngredientBlockers.eGarden};
+			IngredientBlockers[] garden = {IngredientBlockers.eGarden,IngredientBlockers.eGarden};
 			IngredientBlockers[] desert = {IngredientBlockers.eDesert,IngredientBlockers.eDesert};
 			IngredientBlockers[] normal = {IngredientBlockers.eWaterSink4,IngredientBlockers.eGarabage};
 			GridTheme themeOfBlocker = GridTheme.eGrass;
@@ -2221,8 +2221,8 @@ public class RYGridConfigManger : IDisposable {
 			bool isDesertBlocker = false;
 			bool isNormalBlocker = false;
 			if(blockerOffset == -1){
-				for (int i = 0; i < gardenetc.Length; i++) {
-				if (gardenetc[i] == blockerId) {
+				for (int i = 0; i < garden.Length; i++) {
+				if (garden[i] == blockerId) {
 					blockerOffset = i;
 					isGardenBlocker = true;
 					break;
@@ -2256,7 +2256,7 @@ public class RYGridConfigManger : IDisposable {
 			if(themeOfBlocker != gridTheme && blockerOffset != -1){
 				switch(gridTheme){
 				case GridTheme.eGrass:
-					retVal = gardenetc[blockerOffset];
+					retVal = garden[blockerOffset];
 					break;
 				case GridTheme.eDesert:
 					retVal = desert[blockerOffset];
