@@ -126,16 +126,16 @@ public partial class RYGridManager : MonoBehaviour {
 			}
 			List<Remy.IngredientsType> finalItemsToSpawn = new List<Remy.IngredientsType> ();
 			for (int loop = 0; loop < blockerCounters; loop++) {
-				bool tempBool = false;
+				bool hasIngredientToPlace = false;
 				for (int loop2 = 0; loop2 < validIngredientsIndexes.Count; loop2++) {
 
 					if (validIngredientsIndexes [loop2].m_indexInList == loop) {
-						tempBool = true;
+						hasIngredientToPlace = true;
 						finalItemsToSpawn.Add (validIngredientsIndexes [loop2].m_ingredientToPlace);
 						break;
 					}
 				}
-				if (tempBool == false) {
+				if (hasIngredientToPlace == false) {
 					finalItemsToSpawn.Add(Remy.IngredientsType.eBlancingEntity);
 				}
 			}
@@ -293,16 +293,16 @@ public partial class RYGridManager : MonoBehaviour {
 			}
 			List<Remy.IngredientsType> finalItemsToSpawn = new List<Remy.IngredientsType> ();
 			for (int loop = 0; loop < blockerCounters; loop++) {
-				bool tempBool = false;
+				bool hasIngredientToPlace = false;
 				for (int loop2 = 0; loop2 < validIngredientsIndexes.Count; loop2++) {
 
 					if (validIngredientsIndexes [loop2].m_indexInList == loop) {
-						tempBool = true;
+						hasIngredientToPlace = true;
 						finalItemsToSpawn.Add (validIngredientsIndexes [loop2].m_ingredientToPlace);
 						break;
 					}
 				}
-				if (tempBool == false) {
+				if (hasIngredientToPlace == false) {
 					finalItemsToSpawn.Add(Remy.IngredientsType.eBlancingEntity);
 				}
 			}
@@ -339,7 +339,7 @@ public partial class RYGridManager : MonoBehaviour {
 				}
 			}
 		}
-		int tothowLeft = 0;
+		int nonGoalItemCount = 0;
 		for (int loop = 0; loop < itemType.Count; loop++) {
 			bool found = false;
 			for (int counter = 0; counter < requiredGoalIngredientTypes.Count; counter++) {
@@ -349,11 +349,11 @@ public partial class RYGridManager : MonoBehaviour {
 				}
 			}
 			if (found == false) {
-				tothowLeft++;
+				nonGoalItemCount++;
 			}
 		}
 
-		int boosterCountHowmanyWeNeed = RYGridConfigManger.Instance ().generateMagicalIngredientBasedOnDistribution(tothowLeft, RYGamePlayer.SharedInstance().CURRENT_LEVEL, getTotalItemsORCandiesCountInGrid (true), getTotalItemsORCandiesCountInGrid (false));
+		int boosterCountHowmanyWeNeed = RYGridConfigManger.Instance ().generateMagicalIngredientBasedOnDistribution(nonGoalItemCount, RYGamePlayer.SharedInstance().CURRENT_LEVEL, getTotalItemsORCandiesCountInGrid (true), getTotalItemsORCandiesCountInGrid (false));
 
 		int itemTypeCounter = 0;
 		m_isCellsFalling = true;
