@@ -366,10 +366,10 @@ public partial class RYGridManager : MonoBehaviour
             {
                 if (!replacerCell.Contains(inCell))
                 {
-                    IngredientsType toBeReolacedCellType;
+                    IngredientsType toBeReplacedCellType;
                     IngredientsType replacingCellType;
 
-                    toBeReolacedCellType = replacerCell[0].CELL_INDEX;
+                    toBeReplacedCellType = replacerCell[0].CELL_INDEX;
                     replacingCellType = inCell.CELL_INDEX;
 
                     for (int i = 0; i < m_GridRowCount; i++)
@@ -377,7 +377,7 @@ public partial class RYGridManager : MonoBehaviour
                         for (int j = 0; j < m_GridColumnCount; j++)
                         {
                             replacerCell[0].enteredNormalState();
-                            if ((m_cells[i, j].CELL_TYPE == CellTypes.eNormal) && (m_cells[i, j].CELL_INDEX == toBeReolacedCellType))
+                            if ((m_cells[i, j].CELL_TYPE == CellTypes.eNormal) && (m_cells[i, j].CELL_INDEX == toBeReplacedCellType))
                             {
                                 m_cells[i, j].changeCellTypeTo(inCell.CELL_INDEX, IngredientBlockers.eNone, 0, null);
                                 m_cells[i, j].updateCellDisplay(true);
@@ -683,9 +683,9 @@ public partial class RYGridManager : MonoBehaviour
         m_hintShowing = false;
         mIsTableClothAnimating = false;
 
-        bool isRecipeEffectRunning = !GameSceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning;
+        bool isRecipeEffectIdle = !GameSceneManager.SharedInstance().mNewRecipeEffect.mRecipeEffectRunning;
 
-        if (GRID_ACTION_COMPLETED && isRecipeEffectRunning && p.x >= m_gridBaseLeftMostPos && p.x <= m_gridBaseRightMostPos && p.y <= m_gridBaseTopMostPos && p.y >= m_gridBaseBottomMostPos)
+        if (GRID_ACTION_COMPLETED && isRecipeEffectIdle && p.x >= m_gridBaseLeftMostPos && p.x <= m_gridBaseRightMostPos && p.y <= m_gridBaseTopMostPos && p.y >= m_gridBaseBottomMostPos)
         {
             if (mIsIphoneX)
             {
