@@ -13,14 +13,14 @@ public class RYGridHiddenObjectManager : MonoBehaviour
 	private int mTotalRows;
 	private int mTotalColumns;
 
-	void createHiddenObject(RYHiddenObjectDetail deta, Vector3 initialPosition, float baseHeight)
+	void createHiddenObject(RYHiddenObjectDetail detail, Vector3 initialPosition, float baseHeight)
 	{
 		bool exist = false;
 		if (mHiddenObjects != null)
 		{
 			for (int i = 0; i < mHiddenObjects.Count; i++)
 			{
-				if (mHiddenObjects [i].COUNT_ID == deta.COUNT)
+				if (mHiddenObjects [i].COUNT_ID == detail.COUNT)
 				{
 					exist = true;
 					break;
@@ -29,12 +29,12 @@ public class RYGridHiddenObjectManager : MonoBehaviour
 		}
 		if (!exist)
 		{
-			Remy.HiddenObjectTypes type = deta.ID;
+			Remy.HiddenObjectTypes type = detail.ID;
             GameObject gameObject = ((GameObject) GameObject.Instantiate(this.pHiddenObjectPrefab,
-                this.getFinalPosition(deta.ID, initialPosition, baseHeight * 1.1098901f, baseHeight), this.pIcePrefab.transform.rotation));
+                this.getFinalPosition(detail.ID, initialPosition, baseHeight * 1.1098901f, baseHeight), this.pIcePrefab.transform.rotation));
 			gameObject.transform.localScale = this.getLocalScale(type, baseHeight);
 			gameObject.transform.localRotation = Quaternion.Euler(this.getLocalRotation(type));
-			gameObject.GetComponent<RYHiddenObject>().initialize(deta);
+			gameObject.GetComponent<RYHiddenObject>().initialize(detail);
 			if (this.mHiddenObjects == null)
 			{
 				this.mHiddenObjects = new List<RYHiddenObject>();
@@ -189,21 +189,21 @@ public class RYGridHiddenObjectManager : MonoBehaviour
 
 				if (cellLayout != null)
 				{
-					RYHiddenObjectDetail deta = cellLayout [i, j];
-					if (deta != null)
+					RYHiddenObjectDetail detail = cellLayout [i, j];
+					if (detail != null)
 					{
-						if (deta.ID != Remy.HiddenObjectTypes.eNone)
+						if (detail.ID != Remy.HiddenObjectTypes.eNone)
 						{
 							Vector3 position = new Vector3(startx + (baseHeight + baseHeight * 11.098901f / 100f) * j , starty - baseHeight * 1f * i);
 						
-							createHiddenObject(deta, position, baseHeight);
+							createHiddenObject(detail, position, baseHeight);
 
 							GameObject icePrefab = (GameObject)GameObject.Instantiate(pIcePrefab, position, pIcePrefab.transform.rotation);
                             icePrefab.transform.localScale = new Vector3(baseHeight * 1.1098901f / 1.5f, baseHeight * 1.1098901f / 1.5f, 1f);
-							Remy.HiddenObjectTypes type = deta.ID;
+							Remy.HiddenObjectTypes type = detail.ID;
 
 							mIceCoverLayout [i, j] = icePrefab.GetComponent<RYIceCover>();
-							mIceCoverLayout[i, j].initialize(deta);
+							mIceCoverLayout[i, j].initialize(detail);
                             icePrefab.transform.SetParent(GameSceneManager.SharedInstance().mGridManager.m_currentGrid.transform);
 						}
 						else

@@ -42,11 +42,11 @@ public class RYGridLargeBlockerManager : MonoBehaviour
 
                 if (cellLayout != null)
                 {
-                    RYLargeBlockerDetails deta = cellLayout[i, j];
-                    if (deta != null)
+                    RYLargeBlockerDetails details = cellLayout[i, j];
+                    if (details != null)
                     {
                         Vector3 position = new Vector3(startx + (baseHeight + baseHeight * 11.098901f/ 100f) * j, starty - baseHeight * 1f * i);
-                        createLargeBlockerObject(deta, position, baseHeight);
+                        createLargeBlockerObject(details, position, baseHeight);
 
                     }
                 }
@@ -136,7 +136,7 @@ public class RYGridLargeBlockerManager : MonoBehaviour
         return largeBlocker;
     }
 
-    void createLargeBlockerObject(RYLargeBlockerDetails deta, Vector3 initialPosition, float baseHeight)
+    void createLargeBlockerObject(RYLargeBlockerDetails details, Vector3 initialPosition, float baseHeight)
     {
         Vector2 resize = new Vector2(baseHeight * 1.1098901f, baseHeight);
         bool exist = false;
@@ -144,7 +144,7 @@ public class RYGridLargeBlockerManager : MonoBehaviour
         {
             for (int i = 0; i < mLargeBlockerObjects.Count; i++)
             {
-                if (mLargeBlockerObjects[i].UNIQUE_ID == deta.UNIQUE_ID)
+                if (mLargeBlockerObjects[i].UNIQUE_ID == details.UNIQUE_ID)
                 {
                     exist = true;
                     break;
@@ -153,10 +153,10 @@ public class RYGridLargeBlockerManager : MonoBehaviour
         }
         if (!exist)
         {
-            Remy.IngredientBlockers type = deta.ID;
-            GameObject gameObject = ((GameObject)GameObject.Instantiate(pLargeBlockerPrefab, getFinalPosition(deta.ID, deta.BLOCKER_SIZE, initialPosition, baseHeight * 1.1098901f, baseHeight), Quaternion.identity));
+            Remy.IngredientBlockers type = details.ID;
+            GameObject gameObject = ((GameObject)GameObject.Instantiate(pLargeBlockerPrefab, getFinalPosition(details.ID, details.BLOCKER_SIZE, initialPosition, baseHeight * 1.1098901f, baseHeight), Quaternion.identity));
             gameObject.transform.localScale = (RYUtilities.IsDeviceIPhoneX() ? 1.8f : 2.0f) * (gameObject.transform.localScale);
-            gameObject.GetComponent<RYLargeBlocker>().initialize(deta, resize);
+            gameObject.GetComponent<RYLargeBlocker>().initialize(details, resize);
 
             if (mLargeBlockerObjects == null)
             {
