@@ -282,8 +282,8 @@ public class RYUIScreenShopGoldBars : RYUserInterface
 	// Tween Gold Text
 	private void TweenGoldText(float val)
 	{
-		int temoVal = (int)val;
-		m_goldBarCount.text = string.Format("{0}", temoVal);
+		int goldBarCount = (int)val;
+		m_goldBarCount.text = string.Format("{0}", goldBarCount);
 	}
 
 	// Enable bob loading animation

@@ -285,8 +285,8 @@ public class RYUIScreenShopStars : RYUserInterface
 	// Tween Star Text
 	private void TweenStarText(float val)
 	{
-		int temoVal = (int)val;
-		m_starCount.text = string.Format("{0}", temoVal);
+		int starCount = (int)val;
+		m_starCount.text = string.Format("{0}", starCount);
 	}
 
 	// Enable bob loading animation
