@@ -1274,7 +1274,7 @@ public class RYGamePlayer : IDisposable
             }
         }
 
-        // REMY : TOR-12,TOR-13 Adding ingredients which are blocked by counter blockers
+        // REMY : Adding ingredients which are blocked by counter blockers
         List<IngredientBlockers> counterBlockerID = new List<IngredientBlockers>();
         counterBlockerID.Add(IngredientBlockers.eMovingCounterBlocker);
         counterBlockerID.Add(IngredientBlockers.eNormalCounterBlocker);
@@ -1774,7 +1774,7 @@ public class RYGamePlayer : IDisposable
                 }
             }
 
-            // REMY : TOR-12,TOR-13 Adding ingredients which are blocked by counter blockers
+            // REMY : Adding ingredients which are blocked by counter blockers
             List<IngredientBlockers> counterBlockerID = new List<IngredientBlockers>();
             counterBlockerID.Add(IngredientBlockers.eMovingCounterBlocker);
             counterBlockerID.Add(IngredientBlockers.eNormalCounterBlocker);
@@ -2348,7 +2348,7 @@ public class RYGamePlayer : IDisposable
                     mTotalGoalsCompletedForMatchForScore += count;
                     break;
                 }
-                // REMY : Case 2 : TOR-12,TOR-13,TOR-17 Destructing Counter blockers if the goal has blockers of same color type
+                // REMY : Case 2 : Destructing Counter blockers if the goal has blockers of same color type
                 else if (counterBlockerID.Contains ((IngredientBlockers)m_goalDetails[i].SubType))
                 {
                     if ( counterBlockerID.Contains(type))
@@ -2655,7 +2655,7 @@ public class RYGamePlayer : IDisposable
             }
         }
 
-        // REMY : TOR-12,TOR-13,TOR-17 Checker for goal failing due to Counter blocker blocking items
+        // REMY : Checker for goal failing due to Counter blocker blocking items
         List<IngredientBlockers> counterBlockerID = new List<IngredientBlockers>();
         counterBlockerID.Add(IngredientBlockers.eMovingCounterBlocker);
         counterBlockerID.Add(IngredientBlockers.eStagnantCounterBlocker);
@@ -3109,7 +3109,6 @@ public class RYGamePlayer : IDisposable
     }
 
     public void usedBoostersCount(int boosterIndex) {
-        // REMY : Bug #65663
         if ((boosterIndex & 1) != 0) {
             m_totalHorizontalBoosterUsedInThisMove++;
         }
@@ -3427,7 +3426,6 @@ public class RYGamePlayer : IDisposable
                 {
                     mPlayerLevelDDAFactor = DDAFactors.eNone;
                 }
-                //REMY : BUG 64651 and 64593
                 mEncouragementTextShownForPrevMove = false;
                 mTotalCellFallsCount = 0;
                 m_ConsecutiveCollectionTwice = 0;
