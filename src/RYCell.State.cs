@@ -120,7 +120,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 
 	public void changeCellTypeTo(IngredientsType index, IngredientBlockers inBlocker, int inBlockerStrength)
 	{
-		changeCellTypeTo(index, inBlocker, inBlockerStrength, (BoosterData)null);
+		changeCellTypeTo(index, inBlocker, inBlockerStrength, null);
 	}
 
 	public int CELL_GRID_POSITION_INDEX
@@ -418,7 +418,7 @@ public partial class RYCell : MonoBehaviour, IRYCell
 		mTrackPath = null;
 		mTrackPathEndsOutside = false;
 		cellMoving = true;
-		Tween move = path.Length > 1 ? (Tween)transform.DOPath(path, 0.3f, PathType.Linear, PathMode.Full3D) : transform.DOMove(path[0], 0.3f);
+		Tween move = path.Length > 1 ? transform.DOPath(path, 0.3f, PathType.Linear, PathMode.Full3D) : transform.DOMove(path[0], 0.3f);
 		if (leavesTrack)
 			transform.DOScale(Vector3.zero, 0.3f);
 		else if (transform.localScale == Vector3.zero)

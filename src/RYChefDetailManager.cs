@@ -97,7 +97,7 @@ public class RYChefDetailManager
 		{
 			return chef[key];
 		}
-		return inParam == ChefParam.eChefSpecialType || inParam == ChefParam.eChefPurchaseLevel ? (object)0 : null;
+		return inParam == ChefParam.eChefSpecialType || inParam == ChefParam.eChefPurchaseLevel ? 0 : null;
 	}
 
 	/// <summary>

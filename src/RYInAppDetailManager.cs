@@ -59,7 +59,7 @@ public class RYInAppDetailManager
 		string key = GetKeyFromParam(inParam);
 		if (product == null || key == null || !product.ContainsKey(key))
 		{
-			return inParam == InAppParam.eUnlimitedLivesDurationHours || inParam == InAppParam.eProductCount ? (object)0 : null;
+			return inParam == InAppParam.eUnlimitedLivesDurationHours || inParam == InAppParam.eProductCount ? 0 : null;
 		}
 		return product[key];
 	}
