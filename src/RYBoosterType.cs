@@ -1,5 +1,5 @@
 [System.Flags]
 public enum RYBoosterType
 {
-    eBoosterType_Stripe = (int)(Remy.IngredientBoosters.eHorizontalBooster | Remy.IngredientBoosters.eVerticalBooster)
+    eBoosterType_Stripe = Remy.IngredientBoosters.eHorizontalBooster | Remy.IngredientBoosters.eVerticalBooster
 }

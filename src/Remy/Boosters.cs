@@ -3,7 +3,7 @@ namespace Remy
     [System.Flags]
     public enum Boosters
     {
-        eConverterBooster = (int)IngredientBoosters.eConverterBooster,
-        eMashroomBooster = (int)IngredientBoosters.eMultipleIngredientConverter
+        eConverterBooster = IngredientBoosters.eConverterBooster,
+        eMashroomBooster = IngredientBoosters.eMultipleIngredientConverter
     }
 }

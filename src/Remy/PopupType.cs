@@ -2,6 +2,6 @@ namespace Remy
 {
     public enum PopupType
     {
-        ePurchaseSuccessGoldOfferBar = (int)SimpleAlertTypes.eCommonIAPSuccessDialogue
+        ePurchaseSuccessGoldOfferBar = SimpleAlertTypes.eCommonIAPSuccessDialogue
     }
 }
