@@ -23,7 +23,7 @@ public class GameSyncManager : MonoBehaviour
     if (!(RYFacebookManager.SharedInstance().IS_FB_LOGGEDIN && RYFacebookManager.SharedInstance().CurrentUser != null || RYGameCenterManager.SharedInstance().IsGameCenterLoggedIn() && RYGameCenterManager.SharedInstance().GetGameCenterId() != null))
       return;
     bool hasBestGame = false;
-    RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
+    RYServerInterface.SharedInstance().CheckBestGame(resp =>
     {
       if (resp.m_status == Remy.eResponseStatus.Success)
         hasBestGame = true;
@@ -33,7 +33,7 @@ public class GameSyncManager : MonoBehaviour
           inCompletion(false);
         return;
       }
-      RYServerInterface.SharedInstance().GetProgressFromServer((System.Action<RYServerResponse>) (callback =>
+      RYServerInterface.SharedInstance().GetProgressFromServer(callback =>
       {
         if (callback.m_status == Remy.eResponseStatus.Success)
         {
@@ -54,19 +54,19 @@ public class GameSyncManager : MonoBehaviour
             return;
           inCompletion(false);
         }
-      }));
-    }));
+      });
+    });
   }
 
   private void OnProfileDataReceived(Dictionary<string, object> inProfileData)
   {
     if (inProfileData == null || inProfileData == null)
       return;
-    string data1 = inProfileData.ContainsKey("user_data") && inProfileData["user_data"] != null ? Convert.ToString(inProfileData["user_data"]) : (string) null;
-    string data2 = inProfileData.ContainsKey("level_data") && inProfileData["level_data"] != null ? Convert.ToString(inProfileData["level_data"]) : (string) null;
-    string data3 = inProfileData.ContainsKey("crucial_user_progress") && inProfileData["crucial_user_progress"] != null ? Convert.ToString(inProfileData["crucial_user_progress"]) : (string) null;
-    string data4 = inProfileData.ContainsKey("achievement_progress") && inProfileData["achievement_progress"] != null ? Convert.ToString(inProfileData["achievement_progress"]) : (string) null;
-    string deviceId = inProfileData.ContainsKey("record_id") && inProfileData["record_id"] != null ? Convert.ToString(inProfileData["record_id"]) : (string) null;
+    string data1 = inProfileData.ContainsKey("user_data") && inProfileData["user_data"] != null ? Convert.ToString(inProfileData["user_data"]) : null;
+    string data2 = inProfileData.ContainsKey("level_data") && inProfileData["level_data"] != null ? Convert.ToString(inProfileData["level_data"]) : null;
+    string data3 = inProfileData.ContainsKey("crucial_user_progress") && inProfileData["crucial_user_progress"] != null ? Convert.ToString(inProfileData["crucial_user_progress"]) : null;
+    string data4 = inProfileData.ContainsKey("achievement_progress") && inProfileData["achievement_progress"] != null ? Convert.ToString(inProfileData["achievement_progress"]) : null;
+    string deviceId = inProfileData.ContainsKey("record_id") && inProfileData["record_id"] != null ? Convert.ToString(inProfileData["record_id"]) : null;
     if (!string.IsNullOrEmpty(deviceId))
       RYRalveVioEventManager.SharedInstance().GameSyncFromDeviceID(deviceId);
     if (data1 != null)
@@ -120,7 +120,7 @@ public class GameSyncManager : MonoBehaviour
 
   public void PostUserProgressToServer()
   {
-    RYServerInterface.SharedInstance().SaveProgressToServer((System.Action<RYServerResponse>) (resp =>
+    RYServerInterface.SharedInstance().SaveProgressToServer(resp =>
     {
       if (resp.m_status == Remy.eResponseStatus.Success)
       {
@@ -129,18 +129,18 @@ public class GameSyncManager : MonoBehaviour
       }
       else
         RYUtilities.LogText("Progress not sent");
-    }));
+    });
   }
 
   public void SaveLevelDataToServer()
   {
     if (!(RYFacebookManager.SharedInstance().IS_FB_LOGGEDIN && RYFacebookManager.SharedInstance().CurrentUser != null || RYGameCenterManager.SharedInstance().IsGameCenterLoggedIn() && RYGameCenterManager.SharedInstance().GetGameCenterId() != null))
       return;
-    RYServerInterface.SharedInstance().CheckBestGame((System.Action<RYServerResponse>) (resp =>
+    RYServerInterface.SharedInstance().CheckBestGame(resp =>
     {
       if (resp.m_status != Remy.eResponseStatus.Failure)
         return;
       this.PostUserProgressToServer();
-    }));
+    });
   }
 }
