@@ -8,14 +8,14 @@ public class GameSyncManager : MonoBehaviour
 
   public static GameSyncManager SharedInstance()
   {
-    if (GameSyncManager.mGlobalRef == null)
+    if (mGlobalRef == null)
     {
       GameObject controller = RYUtilityManagerController.GetController();
       GameObject gameObject = new GameObject("GameSyncManager");
       gameObject.transform.SetParent(controller.transform);
-      GameSyncManager.mGlobalRef = gameObject.AddComponent<GameSyncManager>();
+      mGlobalRef = gameObject.AddComponent<GameSyncManager>();
     }
-    return GameSyncManager.mGlobalRef;
+    return mGlobalRef;
   }
 
   public void GetUserProgressFromServer(System.Action<bool> inCompletion, bool forcedFetch = false)
@@ -41,7 +41,7 @@ public class GameSyncManager : MonoBehaviour
           {
             if (data1.ContainsKey("profile_data") && data1["profile_data"] is Dictionary<string, object> inProfileData)
             {
-              this.OnProfileDataReceived(inProfileData);
+              OnProfileDataReceived(inProfileData);
               if (inCompletion == null)
                 return;
               inCompletion(true);
@@ -140,7 +140,7 @@ public class GameSyncManager : MonoBehaviour
     {
       if (resp.m_status != Remy.eResponseStatus.Failure)
         return;
-      this.PostUserProgressToServer();
+      PostUserProgressToServer();
     });
   }
 }
