@@ -37,9 +37,9 @@ public class GameSyncManager : MonoBehaviour
       {
         if (callback.m_status == Remy.eResponseStatus.Success)
         {
-          if (callback.m_data != null && callback.m_data is Dictionary<string, object> data1)
+          if (callback.m_data != null && callback.m_data is Dictionary<string, object> responseData)
           {
-            if (data1.ContainsKey("profile_data") && data1["profile_data"] is Dictionary<string, object> inProfileData)
+            if (responseData.ContainsKey("profile_data") && responseData["profile_data"] is Dictionary<string, object> inProfileData)
             {
               OnProfileDataReceived(inProfileData);
               if (inCompletion == null)
@@ -62,16 +62,16 @@ public class GameSyncManager : MonoBehaviour
   {
     if (inProfileData == null || inProfileData == null)
       return;
-    string data1 = inProfileData.ContainsKey("user_data") && inProfileData["user_data"] != null ? Convert.ToString(inProfileData["user_data"]) : null;
-    string data2 = inProfileData.ContainsKey("level_data") && inProfileData["level_data"] != null ? Convert.ToString(inProfileData["level_data"]) : null;
-    string data3 = inProfileData.ContainsKey("crucial_user_progress") && inProfileData["crucial_user_progress"] != null ? Convert.ToString(inProfileData["crucial_user_progress"]) : null;
-    string data4 = inProfileData.ContainsKey("achievement_progress") && inProfileData["achievement_progress"] != null ? Convert.ToString(inProfileData["achievement_progress"]) : null;
+    string userData = inProfileData.ContainsKey("user_data") && inProfileData["user_data"] != null ? Convert.ToString(inProfileData["user_data"]) : null;
+    string levelData = inProfileData.ContainsKey("level_data") && inProfileData["level_data"] != null ? Convert.ToString(inProfileData["level_data"]) : null;
+    string crucialUserProgress = inProfileData.ContainsKey("crucial_user_progress") && inProfileData["crucial_user_progress"] != null ? Convert.ToString(inProfileData["crucial_user_progress"]) : null;
+    string achievementProgress = inProfileData.ContainsKey("achievement_progress") && inProfileData["achievement_progress"] != null ? Convert.ToString(inProfileData["achievement_progress"]) : null;
     string deviceId = inProfileData.ContainsKey("record_id") && inProfileData["record_id"] != null ? Convert.ToString(inProfileData["record_id"]) : null;
     if (!string.IsNullOrEmpty(deviceId))
       RYRalveVioEventManager.SharedInstance().GameSyncFromDeviceID(deviceId);
-    if (data1 != null)
+    if (userData != null)
     {
-      string base64EncodedString = RYUtilities.ConvertFromBase64(data1);
+      string base64EncodedString = RYUtilities.ConvertFromBase64(userData);
       string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
       if (utf8EncodedString != null)
       {
@@ -81,9 +81,9 @@ public class GameSyncManager : MonoBehaviour
       }
       RYUtilities.LogText(utf8EncodedString);
     }
-    if (data3 != null)
+    if (crucialUserProgress != null)
     {
-      string base64EncodedString = RYUtilities.ConvertFromBase64(data3);
+      string base64EncodedString = RYUtilities.ConvertFromBase64(crucialUserProgress);
       string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
       if (utf8EncodedString != null)
       {
@@ -93,9 +93,9 @@ public class GameSyncManager : MonoBehaviour
       }
       RYUtilities.LogText(utf8EncodedString);
     }
-    if (data4 != null)
+    if (achievementProgress != null)
     {
-      string base64EncodedString = RYUtilities.ConvertFromBase64(data4);
+      string base64EncodedString = RYUtilities.ConvertFromBase64(achievementProgress);
       string utf8EncodedString = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString)));
       if (utf8EncodedString != null)
       {
@@ -105,9 +105,9 @@ public class GameSyncManager : MonoBehaviour
       }
       RYUtilities.LogText(utf8EncodedString);
     }
-    if (data2 == null)
+    if (levelData == null)
       return;
-    string base64EncodedString1 = RYUtilities.ConvertFromBase64(data2);
+    string base64EncodedString1 = RYUtilities.ConvertFromBase64(levelData);
     string utf8EncodedString1 = RYUtilities.GetUTF8EncodedString(RYUtilities.GetUTF8EncodedBytes(RYGZip.DecompressBase64(base64EncodedString1)));
     if (utf8EncodedString1 != null)
     {
