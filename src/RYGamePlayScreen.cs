@@ -422,8 +422,6 @@ public class RYGamePlayScreen : RYUserInterface
 
 	public void getShowAllBoosters()
 	{
-		GameObject temp = null;
-
 		for (int i = 0; i < currentInGameBoosterUI.Count; i++)
 		{
 			currentInGameBoosterUI[i].gameObject.transform.GetChild(0).GetComponent<CanvasGroup>().alpha = 1;

@@ -220,7 +220,6 @@ public partial class RYGridManager : MonoBehaviour
                     {
                         blockerStrength = b;
                     });
-                    bool isValue = false;
                     for (int i = 0; i < changeTo.Count; i++)
                     {
 
@@ -744,7 +743,6 @@ public partial class RYGridManager : MonoBehaviour
             List<RYCell> nextPossibleFungusMatches = new List<RYCell>();
             for (int currentRow = m_GridRowCount - 1; currentRow >= 0; currentRow--)
             {
-                bool targetFoundInRow = false;
                 for (int currentCol = 0; currentCol < m_GridColumnCount; currentCol++)
                 {
                     nextPossibleFungusMatches.Clear();

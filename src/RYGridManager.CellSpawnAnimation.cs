@@ -429,7 +429,6 @@ public partial class RYGridManager : MonoBehaviour
                     if ((m_cells[row,col].CELL_TYPE ==CellTypes.eEmpty)&&(m_cells[row,col].CELL_TYPE!=CellTypes.eInvalid))
                     {
                         IngredientsType typeGen = IngredientsType.eFruits ;
-                        int boostertype= 0;
                         typeGen = nextListToGenerate[randomIndex];
                         randomIndex++;
                         if (m_cells[row,col].CELL_TYPE != CellTypes.eInvalid) {

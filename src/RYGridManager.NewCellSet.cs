@@ -202,7 +202,6 @@ public partial class RYGridManager : MonoBehaviour
                 if (m_cells[i, j].CELL_TYPE == Remy.CellTypes.eBlancingEntity)
                 {
                     Remy.IngredientsType typeGen = Remy.IngredientsType.eFruits;
-                    int boostertype = 0;
                     typeGen = nextListToGenerate[randomIndex];
                     randomIndex++;
 

@@ -220,7 +220,6 @@ public partial class RYGridManager : MonoBehaviour
 
 		m_blckOvelay.transform.localScale = Vector3.one;
 
-		float scaleBlckOverlay      = 1.1098901f;
 		float cameraHeight          = 2f * Camera.main.orthographicSize;
 		float cameraWidth           = cameraHeight * Camera.main.aspect;
 		float gridHeightToCameraRatio       =  cameraHeight * 0.48f / m_GridRowCount;
@@ -618,7 +617,6 @@ public partial class RYGridManager : MonoBehaviour
 			WaitForSeconds delayTime = new WaitForSeconds(0.5f);
 			WaitForSeconds delayOf02 = new WaitForSeconds(0.2f);
 			RYCell cellToBlast = null;
-			bool	starFormed = false;
 			if (m_cells != null)
 			{
 				for (int rowIndex = 0; rowIndex < m_GridRowCount; rowIndex++)
@@ -652,7 +650,6 @@ public partial class RYGridManager : MonoBehaviour
 							{
 								m_allMoveEffectsCompleted = false;
 								m_kitchenActivityCompleted = false;
-								int tempInt = 10;
 								int count = 0;
 								if(m_matchedCells != null)
 								{

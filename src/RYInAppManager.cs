@@ -654,7 +654,6 @@ public class RYInAppManager : MonoBehaviour, IStoreListener
     public object GetInAppData(int iapId, Remy.CurrencyType iapType, InAppParam inParam)
     {
         object ReturntypeObject = null;
-        int errorPrice = -1;
         if (inParam == InAppParam.eProductPriceString)
         {
             if (IsInitialized())

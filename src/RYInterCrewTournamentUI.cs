@@ -646,7 +646,6 @@ public class RYInterCrewTournamentUI : RYUserInterface
         if (leaderboardToDisplay != null)
         {
             ClearChildren(mPlayerLeaderboardParent);
-            GameObject yourEntry = null;
             for (int j = 0; j < leaderboardToDisplay.Count; j++)
             {
                 if (leaderboardToDisplay[j].ID.Equals(ClanManager.Instance.PlayerID))

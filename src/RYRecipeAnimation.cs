@@ -135,7 +135,6 @@ public class RYRecipeAnimation : RYSpineAnimationModel
     {
         object inAnimName = null;
         float inPercentageOfGoalCompleted = 0f;
-        int indexOfAnimToplay = 0;
         int totalIdleAnimCount = 0;
         int totalDropAnimCount = 0;
         int completedRecipesTillNow = 0;
