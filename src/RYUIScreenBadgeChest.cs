@@ -5,7 +5,6 @@ using Remy;
 using Remy.UserInterface;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using TMPro;
 using Spine.Unity;
 using UnityEngine.Purchasing;
