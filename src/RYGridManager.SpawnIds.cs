@@ -117,23 +117,23 @@ public partial class RYGridManager : MonoBehaviour {
 							}
 						}
 					}
+				}
 
-					//Because we do two cell updates on a single cycle <see cref="currentItemCell"/>,
-					//We have to do an additional increment of j as a part of skipping a postion.
-					//The additional update happens as the occuping cell above cell 'i,j' is updated
-					//at time 'i,j' itself. Its not a wastage of updating calculations.
-					if(hasCellsToMoveOut)
+				//Because we do two cell updates on a single cycle <see cref="currentItemCell"/>,
+				//We have to do an additional increment of j as a part of skipping a postion.
+				//The additional update happens as the occuping cell above cell 'i,j' is updated
+				//at time 'i,j' itself. Its not a wastage of updating calculations.
+				if(hasCellsToMoveOut)
+				{
+					if(skipRowBy >= -1)
 					{
-						if(skipRowBy >= -1)
-						{
-							i = skipRowBy;
-							skipRowBy = -2;
-						}
-						else
-							i = i - 2;
-						if(i < -1)
-							i = -1;
+						i = skipRowBy;
+						skipRowBy = -2;
 					}
+					else
+						i = i - 2;
+					if(i < -1)
+						i = -1;
 				}
 			}
 
