@@ -193,11 +193,11 @@ public partial class RYGridManager : MonoBehaviour
                 mGridGamePlayState = GridGamePlayState.ePlay;
             }
             mInGameBoosterUsageDone = true; 
-            if (gameScreen.UnlockedBoosters.Count > 3)
-            {
-                gameScreen.m_scrollController.SetScrollSensitivity(2);
-            }
                 
+        }
+        if (gameScreen.UnlockedBoosters.Count > 3)
+        {
+            gameScreen.m_scrollController.SetScrollSensitivity(2);
         }
     }
 

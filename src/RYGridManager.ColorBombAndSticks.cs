@@ -487,10 +487,10 @@ public partial class RYGridManager : MonoBehaviour
 
             screen.deselectInGameBooster(InGameUIDisplay.eColorBomb);
              mInGameBoosterUsageDone = true;
-            if (gameScreen.UnlockedBoosters.Count > 3)
-            {
-                gameScreen.m_scrollController.SetScrollSensitivity(2);
-            }
+        }
+        if (gameScreen.UnlockedBoosters.Count > 3)
+        {
+            gameScreen.m_scrollController.SetScrollSensitivity(2);
         }
     }
 

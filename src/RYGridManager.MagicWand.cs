@@ -370,12 +370,12 @@ public partial class RYGridManager : MonoBehaviour {
 
 			    yield return RYConstants.kPointEightSeconds;
 			    yield return RYConstants.kOnePointFiveSeconds;
-                if (gameScreen.UnlockedBoosters.Count>3)
-                {
-                    gameScreen.m_scrollController.SetScrollSensitivity(2);
-                }
                 //End
             }
+        }
+        if (gameScreen.UnlockedBoosters.Count>3)
+        {
+            gameScreen.m_scrollController.SetScrollSensitivity(2);
         }
 
 

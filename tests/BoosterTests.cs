@@ -107,6 +107,21 @@ public class BoosterTests : GameTest
 	}
 
 	[Fact]
+	public void AMagicWandTappedOnABlockedCellIsKeptAndTheBoosterBarScrollsAgain()
+	{
+		OpenLevel(15);
+		FancyScrollView.ScrollPositionController bar = GameSceneManager.SharedInstance().GAME_PLAY_SCREEN.m_scrollController;
+		RYUserConfigManager.SharedInstance().SetUserInGameBoosterCount(VirtualPurchaseItems.eMagicWand, 3, true);
+
+		Program.Execute("click eMagicWand");
+		Tap(Grid.CELL_HOLDER.Cast<RYCell>().First(c => c.CELL_TYPE == CellTypes.eNormal && c.CELL_BLOCKER != IngredientBlockers.eNone));
+		EngineLoop.Run(3f);
+
+		Assert.Equal(3, RYUserConfigManager.SharedInstance().GetUserInGameBoosterCount(VirtualPurchaseItems.eMagicWand));
+		Assert.Equal(2f, bar.scrollSensitivity);
+	}
+
+	[Fact]
 	public void TheBoosterBarShowsEachUnlockedBoosterOnceAgainWhenTheLevelStartsASecondTime()
 	{
 		OpenLevel(15);
