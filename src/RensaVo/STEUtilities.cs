@@ -367,7 +367,7 @@ public class STEUtilities
 	public static bool GzipInflate(string compressedBytes, out string uncompressedBytes, bool useZip = false)
 	{
 		byte[] encodedBytes = Encoding.UTF8.GetBytes(compressedBytes);
-		bool success = false;
+		bool success = true;
 	    uncompressedBytes = Encoding.UTF8.GetString(decompress(encodedBytes));
 		return success;
 	}
