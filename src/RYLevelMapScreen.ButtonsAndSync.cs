@@ -509,7 +509,7 @@ public partial class RYLevelMapScreen : RYUserInterface
             ui_params["ads_index"] = adsIndex;
             ui_params["ads_display_area"] = Remy.AdsDisplayArea.eNativeAdsOnLevelMap;
             UserInterfaceCommunicationData ui_data = new UserInterfaceCommunicationData(UI_STATE, AlertStatus.eNuetral, ui_params);
-            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.AdsDisplayPopUp, adsIndex);
+            RYUserInterfaceManager.SharedInstance().DisplayUserInterface(UserInterfaceStates.AdsDisplayPopUp, ui_data);
 
         }
     }

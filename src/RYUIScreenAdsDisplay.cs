@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Remy;
 using Remy.UserInterface;
 using TMPro;
@@ -5,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level map's native ad at full size: the ad the map's ad button showed (its index is handed in), its title and
+/// The level map's native ad at full size: the ad the map's ad button showed (its index and display area are handed in), its title and
 /// cover image, and its install button.
 /// </summary>
 public class RYUIScreenAdsDisplay : RYUserInterface
@@ -23,7 +24,8 @@ public class RYUIScreenAdsDisplay : RYUserInterface
 
     public override void UpdateDetails(object data)
     {
-        mNativeAd = RYNativeAdsManager.SharedInstance().GetNativeAdsDetails((int)data, AdsDisplayArea.eNativeAdsOnLevelMap);
+        Dictionary<string, object> adsParams = (data as UserInterfaceCommunicationData).mOtherData as Dictionary<string, object>;
+        mNativeAd = RYNativeAdsManager.SharedInstance().GetNativeAdsDetails((int)adsParams["ads_index"], (AdsDisplayArea)adsParams["ads_display_area"]);
         mTitleText.text = mNativeAd.getNativeAdRef().Title;
         mCoverImage.sprite = mNativeAd.GetCoverImage();
         base.UpdateDetails(data);
