@@ -79,7 +79,7 @@ public partial class RYLevelMapScreen : RYUserInterface
             System.DateTime targetTime = currentTime;
             int spinTimeDelay = Convert.ToInt32(RYConfigManager.SharedInstance().GetIngredientsForSpinWheel(SpinWheelConfig.eSpinWheelTime));
             System.DateTime nextDate = targetTime.Date.AddMinutes(spinTimeDelay);
-            if (nextDate.Minute <= targetTime.Minute)
+            if (nextDate <= targetTime)
             {
                 nextDate = targetTime.Date.AddDays(1).AddMinutes(spinTimeDelay);
             }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using AndroidPlugins;
 using Remy;
@@ -106,6 +108,12 @@ public class RewardTests : GameTest
 
 		Assert.Equal(1, RYUserConfigManager.SharedInstance().GetStopButtonCount());
 		Assert.Equal(gold + stars, Gold + Stars);
+
+		var gameConfig = (Dictionary<string, object>)typeof(RYConfigManager).GetField("mGameConfig", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RYConfigManager.SharedInstance());
+		((Dictionary<string, object>)gameConfig["spin_wheel"])["eSpinWheelTime"] = 120;
+		PlayerPrefs.SetString("current_time_new", DateTime.Today.AddMinutes(30).Ticks.ToString());
+		Screen<RYLevelMapScreen>(UserInterfaceStates.LevelMap).SetTargetTime();
+		Assert.Equal(DateTime.Today.AddHours(2).Ticks, RYUserConfigManager.SharedInstance().GetTargetTime());
 	}
 
 	[Fact]
